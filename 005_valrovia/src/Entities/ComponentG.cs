@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace VALROVIA.Entities
+{
+    /// <summary>
+    /// Holds no fields of its own.
+    /// </summary>
+    public class ComponentG : ScriptableEntityComponent
+    {
+        #region Variables
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace VALROVIA.NumberLine
+{
+    using UnityEngine;
+    using Zenject;
+
+    /// <summary>
+    /// Binds the scene's hider as a single instance so other objects can inject it.
+    /// </summary>
+    public class NumberLineSplineValueHiderInstaller : MonoInstaller
+    {
+        [SerializeField] private NumberLineSplineValueHider numberLineSplineValueHider;
+
+
+        public override void InstallBindings()
+        {
+            Container.Bind<NumberLineSplineValueHider>().FromInstance(numberLineSplineValueHider).AsSingle();
+        }
+    }
+
+}

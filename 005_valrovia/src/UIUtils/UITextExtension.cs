@@ -1,0 +1,451 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace VALROVIA.UIUtils
+{
+    /// <summary>
+    /// Measures per-character rectangles in a UI Text so a touch position can be mapped to a
+    /// character index and back.
+    /// </summary>
+    public static class UITextExtension
+    {
+        #region Structure of Text analysing
+
+        /// <summary>
+        /// rects and lineNumbers are parallel lists with one entry per character. Whitespace
+        /// characters (space, tab, CR, LF) get rectangles built from their visible neighbours.
+        /// </summary>
+        public class UITextAnalyse
+        {
+            public class SpaceSequence
+            {
+                public int nbSpace;
+
+                public int nbTab;
+
+                public float startX;
+
+                public float endX;
+
+                public float minY;
+
+                public float maxY;
+            }
+
+            public List<Rect> rects;
+
+            public List<int> lineNumbers;
+
+            /// <summary>
+            /// Starts high so the Min over glyph left edges replaces it with the leftmost glyph x.
+            /// </summary>
+            public float minimumX = 1000;
+
+            public Vector2 meanCharSize = Vector2.zero;
+
+            private SpaceSequence space = new SpaceSequence();
+
+            /// <summary>
+            /// Called with 1/scaleFactor to turn canvas-pixel vertex positions into the Text's
+            /// local units.
+            /// </summary>
+            public void MultiplyByScale(float scaleFactor)
+            {
+                minimumX *= scaleFactor;
+                meanCharSize *= scaleFactor;
+                for (int i = 0; i < rects.Count; i++)
+                {
+                    Rect value = rects[i];
+                    value.x *= scaleFactor;
+                    value.y *= scaleFactor;
+                    value.width *= scaleFactor;
+                    value.height *= scaleFactor;
+                    rects[i] = value;
+                }
+            }
+
+            public int FindNextNonVisibleCharacter(int start, string text)
+            {
+                for (int i = start; i < text.Length; i++)
+                {
+                    if (!CharHasARepresentation(text[i]))
+                    {
+                        return i;
+                    }
+                }
+                return -1;
+            }
+
+            /// <summary>
+            /// Also stops at a line change, so one whitespace run never spans two lines. Returns
+            /// text.Length when nothing follows, so the caller's end becomes the last index.
+            /// </summary>
+            public int FindNextVisibleCharacterOrLineChange(int start, string text)
+            {
+                int num = lineNumbers[start];
+                for (int i = start; i < text.Length; i++)
+                {
+                    if (CharHasARepresentation(text[i]) || lineNumbers[i] != num)
+                    {
+                        return i;
+                    }
+                }
+                return text.Length;
+            }
+
+            public void CountSpaces(int start, int end, string text)
+            {
+                space.nbSpace = 0;
+                space.nbTab = 0;
+                for (int i = start; i <= end; i++)
+                {
+                    if (text[i] == ' ')
+                    {
+                        space.nbSpace++;
+                    }
+
+                    if (text[i] == '\t')
+                    {
+                        space.nbTab++;
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Sets space.minY/maxY to the vertical extent of the visible glyphs on this line. A
+            /// line with no visible glyph borrows the next line's extent shifted by twice the mean
+            /// glyph height. The recursion ends once lineNumber passes the highest line.
+            /// </summary>
+            public void ComputeMinMaxY(int lineNumber, string text)
+            {
+                // Sentinels; num still equal to 10000 afterwards means the line had no visible
+                // glyph.
+                float num = 10000f;
+                float num2 = -10000f;
+                int num3 = 0;
+                for (int i = 0; i < lineNumbers.Count; i++)
+                {
+                    if (lineNumbers[i] > num3)
+                    {
+                        num3 = lineNumbers[i];
+                    }
+                }
+                for (int j = 0; j < text.Length; j++)
+                {
+                    if (lineNumbers[j] != lineNumber)
+                    {
+                        continue;
+                    }
+
+                    if (CharHasARepresentation(text[j]) && (float)rects[j].y < num)
+                    {
+                        num = rects[j].y;
+                    }
+
+                    if (CharHasARepresentation(text[j]) && (float)rects[j].y + rects[j].height > num2)
+                    {
+                        num2 = rects[j].y + rects[j].height;
+                    }
+                }
+                if (num == 10000f)
+                {
+                    // Past the last line there is nothing to borrow, so minY/maxY keep what the
+                    // caller set.
+                    if (lineNumber > num3)
+                    {
+                        num = space.minY + meanCharSize.y * 2f;
+                        num2 = space.maxY + meanCharSize.y * 2f;
+                        return;
+                    }
+                    ComputeMinMaxY(lineNumber + 1, text);
+                    num = space.minY + meanCharSize.y * 2f;
+                    num2 = space.maxY + meanCharSize.y * 2f;
+                }
+                space.minY = num;
+                space.maxY = num2;
+            }
+
+            /// <summary>
+            /// Horizontal span of a whitespace run. It starts at the right edge of the previous
+            /// glyph on the same line, or at minimumX at line start. It ends at the next glyph if
+            /// that glyph is on the same line; otherwise it is estimated with a tab worth 4 spaces.
+            /// Example: 2 spaces + 1 tab, mean width 10 gives a span of 60.
+            /// </summary>
+            public void ComputeCorners(int start, int end, string text)
+            {
+                // Reset so a run past the last line gets -1 rather than the previous run's values.
+                space.minY = (space.maxY = -1f);
+                if (start == 0 || lineNumbers[start] != lineNumbers[start - 1])
+                {
+                    space.startX = minimumX;
+                }
+                else
+                {
+                    space.startX = rects[start - 1].x + rects[start - 1].width;
+                }
+                if (end + 1 < text.Length && CharHasARepresentation(text[end + 1]) && lineNumbers[end] == lineNumbers[end + 1])
+                {
+                    space.endX = rects[end + 1].x;
+                }
+                else
+                {
+                    space.endX = space.startX + (float)(space.nbTab * 4 + space.nbSpace) * meanCharSize.x;
+                }
+                ComputeMinMaxY(lineNumbers[start], text);
+            }
+
+            /// <summary>
+            /// Splits the span in proportion to width units: a space is 1 and a tab is 4. Example:
+            /// span 60 over " \t " gives widths 10, 40, 10 at offsets 0, 10, 50. CR gets zero
+            /// width. LF gets 10000, so taps right of the line end land on it.
+            /// </summary>
+            public void FillNonVisibleRect(int start, int end, string text)
+            {
+                float num = space.endX - space.startX;
+                int num2 = space.nbSpace + space.nbTab * 4;
+                int num3 = 0;
+                for (int i = start; i <= end; i++)
+                {
+                    Rect value = default(Rect);
+
+                    // num2 is 0 when the run holds only CR/LF; that guards the division.
+                    value.x = ((num2 <= 0) ? space.startX : (space.startX + num * (float)num3 / (float)num2));
+
+                    switch (text[i])
+                    {
+                        case ' ':
+                            value.width = num / (float)num2;
+                            num3++;
+                            break;
+                        case '\t':
+                            value.width = num * 4f / (float)num2;
+                            num3 += 4;
+                            break;
+                        case '\u000d':
+                            value.width = 0f;
+                            break;
+                        case '\n':
+                            value.width = 10000f;
+                            break;
+                    }
+                    value.y = space.minY;
+                    value.height = space.maxY - space.minY;
+                    rects[i] = value;
+                }
+            }
+
+            /// <summary>
+            /// The last character of each line is widened to 10000 so taps beyond the line's right
+            /// end select it. The final entry is excluded by the loop bound.
+            /// </summary>
+            public void ExtendEndOfLineRects()
+            {
+                for (int i = rects.Count - 1, j = 0; j < i; j++)
+                {
+                    if (lineNumbers[j] != lineNumbers[j + 1])
+                    {
+                        Rect value = rects[j];
+                        value.width = 10000f;
+                        rects[j] = value;
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region Public extension methods
+
+        /// <summary>
+        /// Bounding rect, in local units, of the glyph quads from _charStartIndex to _charEndIndex.
+        /// Returns an empty rect for empty text or when the quad indices fall outside the generated
+        /// vertices.
+        /// </summary>
+        public static Rect GetSubTextLocalRect(this Text _source, int _charStartIndex, int _charEndIndex)
+        {
+            Rect result = default(Rect);
+            string text = _source.text;
+            if (!string.IsNullOrEmpty(text))
+            {
+                TextGenerator textGenerator = new TextGenerator(text.Length);
+                Vector2 rect = _source.rectTransform.rect.size;
+                textGenerator.Populate(text, _source.GetGenerationSettings(rect));
+                int count = text.Length;
+                int charStart = Mathf.Clamp(_charStartIndex, 0, text.Length - 1);
+                int charEnd = Mathf.Clamp(_charEndIndex, 0, text.Length - 1);
+                // Quads exist only for visible characters, so character indices are shifted down
+                // by the whitespace counted here.
+                for(int i= 0; i<count; i++)
+                {
+                    if(!CharHasARepresentation(text[i]))
+                    {
+                        if(i<_charStartIndex)
+                        {
+                            charStart--;
+                        }
+                        charEnd--;
+                    }
+                }
+                // Four vertices per quad; num2 is the exclusive end.
+                int num = charStart * 4;
+                int num2 = charEnd * 4 + 4;
+                if (num < textGenerator.verts.Count && textGenerator.verts.Count >= num2)
+                {
+                    Vector2 v = textGenerator.verts[num].position;
+                    Vector2 v2 = textGenerator.verts[num].position;
+                    for (int j = num; j < num2; j++)
+                    {
+                        Vector3 position = textGenerator.verts[j].position;
+                        v.x = Mathf.Min(v.x, position.x);
+                        v.y = Mathf.Min(v.y, position.y);
+                        v2.x = Mathf.Max(v2.x, position.x);
+                        v2.y = Mathf.Max(v2.y, position.y);
+                    }
+                    v /= _source.canvas.scaleFactor;
+                    v2 /= _source.canvas.scaleFactor;
+                    result.min = v;
+                    result.max = v2;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the first character whose horizontal midpoint is at or right of the touch and
+        /// whose bottom is at or below it. This relies on rects being in reading order. Returns
+        /// text.Length, the appended end-marker's index, when nothing matches.
+        /// </summary>
+        public static int FindCharacterTouched(this Text _source, Vector3 _position)
+        {
+            UITextAnalyse uITextAnalyse = AnalyseOfText(_source);
+            int length = _source.text.Length;
+            for (int i = 0; i < length; i++)
+            {
+                if ((float)_position.x <= uITextAnalyse.rects[i].x + uITextAnalyse.rects[i].width * 0.5f && (float)_position.y >= uITextAnalyse.rects[i].y)
+                {
+                    return i;
+                }
+            }
+            return length;
+        }
+        public static Vector2 GetPositionBeforeCharacter(this Text _source, int _whichChar)
+        {
+            UITextAnalyse uITextAnalyse = AnalyseOfText(_source);
+            // Out-of-range indices map to the last rect, which belongs to the appended "l", giving
+            // the position after the text.
+            if (_whichChar < 0 || _whichChar >= uITextAnalyse.rects.Count)
+            {
+                _whichChar = uITextAnalyse.rects.Count - 1;
+            }
+            return new Vector2(){x = uITextAnalyse.rects[_whichChar].x, y = ((float)uITextAnalyse.rects[_whichChar].y +(float)uITextAnalyse.rects[_whichChar].height * 0.5f)};
+        }
+        #endregion
+
+        #region Static methods
+        private static IList<UIVertex> GetVertices(Text _source)
+        {
+            string text = _source.text;
+            TextGenerator textGenerator = new TextGenerator(text.Length);
+            Vector2 rect = ((_source.rectTransform).rect).size;
+            textGenerator.Populate(text, _source.GetGenerationSettings(rect));
+            return textGenerator.verts;
+        }
+
+        /// <summary>
+        /// Temporarily appends "l". This gives the end-of-text position a real glyph rect and lets
+        /// trailing whitespace end at a visible glyph. It also guarantees at least one visible
+        /// glyph, so the mean size is never divided by zero. The original text is restored before
+        /// returning.
+        /// </summary>
+        private static UITextAnalyse AnalyseOfText(Text _source)
+        {
+            string text = _source.text;
+            _source.text += "l";
+            UITextAnalyse uITextAnalyse = AnalyseOfVisibleCharacters(_source);
+            CompleteWithInvisibleCharacters(uITextAnalyse, _source);
+            _source.text = text;
+            return uITextAnalyse;
+        }
+
+        /// <summary>
+        /// Line numbers advance after each '\n' and on word wrap. A wrap is detected when a glyph's
+        /// left x falls below the previous glyph's x.
+        /// </summary>
+        private static UITextAnalyse AnalyseOfVisibleCharacters(Text _source)
+        {
+            UITextAnalyse uITextAnalyse = new UITextAnalyse();
+            IList<UIVertex> vertices = GetVertices(_source);
+            int length = _source.text.Length;
+            uITextAnalyse.rects = new List<Rect>(length + 1);
+            uITextAnalyse.lineNumbers = new List<int>(length + 1);
+            uITextAnalyse.minimumX = 1000;
+            uITextAnalyse.meanCharSize = Vector2.zero;
+            int num = 0;
+            int num2 = 0;
+            // Low start so the first glyph is never taken as a wrap.
+            float num3 = -1000;
+            for (int i = 0; i < length; i++)
+            {
+                if (CharHasARepresentation(_source.text[i]))
+                {
+                    // num indexes quads by visible glyph only. Vertices 1 and 3 are opposite
+                    // corners; RectFromVertices normalises them with Min/Abs.
+                    uITextAnalyse.rects.Add(RectFromVertices(vertices[num * 4 + 1], vertices[num * 4 + 3]));
+                    float x = vertices[num * 4].position.x;
+                    uITextAnalyse.minimumX = Mathf.Min(uITextAnalyse.minimumX, x);
+                    // Skipped right after '\n', which already advanced the line.
+                    if (x < num3 && i > 1 && _source.text[i - 1] != '\n')
+                    {
+                        num2++;
+                    }
+                    num3 = x;
+                    uITextAnalyse.meanCharSize.x = uITextAnalyse.meanCharSize.x + (vertices[num * 4 + 1].position.x - vertices[num * 4 + 3].position.x);
+                    uITextAnalyse.meanCharSize.y = uITextAnalyse.meanCharSize.y + (vertices[num * 4 + 1].position.y - vertices[num * 4 + 3].position.y);
+                    num++;
+                }
+                else
+                {
+                    uITextAnalyse.rects.Add(new Rect(0f, 0f, 0f, 0f));
+                }
+                // Recorded before the '\n' bump, so a newline belongs to the line it ends.
+                uITextAnalyse.lineNumbers.Add(num2);
+                if (_source.text[i] == '\n')
+                {
+                    num2++;
+                }
+            }
+            uITextAnalyse.meanCharSize.x = uITextAnalyse.meanCharSize.x / num;
+            uITextAnalyse.meanCharSize.y = uITextAnalyse.meanCharSize.y / num;
+            uITextAnalyse.MultiplyByScale(1f / _source.canvas.scaleFactor);
+            return uITextAnalyse;
+        }
+
+        private static void CompleteWithInvisibleCharacters(UITextAnalyse _analyse, Text _source)
+        {
+
+            int num = 0;
+            int end = -1;
+            // end starts at -1 so the search begins at index 0. Each pass resumes after the
+            // previous run, so the loop always advances.
+            while ((num = _analyse.FindNextNonVisibleCharacter(end + 1, _source.text)) >= 0)
+            {
+                end = _analyse.FindNextVisibleCharacterOrLineChange(num, _source.text) - 1;
+                _analyse.CountSpaces(num, end, _source.text);
+                _analyse.ComputeCorners(num, end, _source.text);
+                _analyse.FillNonVisibleRect(num, end, _source.text);
+            }
+            _analyse.ExtendEndOfLineRects();
+        }
+
+        private static bool CharHasARepresentation(char c)
+        {
+            return c != ' ' && c != '\t' && c != '\n' && c != '\r';
+        }
+
+        private static Rect RectFromVertices(UIVertex v1, UIVertex v2)
+        {
+            return new Rect(Mathf.Min(v1.position.x, v2.position.x), Mathf.Min(v1.position.y, v2.position.y), Mathf.Abs(v2.position.x - v1.position.x), Mathf.Abs(v2.position.y - v1.position.y));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+using VALROVIA.Achievements;
+using Zenject;
+
+namespace TalreLin.School.Core.Achievements.Adapter
+{
+    public class AchievementAudioPlayer : IInitializable, IDisposable
+    {
+        [Inject]
+        private AchievementMenuViewManager viewManager;
+        [Inject]
+        private IAchievementManager manager;
+
+        public void Dispose()
+        {
+            viewManager.onAudioThumbnailRequest -= OnAudioRequest;
+        }
+
+        public void Initialize()
+        {
+            viewManager.onAudioThumbnailRequest += OnAudioRequest;
+        }
+
+        /// <summary>
+        /// A component player on the achievement takes priority over its plain clip; with neither,
+        /// only a log line is written.
+        /// </summary>
+        private void OnAudioRequest(IAchievement a)
+        {
+            var audioPlayer = a.GetComponent<IAchievementAudioPlayer>();
+
+            if (audioPlayer != null)
+            {
+                audioPlayer.Play();
+            }
+            else if (a.Audio)
+            {
+                // Plays at fixed volume 0.4 through the camera.
+                SoundMgr.PlaySoundOnCam(a.Audio, 0.4f);
+            }
+            else
+            {
+                Debug.Log("Impossible to play sound of achievement " + a.Guid);
+            }
+        }
+    }
+}

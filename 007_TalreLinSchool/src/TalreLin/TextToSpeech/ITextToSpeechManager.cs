@@ -1,0 +1,12 @@
+namespace TalreLin.TextToSpeech
+{
+    /// <summary>
+    /// Internal, so only this assembly can implement or call it.
+    /// </summary>
+    internal interface ITextToSpeechManager
+    {
+        void Read(string text);
+        void Silence();
+        bool Enabled { get; }
+    }
+}
