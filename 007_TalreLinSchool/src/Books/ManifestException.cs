@@ -20,7 +20,7 @@ namespace TalreLin.School.Books
         /// Nothing in this class calls this method, so Preserve keeps Unity's code stripping from
         /// removing it.
         /// </summary>
-        [Zenject.Internal.Preserve]
+        [global::Zenject.Internal.Preserve]
         static global::Zenject.InjectTypeInfo __zenCreateInjectTypeInfo()
         {
             // The empty arrays mean the container supplies no constructor arguments and injects no

@@ -7,7 +7,7 @@ namespace  TalreLin.School.Diagnostics
     /// Logs each scene load with its mode. Dispose removes the handler so it does not outlive the
     /// container.
     /// </summary>
-    public class SceneLoadingLogger : Zenject.IInitializable, System.IDisposable
+    public class SceneLoadingLogger : global::Zenject.IInitializable, System.IDisposable
     {
         public void Initialize()
         {

@@ -10,7 +10,7 @@ namespace TalreLin.School.Glocalization
     /// Installs the asset's locales without overriding the current locale, because false is passed.
     /// </summary>
     [CreateAssetMenu(fileName = "GlocalizationSettingsInstaller", menuName = "TalreLin/Glocalization/Create GlocalizationSettingsInstaller", order = 0)]
-    public class GlocalizationScriptableInstaller : Zenject.ScriptableObjectInstaller
+    public class GlocalizationScriptableInstaller : global::Zenject.ScriptableObjectInstaller
     {
         [SerializeField] GlocalizationSettingsScriptableObject glocalizationSettings;
         

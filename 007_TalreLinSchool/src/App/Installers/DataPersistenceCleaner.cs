@@ -29,7 +29,7 @@ namespace TalreLin.School.App.Installers
 
         public const string storageKey = "DataPersistence.CurrentMajorVersion";
 
-        [Zenject.Inject]
+        [global::Zenject.Inject]
         public DataPersistenceCleaner(IFullDataStorage storage, string buildVersion)
         {
             this.storage = storage;

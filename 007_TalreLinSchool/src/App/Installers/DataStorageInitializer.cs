@@ -13,7 +13,7 @@ namespace TalreLin.School.App.Installers
 
     using UnityEngine;
 
-    using Zenject;
+    using global::Zenject;
 
     using VALROVIA.Persistence;
 

@@ -2,7 +2,7 @@ namespace TalreLin.School.App.Installers
 {
     using VALROVIA.Glocalization.Plugin;
 
-    using Zenject;
+    using global::Zenject;
 
     /// <summary>
     /// Takes the locale settings as its install argument, which Zenject injects into the field

@@ -9,7 +9,7 @@ namespace TalreLin.School.App.Installers
 
     using Ralvania.Profiles;
 
-    using Zenject;
+    using global::Zenject;
 
     using VALROVIA.Persistence;
 

@@ -12,7 +12,7 @@ namespace TalreLin.School.App.Installers
 
     using Ralvania.Profiles;
 
-    using Zenject;
+    using global::Zenject;
 
     using VALROVIA.AccountServices;
     using VALROVIA.Persistence;

@@ -2,7 +2,7 @@ namespace TalreLin.School.App.Installers
 {
     using VALROVIA.Persistence;
 
-    using Zenject;
+    using global::Zenject;
 
     /// <summary>
     /// T must implement ISerializor&lt;string&gt;; a single instance serves every request for it.

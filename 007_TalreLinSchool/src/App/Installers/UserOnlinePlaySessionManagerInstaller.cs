@@ -7,7 +7,7 @@ namespace TalreLin.School.App.Installers
 
     using UnityEngine;
 
-    using Zenject;
+    using global::Zenject;
 
     [CreateAssetMenu(menuName = "TalreLin/School/Create UserOnlinePlaySessionManagerInstaller", fileName = "UserOnlineSessionManagerInstaller", order = 0)]
 

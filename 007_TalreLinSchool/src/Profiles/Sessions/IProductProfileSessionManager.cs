@@ -4,6 +4,7 @@ using Ralvania.Profiles;
 using Ralvania.Profiles.Session;
 using Ralvania.Synchronization;
 using TalreLin.School.Products;
+using Zenject;
 
 namespace TalreLin.School.Profiles.Sessions
 {

@@ -3,6 +3,7 @@ using Ralvania.Profiles;
 using Ralvania.Profiles.Session;
 using Ralvania.Synchronization;
 using System.Linq;
+using Zenject;
 
 namespace TalreLin.School.Profiles.Sessions {
     public static class IProductProfileSessionManagerExtensions {

@@ -6,6 +6,7 @@ using Cysharp.Threading.Tasks;
 using TalreLin.School.Products;
 using Ralvania.Profiles;
 using Ralvania.Synchronization;
+using Zenject;
 
 namespace TalreLin.School.Profiles.Synchronization
 {

@@ -3,7 +3,7 @@ using TalreLin.School.Products;
 namespace TalreLin.TextToSpeech
 {
     using UnityEngine;
-    using Zenject;
+    using global::Zenject;
 
     public class TextToSpeechInstaller : MonoInstaller
     {

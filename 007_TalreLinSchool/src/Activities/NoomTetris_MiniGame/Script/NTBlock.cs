@@ -17,6 +17,7 @@ namespace TalreLin.School.Activities.NoomTetris_MiniGame.Script
             Alive = 0,
             Dying = 1,
             Dead = 2,
+            Normal = Alive,
         }
         public State                m_State;
 

@@ -29,7 +29,7 @@ namespace TalreLin.School.Activities.CardLine.Card.View
     public class CardView : MonoBehaviour
     {
         //Injections
-        [Zenject.Inject]
+        [global::Zenject.Inject]
         private DiContainer injector;
 
         //Dependencies
@@ -62,7 +62,7 @@ namespace TalreLin.School.Activities.CardLine.Card.View
         /// clips, so a null here makes them throw.
         /// </summary>
         [SerializeField]
-        [Zenject.InjectOptional]
+        [global::Zenject.InjectOptional]
         [Tooltip("Might be overriden or set by Injection")]
         private Settings settings = null;
         [SerializeField]

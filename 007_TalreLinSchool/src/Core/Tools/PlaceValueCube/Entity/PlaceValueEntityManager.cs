@@ -4,7 +4,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Entity
     using System.Collections.Generic;
 
     using UnityEngine;
-    using Zenject;
+    using global::Zenject;
 
     using TalreLin.School.Core.Tools.EntitySystem;
     using System.Linq;

@@ -5,7 +5,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Entity
     using System.Linq;
 
     using UnityEngine;
-    using Zenject;
+    using global::Zenject;
 
     /// <summary>
     /// Preallocates a fixed array of cubes per place and reuses them by toggling active; pools

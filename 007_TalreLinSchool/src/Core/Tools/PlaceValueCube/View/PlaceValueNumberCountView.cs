@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace TalreLin.School.Core.Tools.PlaceValueCube.View
 {
-    using Zenject;
+    using global::Zenject;
     using Installers;
     
     public class PlaceValueNumberCountView : PlaceValueNumberView

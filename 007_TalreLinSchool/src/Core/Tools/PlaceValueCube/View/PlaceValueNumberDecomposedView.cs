@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace TalreLin.School.Core.Tools.PlaceValueCube.View
 {
-    using Zenject;
+    using global::Zenject;
     using Installers;
         
     public class PlaceValueNumberDecomposedView : PlaceValueNumberView

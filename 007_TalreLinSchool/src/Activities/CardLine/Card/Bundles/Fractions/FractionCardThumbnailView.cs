@@ -25,7 +25,7 @@ namespace TalreLin.School.Activities.CardLine.Card.Bundles.Fractions
         {
             base.Refresh();
 
-            var content = contentText.Unformat();
+            var content = MathExpressionFormatter.Unformat(contentText);
             // Text without a slash throws before splitting, so index 1 below always exists.
             if (!content.Contains("/")) {
                 throw new System.ArgumentException("contentText argument has not the right format: x/y");

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+
+namespace Player
+{
+    /// <summary>
+    /// The start: does what the engine's player does. Builds the ProjectContext from the scene table's installers, loads
+    /// the boot scene (or the --scene given), then runs frames on the commands read from standard input or --script FILE.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string scene = Scenes.Boot, script = null, data = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--scene": scene = args[i + 1]; break;
+                    case "--script": script = args[i + 1]; break;
+                    case "--data": data = args[i + 1]; break;
+                    default: Console.Error.WriteLine("usage: Player [--scene NAME] [--script FILE] [--data DIR]"); return 2;
+                }
+            }
+            var player = new Session(data);
+            player.Start(scene);
+            TextReader input = script != null ? new StreamReader(script) : Console.In;
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                if (!player.Run(line))
+                {
+                    break;
+                }
+            }
+            player.Quit();
+            return 0;
+        }
+    }
+}

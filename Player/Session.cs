@@ -1,0 +1,169 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    /// <summary>
+    /// One run of the game on the stand-in engine: the scene table registered, the first scene loaded, and the commands
+    /// (wait, frames, click, down, up, drag, key, type, tree, quit) turned into frames and device input.
+    /// </summary>
+    public class Session
+    {
+        private static bool printsLoads;
+
+        public Session(string dataFolder = null)
+        {
+            EngineLoop.Reset();
+            if (dataFolder != null)
+            {
+                EngineLoop.DataPath = dataFolder;
+            }
+            Scenes.Register();
+            if (!printsLoads)
+            {
+                printsLoads = true;
+                SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
+            }
+        }
+
+        public void Start(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            EngineLoop.Frame();
+        }
+
+        /// <summary>Runs one command line; false once the player quits.</summary>
+        public bool Run(string line)
+        {
+            string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#"))
+            {
+                return true;
+            }
+            switch (words[0])
+            {
+                case "wait": EngineLoop.Frames(Mathf.CeilToInt(float.Parse(words[1], CultureInfo.InvariantCulture) / EngineLoop.FrameStep)); break;
+                case "frames": EngineLoop.Frames(int.Parse(words[1])); break;
+                case "click": PointerDevice.Click(Find(words[1])); break;
+                case "down": PointerDevice.Down(Find(words[1])); break;
+                case "up": PointerDevice.Up(Find(words[1])); break;
+                case "drag" when words.Length == 4 && words[2] == "to": PointerDevice.DragTo(Find(words[1]), Find(words[3])); break;
+                case "drag":
+                    PointerDevice.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                    Input.SetKey(key, true);
+                    EngineLoop.Frame();
+                    Input.SetKey(key, false);
+                    EngineLoop.Frame();
+                    break;
+                case "type":
+                    Input.AddText(line.Trim().Substring(4).TrimStart());
+                    EngineLoop.Frame();
+                    break;
+                case "tree": Console.Write(Tree(words.Length > 1 ? words[1] : null)); break;
+                case "quit": return false;
+                default: Console.WriteLine("unknown command: " + line); break;
+            }
+            return true;
+        }
+
+        public void Quit()
+        {
+            EngineLoop.Quit();
+        }
+
+        /// <summary>A GameObject by its scene path of names (Canvas/Menu/ButtonOk), inactive ones too.</summary>
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Split(new[] { '/' }, 2);
+            for (int i = 0; i < SceneManager.sceneCount; i++)
+            {
+                foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects())
+                {
+                    if (root.name == names[0])
+                    {
+                        Transform found = names.Length == 1 ? root.transform : root.transform.Find(names[1]);
+                        if (found != null)
+                        {
+                            return found.gameObject;
+                        }
+                    }
+                }
+            }
+            GameObject active = GameObject.Find(path);
+            if (active == null)
+            {
+                throw new ArgumentException("no GameObject at " + path);
+            }
+            return active;
+        }
+
+        /// <summary>The hierarchy under path (every loaded scene when null), with active flags, texts and values.</summary>
+        public static string Tree(string path)
+        {
+            var text = new StringBuilder();
+            if (path != null)
+            {
+                Write(text, Find(path).transform, 0);
+                return text.ToString();
+            }
+            for (int i = 0; i < SceneManager.sceneCount; i++)
+            {
+                Scene scene = SceneManager.GetSceneAt(i);
+                text.AppendLine("[" + scene.name + "]");
+                foreach (GameObject root in scene.GetRootGameObjects())
+                {
+                    Write(text, root.transform, 1);
+                }
+            }
+            return text.ToString();
+        }
+
+        private static void Write(StringBuilder text, Transform transform, int depth)
+        {
+            GameObject go = transform.gameObject;
+            text.Append(' ', depth * 2).Append(go.name);
+            if (!go.activeSelf)
+            {
+                text.Append(" (inactive)");
+            }
+            Text label = go.GetComponent<Text>();
+            TMP_Text tmp = go.GetComponent<TMP_Text>();
+            TextMesh mesh = go.GetComponent<TextMesh>();
+            string shown = label != null ? label.text : tmp != null ? tmp.text : mesh != null ? mesh.text : null;
+            if (shown != null)
+            {
+                text.Append(" \"").Append(shown).Append('"');
+            }
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                text.Append(" isOn=").Append(toggle.isOn);
+            }
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null)
+            {
+                text.Append(" value=").Append(slider.value.ToString(CultureInfo.InvariantCulture));
+            }
+            InputField field = go.GetComponent<InputField>();
+            if (field != null)
+            {
+                text.Append(" text=\"").Append(field.text).Append('"');
+            }
+            text.AppendLine();
+            foreach (Transform child in transform.Cast<Transform>().ToList())
+            {
+                Write(text, child, depth + 1);
+            }
+        }
+    }
+}

@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine (UnityEngine): JsonUtility with Unity's field rules, over Newtonsoft.Json.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerSettings settings = new JsonSerializerSettings
+        {
+            ContractResolver = new UnityFields(),
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+        };
+
+        public static string ToJson(object obj, bool prettyPrint = false) =>
+            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+
+        /// <summary>A new T; keys absent from the JSON keep T's defaults.</summary>
+        public static T FromJson<T>(string json) => (T)JsonConvert.DeserializeObject(json, typeof(T), settings);
+
+        internal static void Populate(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
+
+        /// <summary>Public and [SerializeField] fields of serializable types, no properties; ISerializationCallbackReceiver called.</summary>
+        sealed class UnityFields : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type type) => Serializer.Fields(type, true).Cast<MemberInfo>().ToList();
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var p = base.CreateProperty(member, memberSerialization);
+                p.Readable = p.Writable = true;
+                p.Ignored = false;
+                return p;
+            }
+
+            protected override JsonObjectContract CreateObjectContract(Type type)
+            {
+                var c = base.CreateObjectContract(type);
+                if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(type))
+                {
+                    c.OnSerializingCallbacks.Add((o, _) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());
+                    c.OnDeserializedCallbacks.Add((o, _) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
+                }
+                return c;
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for the Unity engine (UnityEngine): Resources (data files from Resources/ beside the program, blank art) and TextAsset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data = new byte[0];
+
+        public TextAsset() { }
+        internal TextAsset(byte[] data) { this.data = data; }
+
+        public byte[] bytes => data;
+        public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');
+    }
+
+    public static class Resources
+    {
+        static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".bytes", ".xml" };
+        static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        /// <summary>
+        /// A TextAsset from a data file; a ScriptableObject from its .json; a prefab asked for as a component type, a GameObject,
+        /// or art (any other asset type) is blank. The same path and type give the same object.
+        /// </summary>
+        static Object Load(string path, Type type)
+        {
+            if (loaded.TryGetValue((path, type), out var cached) && cached != null) return cached;
+            string name = Path.GetFileName(path);
+            string file = textExtensions.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
+            Object asset = null;
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                if (file != null) asset = new TextAsset(File.ReadAllBytes(file)) { name = name };
+            }
+            else if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                string json = Path.Combine(Root, path + ".json");
+                if (File.Exists(json))
+                {
+                    var so = ScriptableObject.Create(type);
+                    JsonUtility.Populate(File.ReadAllText(json), so);
+                    Serializer.Fill(so, null, 0);
+                    ScriptableObject.Enable(so);
+                    so.name = name;
+                    asset = so;
+                }
+            }
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (!type.IsAbstract) asset = Prefab(name, type);
+            }
+            else if (!type.IsAbstract) asset = Serializer.BlankAsset(type, name, 0);
+            if (asset != null) loaded[(path, type)] = asset;
+            return asset;
+        }
+
+        /// <summary>A blank prefab asset (in no scene) carrying the component, its fields filled as a scene object's are.</summary>
+        static Object Prefab(string name, Type type)
+        {
+            EngineLoop.assetDepth++;
+            try
+            {
+                var go = new GameObject(name);
+                if (type == typeof(GameObject)) return go;
+                var c = go.AddComponent(type);
+                Serializer.FillHierarchy(go, 0);
+                return c;
+            }
+            finally { EngineLoop.assetDepth--; }
+        }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+
+        internal static void ClearCache() => loaded.Clear();
+    }
+}
