@@ -10,7 +10,7 @@ namespace TalreLin.Transitions
     /// </summary>
     public class ViewTransitioner : MonoTransitioner
     {
-        [UnityEngine.SerializeField] private View view;
+        [UnityEngine.SerializeField] private valrovia.ViewSystem.View view;
 
         [UnityEngine.SerializeField] private float introDuration = 0.3f;
         [UnityEngine.SerializeField] private float outroDuration = 0.3f;

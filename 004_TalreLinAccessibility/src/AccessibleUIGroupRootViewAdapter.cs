@@ -10,7 +10,7 @@ namespace TalreLin.Accessibility
 		private AccessibilityManager manager;
 
 		[SerializeField]
-		private View view;
+		private valrovia.ViewSystem.View view;
 		[SerializeField]
 		private AccessibleUIGroupRoot groupRoot;
 
@@ -44,7 +44,7 @@ namespace TalreLin.Accessibility
 		}
 
 
-		public void Initialize(View view, AccessibleUIGroupRoot groupRoot)
+		public void Initialize(valrovia.ViewSystem.View view, AccessibleUIGroupRoot groupRoot)
 		{
 			this.view = view;
 			this.groupRoot = groupRoot;

@@ -1,4 +1,4 @@
-using Kahoot.Profiles;
+using Ralvania.Profiles;
 using System.Globalization;
 using UnityEngine;
 using VALROVIA.Glocalization;

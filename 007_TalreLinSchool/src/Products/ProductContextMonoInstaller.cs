@@ -47,6 +47,8 @@ namespace TalreLin.School.Products
             
             Container.Bind<ValueableBk>().AsSingle();
             Container.Bind<PipeVlbBk>().AsSingle();
+            Container.Bind<TalreLin.School.Utilities.Touchables.TouchableRaycasterManager>().AsSingle();
+            Container.Bind<MultiTouchMgr>().FromInstance(MultiTouchMgr.Instance).AsSingle();
             
             // Resolving here creates the settings manager during installation, so it must already
             // be bound by an earlier installer.

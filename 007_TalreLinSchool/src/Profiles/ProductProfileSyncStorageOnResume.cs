@@ -5,9 +5,9 @@ using System;
 using TalreLin.School.Products;
 using TalreLin.School.Profiles.Sessions;
 using TalreLin.Views.Spinners;
-using Kahoot.Profiles.Session;
+using Ralvania.Profiles.Session;
 using TalreLin.School.Profiles.Synchronization;
-using Kahoot.Synchronization;
+using Ralvania.Synchronization;
 using TalreLin.AccountServices.Profiles.Synchronization;
 
 namespace TalreLin.School.Profiles

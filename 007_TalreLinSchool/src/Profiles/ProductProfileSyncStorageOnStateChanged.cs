@@ -1,11 +1,11 @@
-using Kahoot.Synchronization;
-using Kahoot.Profiles;
+using Ralvania.Synchronization;
+using Ralvania.Profiles;
 using TalreLin.School.Profiles;
 using TalreLin.AccountServices.Profiles.Synchronization;
 using System;
 using TalreLin.School.Products;
 using TalreLin.School.Profiles.Sessions;
-using Kahoot.Profiles.Session;
+using Ralvania.Profiles.Session;
 using TalreLin.School.Profiles.Synchronization;
 
 namespace TalreLin.School.Profiles

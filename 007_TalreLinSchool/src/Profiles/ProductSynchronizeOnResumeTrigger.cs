@@ -1,6 +1,6 @@
 using System;
 using TalreLin.School.Profiles;
-using Kahoot.Synchronization;
+using Ralvania.Synchronization;
 using TalreLin.AccountServices.Profiles.Synchronization;
 using TalreLin.AccountServices.Profiles;
 using TalreLin.School.Products;

@@ -4,8 +4,8 @@ using TalreLin.AccountServices.Login.Controllers;
 using TalreLin.Transitions;
 using TalreLin.Zenject.SceneContextHierarchy;
 using Cysharp.Threading.Tasks;
-using Kahoot.Profiles;
-using Kahoot.Profiles.Session;
+using Ralvania.Profiles;
+using Ralvania.Profiles.Session;
 using System.Linq;
 using Zenject;
 using System.Threading;
@@ -14,7 +14,7 @@ using UnityEngine.SceneManagement;
 
 namespace TalreLin.School.Profiles
 {
-    public class ProfileSessionManager : Kahoot.Profiles.Session.ProfileSessionManager, IInitializable
+    public class ProfileSessionManager : Ralvania.Profiles.Session.ProfileSessionManager, IInitializable
     {
         private IFactory<IProfile, IProfileSession> factory;
 

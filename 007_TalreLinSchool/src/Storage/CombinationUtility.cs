@@ -20,7 +20,7 @@ namespace TalreLin.School.Storage
         {
             // 2^n - 1 non-empty subsets; the cast wraps at 31 or more items, so inputs must stay
             // under 31.
-            int totalCombinationCount = unchecked((int) Math.Pow(2d, inputList.Count)) - 1;
+            int totalCombinationCount = unchecked((int) System.Math.Pow(2d, inputList.Count)) - 1;
             // One extra slot leaves room for the empty set added when minimumItems is 0.
             var answerList = new List<List<T>>(totalCombinationCount + 1);
             if (minimumItems == 0) answerList.Add(new List<T>());

@@ -12,7 +12,7 @@ namespace TalreLin.School.Products.Menu
 	/// Lists the bundle's products as buttons and reports the clicked one through
 	/// onProductSelected.
 	/// </summary>
-	public class ProductViewer : View, IDisposable
+	public class ProductViewer : valrovia.ViewSystem.View, IDisposable
 	{
 		[SerializeField, Inject(Optional = true)]
 		private ProductBundle productBundle;

@@ -1,6 +1,7 @@
 namespace TalreLin.School.Stickers.Components
 {
     using Utilities;
+    using ResourceAsset = TalreLin.School.Utilities.ResourceAsset;
     using UnityEngine;
 
     /// <summary>

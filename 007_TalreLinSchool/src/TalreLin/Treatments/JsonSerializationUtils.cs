@@ -19,7 +19,7 @@ namespace TalreLin.Treatments {
         }
 
         public static int MillisecondsDifference(DateTime dt1, DateTime dt2) {
-            return Math.Abs(new TimeSpan(dt1.Ticks - dt2.Ticks).Milliseconds);
+            return System.Math.Abs(new TimeSpan(dt1.Ticks - dt2.Ticks).Milliseconds);
         }
     }
 

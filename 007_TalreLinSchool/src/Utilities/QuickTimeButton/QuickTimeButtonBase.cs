@@ -8,7 +8,7 @@ namespace TalreLin.School.Utilities.QuickTimeButton
     /// Timed button: it fails by timeout unless it succeeds or is cancelled first. All four
     /// outcomes raise events.
     /// </summary>
-    public class QuickTimeButtonBase : View, IQuickTimeButton
+    public class QuickTimeButtonBase : valrovia.ViewSystem.View, IQuickTimeButton
     {
         [SerializeField]
         protected float duration = 1f;

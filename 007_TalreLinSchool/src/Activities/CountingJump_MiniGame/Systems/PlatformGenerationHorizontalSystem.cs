@@ -32,7 +32,7 @@ namespace TalreLin.School.Activities.CountingJump_MiniGame.Systems
         {
             // The largest jump in either direction fills the screen height less 4 units. For
             // example, a half size of 8 and jumps from -3 to 5 give 4/5 = 0.8 per unit.
-            int maxNumberMovement = Math.Max(Math.Abs(minJump), Math.Abs(maxJump)); 
+            int maxNumberMovement = System.Math.Max(System.Math.Abs(minJump), System.Math.Abs(maxJump)); 
             platformDistanceYPerUnit = (ScreenHalfSize - 4) / maxNumberMovement;
             platformDistanceXPerUnit = ((ScreenHalfSize - 1) * ScreenRatio) / maxXMovement;
         }

@@ -29,7 +29,7 @@ namespace TalreLin.School.Stickers.Views.StickerPack
 		/// Only packs not yet glimpsed and not recollected trigger the glimpse; nothing runs when
 		/// none qualify.
 		/// </summary>
-		public void Check(int threshold, IEnumerable<Sticker> exclusions = null) {
+		public void Check(int threshold, IEnumerable<TalreLin.School.Stickers.Sticker> exclusions = null) {
 			var packsAwaiting = stickerPackManager.ObtainStickerPacksToRecollect(threshold, exclusions)
 				.Where(pack => !pack.GetGlimpsed() && !pack.GetRecollected());
 

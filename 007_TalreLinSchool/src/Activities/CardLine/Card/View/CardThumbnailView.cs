@@ -7,7 +7,7 @@ namespace TalreLin.School.Activities.CardLine.Card.View
 	/// <summary>
 	/// Base for card faces; subclasses override Refresh to draw the stored value, text and sprite.
 	/// </summary>
-	public class CardThumbnailView : View
+	public class CardThumbnailView : valrovia.ViewSystem.View
     {
         protected Sprite contentSprite;
         protected float contentValue;

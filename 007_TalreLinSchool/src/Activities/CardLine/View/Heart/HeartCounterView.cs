@@ -178,7 +178,7 @@ namespace TalreLin.School.Activities.CardLine.View.Heart
 
 				int deltaHeart = heartCount - heartCountOld;
 
-				for (int i = 0; i < Math.Abs (deltaHeart); i++)
+				for (int i = 0; i < System.Math.Abs (deltaHeart); i++)
 				{
 					if (deltaHeart < 0 && heartViews.Count > 0)
 					{

@@ -126,10 +126,10 @@ namespace TalreLin.School.Activities.Time_MiniGame.StageSet.Meteo
                 cloud.sprite.color = color;
 
                 //Move the cloud to a random amount determined by lots of different sin waves. 
-                double offset = (Math.Cos(cloud.omegaI * totalSeconds) * individualFactor
-                                 + Math.Cos(cloud.omegaA * 24d * totalSeconds) * positionFactor
-                                 + Math.Cos(cloud.omegaA * 56d * totalSeconds) * positionFactor
-                                 + Math.Cos(cloud.omegaA * 78d * totalSeconds) * positionFactor) * 7d;
+                double offset = (System.Math.Cos(cloud.omegaI * totalSeconds) * individualFactor
+                                 + System.Math.Cos(cloud.omegaA * 24d * totalSeconds) * positionFactor
+                                 + System.Math.Cos(cloud.omegaA * 56d * totalSeconds) * positionFactor
+                                 + System.Math.Cos(cloud.omegaA * 78d * totalSeconds) * positionFactor) * 7d;
 
                 // Wraps x into 0..xMax and then shifts left by half, so with xMax 20 clouds span
                 // -10..10 whatever xMin is.

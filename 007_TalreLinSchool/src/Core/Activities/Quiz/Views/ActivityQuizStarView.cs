@@ -3,7 +3,7 @@ using valrovia.ViewSystem;
 
 namespace TalreLin.School.Core.Activities.Quiz.Views
 {
-    public class ActivityQuizStarView : View
+    public class ActivityQuizStarView : valrovia.ViewSystem.View
     {
         [SerializeField]
         private GameObject star;

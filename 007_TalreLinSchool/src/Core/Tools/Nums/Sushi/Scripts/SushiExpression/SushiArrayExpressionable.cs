@@ -15,8 +15,8 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiExpression
     {
         #region private variables
         [SerializeField] private Sushi sushi;
-        [SerializeField] private View multiplicationHiderView;
-        [SerializeField] private View divisionHiderView;
+        [SerializeField] private valrovia.ViewSystem.View multiplicationHiderView;
+        [SerializeField] private valrovia.ViewSystem.View divisionHiderView;
         [SerializeField] private Dragable dragable;
         #endregion
 

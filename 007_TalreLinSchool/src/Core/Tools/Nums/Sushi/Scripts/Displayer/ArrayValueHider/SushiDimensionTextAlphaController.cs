@@ -10,7 +10,7 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts.Displayer.ArrayValueHide
     /// </summary>
     public class SushiDimensionTextAlphaController : MonoBehaviour
     {
-        [SerializeField] private View view;
+        [SerializeField] private valrovia.ViewSystem.View view;
         [SerializeField] private TextMeshPro text;
 
         void Awake()

@@ -1,0 +1,61 @@
+using UnityEngine;
+using VALROVIA.Core.Math;
+
+/// <summary>
+/// Eases a vector from a start value to an end value over a duration, each axis on the same
+/// curve. Listeners of m_UpdateValue read it with GetValue; EndAction sets the end value and
+/// tells them once more.
+/// </summary>
+public class ActionInterpolateVec3 : ActionBase
+{
+    public event System.Action m_UpdateValue;
+
+    private readonly Ease m_Ease;
+    private readonly Vector3 m_From;
+    private readonly Vector3 m_To;
+    private readonly float m_Duration;
+    private float m_StartTime;
+    private Vector3 m_Value;
+
+    public ActionInterpolateVec3(Ease _ease, Vector3 _from, Vector3 _to, float _duration)
+    {
+        m_Ease = _ease;
+        m_From = _from;
+        m_To = _to;
+        m_Duration = _duration;
+        m_Value = _from;
+    }
+
+    public Vector3 GetValue()
+    {
+        return m_Value;
+    }
+
+    public override void StartAction()
+    {
+        m_StartTime = Time.time;
+        m_Value = m_From;
+    }
+
+    public override bool Update_LL()
+    {
+        float elapsed = Time.time - m_StartTime;
+        if (elapsed >= m_Duration)
+        {
+            EndAction();
+            return false;
+        }
+        m_Value = new Vector3(
+            Interpolation.Interpolate(m_From.x, m_To.x, elapsed, m_Duration, m_Ease),
+            Interpolation.Interpolate(m_From.y, m_To.y, elapsed, m_Duration, m_Ease),
+            Interpolation.Interpolate(m_From.z, m_To.z, elapsed, m_Duration, m_Ease));
+        m_UpdateValue?.Invoke();
+        return true;
+    }
+
+    public override void EndAction()
+    {
+        m_Value = m_To;
+        m_UpdateValue?.Invoke();
+    }
+}

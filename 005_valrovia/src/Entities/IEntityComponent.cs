@@ -1,0 +1,9 @@
+namespace VALROVIA.Entities
+{
+    /// <summary>
+    /// A part of an IEntity.
+    /// </summary>
+    public interface IEntityComponent
+    {
+    }
+}
