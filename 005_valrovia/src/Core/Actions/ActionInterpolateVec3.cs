@@ -45,10 +45,7 @@ public class ActionInterpolateVec3 : ActionBase
             EndAction();
             return false;
         }
-        m_Value = new Vector3(
-            Interpolation.Interpolate(m_From.x, m_To.x, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_From.y, m_To.y, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_From.z, m_To.z, elapsed, m_Duration, m_Ease));
+        m_Value = Interpolate(m_From, m_To, elapsed, m_Duration, m_Ease);
         m_UpdateValue?.Invoke();
         return true;
     }
@@ -57,5 +54,16 @@ public class ActionInterpolateVec3 : ActionBase
     {
         m_Value = m_To;
         m_UpdateValue?.Invoke();
+    }
+
+    /// <summary>
+    /// Each axis eased on the same curve, as the move and scale actions do too.
+    /// </summary>
+    public static Vector3 Interpolate(Vector3 _from, Vector3 _to, float _elapsed, float _duration, Ease _ease)
+    {
+        return new Vector3(
+            Interpolation.Interpolate(_from.x, _to.x, _elapsed, _duration, _ease),
+            Interpolation.Interpolate(_from.y, _to.y, _elapsed, _duration, _ease),
+            Interpolation.Interpolate(_from.z, _to.z, _elapsed, _duration, _ease));
     }
 }

@@ -46,10 +46,7 @@ public class ActionMoveGameObject : ActionBase
             EndAction();
             return false;
         }
-        SetPosition(new Vector3(
-            Interpolation.Interpolate(m_Start.x, m_Target.x, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_Start.y, m_Target.y, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_Start.z, m_Target.z, elapsed, m_Duration, m_Ease)));
+        SetPosition(ActionInterpolateVec3.Interpolate(m_Start, m_Target, elapsed, m_Duration, m_Ease));
         return true;
     }
 

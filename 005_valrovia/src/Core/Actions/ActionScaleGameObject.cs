@@ -43,10 +43,7 @@ public class ActionScaleGameObject : ActionBase
             EndAction();
             return false;
         }
-        m_GO.transform.localScale = new Vector3(
-            Interpolation.Interpolate(m_Start.x, m_Target.x, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_Start.y, m_Target.y, elapsed, m_Duration, m_Ease),
-            Interpolation.Interpolate(m_Start.z, m_Target.z, elapsed, m_Duration, m_Ease));
+        m_GO.transform.localScale = ActionInterpolateVec3.Interpolate(m_Start, m_Target, elapsed, m_Duration, m_Ease);
         return true;
     }
 
