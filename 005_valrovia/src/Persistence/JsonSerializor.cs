@@ -92,7 +92,7 @@ namespace VALROVIA.Persistence
             /// </summary>
             private static bool IsSerialized(FieldInfo field)
             {
-                if (field.IsInitOnly || field.IsNotSerialized || field.IsDefined(typeof(JsonIgnoreAttribute), true))
+                if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute)) || field.IsDefined(typeof(JsonIgnoreAttribute), true))
                 {
                     return false;
                 }
