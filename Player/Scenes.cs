@@ -24,7 +24,7 @@ namespace Player
             SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
             SceneTable.Register("ScLoginAccess", scene =>
             {
-                SceneContext(scene);
+                SceneContext();
                 Camera();
                 Canvas();
             });
@@ -33,7 +33,7 @@ namespace Player
 
         private static void NoomTetris(Scene scene)
         {
-            SceneContext(scene);
+            SceneContext();
             Camera();
             Transform canvas = Canvas();
 
@@ -65,11 +65,9 @@ namespace Player
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
         }
 
-        private static SceneContext SceneContext(Scene scene, params MonoInstaller[] installers)
+        private static void SceneContext()
         {
-            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
-            context.Installers = installers;
-            return context;
+            new GameObject("SceneContext").AddComponent<SceneContext>();
         }
 
         private static void Camera()

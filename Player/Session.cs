@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -160,7 +159,7 @@ namespace Player
                 text.Append(" text=\"").Append(field.text).Append('"');
             }
             text.AppendLine();
-            foreach (Transform child in transform.Cast<Transform>().ToList())
+            foreach (Transform child in transform)
             {
                 Write(text, child, depth + 1);
             }

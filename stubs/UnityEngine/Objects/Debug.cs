@@ -16,9 +16,8 @@ namespace UnityEngine
         /// <summary>The exception and where it was thrown (its innermost frame), as the engine's console shows it.</summary>
         public static void LogException(Exception exception)
         {
-            var inner = exception is System.Reflection.TargetInvocationException && exception.InnerException != null ? exception.InnerException : exception;
-            var frame = inner.StackTrace?.Split('\n')[0].Trim();
-            Write("Exception: " + inner.GetType().Name + ": " + inner.Message + (frame != null ? " (" + frame + ")" : ""));
+            var frame = exception.StackTrace?.Split('\n')[0].Trim();
+            Write("Exception: " + exception.GetType().Name + ": " + exception.Message + (frame != null ? " (" + frame + ")" : ""));
         }
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
