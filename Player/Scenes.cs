@@ -1,5 +1,6 @@
 using System;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
+using TalreLin.School.App.Installers;
 using TalreLin.School.LoginAccess;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
@@ -20,7 +21,11 @@ namespace Player
 
         public static void Register()
         {
-            ProjectContext.PrefabBuilder = go => go.AddComponent<SceneContextLoaderInstaller>();
+            ProjectContext.PrefabBuilder = go =>
+            {
+                go.AddComponent<SceneContextLoaderInstaller>();
+                go.AddComponent<AppServicesInstaller>();
+            };
             SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
             SceneTable.Register("ScLoginAccess", scene =>
             {
