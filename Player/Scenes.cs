@@ -1,12 +1,15 @@
 using System;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
+using TalreLin.Accessibility;
 using TalreLin.School.App.Installers;
+using TalreLin.School.Glocalization;
 using TalreLin.School.LoginAccess;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using VALROVIA.Glocalization;
 using Zenject;
 
 namespace Player
@@ -25,13 +28,14 @@ namespace Player
             {
                 go.AddComponent<SceneContextLoaderInstaller>();
                 go.AddComponent<AppServicesInstaller>();
+                Accessibility(go);
             };
             SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
             SceneTable.Register("ScLoginAccess", scene =>
             {
                 SceneContext();
                 Camera();
-                Canvas();
+                LanguagePicker(Canvas());
             });
             SceneTable.Register("ScNoomTetris", NoomTetris);
         }
@@ -68,6 +72,43 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>The accessibility plug-in's manager under the ProjectContext, and its installer with the prefab's settings
+        /// (settings bound in the StaticContext by a launcher take their place).</summary>
+        private static void Accessibility(GameObject projectContext)
+        {
+            var managerObject = new GameObject("UAP_AccessibilityManager");
+            managerObject.transform.SetParent(projectContext.transform);
+            var manager = managerObject.AddComponent<UAP_AccessibilityManager>();
+            var installer = projectContext.AddComponent<AccessibilityInstaller>();
+            Set(installer, "manager", manager);
+            Set(installer, "settings", new AccessibilityInstaller.Settings { isReaderEnabled = true, saveEnabledState = true });
+        }
+
+        /// <summary>The app language controller and its locale picker (hidden until needed; a template button copied per locale).</summary>
+        private static void LanguagePicker(Transform canvas)
+        {
+            var menu = Set(new GameObject("LocaleSelectionMenu").AddComponent<LocaleSelectionMenu>(), "invisibleOnStart", true);
+            menu.transform.SetParent(canvas);
+            Button template = Button("Locale", menu.transform);
+            Label("Label", template.transform);
+            Set(menu, "localeButton", template);
+            Set(new GameObject("ApplicationLanguageController").AddComponent<ApplicationLanguageController>(), "menuSelection", menu);
+        }
+
+        private static T Set<T>(T target, string field, object value)
+        {
+            for (Type type = target.GetType(); ; type = type.BaseType)
+            {
+                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (info != null)
+                {
+                    info.SetValue(target, value);
+                    return target;
+                }
+            }
         }
 
         private static void SceneContext()

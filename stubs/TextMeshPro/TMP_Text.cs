@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro (TMPro): text components that keep their text and colour and draw nothing.
+// Stand-in for TextMeshPro (TMPro): text components that keep their text and colour and draw nothing; a blank font asset.
 using UnityEngine.UI;
 
 namespace TMPro
@@ -13,4 +13,6 @@ namespace TMPro
     public class TextMeshPro : TMP_Text { }
 
     public class TextMeshProUGUI : TMP_Text { }
+
+    public class TMP_FontAsset : UnityEngine.Object { }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        public static SystemLanguage systemLanguage => EngineLoop.SystemLanguage;
 
         public static RuntimePlatform platform =>
             OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer :

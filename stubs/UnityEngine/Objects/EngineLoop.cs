@@ -23,6 +23,9 @@ namespace UnityEngine
             set { dataPath = value; PlayerPrefs.Reload(); }
         }
 
+        /// <summary>Application.systemLanguage: the device's language (English unless set).</summary>
+        public static SystemLanguage SystemLanguage = SystemLanguage.English;
+
         public static event Action PreUpdate, PostUpdate, PostLateUpdate;
 
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();   // awoken, by execution order
@@ -85,6 +88,7 @@ namespace UnityEngine
             Random.InitState(0);
             Resources.ClearCache();
             PlayerPrefs.Reload();
+            SystemLanguage = SystemLanguage.English;
         }
 
         /// <summary>OnApplicationPause / OnApplicationFocus (bool) to every behaviour.</summary>

@@ -15,6 +15,7 @@ namespace UnityEngine
             ContractResolver = new UnityFields(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+            Converters = { new AssetReference() },
         };
 
         public static string ToJson(object obj, bool prettyPrint = false) =>
@@ -35,8 +36,12 @@ namespace UnityEngine
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
                 p.Ignored = false;
+                if (IsAsset(p.PropertyType)) p.ShouldSerialize = _ => false;
                 return p;
             }
+
+            static bool IsAsset(Type t) => typeof(Object).IsAssignableFrom(t)
+                || (t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments().Last() : null) is Type e && IsAsset(e);
 
             protected override JsonObjectContract CreateObjectContract(Type type)
             {
@@ -48,6 +53,24 @@ namespace UnityEngine
                 }
                 return c;
             }
+        }
+
+        /// <summary>An asset reference (a field of an engine object type, as in a scene or asset file) is read from its
+        /// Resources path and loaded as the field's type, so one path gives one object; it is not written.</summary>
+        sealed class AssetReference : JsonConverter
+        {
+            public override bool CanConvert(Type type) => typeof(Object).IsAssignableFrom(type);
+
+            public override bool CanWrite => false;
+
+            public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.String) return Resources.Load((string)reader.Value, type);
+                reader.Skip();
+                return null;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new NotSupportedException();
         }
     }
 }

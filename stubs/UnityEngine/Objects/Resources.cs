@@ -32,7 +32,7 @@ namespace UnityEngine
         /// A TextAsset from a data file; a ScriptableObject from its .json; a prefab asked for as a component type, a GameObject,
         /// or art (any other asset type) is blank. The same path and type give the same object.
         /// </summary>
-        static Object Load(string path, Type type)
+        public static Object Load(string path, Type type)
         {
             if (loaded.TryGetValue((path, type), out var cached) && cached != null) return cached;
             string name = Path.GetFileName(path);

@@ -59,7 +59,7 @@ namespace UnityEngine
                     bool take = !forJson && IsBuiltIn(t)
                         || (f.IsPublic || f.IsDefined(typeof(SerializeField)) || reference) && !f.IsInitOnly
                            && (reference || Serializable(f.FieldType));
-                    if (take && !(forJson && typeof(Object).IsAssignableFrom(f.FieldType))) list.Add(f);
+                    if (take) list.Add(f);
                 }
             return cache[(type, forJson)] = list.ToArray();
         }

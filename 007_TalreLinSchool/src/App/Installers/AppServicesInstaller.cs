@@ -1,3 +1,11 @@
+using System.IO;
+using TalreLin.AccountServices.Localization;
+using TalreLin.School.Glocalization;
+using TalreLin.School.Localization;
+using TalreLin.School.Localization.Bridge;
+using UnityEngine;
+using VALROVIA.Glocalization;
+using VALROVIA.Persistence;
 using Zenject;
 
 namespace TalreLin.School.App.Installers
@@ -10,6 +18,20 @@ namespace TalreLin.School.App.Installers
     {
         public override void InstallBindings()
         {
+            // The app's own storage (app.json), apart from the per-profile ones.
+            Container.BindInterfacesTo<FileBaseDataStorage>().FromInstance(new FileBaseDataStorage(
+                new ObjectFileStorer(new JsonSerializor(), Path.Combine(Application.persistentDataPath, "app.json"))));
+
+            // The app's locales and texts, the default locale current until the app language is applied; the thread's
+            // UI culture and the number sounds follow the UI locale.
+            var glocalizationSettings = Resources.Load<GlocalizationSettingsScriptableObject>("Glocalization/GlocalizationSettings");
+            LocalizationManagerInstaller.Install(Container, glocalizationSettings.LocaleSettings);
+            Container.Bind<GlocalizationSettingsManager>().AsSingle();
+            Container.Resolve<GlocalizationSettingsManager>().SetGlocaleSettings(glocalizationSettings);
+            Container.BindInstance(new LegacyLocalizationManager(Container.Resolve<LocalizationManager>()));
+            Container.Bind<ILocaleHandler>().To<ThreadLocaleHandler>().AsSingle();
+            Container.Bind<ILocaleHandler>().To<SoundLocaleHandler>().AsSingle();
+            Container.BindInterfacesAndSelfTo<LocaleHandlerAdderAndRemover>().AsSingle();
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Ralvania.Profiles
+{
+    /// <summary>
+    /// A player profile.
+    /// </summary>
+    public interface IProfile
+    {
+    }
+}
