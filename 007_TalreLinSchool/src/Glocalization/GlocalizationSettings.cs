@@ -111,7 +111,7 @@ namespace TalreLin.School.Glocalization
                 var currentLocaleUI = localeManager.CurrentLocaleUI;
                 
                 // Set the correct locale
-                if (localeSettings.Locales.Contains(currentLocale) && localeManager.CurrentLocale != currentLocale)
+                if (localeSettings.Locales.Contains(currentLocale))
                 {
                     localeManager.SetLocale(currentLocale);
                 }
@@ -128,7 +128,7 @@ namespace TalreLin.School.Glocalization
                 }
                 
                 // Set the correct locale UI
-                if (localeSettings.Locales.Contains(currentLocaleUI) && localeManager.CurrentLocaleUI != currentLocaleUI)
+                if (localeSettings.Locales.Contains(currentLocaleUI))
                 {
                     localeManager.SetLocaleUI(currentLocaleUI);
                 }
