@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.NumberToWords
+{
+    internal class EnglishNumberToWordsConverter : DefaultNumberToWordsConverter
+    {
+        public EnglishNumberToWordsConverter()
+            : base("en")
+        {
+        }
+    }
+}

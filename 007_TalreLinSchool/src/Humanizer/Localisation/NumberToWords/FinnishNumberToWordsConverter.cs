@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.NumberToWords
+{
+    internal class FinnishNumberToWordsConverter : DefaultNumberToWordsConverter
+    {
+        public FinnishNumberToWordsConverter()
+            : base("fi")
+        {
+        }
+    }
+}

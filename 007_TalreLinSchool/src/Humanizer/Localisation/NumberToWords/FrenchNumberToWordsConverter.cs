@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.NumberToWords
+{
+    internal class FrenchNumberToWordsConverter : DefaultNumberToWordsConverter
+    {
+        public FrenchNumberToWordsConverter()
+            : base("fr")
+        {
+        }
+    }
+}

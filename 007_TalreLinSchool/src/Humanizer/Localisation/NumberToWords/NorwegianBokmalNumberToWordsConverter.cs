@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.NumberToWords
+{
+    internal class NorwegianBokmalNumberToWordsConverter : DefaultNumberToWordsConverter
+    {
+        public NorwegianBokmalNumberToWordsConverter()
+            : base("nb-NO")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.NumberToWords
+{
+    internal class SpanishNumberToWordsConverter : DefaultNumberToWordsConverter
+    {
+        public SpanishNumberToWordsConverter()
+            : base("es")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class DutchOrdinalizer : DefaultOrdinalizer
+    {
+        public DutchOrdinalizer()
+            : base("nl")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class EnglishOrdinalizer : DefaultOrdinalizer
+    {
+        public EnglishOrdinalizer()
+            : base("en")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class GermanOrdinalizer : DefaultOrdinalizer
+    {
+        public GermanOrdinalizer()
+            : base("de")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class ItalianOrdinalizer : DefaultOrdinalizer
+    {
+        public ItalianOrdinalizer()
+            : base("it")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class PortugueseOrdinalizer : DefaultOrdinalizer
+    {
+        public PortugueseOrdinalizer()
+            : base("pt")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class RomanianOrdinalizer : DefaultOrdinalizer
+    {
+        public RomanianOrdinalizer()
+            : base("ro")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class RussianOrdinalizer : DefaultOrdinalizer
+    {
+        public RussianOrdinalizer()
+            : base("ru")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class SpanishOrdinalizer : DefaultOrdinalizer
+    {
+        public SpanishOrdinalizer()
+            : base("es")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class TurkishOrdinalizer : DefaultOrdinalizer
+    {
+        public TurkishOrdinalizer()
+            : base("tr")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Humanizer.Localisation.Ordinalizers
+{
+    internal class UkrainianOrdinalizer : DefaultOrdinalizer
+    {
+        public UkrainianOrdinalizer()
+            : base("uk")
+        {
+        }
+    }
+}
