@@ -1,4 +1,7 @@
 using System;
+using System.Reflection;
+using TalreLin.NumericalInput;
+using TalreLin.NumericalInput.Inputs;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
 using TalreLin.School.LoginAccess;
@@ -68,6 +71,41 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>The numeric keypad of an activity scene: digit, erase, OK and cancel buttons and the screen text on a panel
+        /// that drags within the camera's view, hidden until a request, in a canvas of that camera.</summary>
+        public static void NumericalInput(Camera camera)
+        {
+            var canvas = new GameObject("NumericalInputCanvas").AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.worldCamera = camera;
+            canvas.gameObject.AddComponent<GraphicRaycaster>();
+            var input = new GameObject("Keypad").AddComponent<CanvasGroup>().gameObject.AddComponent<UIntNumericalTextInput>();
+            input.transform.SetParent(canvas.transform);
+            Transform panel = new GameObject("Panel").AddComponent<Image>().gameObject.AddComponent<DragControl>().transform;
+            panel.SetParent(input.transform);
+            Serialized(input, "screenText", Label("Screen", panel));
+            Serialized(input, "invisibleOnStart", true);
+            for (int digit = 0; digit <= 9; digit++)
+            {
+                int typed = digit;
+                Button("Button" + digit, panel).onClick.AddListener(() => input.AddDigit(typed));
+            }
+            Button("ButtonErase", panel).onClick.AddListener(input.EraseDigit);
+            Button("ButtonOk", panel).onClick.AddListener(input.Validate);
+            Button("ButtonCancel", panel).onClick.AddListener(input.Cancel);
+        }
+
+        /// <summary>Sets a serialized field as the scene file does, a private one of a base class too.</summary>
+        private static void Serialized(object target, string name, object value)
+        {
+            FieldInfo field = null;
+            for (Type type = target.GetType(); field == null; type = type.BaseType)
+            {
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            }
+            field.SetValue(target, value);
         }
 
         private static void SceneContext()

@@ -1,3 +1,4 @@
+using TalreLin.NumericalInput;
 using Zenject;
 
 namespace TalreLin.School.App.Installers
@@ -10,6 +11,8 @@ namespace TalreLin.School.App.Installers
     {
         public override void InstallBindings()
         {
+            // The activities' numerical inputs (keypads in their scenes) add themselves to it.
+            Container.Bind<NumericalInputMultiplexer>().AsSingle();
         }
     }
 }
