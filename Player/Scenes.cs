@@ -1,4 +1,7 @@
 using System;
+using System.Reflection;
+using TalreLin.NumericalInput;
+using TalreLin.NumericalInput.Inputs;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.Accessibility;
 using TalreLin.School.App.Installers;
@@ -101,14 +104,38 @@ namespace Player
         {
             for (Type type = target.GetType(); ; type = type.BaseType)
             {
-                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public
+                    | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
                 if (info != null)
                 {
                     info.SetValue(target, value);
                     return target;
                 }
             }
+        }
+
+        /// <summary>The numeric keypad of an activity scene: digit, erase, OK and cancel buttons and the screen text on a panel
+        /// that drags within the camera's view, hidden until a request, in a canvas of that camera.</summary>
+        public static void NumericalInput(Camera camera)
+        {
+            var canvas = new GameObject("NumericalInputCanvas").AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.worldCamera = camera;
+            canvas.gameObject.AddComponent<GraphicRaycaster>();
+            var input = new GameObject("Keypad").AddComponent<CanvasGroup>().gameObject.AddComponent<UIntNumericalTextInput>();
+            input.transform.SetParent(canvas.transform);
+            Transform panel = new GameObject("Panel").AddComponent<Image>().gameObject.AddComponent<DragControl>().transform;
+            panel.SetParent(input.transform);
+            Set(input, "screenText", Label("Screen", panel));
+            Set(input, "invisibleOnStart", true);
+            for (int digit = 0; digit <= 9; digit++)
+            {
+                int typed = digit;
+                Button("Button" + digit, panel).onClick.AddListener(() => input.AddDigit(typed));
+            }
+            Button("ButtonErase", panel).onClick.AddListener(input.EraseDigit);
+            Button("ButtonOk", panel).onClick.AddListener(input.Validate);
+            Button("ButtonCancel", panel).onClick.AddListener(input.Cancel);
         }
 
         private static void SceneContext()

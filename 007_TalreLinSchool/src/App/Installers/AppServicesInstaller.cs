@@ -1,5 +1,6 @@
 using System.IO;
 using TalreLin.AccountServices.Localization;
+using TalreLin.NumericalInput;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Localization;
 using TalreLin.School.Localization.Bridge;
@@ -32,6 +33,9 @@ namespace TalreLin.School.App.Installers
             Container.Bind<ILocaleHandler>().To<ThreadLocaleHandler>().AsSingle();
             Container.Bind<ILocaleHandler>().To<SoundLocaleHandler>().AsSingle();
             Container.BindInterfacesAndSelfTo<LocaleHandlerAdderAndRemover>().AsSingle();
+
+            // The activities' numerical inputs (keypads in their scenes) add themselves to it.
+            Container.Bind<NumericalInputMultiplexer>().AsSingle();
         }
     }
 }
