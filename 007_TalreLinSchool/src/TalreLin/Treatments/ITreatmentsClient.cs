@@ -12,6 +12,6 @@ namespace TalreLin.Treatments
             DateTime start, DateTime? end);
 
         IObservable<string> SearchTreatmentsRequest(string name, string source, string medium, string accountID,
-            DateTime? start, DateTime? end);
+            DateTime? start = default, DateTime? end = default);
     }
 }
