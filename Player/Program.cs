@@ -22,6 +22,8 @@ namespace Player
                     default: Console.Error.WriteLine("usage: Player [--scene NAME] [--script FILE] [--data DIR]"); return 2;
                 }
             }
+            using var treatments = new TreatmentsService.TreatmentsServer(TreatmentsService.TreatmentsServer.FreePort());
+            Scenes.TreatmentsRootUrl = treatments.RootUrl;
             var player = new Session(data);
             player.Start(scene);
             TextReader input = script != null ? new StreamReader(script) : Console.In;

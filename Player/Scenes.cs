@@ -1,7 +1,10 @@
 using System;
+using System.Reflection;
+using TalreLin.MemoryInfoTool;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
 using TalreLin.School.LoginAccess;
+using TalreLin.Treatments;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,12 +22,17 @@ namespace Player
     {
         public const string Boot = "Boot";
 
+        /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
+        public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
+
         public static void Register()
         {
             ProjectContext.PrefabBuilder = go =>
             {
                 go.AddComponent<SceneContextLoaderInstaller>();
                 go.AddComponent<AppServicesInstaller>();
+                go.AddComponent<MemoryMonitorMonoInstaller>();
+                SetField(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
             };
             SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
             SceneTable.Register("ScLoginAccess", scene =>
@@ -68,6 +76,12 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>Sets a serialized field of a component as its prefab or scene file would.</summary>
+        private static void SetField(Component component, string field, object value)
+        {
+            component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
         }
 
         private static void SceneContext()

@@ -1,3 +1,4 @@
+using TalreLin.School.Diagnostics;
 using Zenject;
 
 namespace TalreLin.School.App.Installers
@@ -10,6 +11,7 @@ namespace TalreLin.School.App.Installers
     {
         public override void InstallBindings()
         {
+            Container.BindInterfacesTo<SceneLoadingLogger>().AsSingle();
         }
     }
 }
