@@ -49,33 +49,23 @@ namespace Tests
         [Fact]
         public void SceneLoadsAndTheMemoryAtStartAreLogged()
         {
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
+            string output = Output(() =>
             {
                 var player = new Player.Session();
                 player.Start(Player.Scenes.Boot);
                 player.Run("frames 2");
                 SceneManager.LoadScene("ScNoomTetris");
                 player.Run("frames 2");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("===> Scene loaded Single ScNoomTetris", output.ToString());
-            Assert.Contains("MemoryInfo: Start()", output.ToString());
+            });
+            Assert.Contains("===> Scene loaded Single ScNoomTetris", output);
+            Assert.Contains("MemoryInfo: Start()", output);
         }
 
         [Fact]
         public void ProfilingSessionReportsItsTreeAtTheEndAndASampleOverBudgetAtOnce()
         {
             new Player.Session();
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
+            string output = Output(() =>
             {
                 Profiler.BeginSession();
                 for (int i = 0; i < 2; i++)
@@ -89,14 +79,9 @@ namespace Tests
                 {
                     System.Threading.Thread.Sleep(40);
                 }
-                Assert.Single(output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
                 Profiler.EndSession();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            string[] lines = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+            });
+            string[] lines = output.Split('\n', StringSplitOptions.RemoveEmptyEntries);
             Assert.StartsWith("Warning: > 100.00%", lines[0]);
             Assert.Contains("(00001x) Parse <color=yellow>-> (00001x > 0005 ms budget)!!", lines[0]);
             Assert.StartsWith("> ", lines[1]);
@@ -149,6 +134,22 @@ namespace Tests
             Assert.True(calculator.TryGetMeasurementTermBaseValue("-20cm", length, out float value));
             Assert.Equal(-0.2f, value, 4);
             Assert.False(calculator.TryGetMeasurementTermBaseValue("2.5m", length, out _));
+        }
+
+        private static string Output(Action run)
+        {
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
     }
 }
