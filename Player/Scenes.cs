@@ -1,12 +1,14 @@
 using System;
 using System.Reflection;
+using TalreLin.Accessibility;
+using TalreLin.MemoryInfoTool;
 using TalreLin.NumericalInput;
 using TalreLin.NumericalInput.Inputs;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
-using TalreLin.Accessibility;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Glocalization;
 using TalreLin.School.LoginAccess;
+using TalreLin.Treatments;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -25,6 +27,9 @@ namespace Player
     {
         public const string Boot = "Boot";
 
+        /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
+        public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
+
         public static void Register()
         {
             ProjectContext.PrefabBuilder = go =>
@@ -32,6 +37,8 @@ namespace Player
                 go.AddComponent<SceneContextLoaderInstaller>();
                 go.AddComponent<AppServicesInstaller>();
                 Accessibility(go);
+                go.AddComponent<MemoryMonitorMonoInstaller>();
+                Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
             };
             SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
             SceneTable.Register("ScLoginAccess", scene =>

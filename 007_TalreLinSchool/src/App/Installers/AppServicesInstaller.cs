@@ -1,6 +1,7 @@
 using System.IO;
 using TalreLin.AccountServices.Localization;
 using TalreLin.NumericalInput;
+using TalreLin.School.Diagnostics;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Localization;
 using TalreLin.School.Localization.Bridge;
@@ -36,6 +37,9 @@ namespace TalreLin.School.App.Installers
 
             // The activities' numerical inputs (keypads in their scenes) add themselves to it.
             Container.Bind<NumericalInputMultiplexer>().AsSingle();
+
+            // Each scene load is logged.
+            Container.BindInterfacesTo<SceneLoadingLogger>().AsSingle();
         }
     }
 }
