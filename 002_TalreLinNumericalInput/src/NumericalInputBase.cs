@@ -1,6 +1,5 @@
 using System;
 using Cysharp.Threading.Tasks;
-using DG.Tweening;
 using TalreLin.NumericalInput.InputType;
 using TalreLin.NumericalInput.Interfaces;
 using UnityEngine;
@@ -20,7 +19,6 @@ namespace TalreLin.NumericalInput
         [Inject] private NumericalInputMultiplexer multiplexer;
 
         private Action<bool> answer;
-        private T correct;
 
         public NumericalInputType Type => type;
 
@@ -46,7 +44,6 @@ namespace TalreLin.NumericalInput
                 answer = null;
                 reply = (canceled, Value);
             };
-            this.correct = correct;
             SetVisible(true);
             await UniTask.WaitUntil(() => reply.HasValue);
             return reply.Value;
@@ -66,19 +63,11 @@ namespace TalreLin.NumericalInput
         }
 
         /// <summary>
-        /// OK: answers the pending request; a value other than the correct one shakes the input, which stays shown.
+        /// OK: answers the pending request; the input stays shown.
         /// </summary>
         public void Validate()
         {
-            if (answer == null)
-            {
-                return;
-            }
-            if (Value.CompareTo(correct) != 0)
-            {
-                transform.DOShakePosition(0.25f, 15f, 30);
-            }
-            answer(false);
+            answer?.Invoke(false);
         }
 
         public void Cancel()
