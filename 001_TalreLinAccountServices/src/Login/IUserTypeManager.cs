@@ -1,0 +1,7 @@
+namespace TalreLin.AccountServices.Login
+{
+    public interface IUserTypeManager
+    {
+        UserType UserType { get; }
+    }
+}
