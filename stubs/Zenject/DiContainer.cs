@@ -248,6 +248,9 @@ namespace Zenject
             return instance;
         }
 
+        public T Instantiate<T>(IEnumerable<object> extraArgs) =>
+            (T)Instantiate(typeof(T), extraArgs.Select(a => new TypeValuePair(a.GetType(), a)).ToList());
+
         /// <summary>Makes an installer with the given arguments and runs its InstallBindings.</summary>
         internal void Install(Type installerType, params TypeValuePair[] args) =>
             ((InstallerBase)Instantiate(installerType, args.ToList())).InstallBindings();
