@@ -1,3 +1,5 @@
+// Stand-in for the sign-in backend server (a server, not rebuilt): the backend that the code's own stub switch
+// (BackendScriptableInstaller.Settings.useStubs) binds.
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using TalreLin.AccountServices.Login;
