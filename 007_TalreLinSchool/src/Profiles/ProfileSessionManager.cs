@@ -80,6 +80,7 @@ namespace TalreLin.School.Profiles
                     // are already present, so no transition is shown.
                     if (profileContextLoaded && profileChildLoaded)
                     {
+                        profileContext = sceneContextLoader.Registry.GetContainerForScene(SceneManager.GetSceneByName("ProfileContext")).Resolve<ISceneContextLoader>();
                         return PlaySession;
                     }
 

@@ -224,6 +224,7 @@ namespace TalreLin.School.Products.Menu
 				cleanSave = freshLaunch.isOn
 			});
 			
+			StaticContext.Container.BindInstance(product);
 			StaticContext.Container.BindInstance(demoSettings);
 			StaticContext.Container.BindInstance(AccountServicesModeInstaller);
 			StaticContext.Container.BindInstance(androidBrowserSettings);

@@ -30,7 +30,7 @@ namespace TalreLin.School.Profiles.Sessions {
                 await transitionerManager.Transition( async (token) =>{
                     PlaySession = new ProfilePlaySession(Profile);
                     await settings.start.Execute();
-                }, settingsTransitionEnabled: settings.transitionEnabled, transitionEnabled: settings.transitionEnabled);
+                }, intro: settings.transitionEnabled, outro: settings.transitionEnabled);
 
                 
 
@@ -52,7 +52,7 @@ namespace TalreLin.School.Profiles.Sessions {
                 await transitionerManager.Transition(async (token) => {
                     PlaySession = new ProfilePlaySession(Profile);
                     await settings.reload.Execute();
-                }, settingsTransitionEnabled: settings.transitionEnabled, transitionEnabled: settings.transitionEnabled);
+                }, intro: settings.transitionEnabled, outro: settings.transitionEnabled);
                 return PlaySession;
             } catch (Exception e) {
                 Debug.LogException(e);
@@ -76,7 +76,7 @@ namespace TalreLin.School.Profiles.Sessions {
 
                 await transitionerManager.Transition(async (token) => {
                     await settings.quit.Execute();
-                }, settingsTransitionEnabled: settings.transitionEnabled, transitionEnabled: settings.transitionEnabled);
+                }, intro: settings.transitionEnabled, outro: settings.transitionEnabled);
 
                 return result;
 
