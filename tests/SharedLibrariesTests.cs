@@ -16,6 +16,7 @@ using UnityEngine.SceneManagement;
 using valrovia.ViewSystem;
 using VALROVIA.Core.Math;
 using VALROVIA.Entities;
+using TalreLin.AccountServices.Utilities;
 using VALROVIA.Persistence;
 using Xunit;
 using Zenject;

@@ -1,4 +1,5 @@
 using System;
+using TalreLin.AccountServices.Utilities;
 using VALROVIA.Persistence;
 
 namespace TalreLin.AccountServices.TeacherAccess

@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using TalreLin.AccountServices.Backend;
 using TalreLin.AccountServices.Login;
 using VALROVIA.Backend.UserBackend;
+using TalreLin.AccountServices.Utilities;
 using VALROVIA.Persistence;
 
 namespace VALROVIA.LoginAccess

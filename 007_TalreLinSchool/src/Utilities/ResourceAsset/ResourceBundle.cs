@@ -42,7 +42,7 @@ namespace TalreLin.School.Utilities.ResourceAsset
             return addressMap.ContainsKey(identifier);
         }
 
-        public virtual Object Load(string identifier)
+        public virtual UnityEngine.Object Load(string identifier)
         {
             // Both failure cases throw instead of returning null, so callers never need a null
             // check.
@@ -52,7 +52,7 @@ namespace TalreLin.School.Utilities.ResourceAsset
             }
 
             var path = GetPath(identifier);
-            Object asset = Resources.Load(path);
+            UnityEngine.Object asset = Resources.Load(path);
 
             if (!asset)
             {
@@ -62,7 +62,7 @@ namespace TalreLin.School.Utilities.ResourceAsset
             return asset;
         }
 
-        public virtual T Load<T>(string identifier) where T : Object
+        public virtual T Load<T>(string identifier) where T : UnityEngine.Object
         {
             if (!addressMap.ContainsKey(identifier))
             {

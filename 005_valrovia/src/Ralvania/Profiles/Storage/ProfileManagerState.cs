@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Ralvania.Profiles
+namespace Ralvania.Profiles.Storage
 {
     /// <summary>
     /// What the profile manager keeps in the app storage: the profiles and the Id of the current one.

@@ -1,7 +1,8 @@
 using System;
 using UnityEngine;
+using VALROVIA.Persistence;
 
-namespace VALROVIA.Persistence
+namespace TalreLin.AccountServices.Utilities
 {
     public static class DataStorageExtensions
     {

@@ -1,0 +1,27 @@
+namespace TalreLin.School.Core.Curriculum
+{
+    public static class IActivityInfoExtensions
+    {
+        /// <summary>
+        /// Position of the activity in its session.
+        /// </summary>
+        public static int GetIndex(this IActivityInfo activity)
+        {
+            return activity.Session.Activities.IndexOf(activity);
+        }
+
+        /// <summary>
+        /// The key of the activity's stars, progression and stored config: its name and
+        /// configuration, which are also what makes two activities equal.
+        /// </summary>
+        public static string FullyQualifiedName(this IActivityInfo activity)
+        {
+            return activity.Name + "/" + activity.ConfigurationName;
+        }
+
+        public static string FullyQualifiedNameWithTracking(this IActivityInfo activity)
+        {
+            return activity.FullyQualifiedName() + (activity.TrackingDisabled ? "#untracked" : "");
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// The namespace the progression status manager imports. It uses none of its members, so the namespace stays empty.
+namespace TalreLin.School.Core.Music
+{
+}
