@@ -1,0 +1,10 @@
+namespace TalreLin.School.Core.Valuables.Scripts
+{
+    /// <summary>
+    /// The product's bank of valuable prefabs, bound once per product. Its look-ups (GetVlb,
+    /// GetElement) return ValuableBase prefabs, which come with the valuables' area.
+    /// </summary>
+    public class ValueableBk
+    {
+    }
+}
