@@ -18,6 +18,9 @@ namespace Cysharp.Threading.Tasks
 
         public Awaiter GetAwaiter() => new Awaiter(promise);
 
+        // An instance member, as in UniTask: callers need no using of the namespace.
+        public UniTask<bool> SuppressCancellationThrow() => UniTaskExtensions.SuppressCancellationThrow(this);
+
         public readonly struct Awaiter : ICriticalNotifyCompletion
         {
             readonly UniTaskPromise promise;
@@ -52,6 +55,8 @@ namespace Cysharp.Threading.Tasks
         }
 
         public Awaiter GetAwaiter() => new Awaiter(promise);
+
+        public UniTask<(bool IsCanceled, T Result)> SuppressCancellationThrow() => UniTaskExtensions.SuppressCancellationThrow(this);
 
         public readonly struct Awaiter : ICriticalNotifyCompletion
         {
