@@ -1,6 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using TalreLin.Accessibility;
+using TalreLin.AccountServices.ExplorationMode;
+using TalreLin.AccountServices.Installers;
+using TalreLin.AccountServices.Login.Views;
+using TalreLin.AccountServices.MainMenu;
+using TalreLin.AccountServices.Profiles;
+using TalreLin.AccountServices.Profiles.Synchronization.Triggers;
 using TalreLin.MemoryInfoTool;
 using TalreLin.NumericalInput;
 using TalreLin.NumericalInput.Inputs;
@@ -8,6 +15,11 @@ using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Glocalization;
 using TalreLin.School.LoginAccess;
+using TalreLin.School.LoginAccess.TalreLin.AccountServices.Installers;
+using TalreLin.School.Products;
+using TalreLin.School.Products.Menu;
+using TalreLin.School.Profiles;
+using TalreLin.TextToSpeech;
 using TalreLin.Treatments;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
@@ -30,22 +42,49 @@ namespace Player
         /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
         public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
 
+        /// <summary>The account services of the sign-in mode the app runs (the ProjectContext's scriptable installer).</summary>
+        public static AccountServicesScriptableInstaller AccountServices;
+
         public static void Register()
         {
+            AccountServices = TeacherStudentAccountServices();
             ProjectContext.PrefabBuilder = go =>
             {
+                go.GetComponent<ProjectContext>().ScriptableObjectInstallers = new List<ScriptableObjectInstaller> { AccountServices };
                 go.AddComponent<SceneContextLoaderInstaller>();
                 go.AddComponent<AppServicesInstaller>();
                 Accessibility(go);
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
             };
-            SceneTable.Register(Boot, scene => new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>());
+            SceneTable.Register(Boot, scene =>
+            {
+                SceneContext();
+                new GameObject("LoginAccessSceneLoader").AddComponent<LoginAccessSceneLoader>();
+            });
             SceneTable.Register("ScLoginAccess", scene =>
             {
                 SceneContext();
                 Camera();
-                LanguagePicker(Canvas());
+                Transform canvas = Canvas();
+                LanguagePicker(canvas);
+                SignIn(canvas);
+                Set(ProductViewer(canvas, true), "initializeOnStart", true);
+            });
+            SceneTable.Register("MainMenu", MainMenu);
+            SceneTable.Register("ProfileContext", scene =>
+            {
+                var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+                context.ContractNames = new List<string> { "Profile" };
+                context.gameObject.AddComponent<ProductContextMonoInstaller>();
+                context.gameObject.AddComponent<ProfileContextMonoInstaller>();
+                context.gameObject.AddComponent<TextToSpeechInstaller>();
+            });
+            SceneTable.Register("ScHubProgression", scene =>
+            {
+                new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+                Camera();
+                Canvas();
             });
             SceneTable.Register("ScNoomTetris", NoomTetris);
         }
@@ -82,6 +121,77 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>Sign-in of teachers and students by name (the backend's stub switch on), the product chosen after it, then
+        /// the play sessions of the profiles, with their state managers.</summary>
+        private static AccountServicesScriptableInstaller TeacherStudentAccountServices()
+        {
+            var backend = Set(ScriptableObject.CreateInstance<BackendScriptableInstaller>(), "settings",
+                new BackendScriptableInstaller.Settings { useStubs = true });
+            var exploration = Set(ScriptableObject.CreateInstance<ExplorationModeScriptableInstaller>(), "settings",
+                new ExplorationModeScriptableInstaller.Settings { enabled = false, stub = true });
+            var profiles = Set(ScriptableObject.CreateInstance<ProfileOnlineManagerInstaller>(), "syncStorageOnResume", new ProfileSyncStorageOnResume.Settings());
+            Set(profiles, "synchronizeOnResume", new SynchronizeOnResumeTrigger.Settings());
+            var loginAccessMode = ScriptableObject.CreateInstance<SchoolLoginAccessTeacherStudentFlowControllerInstaller>();
+            loginAccessMode.name = "TeacherStudentLoginInstaller";
+            var accountServices = ScriptableObject.CreateInstance<AccountServicesScriptableInstaller>();
+            accountServices.name = "AccountServicesInstaller";
+            Set(accountServices, "loginAccessMode", loginAccessMode);
+            Set(accountServices, "startScene", "ScLoginAccess");
+            return Set(accountServices, "installers", new List<ScriptableObjectInstaller>
+            {
+                backend, exploration, profiles, ScriptableObject.CreateInstance<UserOnlinePlaySessionManagerInstaller>(),
+                ScriptableObject.CreateInstance<ProfileStateManagerInstaller>()
+            });
+        }
+
+        /// <summary>The sign-in form: the user's name, the teacher toggle (off: a student), the sign-in button and the error text.</summary>
+        private static void SignIn(Transform canvas)
+        {
+            var login = new GameObject("Login").AddComponent<LoginView>();
+            login.transform.SetParent(canvas);
+            Set(login, "nameField", Field("NameField", login.transform));
+            var teacher = new GameObject("TeacherToggle").AddComponent<Image>().gameObject.AddComponent<Toggle>();
+            teacher.transform.SetParent(login.transform);
+            teacher.isOn = false;
+            Set(login, "teacherToggle", teacher);
+            Set(login, "signInButton", Button("ButtonSignIn", login.transform));
+            Set(login, "errorText", Label("ErrorText", login.transform));
+        }
+
+        /// <summary>The product choice: a title and a button per product of the bundle (copies of the button prefab).</summary>
+        private static ProductViewer ProductViewer(Transform canvas, bool invisibleOnStart)
+        {
+            var viewer = new GameObject("ProductViewer").AddComponent<CanvasGroup>().gameObject.AddComponent<ProductViewer>();
+            viewer.transform.SetParent(canvas);
+            Set(viewer, "invisibleOnStart", invisibleOnStart);
+            Set(viewer, "title", Label("Title", viewer.transform));
+            var buttons = new GameObject("Buttons");
+            buttons.transform.SetParent(viewer.transform);
+            Set(viewer, "buttonContainer", buttons.transform);
+            return Set(viewer, "buttonPrefab", Resources.Load<ProductChoiceButton>("ProductChoiceButton"));
+        }
+
+        /// <summary>The profile picker: a button per profile (copies of the template), a name field and the add button.</summary>
+        private static void MainMenu(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var menu = new GameObject("MainMenu").AddComponent<MainMenuController>();
+            menu.transform.SetParent(Canvas());
+            Button template = Button("Profile", menu.transform);
+            Label("Name", template.transform);
+            Set(menu, "profileButtonTemplate", template);
+            Set(menu, "newProfileName", Field("NewProfileName", menu.transform));
+            Set(menu, "addProfileButton", Button("ButtonAdd", menu.transform));
+        }
+
+        private static InputField Field(string name, Transform parent)
+        {
+            var field = new GameObject(name).AddComponent<Image>().gameObject.AddComponent<InputField>();
+            field.transform.SetParent(parent);
+            return field;
         }
 
         /// <summary>The accessibility plug-in's manager under the ProjectContext, and its installer with the prefab's settings

@@ -29,7 +29,8 @@ namespace UnityEngine
         public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>
-        /// A TextAsset from a data file; a ScriptableObject from its .json; a prefab asked for as a component type, a GameObject,
+        /// A TextAsset from a data file; a ScriptableObject from its .json; a prefab asked for as a component type (an abstract one: the type
+        /// of the asset's name), a GameObject,
         /// or art (any other asset type) is blank. The same path and type give the same object.
         /// </summary>
         public static Object Load(string path, Type type)
@@ -57,7 +58,10 @@ namespace UnityEngine
             }
             else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                if (!type.IsAbstract) asset = Prefab(name, type);
+                // A prefab asked for as an abstract component type carries the concrete type it is named after.
+                Type carried = type.IsAbstract ? AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                    .FirstOrDefault(t => t.Name == name && !t.IsAbstract && type.IsAssignableFrom(t)) : type;
+                if (carried != null) asset = Prefab(name, carried);
             }
             else if (!type.IsAbstract) asset = Serializer.BlankAsset(type, name, 0);
             if (asset != null) loaded[(path, type)] = asset;

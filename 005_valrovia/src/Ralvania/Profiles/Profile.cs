@@ -14,6 +14,18 @@ namespace Ralvania.Profiles
         [SerializeField] private string nickname;
         [SerializeReference] private List<IProfileMetadata> metadata = new List<IProfileMetadata>();
 
+        public Profile()
+        {
+        }
+
+        /// <summary>
+        /// A profile known by its Id already (its save found again).
+        /// </summary>
+        public Profile(string id)
+        {
+            this.id = id;
+        }
+
         public string Id => id;
 
         public string Nickname

@@ -6,7 +6,7 @@ namespace TalreLin.School.Core.Progression {
         public override void InstallBindings() {
             // One shared instance per container, so every consumer reads and writes the same
             // status.
-            Container.Bind<ProgressionStatusManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<ProgressionStatusManager>().AsSingle();
         }
     }
 }

@@ -1,0 +1,39 @@
+using Ralvania.Profiles;
+using Ralvania.Profiles.Session;
+using TalreLin.School.App.Installers;
+using TalreLin.School.Commands;
+using TalreLin.School.Core.Progression;
+using TalreLin.School.Profiles.Sessions;
+using TalreLin.School.Stickers;
+using TalreLin.School.Stickers.Packs;
+using Zenject;
+
+namespace TalreLin.School.Profiles
+{
+    /// <summary>
+    /// Binds the services of the profile being played (the current one of the profile manager) in the profile's
+    /// context: the profile and its session for the current product, its own save storage, its status, progression
+    /// and stickers (with the product's settings), and the command that resets them.
+    /// </summary>
+    public class ProfileContextMonoInstaller : MonoInstaller
+    {
+        [Inject] private IProfileManager profileManager;
+        [Inject] private IProductProfileSessionManager profileSessionManager;
+
+        public override void InstallBindings()
+        {
+            var profile = profileManager.Current;
+            Container.Bind<IProfile>().FromInstance(profile);
+            Container.Bind<IProfileSession>().FromInstance(profileSessionManager.GetOrCreate(profile));
+
+            ProfileDataStorageInstaller.Install(Container);
+
+            Container.BindInterfacesAndSelfTo<StatusManager>().AsSingle();
+            ProgressionStatusManagerInstaller.Install(Container);
+            Container.BindInterfacesAndSelfTo<StickerManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<StickerPackManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<StickerInstanceManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
+        }
+    }
+}
