@@ -20,6 +20,7 @@ using TalreLin.School.Products;
 using TalreLin.School.Products.Menu;
 using TalreLin.School.Profiles;
 using TalreLin.TextToSpeech;
+using TalreLin.Transitions;
 using TalreLin.Treatments;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
@@ -38,6 +39,9 @@ namespace Player
     public static class Scenes
     {
         public const string Boot = "Boot";
+
+        /// <summary>The dev launcher: the product, the sign-in mode and the launch options, then the sign-in mode's start scene.</summary>
+        public const string ProductMenu = "ScProductMenu";
 
         /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
         public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
@@ -72,6 +76,7 @@ namespace Player
                 Set(ProductViewer(canvas, true), "initializeOnStart", true);
             });
             SceneTable.Register("MainMenu", MainMenu);
+            SceneTable.Register(ProductMenu, ProductMenuScene);
             SceneTable.Register("ProfileContext", scene =>
             {
                 var context = new GameObject("SceneContext").AddComponent<SceneContext>();
@@ -152,10 +157,7 @@ namespace Player
             var login = new GameObject("Login").AddComponent<LoginView>();
             login.transform.SetParent(canvas);
             Set(login, "nameField", Field("NameField", login.transform));
-            var teacher = new GameObject("TeacherToggle").AddComponent<Image>().gameObject.AddComponent<Toggle>();
-            teacher.transform.SetParent(login.transform);
-            teacher.isOn = false;
-            Set(login, "teacherToggle", teacher);
+            Set(login, "teacherToggle", Toggle("TeacherToggle", login.transform, false));
             Set(login, "signInButton", Button("ButtonSignIn", login.transform));
             Set(login, "errorText", Label("ErrorText", login.transform));
         }
@@ -171,6 +173,31 @@ namespace Player
             buttons.transform.SetParent(viewer.transform);
             Set(viewer, "buttonContainer", buttons.transform);
             return Set(viewer, "buttonPrefab", Resources.Load<ProductChoiceButton>("ProductChoiceButton"));
+        }
+
+        /// <summary>The launcher's menu: the launch button (then the product choice), the sign-in modes (the app's one), the
+        /// stub backend and stub exploration toggles on, and the launch's cover.</summary>
+        private static void ProductMenuScene(Scene scene)
+        {
+            Camera();
+            Transform canvas = Canvas();
+            var menu = new GameObject("ProductMenu").AddComponent<ProductMenuController>();
+            menu.transform.SetParent(canvas);
+            Set(menu, "productBundle", Resources.Load<ProductBundle>("ProductBundle"));
+            Set(menu, "productViewer", ProductViewer(canvas, true));
+            Set(menu, "launchButton", Button("ButtonLaunch", menu.transform));
+            Set(menu, "accountServices", new List<AccountServicesScriptableInstaller> { AccountServices });
+            Set(menu, "stubBackendToggle", Toggle("StubBackendToggle", menu.transform, true));
+            Set(menu, "useStubExplorationModeToggle", Toggle("StubExplorationToggle", menu.transform, true));
+            Set(menu, "transitioner", Resources.Load<ScriptableSceneTransitioner>("Transitions/ScriptableSceneTransitioner"));
+        }
+
+        private static Toggle Toggle(string name, Transform parent, bool isOn)
+        {
+            var toggle = new GameObject(name).AddComponent<Image>().gameObject.AddComponent<Toggle>();
+            toggle.transform.SetParent(parent);
+            toggle.isOn = isOn;
+            return toggle;
         }
 
         /// <summary>The profile picker: a button per profile (copies of the template), a name field and the add button.</summary>
