@@ -1,9 +1,21 @@
 using System;
 using System.IO;
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Ralvania.Profiles;
+using Ralvania.Profiles.Session;
+using TalreLin.AccountServices.Commands;
+using TalreLin.AccountServices.Installers;
 using TalreLin.School.App.Installers;
+using TalreLin.School.Core.Progression;
+using TalreLin.School.Products;
+using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using VALROVIA.LoginAccess;
 using VALROVIA.Persistence;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -33,6 +45,159 @@ namespace Tests
                 after.Get<DataPersistenceCleaner.VersionState>(DataPersistenceCleaner.storageKey).Major);
             Assert.False(Directory.Exists(Path.Combine(folder, "data")));
             Directory.Delete(folder, true);
+        }
+    
+        private static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
+
+        private static DiContainer Project => ProjectContext.Instance.Container;
+
+        private static DiContainer Hub => Project.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName("ScHubProgression"));
+
+        /// <summary>The Player's sign-in script: a student types a name, chooses the product and reaches the hub.</summary>
+        private static Player.Session SignIn(string folder)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
+            {
+                player.Run(line);
+            }
+            return player;
+        }
+
+        /// <summary>Runs the Player's frames until the task ends.</summary>
+        private static void Run(Player.Session player, UniTask task)
+        {
+            var awaiter = task.GetAwaiter();
+            for (int frame = 0; frame < 300 && !awaiter.IsCompleted; frame++) player.Run("frames 1");
+            awaiter.GetResult();
+        }
+
+        private static void Run<T>(Player.Session player, UniTask<T> task) => Run(player, Done(task));
+
+        private static async UniTask Done<T>(UniTask<T> task) => await task;
+
+        [Fact]
+        public void AStudentSignsInChoosesTheProductAndReachesTheHubAndTheNextLaunchGoesStraightThere()
+        {
+            string folder = TempFolder();
+            var player = SignIn(folder);
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.False(Loaded("ScLoginAccess"));
+            Assert.Equal("Ada", ((Profile)Project.Resolve<IProfileManager>().Current).Nickname);
+            Assert.Equal("Year3", Hub.Resolve<IProductInfo>().Name);
+            player.Quit();
+
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.Equal("Year3", Project.Resolve<IProductManager>().Current.Name);
+            Assert.Single(Project.Resolve<IProfileManager>());
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void SigningOutForgetsTheProductSoTheNextSignInAsksForOne()
+        {
+            string folder = TempFolder();
+            var player = SignIn(folder);
+            Project.Resolve<ILoginAccessController>().ForceLogout();
+            Assert.Null(Project.Resolve<IProductManager>().Current);
+            player.Quit();
+
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("frames 2");
+            player.Run("click Canvas/Login/NameField");
+            player.Run("type Ada");
+            player.Run("click Canvas/Login/ButtonSignIn");
+            player.Run("frames 2");
+            Assert.True(Player.Session.Find("Canvas/ProductViewer").GetComponent<CanvasGroup>().interactable);
+            Assert.False(Loaded("ScHubProgression"));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheProfileSavesGoToItsOwnFileInTheProductsFolder()
+        {
+            string folder = TempFolder();
+            var player = SignIn(folder);
+            var profile = Hub.Resolve<IProfile>();
+            var status = Hub.Resolve<StatusManager>();
+            status.Status.version = 7;
+            status.SaveStatus();
+            var storages = Hub.Resolve<TalreLin.AccountServices.Storage.DataStorageManager>();
+            storages.SetDirty(profile.Id, true);
+            storages.PersistChanges();
+
+            string file = Path.Combine(folder, "Year3", profile.Id + ".json");
+            Assert.Contains("\"Status\"", File.ReadAllText(file));
+            Run(player, Hub.Resolve<IProfileSession>().Reload());
+            Assert.Equal(7, Hub.Resolve<StatusManager>().Status.version);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheProfileSessionReloadsTheHubAndQuitsToTheSignIn()
+        {
+            string folder = TempFolder();
+            var player = SignIn(folder);
+            var session = Hub.Resolve<IProfileSession>();
+            var hub = Hub;
+
+            Run(player, session.Reload());
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.NotSame(hub, Hub);
+            Assert.True(session.PlaySession.IsPlaying);
+
+            Run(player, session.Quit());
+            Assert.True(Loaded("ScLoginAccess"));
+            Assert.False(Loaded("ProfileContext"));
+            Assert.Null(session.PlaySession);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ResettingTheProgressionStampsANewStatusVersionAndReloadsTheHub()
+        {
+            string folder = TempFolder();
+            var player = SignIn(folder);
+            var status = Hub.Resolve<StatusManager>();
+            status.Status.version = 3;
+            var hub = Hub;
+
+            Run(player, Hub.Resolve<IResetProgressionCommand>().Execute());
+            Assert.NotSame(hub, Hub);
+            Assert.Equal(4, Hub.Resolve<StatusManager>().Status.version);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheLauncherBindsItsChoicesAndOpensTheSignInModesStartScene()
+        {
+            var player = new Player.Session();
+            player.Start(Player.Scenes.ProductMenu);
+            player.Run("frames 2");
+            player.Run("click Canvas/ProductMenu/ButtonLaunch");
+            player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
+            player.Run("wait 2");
+
+            Assert.True(Loaded("ScLoginAccess"));
+            Assert.Equal("Year3", StaticContext.Container.Resolve<Product>().Name);
+            Assert.True(StaticContext.Container.Resolve<BackendScriptableInstaller.Settings>().useStubs);
+            Assert.Same(Player.Scenes.AccountServices, StaticContext.Container.Resolve<AccountServicesScriptableInstaller>());
+
+            // Back in the launcher, the launch's choices are dropped.
+            SceneManager.LoadScene(Player.Scenes.ProductMenu);
+            player.Run("frames 2");
+            Assert.False(StaticContext.Container.HasBinding<Product>());
+            player.Quit();
         }
     }
 }
