@@ -197,6 +197,7 @@ namespace Tests
             SceneManager.LoadScene(Player.Scenes.ProductMenu);
             player.Run("frames 2");
             Assert.False(StaticContext.Container.HasBinding<Product>());
+            TalreLin.AccountServices.UserDialog.UserDialogSystemInstaller.Uninstall(StaticContext.Container);
             player.Quit();
         }
     }
