@@ -25,6 +25,9 @@ namespace Player
             using var treatments = new TreatmentsService.TreatmentsServer(TreatmentsService.TreatmentsServer.FreePort());
             Scenes.TreatmentsRootUrl = treatments.RootUrl;
             var player = new Session(data);
+            using var cloudStorage = new CloudStorage.CloudStorageServer(
+                Path.Combine(UnityEngine.Application.persistentDataPath, "CloudStorage"), TreatmentsService.TreatmentsServer.FreePort());
+            Scenes.CloudStorageRootUrl = cloudStorage.RootUrl;
             player.Start(scene);
             TextReader input = script != null ? new StreamReader(script) : Console.In;
             string line;

@@ -22,6 +22,7 @@ using TalreLin.School.Profiles;
 using TalreLin.TextToSpeech;
 using TalreLin.Transitions;
 using TalreLin.Treatments;
+using TalreLin.Views.Spinners;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -46,6 +47,9 @@ namespace Player
         /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
         public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
 
+        /// <summary>The cloud storage the profiles' saves are synchronized with (the AppServicesInstaller's serialized root URL).</summary>
+        public static string CloudStorageRootUrl = "http://127.0.0.1:3003/storage";
+
         /// <summary>The account services of the sign-in mode the app runs (the ProjectContext's scriptable installer).</summary>
         public static AccountServicesScriptableInstaller AccountServices;
 
@@ -56,7 +60,10 @@ namespace Player
             {
                 go.GetComponent<ProjectContext>().ScriptableObjectInstallers = new List<ScriptableObjectInstaller> { AccountServices };
                 go.AddComponent<SceneContextLoaderInstaller>();
-                go.AddComponent<AppServicesInstaller>();
+                var spinner = new GameObject("Spinner").AddComponent<CanvasGroup>().gameObject.AddComponent<SpinnerView>();
+                spinner.transform.SetParent(go.transform);
+                Set(spinner, "invisibleOnStart", true);
+                Set(Set(go.AddComponent<AppServicesInstaller>(), "cloudStorageRootUrl", CloudStorageRootUrl), "spinnerView", spinner);
                 Accessibility(go);
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using CloudStorage;
 using Cysharp.Threading.Tasks;
 using Ralvania.Profiles;
 using Ralvania.Profiles.Session;
@@ -9,6 +10,7 @@ using TalreLin.AccountServices.Installers;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Core.Progression;
 using TalreLin.School.Products;
+using TreatmentsService;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -199,6 +201,45 @@ namespace Tests
             Assert.False(StaticContext.Container.HasBinding<Product>());
             TalreLin.AccountServices.UserDialog.UserDialogSystemInstaller.Uninstall(StaticContext.Container);
             player.Quit();
+        }
+
+        /// <summary>The app goes to the background and comes back.</summary>
+        private static void PauseAndResume(Player.Session player)
+        {
+            EngineLoop.SendApplicationMessage("OnApplicationPause", true);
+            EngineLoop.SendApplicationMessage("OnApplicationPause", false);
+            player.Run("wait 2");
+        }
+
+        [Fact]
+        public void OnResumeTheProfilesSaveGoesUpToTheCloudStorageAndTheSameUserGetsItDownOnAnotherDevice()
+        {
+            string cloud = TempFolder(), first = TempFolder(), second = TempFolder(), url = Player.Scenes.CloudStorageRootUrl;
+            using var server = new CloudStorageServer(cloud, TreatmentsServer.FreePort());
+            Player.Scenes.CloudStorageRootUrl = server.RootUrl;
+            // The launcher's debug setting: every resume synchronizes, whatever the pause.
+            StaticContext.Container.BindInstance(new ProfileOnlineManagerInstaller.DebugSettings { debug = true });
+
+            var player = SignIn(first);
+            var status = Hub.Resolve<StatusManager>();
+            status.Status.version = 7;
+            status.SaveStatus();
+            var storages = Hub.Resolve<TalreLin.AccountServices.Storage.DataStorageManager>();
+            storages.SetDirty(Hub.Resolve<IProfile>().Id, true);
+            storages.PersistChanges();
+            PauseAndResume(player);
+            Assert.Contains("\"Status\"", File.ReadAllText(Path.Combine(cloud, "student-ada", "Year3", "state")));
+            player.Quit();
+
+            player = SignIn(second);
+            Assert.NotEqual(7, Hub.Resolve<StatusManager>().Status.version);
+            PauseAndResume(player);
+            Assert.Equal(7, Hub.Resolve<StatusManager>().Status.version);
+            player.Quit();
+
+            StaticContext.Container.Unbind<ProfileOnlineManagerInstaller.DebugSettings>();
+            Player.Scenes.CloudStorageRootUrl = url;
+            foreach (string folder in new[] { cloud, first, second }) Directory.Delete(folder, true);
         }
     }
 }

@@ -1,9 +1,15 @@
+using System.Collections.Generic;
 using System.IO;
+using Ralvania.CloudStorage;
 using Ralvania.Profiles;
+using Ralvania.Profiles.Synchronization;
+using Ralvania.Synchronization;
+using TalreLin.AccountServices.Profiles.Synchronization;
 using TalreLin.AccountServices.Localization;
 using TalreLin.AccountServices.Profiles.ProfileSessionCommandManager.Session;
 using TalreLin.AccountServices.Storage;
 using TalreLin.Analytics;
+using TalreLin.ApplicationEvents;
 using TalreLin.NumericalInput;
 using TalreLin.School.Diagnostics;
 using TalreLin.School.Glocalization;
@@ -12,9 +18,12 @@ using TalreLin.School.Localization.Bridge;
 using TalreLin.School.Products;
 using TalreLin.School.Profiles;
 using TalreLin.School.Profiles.Sessions;
+using TalreLin.School.Profiles.Synchronization;
 using TalreLin.Transitions;
+using TalreLin.Views.Spinners;
 using UnityEngine;
 using VALROVIA.Glocalization;
+using VALROVIA.LoginAccess;
 using VALROVIA.Persistence;
 using Zenject;
 
@@ -26,6 +35,11 @@ namespace TalreLin.School.App.Installers
     /// </summary>
     public class AppServicesInstaller : MonoInstaller
     {
+        /// <summary>The cloud storage the profiles' saves are synchronized with.</summary>
+        [SerializeField] private string cloudStorageRootUrl;
+        /// <summary>Shown while a profile's storage is checked on resume.</summary>
+        [SerializeField] private SpinnerView spinnerView;
+
         public override void InstallBindings()
         {
             // The app's own storage (app.json), apart from the per-profile ones.
@@ -83,6 +97,101 @@ namespace TalreLin.School.App.Installers
             Container.Bind<IFactory<IProfile, IProductInfo, IProductProfileSession>>().FromInstance(new ProfileSessionFactory(Container, sessionSettings));
             Container.Bind<IProductProfileSessionManager>().To<ProductProfileSessionManager>().AsSingle();
             Container.Bind<Ralvania.Profiles.Session.IProfileSessionManager>().To<ProductProfileSessionManager>().AsSingle();
+
+            // The profiles' saves in the cloud storage: the signed-in user's storage, a synchronizer per profile selected
+            // (one per product inside), synchronizing on the app's resume and on a new state.
+            Container.BindInterfacesTo<ApplicationEventManager>().AsSingle();
+            Container.BindInstance(spinnerView);
+            Container.Bind<IFactory<IProfile, ICloudStorageServiceWithRefreshableToken>>().FromInstance(new CloudStorageFactory(Container, cloudStorageRootUrl));
+            Container.Bind<IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>>().FromInstance(new StateSynchronizerFactory(Container));
+            Container.BindInterfacesTo<ProfileSynchronizers>().AsSingle();
+        }
+
+        private class CloudStorageFactory : IFactory<IProfile, ICloudStorageServiceWithRefreshableToken>
+        {
+            private readonly DiContainer container;
+            private readonly string rootUrl;
+
+            public CloudStorageFactory(DiContainer container, string rootUrl)
+            {
+                this.container = container;
+                this.rootUrl = rootUrl;
+            }
+
+            /// <summary>The storage of the user signed in (whose profile it is), e.g. root/student-ada.</summary>
+            public ICloudStorageServiceWithRefreshableToken Create(IProfile profile) =>
+                new CloudStorageService(rootUrl + "/" + container.Resolve<LoginAccessController>().CurrentUser.Id);
+        }
+
+        private class StateSynchronizerFactory : IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>
+        {
+            private readonly DiContainer container;
+
+            public StateSynchronizerFactory(DiContainer container)
+            {
+                this.container = container;
+            }
+
+            /// <summary>The state synchronizer of the profile in the current product, with its triggers.</summary>
+            public ISynchronizer<IProfile> Create(IProfile profile, IProfileCloudResourcePathProvider paths)
+            {
+                IProductInfo product = container.Resolve<IProductManager>().Current;
+                var triggers = new List<ISynchronizationTrigger>
+                {
+                    container.Instantiate<ProductProfileSyncStorageOnStateChanged>(new object[] { product }),
+                    container.Instantiate<ProductProfileSyncStorageOnResume>(new object[] { product }),
+                };
+                return container.Instantiate<ProductProfileStateCloudSynchronizer>(new object[]
+                    { profile, paths, product, triggers, new ProductProfileStateCloudSynchronizer.Settings() });
+            }
+        }
+
+        /// <summary>
+        /// The state synchronizer of each profile, made when the profile is selected (its synchronizer and triggers of
+        /// the current product start then) and disposed with the profile's removal.
+        /// </summary>
+        private class ProfileSynchronizers : IInitializable
+        {
+            private readonly DiContainer container;
+            private readonly ISyncProfileManager profileManager;
+            private readonly IProductManager productManager;
+            private readonly Dictionary<string, ISynchronizer<IProfile>> synchronizers = new Dictionary<string, ISynchronizer<IProfile>>();
+
+            public ProfileSynchronizers(DiContainer container, ISyncProfileManager profileManager, IProductManager productManager)
+            {
+                this.container = container;
+                this.profileManager = profileManager;
+                this.productManager = productManager;
+            }
+
+            public void Initialize()
+            {
+                profileManager.onSelected += OnSelected;
+                profileManager.onRemoved += OnRemoved;
+            }
+
+            private void OnSelected(IProfile profile)
+            {
+                if (profile == null || productManager.Current == null)
+                {
+                    return;
+                }
+                if (!synchronizers.TryGetValue(profile.Id, out var synchronizer))
+                {
+                    synchronizers[profile.Id] = synchronizer = container.Instantiate<ProductProfileStateSynchronizer>(new object[] { profile });
+                }
+                // Reading its state makes the synchronizer of the current product.
+                _ = synchronizer.State;
+            }
+
+            private void OnRemoved(IProfile profile)
+            {
+                if (synchronizers.TryGetValue(profile.Id, out var synchronizer))
+                {
+                    synchronizers.Remove(profile.Id);
+                    synchronizer.Dispose();
+                }
+            }
         }
 
         private class ProductTransitionerFactory : IFactory<ITransitioner>
