@@ -17,6 +17,7 @@ using TalreLin.School.Localization;
 using TalreLin.School.Localization.Bridge;
 using TalreLin.School.Products;
 using TalreLin.School.Profiles;
+using TalreLin.School.Profiles.Metadata;
 using TalreLin.School.Profiles.Sessions;
 using TalreLin.School.Profiles.Synchronization;
 using TalreLin.Transitions;
@@ -103,7 +104,13 @@ namespace TalreLin.School.App.Installers
             Container.BindInterfacesTo<ApplicationEventManager>().AsSingle();
             Container.BindInstance(spinnerView);
             Container.Bind<IFactory<IProfile, ICloudStorageServiceWithRefreshableToken>>().FromInstance(new CloudStorageFactory(Container, cloudStorageRootUrl));
-            Container.Bind<IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>>().FromInstance(new StateSynchronizerFactory(Container));
+            Container.Bind<IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>>().FromInstance(new StateSynchronizerFactory(Container))
+                .WhenInjectedInto<ProductProfileStateSynchronizer>();
+            // Its metadata too (kept per product in the app storage), synchronizing on the app's resume.
+            Container.Bind<ProductProfileMetadataStorer>().AsSingle();
+            Container.BindInterfacesTo<ProfileMetadataManager>().AsSingle();
+            Container.Bind<IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>>().FromInstance(new MetadataSynchronizerFactory(Container))
+                .WhenInjectedInto<ProductProfileMetadataSynchronizer>();
             Container.BindInterfacesTo<ProfileSynchronizers>().AsSingle();
         }
 
@@ -146,8 +153,27 @@ namespace TalreLin.School.App.Installers
             }
         }
 
+        private class MetadataSynchronizerFactory : IFactory<IProfile, IProfileCloudResourcePathProvider, ISynchronizer<IProfile>>
+        {
+            private readonly DiContainer container;
+
+            public MetadataSynchronizerFactory(DiContainer container)
+            {
+                this.container = container;
+            }
+
+            /// <summary>The metadata synchronizer of the profile in the current product, with its trigger.</summary>
+            public ISynchronizer<IProfile> Create(IProfile profile, IProfileCloudResourcePathProvider paths)
+            {
+                IProductInfo product = container.Resolve<IProductManager>().Current;
+                var triggers = new List<ISynchronizationTrigger> { container.Instantiate<ProductSynchronizeOnResumeTrigger>(new object[] { product }) };
+                return container.Instantiate<SchoolProfileMetadataCloudSynchronizer>(new object[]
+                    { profile, paths, product, triggers, new SchoolProfileMetadataCloudSynchronizer.Settings() });
+            }
+        }
+
         /// <summary>
-        /// The state synchronizer of each profile, made when the profile is selected (its synchronizer and triggers of
+        /// The state and metadata synchronizers of each profile, made when the profile is selected (its synchronizer and triggers of
         /// the current product start then) and disposed with the profile's removal.
         /// </summary>
         private class ProfileSynchronizers : IInitializable
@@ -155,7 +181,7 @@ namespace TalreLin.School.App.Installers
             private readonly DiContainer container;
             private readonly ISyncProfileManager profileManager;
             private readonly IProductManager productManager;
-            private readonly Dictionary<string, ISynchronizer<IProfile>> synchronizers = new Dictionary<string, ISynchronizer<IProfile>>();
+            private readonly Dictionary<string, ISynchronizer<IProfile>[]> synchronizers = new Dictionary<string, ISynchronizer<IProfile>[]>();
 
             public ProfileSynchronizers(DiContainer container, ISyncProfileManager profileManager, IProductManager productManager)
             {
@@ -176,20 +202,30 @@ namespace TalreLin.School.App.Installers
                 {
                     return;
                 }
-                if (!synchronizers.TryGetValue(profile.Id, out var synchronizer))
+                if (!synchronizers.TryGetValue(profile.Id, out var profileSynchronizers))
                 {
-                    synchronizers[profile.Id] = synchronizer = container.Instantiate<ProductProfileStateSynchronizer>(new object[] { profile });
+                    synchronizers[profile.Id] = profileSynchronizers = new ISynchronizer<IProfile>[]
+                    {
+                        container.Instantiate<ProductProfileStateSynchronizer>(new object[] { profile }),
+                        container.Instantiate<ProductProfileMetadataSynchronizer>(new object[] { profile }),
+                    };
                 }
-                // Reading its state makes the synchronizer of the current product.
-                _ = synchronizer.State;
+                // Reading their state makes their synchronizers of the current product.
+                foreach (var synchronizer in profileSynchronizers)
+                {
+                    _ = synchronizer.State;
+                }
             }
 
             private void OnRemoved(IProfile profile)
             {
-                if (synchronizers.TryGetValue(profile.Id, out var synchronizer))
+                if (synchronizers.TryGetValue(profile.Id, out var profileSynchronizers))
                 {
                     synchronizers.Remove(profile.Id);
-                    synchronizer.Dispose();
+                    foreach (var synchronizer in profileSynchronizers)
+                    {
+                        synchronizer.Dispose();
+                    }
                 }
             }
         }
