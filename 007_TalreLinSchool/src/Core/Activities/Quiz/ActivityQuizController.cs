@@ -20,7 +20,7 @@ using TalreLin.School.Core.Extensions;
 using TalreLin.School.Core.Localization;
 using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Demo;
-using TalreLin.View;
+using TalreLin.Views;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using VALROVIA.Backend.UserBackend;
