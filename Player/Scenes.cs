@@ -11,8 +11,10 @@ using TalreLin.AccountServices.Profiles.Synchronization.Triggers;
 using TalreLin.MemoryInfoTool;
 using TalreLin.NumericalInput;
 using TalreLin.NumericalInput.Inputs;
+using TalreLin.School.Activities.NoomTetris_MiniGame;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
+using TalreLin.School.Core.Activities;
 using TalreLin.School.Glocalization;
 using TalreLin.School.LoginAccess;
 using TalreLin.School.LoginAccess.TalreLin.AccountServices.Installers;
@@ -101,11 +103,17 @@ namespace Player
             SceneTable.Register("ScNoomTetris", NoomTetris);
         }
 
+        /// <summary>The NoomTetris activity: its controller, the game and its controls, and the home button back to the hub
+        /// (the scene is loaded under the profile's context by the hub; played alone, under the project's).</summary>
         private static void NoomTetris(Scene scene)
         {
-            SceneContext();
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
             Camera();
             Transform canvas = Canvas();
+            var activity = new GameObject("NoomTetrisMiniGame").AddComponent<NoomTetrisMiniGame>();
+            Set(activity, "activityName", "Gym_NoomTetris_MiniGame");
+            Set(activity, "activityType", ActivityType.MiniGame);
+            HomeButton(canvas);
 
             var game = new GameObject("NoomTetris").AddComponent<ScNoomTetris>();
             game.m_GridModel = Sprite("GridModel", game.transform);
@@ -287,6 +295,14 @@ namespace Player
             Button("ButtonErase", panel).onClick.AddListener(input.EraseDigit);
             Button("ButtonOk", panel).onClick.AddListener(input.Validate);
             Button("ButtonCancel", panel).onClick.AddListener(input.Cancel);
+        }
+
+        /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
+        private static void HomeButton(Transform canvas)
+        {
+            Button button = Button("ButtonHome", canvas);
+            var loader = Set(button.gameObject.AddComponent<SceneContextMonoLoader>(), "sceneName", "ScHubProgression");
+            button.onClick.AddListener(loader.Load);
         }
 
         private static void SceneContext()
