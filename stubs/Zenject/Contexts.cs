@@ -26,6 +26,8 @@ namespace Zenject
             var behaviours = roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true))
                 .Where(b => !(b is MonoInstaller) && !(b is Context)).ToList();
             if (extraBindings != null) DiContainer.Guard(() => extraBindings(container));
+            foreach (var binding in behaviours.OfType<ZenjectBinding>())
+                DiContainer.Guard(() => binding.Bind(container));
             foreach (var installer in ScriptableObjectInstallers.Where(i => i != null))
                 DiContainer.Guard(() => { container.Inject(installer); installer.InstallBindings(); });
             foreach (var installer in Installers.Concat(GetComponents<MonoInstaller>()).Where(i => i != null).Distinct())

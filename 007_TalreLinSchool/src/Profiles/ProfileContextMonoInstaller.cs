@@ -3,7 +3,9 @@ using Ralvania.Profiles.Session;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Commands;
 using TalreLin.School.Core.Progression;
+using TalreLin.School.Hub;
 using TalreLin.School.Profiles.Sessions;
+using TalreLin.School.Reports;
 using TalreLin.School.Stickers;
 using TalreLin.School.Stickers.Packs;
 using Zenject;
@@ -12,8 +14,8 @@ namespace TalreLin.School.Profiles
 {
     /// <summary>
     /// Binds the services of the profile being played (the current one of the profile manager) in the profile's
-    /// context: the profile and its session for the current product, its own save storage, its status, progression
-    /// and stickers (with the product's settings), and the command that resets them.
+    /// context: the profile and its session for the current product, its own save storage, its status, progression,
+    /// activity reports and stickers (with the product's settings), and the command that resets them.
     /// </summary>
     public class ProfileContextMonoInstaller : MonoInstaller
     {
@@ -34,6 +36,9 @@ namespace TalreLin.School.Profiles
             Container.BindInterfacesAndSelfTo<StickerPackManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerInstanceManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
+            // The activities' reports waiting to be sent, and what they know of the hub.
+            Container.Bind<ActivityReportManager>().AsSingle();
+            Container.Bind<HubManagerInfo>().AsSingle();
         }
     }
 }

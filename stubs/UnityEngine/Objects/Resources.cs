@@ -13,6 +13,7 @@ namespace UnityEngine
 
         public TextAsset() { }
         internal TextAsset(byte[] data) { this.data = data; }
+        public TextAsset(string text) { data = new UTF8Encoding(false).GetBytes(text); }
 
         public byte[] bytes => data;
         public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');

@@ -63,6 +63,9 @@ namespace TalreLin.School.App.Installers
             // The activities' numerical inputs (keypads in their scenes) add themselves to it.
             Container.Bind<NumericalInputMultiplexer>().AsSingle();
 
+            // The app's version (the activities' reports carry it).
+            Container.Bind<TalreLin.AccountServices.AppVersion.AppVersionManager>().AsSingle();
+
             // Each scene load is logged.
             Container.BindInterfacesTo<SceneLoadingLogger>().AsSingle();
 
