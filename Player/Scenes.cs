@@ -14,6 +14,10 @@ using TalreLin.NumericalInput.Inputs;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Glocalization;
+using TalreLin.School.Hub;
+using TalreLin.School.Hub.Customizable;
+using TalreLin.School.Hub.Navigation;
+using TalreLin.School.Hub.ScreenCreation;
 using TalreLin.School.LoginAccess;
 using TalreLin.School.LoginAccess.TalreLin.AccountServices.Installers;
 using TalreLin.School.Products;
@@ -92,13 +96,125 @@ namespace Player
                 context.gameObject.AddComponent<ProfileContextMonoInstaller>();
                 context.gameObject.AddComponent<TextToSpeechInstaller>();
             });
-            SceneTable.Register("ScHubProgression", scene =>
-            {
-                new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
-                Camera();
-                Canvas();
-            });
+            SceneTable.Register("ScHubProgression", Hub);
             SceneTable.Register("ScNoomTetris", NoomTetris);
+        }
+
+        /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
+        /// the card prefab under an inactive holder, named after their activity: Canvas/Hub/SessionBasic/Basic/Content/NAME).</summary>
+        private static void Hub(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            var prefabs = new GameObject("Prefabs", typeof(RectTransform));
+            prefabs.transform.SetParent(canvas);
+            prefabs.SetActive(false);
+            GameObject header = TitleBar("SessionListHeader", prefabs.transform).gameObject;
+
+            var hubObject = new GameObject("Hub", typeof(RectTransform));
+            hubObject.transform.SetParent(canvas);
+            var hub = hubObject.AddComponent<HubManager>();
+            var sessions = hubObject.AddComponent<SessionHubManager>();
+            var navigator = hubObject.AddComponent<NavigationAnimationManager>();
+            var activities = hubObject.AddComponent<ActivityViewManager>();
+            Set(activities, "activityCardPrefab", Card("ActivityCard", prefabs.transform));
+            Set(activities, "smallActivityCardPrefab", Card("SmallActivityCard", prefabs.transform));
+            Set(activities, "activityScenes", Resources.Load<TextAsset>("Hub/ActivityScenes"));
+
+            Transform basic = Panel("SessionBasic", hubObject.transform);
+            Transform started = Panel("StartedSessions", hubObject.transform);
+            Transform all = Panel("AllSessions", hubObject.transform);
+            var screens = new GameObject[(int)ScreenType.Report + 1];
+            screens[(int)ScreenType.SessionBasic] = basic.gameObject;
+            screens[(int)ScreenType.StartedSessions] = started.gameObject;
+            screens[(int)ScreenType.AllSessions] = all.gameObject;
+            Set(navigator, "screens", screens);
+            var access = new GameObject("IntermediateAccess", typeof(RectTransform));
+            access.transform.SetParent(basic);
+            Set(navigator, "intermediateLock", Panel("Lock", access.transform).gameObject);
+
+            Set(hub, "sessionHubManager", sessions);
+            Set(hub, "navigator", navigator);
+            Set(hub, "sessionListHeader", header);
+            Set(hub, "titleBar", TitleBar("TitleBar", basic));
+            Set(hub, "magnifier", Panel("Magnifier", hubObject.transform).gameObject);
+            Set(hub, "starAmount", Label("Stars", hubObject.transform));
+
+            Set(sessions, "navigator", navigator);
+            Set(sessions, "hubManager", hub);
+            Set(sessions, "activityManager", activities);
+            Set(sessions, "intermediateAccess", access);
+            Set(sessions, "sessionListTrigger", Trigger("SessionListTrigger", basic));
+            Set(sessions, "themeListTrigger", Trigger("ThemeListTrigger", basic));
+            ScrollRect scroll = List("Basic", basic);
+            Set(Set(sessions, "contentBasicScrollRect", scroll), "contentBasic", scroll.content);
+            scroll = List("Intermediate", basic);
+            Set(Set(sessions, "contentIntermediateScrollRect", scroll), "contentIntermediate", scroll.content);
+            Set(sessions, "navigateLeft", Labelled(Button("ButtonLeft", basic)));
+            Set(sessions, "navigateRight", Labelled(Button("ButtonRight", basic)));
+            var current = new GameObject("CurrentSession").AddComponent<Image>();
+            current.transform.SetParent(basic);
+            Set(sessions, "ShowCurrentSession", Labelled(current));
+            scroll = List("List", started);
+            Set(Set(sessions, "startedSessionListScrollRect", scroll), "startedSessionListContainer", scroll.content);
+            scroll = List("List", all);
+            Set(Set(sessions, "themesListScrollRect", scroll), "themesListContainer", scroll.content);
+        }
+
+        private static T Labelled<T>(T component) where T : Component
+        {
+            Label("Label", component.transform);
+            return component;
+        }
+
+        private static TitleBar TitleBar(string name, Transform parent)
+        {
+            var bar = new GameObject(name, typeof(RectTransform)).AddComponent<TitleBar>();
+            bar.transform.SetParent(parent);
+            Set(bar, "title", Label("Title", bar.transform));
+            return bar;
+        }
+
+        private static EventTrigger Trigger(string name, Transform parent)
+        {
+            var trigger = new GameObject(name).AddComponent<Image>().gameObject.AddComponent<EventTrigger>();
+            trigger.transform.SetParent(parent);
+            return trigger;
+        }
+
+        /// <summary>A scroll view and its content.</summary>
+        private static ScrollRect List(string name, Transform parent)
+        {
+            var scroll = new GameObject(name, typeof(RectTransform)).AddComponent<ScrollRect>();
+            scroll.transform.SetParent(parent);
+            var content = new GameObject("Content", typeof(RectTransform));
+            content.transform.SetParent(scroll.transform);
+            scroll.content = (RectTransform)content.transform;
+            return scroll;
+        }
+
+        /// <summary>A hub card: clickable, its icon, name, description and overlay texts, and three stars.</summary>
+        private static GameObject Card(string name, Transform parent)
+        {
+            var card = new GameObject(name).AddComponent<Image>().gameObject.AddComponent<EventTrigger>().gameObject.AddComponent<CardConfigurator>();
+            card.transform.SetParent(parent);
+            var icon = new GameObject("Icon").AddComponent<Image>();
+            icon.transform.SetParent(card.transform);
+            Set(card, "icon", icon);
+            Set(card, "nameText", Label("Name", card.transform));
+            Set(card, "descriptionText", Label("Description", card.transform));
+            Set(card, "overlayText", Label("Overlay", card.transform));
+            var stars = new GameObject("Stars", typeof(RectTransform));
+            stars.transform.SetParent(card.transform);
+            var star = new GameObject[3];
+            for (int i = 0; i < star.Length; i++)
+            {
+                star[i] = new GameObject("Star" + (i + 1)).AddComponent<Image>().gameObject;
+                star[i].transform.SetParent(stars.transform);
+            }
+            Set(card, "stars", star);
+            return card.gameObject;
         }
 
         private static void NoomTetris(Scene scene)

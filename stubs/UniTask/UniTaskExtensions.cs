@@ -19,6 +19,10 @@ namespace Cysharp.Threading.Tasks
             });
         }
 
+        public static void Forget<T>(this UniTask<T> task) => Forget(Done(task));
+
+        static async UniTask Done<T>(UniTask<T> task) => await task;
+
         public static async UniTask<bool> SuppressCancellationThrow(this UniTask task)
         {
             try

@@ -13,7 +13,7 @@ namespace TalreLin.School.Profiles
     /// <summary>
     /// Binds the services of the profile being played (the current one of the profile manager) in the profile's
     /// context: the profile and its session for the current product, its own save storage, its status, progression
-    /// and stickers (with the product's settings), and the command that resets them.
+    /// and stickers (with the product's settings), what it knows of its hub, and the command that resets them.
     /// </summary>
     public class ProfileContextMonoInstaller : MonoInstaller
     {
@@ -30,6 +30,7 @@ namespace TalreLin.School.Profiles
 
             Container.BindInterfacesAndSelfTo<StatusManager>().AsSingle();
             ProgressionStatusManagerInstaller.Install(Container);
+            Container.Bind<TalreLin.School.Hub.HubManagerInfo>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerPackManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerInstanceManager>().AsSingle();

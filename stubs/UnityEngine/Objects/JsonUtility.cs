@@ -26,7 +26,8 @@ namespace UnityEngine
 
         internal static void Populate(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
 
-        /// <summary>Public and [SerializeField] fields of serializable types, no properties; ISerializationCallbackReceiver called.</summary>
+        /// <summary>Public and [SerializeField] fields of serializable types and [SerializeReference] fields (with their value's type),
+        /// no properties; ISerializationCallbackReceiver called.</summary>
         sealed class UnityFields : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type type) => Serializer.Fields(type, true).Cast<MemberInfo>().ToList();
@@ -37,6 +38,8 @@ namespace UnityEngine
                 p.Readable = p.Writable = true;
                 p.Ignored = false;
                 if (IsAsset(p.PropertyType)) p.ShouldSerialize = _ => false;
+                // A [SerializeReference] value keeps its own type, as Unity stores a managed reference's class.
+                if (member.IsDefined(typeof(SerializeReference), false)) p.TypeNameHandling = p.ItemTypeNameHandling = TypeNameHandling.Auto;
                 return p;
             }
 

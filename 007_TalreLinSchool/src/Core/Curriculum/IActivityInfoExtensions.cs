@@ -19,6 +19,14 @@ namespace TalreLin.School.Core.Curriculum
             return activity.Name + "/" + activity.ConfigurationName;
         }
 
+        /// <summary>
+        /// Whether the activity's stars and progression count: its tracking is not disabled.
+        /// </summary>
+        public static bool IsTrackable(this IActivityInfo activity)
+        {
+            return !activity.TrackingDisabled;
+        }
+
         public static string FullyQualifiedNameWithTracking(this IActivityInfo activity)
         {
             return activity.FullyQualifiedName() + (activity.TrackingDisabled ? "#untracked" : "");

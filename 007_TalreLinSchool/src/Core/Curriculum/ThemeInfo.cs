@@ -51,6 +51,7 @@ namespace TalreLin.School.Core.Curriculum
         public IChapterInfo Chapter
         {
             get { return chapter; }
+            set { chapter = value; }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace TalreLin.School.Hub.ScreenCreation
         private ISessionInfo sessionInfo;
         
         public SessionScreenBuilder(ActivityViewManager activityViewManager, IViewInstantiator viewInstantiator,
-            HubPresset presets, StatusInfo.FromPath screenType, Action OnExit) : 
+            HubPresset presets, StatusInfo.FromPath screenType = StatusInfo.FromPath.LikeOldPath, Action OnExit = null) : 
             base(activityViewManager, viewInstantiator, presets, screenType, OnExit) { }
 
         /// <summary>
