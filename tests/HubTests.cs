@@ -5,6 +5,7 @@ using TalreLin.School.Core.Curriculum;
 using TalreLin.School.Core.Progression;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Zenject;
@@ -73,6 +74,34 @@ namespace Tests
             StatusInfo status = Profile.Resolve<StatusManager>().Status;
             Assert.Equal("Numbers1", status.LaunchedSession.Name);
             Assert.Equal("Gym_NoomTetris_MiniGame", status.CurrentActivity.Name);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheHubScriptPlaysALineOfNoomTetrisFromItsCardAndLeavesBackToTheHubWithTheStatusSaved()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid());
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "hub.txt")))
+            {
+                if (line == "click Canvas/ButtonHome")
+                {
+                    Assert.Equal("1", Player.Session.Find("Canvas/Counter").GetComponent<Text>().text);
+                }
+                if (line != "quit") player.Run(line);
+            }
+
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.False(Loaded("ScNoomTetris"));
+            var statusManager = Profile.Resolve<StatusManager>();
+            StatusInfo status = statusManager.Status;
+            Assert.False(status.InActivity);
+            Assert.Equal("Numbers1", status.LaunchedSession.Name);
+            // What the profile's storage holds is that status, read back whole.
+            statusManager.Load();
+            Assert.Equal(status, statusManager.Status);
             player.Quit();
             Directory.Delete(folder, true);
         }
