@@ -3,7 +3,6 @@ using Ralvania.Profiles.Session;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Commands;
 using TalreLin.School.Core.Progression;
-using TalreLin.School.Hub;
 using TalreLin.School.Profiles.Sessions;
 using TalreLin.School.Reports;
 using TalreLin.School.Stickers;
@@ -15,7 +14,7 @@ namespace TalreLin.School.Profiles
     /// <summary>
     /// Binds the services of the profile being played (the current one of the profile manager) in the profile's
     /// context: the profile and its session for the current product, its own save storage, its status, progression,
-    /// activity reports and stickers (with the product's settings), and the command that resets them.
+    /// activity reports and stickers (with the product's settings), what it knows of its hub, and the command that resets them.
     /// </summary>
     public class ProfileContextMonoInstaller : MonoInstaller
     {
@@ -32,13 +31,13 @@ namespace TalreLin.School.Profiles
 
             Container.BindInterfacesAndSelfTo<StatusManager>().AsSingle();
             ProgressionStatusManagerInstaller.Install(Container);
+            Container.Bind<TalreLin.School.Hub.HubManagerInfo>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerPackManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerInstanceManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
-            // The activities' reports waiting to be sent, and what they know of the hub.
+            // The activities' reports waiting to be sent.
             Container.Bind<ActivityReportManager>().AsSingle();
-            Container.Bind<HubManagerInfo>().AsSingle();
         }
     }
 }
