@@ -15,6 +15,7 @@ using TalreLin.School.Activities.NoomTetris_MiniGame;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
 using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Activities.Quiz.Views;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Hub;
 using TalreLin.School.Hub.Customizable;
@@ -73,6 +74,7 @@ namespace Player
                 Accessibility(go);
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
+                Set(go.AddComponent<ActivityQuizViewInstaller>(), "settings", new ActivityQuizViewController.Settings { activityQuizResultPrefab = QuizResult(go.transform) });
             };
             SceneTable.Register(Boot, scene =>
             {
@@ -217,6 +219,22 @@ namespace Player
             }
             Set(card, "stars", star);
             return card.gameObject;
+        }
+
+        /// <summary>The end-of-quiz popup prefab (under an inactive holder): its text, three stars, the continue and replay buttons.</summary>
+        private static ActivityQuizResultView QuizResult(Transform parent)
+        {
+            var prefabs = new GameObject("Prefabs");
+            prefabs.transform.SetParent(parent);
+            prefabs.SetActive(false);
+            var popup = new GameObject("QuizResult").AddComponent<Image>().gameObject.AddComponent<ActivityQuizResultView>();
+            popup.transform.SetParent(prefabs.transform);
+            Set(popup, "text", Label("Text", popup.transform));
+            var stars = new List<GameObject>();
+            for (int i = 1; i <= 3; i++) stars.Add(Panel("Star" + i, popup.transform).gameObject);
+            Set(popup, "stars", stars);
+            Set(popup, "continueButton", Button("ButtonContinue", popup.transform));
+            return Set(popup, "replayButton", Button("ButtonReplay", popup.transform));
         }
 
         /// <summary>The NoomTetris activity: its controller, the game and its controls, and the home button back to the hub
