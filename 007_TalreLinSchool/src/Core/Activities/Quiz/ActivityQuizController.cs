@@ -294,7 +294,7 @@ namespace TalreLin.School.Core.Activities.Quiz
 
         private void OnReplayHandler()
         {
-            sceneContextLoader.LoadSceneAsync(gameObject.scene.name);
+            sceneContextLoader.LoadSceneAsync(gameObject.scene.name, UnityEngine.SceneManagement.LoadSceneMode.Single, global::Zenject.LoadSceneRelationship.Sibling);
         }
 
         private void OnContinueHandler()
@@ -302,7 +302,7 @@ namespace TalreLin.School.Core.Activities.Quiz
             // In demo mode, continue stays on the current scene.
             if (!demoManager.IsDemoMode)
             {
-                sceneContextLoader.LoadSceneAsync("ScHubProgression");
+                sceneContextLoader.LoadSceneAsync("ScHubProgression", UnityEngine.SceneManagement.LoadSceneMode.Single, global::Zenject.LoadSceneRelationship.Sibling);
             }
         }
 
