@@ -12,11 +12,12 @@ namespace TalreLin.School.Core.Curriculum
 
         /// <summary>
         /// The key of the activity's stars, progression and stored config: its name and
-        /// configuration, which are also what makes two activities equal.
+        /// configuration, which are also what makes two activities equal (an activity on its default config,
+        /// "Default", has the key ActivityController gives a default-config progression: name + "_Default").
         /// </summary>
         public static string FullyQualifiedName(this IActivityInfo activity)
         {
-            return activity.Name + "/" + activity.ConfigurationName;
+            return activity.Name + "_" + activity.ConfigurationName;
         }
 
         /// <summary>
