@@ -27,6 +27,14 @@ namespace TalreLin.School.Core.Curriculum
             return !activity.TrackingDisabled;
         }
 
+        /// <summary>
+        /// The activity with its configuration, as analytics names a completed activity.
+        /// </summary>
+        public static string FullyQualifiedConfigurationName(this IActivityInfo activity)
+        {
+            return activity.FullyQualifiedName();
+        }
+
         public static string FullyQualifiedNameWithTracking(this IActivityInfo activity)
         {
             return activity.FullyQualifiedName() + (activity.TrackingDisabled ? "#untracked" : "");

@@ -1,0 +1,9 @@
+namespace VALROVIA.Achievements
+{
+    public enum AchievementEquivalenceMode
+    {
+        Equatable,
+        Comparable,
+        Value
+    }
+}

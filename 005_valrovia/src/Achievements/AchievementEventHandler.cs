@@ -1,0 +1,4 @@
+namespace VALROVIA.Achievements
+{
+    public delegate void AchievementEventHandler(IAchievement achievement);
+}

@@ -1,0 +1,7 @@
+namespace VALROVIA.Achievements
+{
+    public interface IAchievementTarget<T>
+    {
+        T Target { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace VALROVIA.Achievements
+{
+    public interface IAchievementThumbnailImageProvider
+    {
+        Sprite Obtain();
+    }
+}
