@@ -40,6 +40,8 @@ namespace TalreLin.School.App.Installers
         [SerializeField] private string cloudStorageRootUrl;
         /// <summary>Shown while a profile's storage is checked on resume.</summary>
         [SerializeField] private SpinnerView spinnerView;
+        /// <summary>The look and sounds of the activities' achievements (their adapters inject it).</summary>
+        [SerializeField] private TalreLin.School.Core.Achievements.Adapter.AchievementAdapterSettings achievementAdapterSettings;
 
         public override void InstallBindings()
         {
@@ -68,6 +70,8 @@ namespace TalreLin.School.App.Installers
 
             // Each scene load is logged.
             Container.BindInterfacesTo<SceneLoadingLogger>().AsSingle();
+
+            Container.BindInstance(achievementAdapterSettings);
 
             // Analytics events go to the log.
             Container.Bind<IAnalytics>().To<LogAnalytics>().AsSingle();
