@@ -43,16 +43,16 @@ namespace TalreLin.School.Core.Achievements.Loaders
                 var achievementComponent = achievement.AddComponent<AchievementSushi>();
                 achievementComponent.Expression = match.Groups["expression"].Value;
                 // This chain must keep singlenumber as the final else. For example, 3*4+5 maps to
-                // ComplexSingleAssociativity and 7 maps to SingleAssociativity.
+                // SimpleMultiplicationAddition and 7 maps to SingleNumber.
                 achievementComponent.SushiExpressionType = match.Groups["threefactormultiplication"].Success
                     ? SushiExpressionType.ThreeFactorMultiplication
                     : match.Groups["simplemultiplication"].Success
-                        ? SushiExpressionType.Multiplication
+                        ? SushiExpressionType.SimpleMultiplication
                         : match.Groups["simpledivision"].Success
-                            ? SushiExpressionType.Division
+                            ? SushiExpressionType.SimpleDivision
                             : match.Groups["simplemultiplicationaddition"].Success
-                                ? SushiExpressionType.ComplexSingleAssociativity
-                                : SushiExpressionType.SingleAssociativity;
+                                ? SushiExpressionType.SimpleMultiplicationAddition
+                                : SushiExpressionType.SingleNumber;
 
                 if (match.Groups["displaytype"].Success)
                 {
