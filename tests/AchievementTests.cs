@@ -32,6 +32,22 @@ namespace Tests
         private static DiContainer ContainerOf(string scene) =>
             ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName(scene));
 
+        /// <summary>A task checked by <see cref="FlagCheck"/>.</summary>
+        internal static Achievement Task(string name)
+        {
+            var task = ScriptableObject.CreateInstance<Achievement>();
+            task.name = name;
+            task.AddComponent<FlagCheck>();
+            return task;
+        }
+
+        /// <summary>A sandbox scene's achievements on its context: the game's manager installer with these tasks, and the saver.</summary>
+        internal static void AddAchievements(GameObject context, params Achievement[] tasks)
+        {
+            Set(context.AddComponent<AchievementManagerMonoInstaller>(), "achievements", new List<Achievement>(tasks));
+            context.AddComponent<SaverInstaller>();
+        }
+
         private static Player.Session SignIn(string folder)
         {
             var player = new Player.Session(folder);
@@ -48,15 +64,12 @@ namespace Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), "ach-" + Guid.NewGuid());
             var player = SignIn(folder);
-            var task = ScriptableObject.CreateInstance<Achievement>();
-            task.name = "Ach_Task1";
-            task.AddComponent<FlagCheck>();
+            var task = Task("Ach_Task1");
             FlagCheck.Met = false;
             SceneTable.Register("AchievementsSandbox", scene =>
             {
                 var context = new GameObject("SceneContext");
-                Set(context.AddComponent<AchievementManagerMonoInstaller>(), "achievements", new List<Achievement> { task });
-                context.AddComponent<SaverInstaller>();
+                AddAchievements(context, task);
                 context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
             });
             SceneManager.LoadScene("AchievementsSandbox", LoadSceneMode.Additive);
