@@ -413,7 +413,7 @@ namespace TalreLin.School.Core.Activities
         public virtual P GetState()
         {
             progression.name = GetActivityName();
-            progression.time = timeAccumulated + timeTracker.Elapsed.Seconds;
+            progression.time = timeAccumulated + (float)timeTracker.Elapsed.TotalSeconds;
 
             return progression;
         }
