@@ -1,3 +1,5 @@
+// Stand-in for the exploration-claims server (a server, not rebuilt): the claim controller that the code's own stub
+// switch (ExplorationModeScriptableInstaller.Settings.stub) binds; it entitles nothing.
 using System.Threading;
 using Cysharp.Threading.Tasks;
 
