@@ -8,7 +8,7 @@ using VALROVIA.Achievements;
 
 namespace TalreLin.School.Core.Achievements.Components
 {
-    public class AchievementCatego : AchievementComponent
+    public class AchievementCatego : AchievementComponent, IAchievementEvaluator
     {
 
         [FormerlySerializedAs("values")][SerializeField] private List<CategoryColumn> columns = new List<CategoryColumn>();
