@@ -11,11 +11,17 @@ using TalreLin.AccountServices.Profiles.Synchronization.Triggers;
 using TalreLin.MemoryInfoTool;
 using TalreLin.NumericalInput;
 using TalreLin.NumericalInput.Inputs;
+using TalreLin.School.Activities.Catego_Sandbox;
 using TalreLin.School.Activities.NoomTetris_MiniGame;
 using TalreLin.School.Activities.NoomTetris_MiniGame.Script;
 using TalreLin.School.App.Installers;
+using TalreLin.School.Core.Achievements.Adapter;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
+using TalreLin.School.Core.Menus.ErrorFeedback;
+using TalreLin.School.Core.Menus.SuccessfulFeedback;
+using TalreLin.School.Core.Tools.Capsule;
+using TalreLin.School.Core.Tools.PersoShape;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Hub;
 using TalreLin.School.Hub.Customizable;
@@ -35,6 +41,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using VALROVIA.Achievements;
 using VALROVIA.Glocalization;
 using Zenject;
 
@@ -71,6 +78,7 @@ namespace Player
                 spinner.transform.SetParent(go.transform);
                 Set(spinner, "invisibleOnStart", true);
                 Set(Set(go.AddComponent<AppServicesInstaller>(), "cloudStorageRootUrl", CloudStorageRootUrl), "spinnerView", spinner);
+                Set(go.GetComponent<AppServicesInstaller>(), "achievementAdapterSettings", AchievementLook(go.transform));
                 Accessibility(go);
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
@@ -102,6 +110,7 @@ namespace Player
             });
             SceneTable.Register("ScHubProgression", Hub);
             SceneTable.Register("ScNoomTetris", NoomTetris);
+            SceneTable.Register("ScCategoSbx", CategoSandbox);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -275,6 +284,179 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>The look and sounds of the activities' achievements: the default font, the celebration effect and sound of
+        /// an accomplished task and the feedback of all accomplished (prefabs under an inactive holder).</summary>
+        private static AchievementAdapterSettings AchievementLook(Transform parent)
+        {
+            var prefabs = new GameObject("AchievementPrefabs");
+            prefabs.transform.SetParent(parent);
+            prefabs.SetActive(false);
+            var celebration = new GameObject("Accomplished").AddComponent<ParticleSystem>();
+            celebration.transform.SetParent(prefabs.transform);
+            var allAccomplished = new GameObject("AllAccomplished").AddComponent<FeedbackPlayer>();
+            allAccomplished.transform.SetParent(prefabs.transform);
+            return new AchievementAdapterSettings
+            {
+                defaultFont = Resources.Load<Font>("Fonts/Default"),
+                accomplishedPrefab = celebration,
+                allAccomplishedPrefab = allAccomplished,
+                accomplishedAudioClip = "Sounds/Accomplished",
+            };
+        }
+
+        /// <summary>The Catego sandbox: the sandbox with its default config, the shape lab's editors, the board (the box the
+        /// characters stay in, the union and intersection boxes, spots to drop on), the capsule spawner of square characters
+        /// (dragged from Lab/Anchor, it pops a character the sandbox hands the board's box), the home button and the
+        /// achievements menu of the sandbox's tasks (loaded by the game's installers from the curriculum entry).</summary>
+        private static void CategoSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            AchievementMenu(context, canvas);
+
+            var sandbox = new GameObject("CategoSbx").AddComponent<CategoSbx>();
+            Set(sandbox, "activityName", "Gym_Catego_Sandbox");
+            Set(sandbox, "activityType", ActivityType.Sandbox);
+            Set(sandbox, "m_DefaultConfig", new TextAsset("Name,Shape,Face,Color,Bras,Jambe,Ruban\nDefault,true,true,true,true,false,true\n"));
+            var lab = new GameObject("Lab").AddComponent<PersoLab>();
+            lab.transform.position = new Vector3(-6, 0, 0);
+            lab.m_ShapeEditor = Sprite("ShapeEditor", lab.transform);
+            lab.m_FaceEditor = Sprite("FaceEditor", lab.transform);
+            lab.m_ColorEditor = Sprite("ColorEditor", lab.transform);
+            lab.m_BrasEditor = Sprite("BrasEditor", lab.transform);
+            lab.m_JambeEditor = Sprite("JambeEditor", lab.transform);
+            lab.m_RubanEditor = Sprite("RubanEditor", lab.transform);
+            Set(sandbox, "m_PersoLab", lab);
+
+            var board = new GameObject("Board");
+            var born = new GameObject("BoxBorn").AddComponent<BoxCollider>();
+            born.transform.SetParent(board.transform);
+            born.transform.position = new Vector3(0, 0, 5);
+            born.size = new Vector3(14, 9, 0);
+            Set(sandbox, "m_BoxBorn", born);
+            Set(sandbox, "m_BoxUnion", Sprite("BoxUnion", board.transform));
+            Set(sandbox, "m_BoxIntersect", Sprite("BoxIntersect", board.transform));
+            foreach (var (name, x, y) in new[] { ("SpotA", -2f, 2f), ("SpotB", -2f, -2f), ("SpotC", 2f, -2f) })
+            {
+                var spot = new GameObject(name);
+                spot.transform.SetParent(board.transform);
+                spot.transform.position = new Vector3(x, y, 0);
+            }
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var poper = new GameObject("CapsulePoper").AddComponent<CapsulePoper>();
+            poper.m_CapsulePrefab = Capsule(prefabs.transform);
+            poper.m_ToCreate = Character("Carre", prefabs.transform);
+            poper.m_RA = new GameObject("Anchor").AddComponent<RendererAnchor>();
+            poper.m_RA.transform.SetParent(lab.transform, false);
+            poper.m_CurrentCap = Capsule(poper.m_RA.transform);
+            poper.m_EvtPop = new EventGO();
+            poper.m_EvtPop.AddListener(sandbox.BornGO);
+        }
+
+        /// <summary>A capsule: dragged by its collider, it pops the character it holds where it is let go.</summary>
+        private static Capsule Capsule(Transform parent)
+        {
+            var capsule = new GameObject("Capsule").AddComponent<Capsule>();
+            capsule.transform.SetParent(parent, false);
+            capsule.gameObject.AddComponent<BoxCollider>();
+            Set(capsule, "m_Tch", capsule.gameObject.AddComponent<Dragable>());
+            Set(capsule, "m_Rnd", Sprite("Sprite", capsule.transform));
+            return capsule;
+        }
+
+        /// <summary>A shape character prefab: its sprite (named after the shape), a collider to drag it by, and its arms, face
+        /// and ribbon (hidden).</summary>
+        private static GameObject Character(string shape, Transform parent)
+        {
+            var perso = new GameObject(shape).AddComponent<PersoShapeBase>();
+            perso.transform.SetParent(parent);
+            perso.m_SpriteNormal = Resources.Load<UnityEngine.Sprite>("PersoShape/" + shape);
+            perso.m_Spr = Sprite("Fond", perso.transform).GetComponent<SpriteRenderer>();
+            perso.m_Spr.sprite = perso.m_SpriteNormal;
+            perso.m_Fond = perso.m_Spr.gameObject;
+            perso.m_BoxCollider = perso.gameObject.AddComponent<BoxCollider>();
+            perso.gameObject.AddComponent<Dragable>();
+            perso.m_Bras = Sprite("Bras", perso.transform);
+            perso.m_Face = Sprite("Face", perso.transform);
+            perso.m_Ruban = Sprite("Ruban", perso.transform);
+            perso.m_Bras.SetActive(false);
+            perso.m_Face.SetActive(false);
+            perso.m_Ruban.SetActive(false);
+            return perso.gameObject;
+        }
+
+        /// <summary>A sandbox's achievements, as its prefab holds them: on the context, the game's manager, loader, menu view
+        /// and adapter installers; under Canvas/GymRoot/HubRoot the menu (the star button "n/m" opening the task list) and the
+        /// zoom viewer (with its speaker and close buttons); the task prefab (its text, image and speaker thumbnail, check and
+        /// zoom buttons); and the error feedback of a task checked while unmet.</summary>
+        private static void AchievementMenu(GameObject context, Transform canvas)
+        {
+            var gymRoot = new GameObject("GymRoot", typeof(RectTransform));
+            gymRoot.transform.SetParent(canvas);
+            var hubRoot = new GameObject("HubRoot", typeof(RectTransform));
+            hubRoot.transform.SetParent(gymRoot.transform);
+
+            var menu = new GameObject("AchievementMenu").AddComponent<CanvasGroup>().gameObject.AddComponent<AchievementMenuView>();
+            menu.transform.SetParent(hubRoot.transform);
+            Set(menu, "invisibleOnStart", true);
+            Button toggle = Button("Toggle", menu.transform);
+            toggle.gameObject.AddComponent<CanvasGroup>().ignoreParentGroups = true;
+            Set(menu, "toggle", toggle);
+            Set(menu, "toggleText", Label("Text", toggle.transform));
+            Set(menu, "star", Image("Star", toggle.transform));
+            Set(menu, "starComplete", Image("StarComplete", toggle.transform));
+            var container = new GameObject("Container", typeof(RectTransform));
+            container.transform.SetParent(menu.transform);
+            Set(menu, "container", container.transform);
+
+            var viewer = new GameObject("AchievementViewer").AddComponent<CanvasGroup>().gameObject.AddComponent<AchievementViewer>();
+            viewer.transform.SetParent(hubRoot.transform);
+            Set(viewer, "invisibleOnStart", true);
+            Set(viewer, "text", Label("Text", viewer.transform));
+            Set(viewer, "image", Image("Image", viewer.transform));
+            Set(viewer, "audioButton", Button("ButtonSpeaker", viewer.transform));
+            Button("ButtonClose", viewer.transform).onClick.AddListener(() => viewer.SetVisible(false));
+
+            var prefabs = new GameObject("Prefabs", typeof(RectTransform));
+            prefabs.transform.SetParent(canvas);
+            prefabs.SetActive(false);
+            var task = new GameObject("Task", typeof(RectTransform)).AddComponent<AchievementView>();
+            task.transform.SetParent(prefabs.transform);
+            Set(task, "accomplishedBorder", Image("Border", task.transform));
+            Button thumbnail = Button("Thumbnail", task.transform);
+            Set(task, "thumbnailContainer", thumbnail.transform);
+            Set(task, "zoomThumbnailButton", thumbnail);
+            Set(task, "textThumbnail", Label("Text", thumbnail.transform));
+            Set(task, "imageThumbnail", Image("Image", thumbnail.transform));
+            Set(task, "audioThumbnail", Button("ButtonSpeaker", thumbnail.transform));
+            Button check = Button("ButtonCheck", task.transform);
+            check.GetComponent<Image>().sprite = Resources.Load<UnityEngine.Sprite>("Achievements/CheckOpen");
+            Set(task, "checkButton", check);
+            Set(task, "checkButton_AccomplishedSprite", Resources.Load<UnityEngine.Sprite>("Achievements/CheckAccomplished"));
+            Set(task, "zoomButton", Button("ButtonZoom", task.transform));
+
+            var error = new GameObject("ErrorNotifier").AddComponent<ErrorNotifier>();
+            Set(error, "errorClip", Resources.Load<AudioClip>("Sounds/Error"));
+
+            context.AddComponent<ZenjectBinding>().Components = new Component[] { menu, viewer, error };
+            context.AddComponent<AchievementManagerMonoInstaller>();
+            context.AddComponent<AchievementLoaderMonoInstaller>();
+            Set(context.AddComponent<AchievementViewManagerMonoInstaller>(), "settings", Set(new AchievementViewSettings(), "achievementViewPrefab", task));
+            context.AddComponent<AchievementAdapterInstaller>();
+            context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+        }
+
+        private static Image Image(string name, Transform parent)
+        {
+            var image = new GameObject(name).AddComponent<Image>();
+            image.transform.SetParent(parent);
+            return image;
         }
 
         /// <summary>Sign-in of teachers and students by name (the backend's stub switch on), the product chosen after it, then

@@ -32,7 +32,16 @@ namespace UnityEngine
 
         public void Stop() { playing = false; }
 
-        /// <summary>Plays a one-shot clip in the world: nothing to keep, as nothing is heard.</summary>
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+        /// <summary>Plays a one-shot clip in the world, as Unity does: on a new "One shot audio" object there, destroyed once the
+        /// clip's length has passed (at the end of the frame for a blank clip).</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Object.Destroy(go, clip != null ? clip.length : 0f);
+        }
     }
 }

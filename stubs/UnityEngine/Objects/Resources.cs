@@ -30,7 +30,7 @@ namespace UnityEngine
         public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>
-        /// A TextAsset from a data file; a ScriptableObject from its .json; a prefab asked for as a component type (an abstract one: the type
+        /// A TextAsset from a data file; a ScriptableObject from its .json (of the class its "m_Script" names); a prefab asked for as a component type (an abstract one: the type
         /// of the asset's name), a GameObject,
         /// or art (any other asset type) is blank. The same path and type give the same object.
         /// </summary>
@@ -49,8 +49,9 @@ namespace UnityEngine
                 string json = Path.Combine(Root, path + ".json");
                 if (File.Exists(json))
                 {
-                    var so = ScriptableObject.Create(type);
-                    JsonUtility.Populate(File.ReadAllText(json), so);
+                    string text = File.ReadAllText(json);
+                    var so = ScriptableObject.Create(ScriptOf(text, type));
+                    JsonUtility.Populate(text, so);
                     Serializer.Fill(so, null, 0);
                     ScriptableObject.Enable(so);
                     so.name = name;
@@ -67,6 +68,16 @@ namespace UnityEngine
             else if (!type.IsAbstract) asset = Serializer.BlankAsset(type, name, 0);
             if (asset != null) loaded[(path, type)] = asset;
             return asset;
+        }
+
+        /// <summary>The asset's class: the one its "m_Script" names (as a Unity asset file refers to its script), when it is the
+        /// type asked for or derives from it (a sub-asset held in a base-typed field); else the type asked for.</summary>
+        static Type ScriptOf(string json, Type type)
+        {
+            string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
+            if (script == null) return type;
+            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => t.Name == script && type.IsAssignableFrom(t)) ?? type;
         }
 
         /// <summary>A blank prefab asset (in no scene) carrying the component, its fields filled as a scene object's are.</summary>
