@@ -8,6 +8,7 @@ using TalreLin.School.Core.Progression;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using VALROVIA.Achievements;
 using Xunit;
 using Zenject;
@@ -48,52 +49,102 @@ namespace Tests
             context.AddComponent<SaverInstaller>();
         }
 
-        private static Player.Session SignIn(string folder)
+        /// <summary>Hears the clips played in each frame (one-shot sounds go at its end).</summary>
+        private class Ear : MonoBehaviour
         {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
+            public readonly List<AudioClip> Heard = new List<AudioClip>();
+
+            private void LateUpdate()
             {
-                player.Run(line);
+                foreach (var source in FindObjectsOfType<AudioSource>())
+                    if (source.isPlaying) Heard.Add(source.clip);
             }
-            return player;
         }
 
+        private const string Sandbox = "ScCategoSbx";
+        private const string Menu = "Canvas/GymRoot/HubRoot/AchievementMenu";
+        private const string Card = "click Canvas/Hub/SessionBasic/Basic/Content/Gym_Catego_Sandbox";
+
+        private static string[] Script => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "sandbox.txt"));
+
+        private static IAchievement Achievement(string guid) =>
+            ContainerOf(Sandbox).Resolve<IAchievementManager>().Achievements.Single(a => a.Guid == guid);
+
+        private static string Counter => Player.Session.Find(Menu + "/Toggle/Text").GetComponent<Text>().text;
+
         [Fact]
-        public void AnUnmetTaskStaysOpenAndOnceMetIsAccomplishedSavedInTheSandboxProgressionAndReadBack()
+        public void TheSandboxScriptChecksATaskUnmetThenMetByTheCharactersItPopsAndTheAccomplishedTaskIsCelebratedAndSaved()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ach-" + Guid.NewGuid());
-            var player = SignIn(folder);
-            var task = Task("Ach_Task1");
-            FlagCheck.Met = false;
-            SceneTable.Register("AchievementsSandbox", scene =>
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            Ear ear = null;
+            int checks = 0;
+            foreach (string line in Script.Where(l => !l.StartsWith("#") && l != "quit"))
             {
-                var context = new GameObject("SceneContext");
-                AddAchievements(context, task);
-                context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
-            });
-            SceneManager.LoadScene("AchievementsSandbox", LoadSceneMode.Additive);
-            player.Run("frames 2");
-            var container = ContainerOf("AchievementsSandbox");
-            var manager = container.Resolve<IAchievementManager>();
-            var progression = new ActivitySandboxProgression { name = "Gym_Test_Sandbox_Default" };
-            container.Resolve<AchievementSaver>().Initialize(progression);
-
-            Assert.False(manager.Evaluate(task));
-            FlagCheck.Met = true;
-            Assert.True(manager.Evaluate(task));
-            manager.Achieve(task);
-            var progressions = ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>();
-            progressions.SetProgression(progression);
-            progressions.Save();
+                player.Run(line);
+                if (line == "frames 3")
+                {
+                    // The curriculum entry's two tasks are loaded, open.
+                    Assert.Equal("0/2", Counter);
+                    ear = new GameObject("Ear").AddComponent<Ear>();
+                }
+                else if (line.EndsWith("Ach_Catego_1/ButtonCheck") && ++checks == 1)
+                {
+                    // No character on the board yet: the error is heard and the task stays open.
+                    Assert.Contains(Resources.Load<AudioClip>("Sounds/Error"), ear.Heard);
+                    Assert.False(Achievement("Ach_Catego_1").Accomplished);
+                }
+                else if (checks == 2 && line.StartsWith("click Canvas/GymRoot"))
+                {
+                    // Two squares popped into one column: accomplished, celebrated, counted.
+                    Assert.True(Achievement("Ach_Catego_1").Accomplished);
+                    Assert.False(Achievement("Ach_Catego_2").Accomplished);
+                    Assert.NotNull(GameObject.Find("Accomplished(Clone)"));
+                    Assert.Equal("1/2", Counter);
+                }
+            }
+            Assert.Equal(2, checks);
             player.Quit();
 
             player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
             player.Run("wait 2");
-            var saved = ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_Test_Sandbox_Default") as ActivitySandboxProgression;
-            Assert.True(saved.Achievements["Ach_Task1"].accomplished);
-            Assert.Equal(new Dictionary<string, bool> { ["Ach_Task1"] = true }, saved.ToReducedMap());
+            var saved = (ActivitySandboxProgression)ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_Catego_Sandbox_Default");
+            Assert.Equal(new Dictionary<string, bool> { ["Ach_Catego_1"] = true, ["Ach_Catego_2"] = false }, saved.ToReducedMap());
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheStarButtonOpensTheTaskListWhoseZoomShowsATaskAndWhoseSpeakerPlaysIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ach-" + Guid.NewGuid());
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script.TakeWhile(l => l != Card)) player.Run(line);
+            player.Run(Card);
+            player.Run("frames 3");
+            var menu = Player.Session.Find(Menu).GetComponent<CanvasGroup>();
+            var viewer = Player.Session.Find("Canvas/GymRoot/HubRoot/AchievementViewer").GetComponent<CanvasGroup>();
+            Assert.False(menu.blocksRaycasts);
+            Assert.True(Player.Session.Find(Menu + "/Toggle/Star").activeSelf);
+            Assert.False(Player.Session.Find(Menu + "/Toggle/StarComplete").activeSelf);
+
+            player.Run("click " + Menu + "/Toggle");
+            Assert.True(menu.blocksRaycasts);
+            // The second task is told by its sound: its zoom shows the speaker, which plays the task's clip.
+            player.Run("click " + Menu + "/Container/Ach_Catego_2/ButtonZoom");
+            Assert.True(viewer.blocksRaycasts);
+            Assert.Equal("Put two squares side by side.", Player.Session.Find("Canvas/GymRoot/HubRoot/AchievementViewer/Text").GetComponent<Text>().text);
+            Assert.True(Player.Session.Find("Canvas/GymRoot/HubRoot/AchievementViewer/ButtonSpeaker").activeSelf);
+            var ear = new GameObject("Ear").AddComponent<Ear>();
+            player.Run("click Canvas/GymRoot/HubRoot/AchievementViewer/ButtonSpeaker");
+            Assert.Contains(Resources.Load<AudioClip>("Achievements/Catego_2"), ear.Heard);
+            player.Run("click Canvas/GymRoot/HubRoot/AchievementViewer/ButtonClose");
+            Assert.False(viewer.blocksRaycasts);
+            player.Run("click " + Menu + "/Toggle");
+            Assert.False(menu.blocksRaycasts);
             player.Quit();
             Directory.Delete(folder, true);
         }
