@@ -17,7 +17,7 @@ namespace Tests
 {
     public class AchievementTests
     {
-        /// <summary>Stands in for a sandbox's task check (no tool's check compiles yet): met when the test says so.</summary>
+        /// <summary>A task check for the test-only sandbox of ActivityTests: met when the test says so.</summary>
         public class FlagCheck : AchievementComponent, IAchievementEvaluator
         {
             public static bool Met;
