@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using TalreLin.AccountServices.Login;
+using VALROVIA.Backend.UserBackend;
 
 namespace TalreLin.AccountServices.Backend
 {
@@ -19,5 +21,10 @@ namespace TalreLin.AccountServices.Backend
         /// info as the server has it now.
         /// </summary>
         UniTask<UserInfo> RefreshSession(UserInfo user, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// Sends the reports of played activities; a refused sending throws.
+        /// </summary>
+        UniTask SendActivityReports(List<ActivityReport> reports, CancellationToken cancellationToken);
     }
 }

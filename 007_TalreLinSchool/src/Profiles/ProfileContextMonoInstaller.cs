@@ -36,8 +36,8 @@ namespace TalreLin.School.Profiles
             Container.BindInterfacesAndSelfTo<StickerPackManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<StickerInstanceManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
-            // The activities' reports waiting to be sent.
-            Container.Bind<ActivityReportManager>().AsSingle();
+            // The activities' reports waiting to be sent, and their sending to the user backend.
+            ActivityReportInstaller.Install(Container);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using VALROVIA.Backend.UserBackend;
@@ -16,13 +17,31 @@ namespace TalreLin.School.Reports
         [Inject(Id = "Profile")]
         private VALROVIA.Persistence.IFullDataStorage dataStorage;
 
-        private List<ActivityReport> ReportsToSend =>
+        /// <summary>Raised after reports are added to the queue.</summary>
+        public event Action onPublished;
+
+        /// <summary>The reports waiting, oldest first.</summary>
+        public List<ActivityReport> ReportsToSend =>
             JsonConvert.DeserializeObject<List<ActivityReport>>(dataStorage.GetString(queueKey, "[]")) ?? new List<ActivityReport>();
 
         public void Publish(ActivityReport report)
         {
+            Publish(new List<ActivityReport> { report });
+        }
+
+        public void Publish(List<ActivityReport> reports)
+        {
             var queue = ReportsToSend;
-            queue.Add(report);
+            queue.AddRange(reports);
+            dataStorage.SetString(queueKey, JsonConvert.SerializeObject(queue));
+            onPublished?.Invoke();
+        }
+
+        /// <summary>Takes the oldest reports (the ones sent) off the queue.</summary>
+        public void RemoveSent(int count)
+        {
+            var queue = ReportsToSend;
+            queue.RemoveRange(0, Math.Min(count, queue.Count));
             dataStorage.SetString(queueKey, JsonConvert.SerializeObject(queue));
         }
     }
