@@ -28,6 +28,9 @@ namespace Player
             using var cloudStorage = new CloudStorage.CloudStorageServer(
                 Path.Combine(UnityEngine.Application.persistentDataPath, "CloudStorage"), TreatmentsService.TreatmentsServer.FreePort());
             Scenes.CloudStorageRootUrl = cloudStorage.RootUrl;
+            using var content = new ContentService.ContentServer(TreatmentsService.TreatmentsServer.FreePort());
+            Scenes.ContentRootUrl = content.RootUrl;
+            ContentService.ContentServer.Route(TalreLin.School.Books.BookInfoFetcher.root, Scenes.ContentRootUrl);
             player.Start(scene);
             TextReader input = script != null ? new StreamReader(script) : Console.In;
             string line;

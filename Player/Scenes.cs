@@ -64,6 +64,9 @@ namespace Player
         /// <summary>The cloud storage the profiles' saves are synchronized with (the AppServicesInstaller's serialized root URL).</summary>
         public static string CloudStorageRootUrl = "http://127.0.0.1:3003/storage";
 
+        /// <summary>The content server the book locations are fetched from (the fetcher's fixed content root is routed to it).</summary>
+        public static string ContentRootUrl = "http://127.0.0.1:3004/";
+
         /// <summary>The account services of the sign-in mode the app runs (the ProjectContext's scriptable installer).</summary>
         public static AccountServicesScriptableInstaller AccountServices;
 

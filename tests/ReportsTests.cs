@@ -1,11 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using ContentService;
 using TalreLin.AccountServices.Backend;
+using TalreLin.School.Books;
 using TalreLin.School.Reports;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine.SceneManagement;
 using Xunit;
+using TreatmentsService;
 using Zenject;
 
 namespace Tests
@@ -32,6 +35,38 @@ namespace Tests
             Assert.Equal("Data1", report.sessionName);
             Assert.True(report.achievements["Ach_Catego_1"]);
             Assert.Empty(ContainerOf("ProfileContext").Resolve<ActivityReportManager>().ReportsToSend);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheProductsBookBundleIsFetchedFromTheContentServerStoredAndReadBackWithoutIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rep-" + Guid.NewGuid());
+            var player = new Player.Session(folder);
+            var server = new ContentServer(TreatmentsServer.FreePort());
+            ContentServer.Route(BookInfoFetcher.root, server.RootUrl);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
+            {
+                player.Run(line);
+            }
+
+            var fetcher = ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
+            fetcher.Initialize();
+            var work = Assert.Single(fetcher.GetAllBookInfo());
+            Assert.Equal(BookName.Work, work.BookName);
+            Assert.Equal(new[] { "1", "2", "3" }, work.Pages.Select(p => p.index));
+            player.Quit();
+            server.Dispose();
+
+            // The next launch has no content server: the bundle comes from the product's book location file.
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            fetcher = ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
+            fetcher.Initialize();
+            Assert.Equal(work, Assert.Single(fetcher.GetAllBookInfo()));
             player.Quit();
             Directory.Delete(folder, true);
         }

@@ -14,7 +14,7 @@ namespace TalreLin.School.Profiles
     /// <summary>
     /// Binds the services of the profile being played (the current one of the profile manager) in the profile's
     /// context: the profile and its session for the current product, its own save storage, its status, progression,
-    /// activity reports and stickers (with the product's settings), what it knows of its hub, and the command that resets them.
+    /// activity reports and stickers (with the product's settings), the product's book locations, what it knows of its hub, and the command that resets them.
     /// </summary>
     public class ProfileContextMonoInstaller : MonoInstaller
     {
@@ -38,6 +38,10 @@ namespace TalreLin.School.Profiles
             Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
             // The activities' reports waiting to be sent, and their sending to the user backend.
             ActivityReportInstaller.Install(Container);
+            // Where the product's books and their pages are: fetched from the content server, kept in the product's own file.
+            var product = Container.Resolve<TalreLin.School.Products.IProductManager>().Current;
+            Container.BindInstance(new TalreLin.School.Books.BookInfoFetcher(product.Name,
+                Container.Resolve<TalreLin.School.Books.BookInfoBundleStorer>().GetOrCreateStorage(product), Container.Resolve<VALROVIA.Glocalization.LocaleManager>()));
         }
     }
 }

@@ -87,6 +87,8 @@ namespace TalreLin.School.App.Installers
             SerializerInstaller<JsonSerializor>.Install(Container);
             Container.Bind<DataStorageManager>().AsSingle();
             Container.BindInterfacesTo<ProfileStorageRemover>().AsSingle();
+            // The products' book location files (one storage per product).
+            Container.Bind<TalreLin.School.Books.BookInfoBundleStorer>().AsSingle();
 
             // Screen transitions, each behind a cover of the current product.
             Container.Bind<ITransitionerManager>().To<TransitionerManager>().AsSingle();
