@@ -22,6 +22,7 @@ using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
 using TalreLin.School.Core.Tools.Capsule;
 using TalreLin.School.Core.Tools.PersoShape;
+using TalreLin.School.Demo;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Hub;
 using TalreLin.School.Hub.Customizable;
@@ -82,6 +83,7 @@ namespace Player
                 Accessibility(go);
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
+                go.AddComponent<DemoController>();
                 Set(go.AddComponent<ActivityQuizViewInstaller>(), "settings", new ActivityQuizViewController.Settings { activityQuizResultPrefab = QuizResult(go.transform) });
             };
             SceneTable.Register(Boot, scene =>
@@ -109,6 +111,8 @@ namespace Player
                 context.gameObject.AddComponent<TextToSpeechInstaller>();
             });
             SceneTable.Register("ScHubProgression", Hub);
+            SceneTable.Register("DemoProfileContext", DemoProfileContext);
+            SceneTable.Register("ScDemo", Demo);
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
         }
@@ -173,6 +177,51 @@ namespace Player
             Set(Set(sessions, "startedSessionListScrollRect", scroll), "startedSessionListContainer", scroll.content);
             scroll = List("List", all);
             Set(Set(sessions, "themesListScrollRect", scroll), "themesListContainer", scroll.content);
+            DemoButton(canvas);
+        }
+
+        /// <summary>The demo's button (Canvas/ButtonDemo): shown only in demo mode, it opens the demo.</summary>
+        private static void DemoButton(Transform canvas)
+        {
+            Button button = Button("ButtonDemo", canvas);
+            button.gameObject.AddComponent<DemoModeComponent>();
+            Set(button.gameObject.AddComponent<DemoLauncher>(), "button", button);
+        }
+
+        /// <summary>The demo's context: the product's and the profile's, with the demo's fixed profile.</summary>
+        private static void DemoProfileContext(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.ContractNames = new List<string> { "Profile" };
+            context.gameObject.AddComponent<ProductContextMonoInstaller>();
+            context.gameObject.AddComponent<ProfileContextMonoInstaller>();
+            context.gameObject.AddComponent<DemoProfileMonoInstaller>();
+            context.gameObject.AddComponent<TextToSpeechInstaller>();
+        }
+
+        /// <summary>The demo's pages (Canvas/Demo/Page0..Page5, the Next button beside them): the activities' start buttons
+        /// and Return on Page2, the contact, share, website and Return buttons on Page5, the guide's on the final panel.</summary>
+        private static void Demo(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            var demo = new GameObject("Demo", typeof(RectTransform)).AddComponent<ScDemo>();
+            demo.transform.SetParent(Canvas());
+            var pages = new RectTransform[6];
+            for (int i = 0; i < pages.Length; i++) pages[i] = (RectTransform)Panel("Page" + i, demo.transform);
+            Set(demo, "LText", pages);
+            Set(demo, "FirstTextWithoutGamesAndNoomBook", Panel("FirstTextWithoutGames", demo.transform));
+            Set(demo, "SecondTextWithoutAsses", Panel("SecondTextWithoutAsses", demo.transform));
+            Transform final = Panel("PanelFinalWithWebSiteLinks", demo.transform);
+            Set(demo, "PanelFinalWithWebSiteLinks", final);
+            Set(demo, "ButtonPrevious", Button("ButtonPrevious", demo.transform));
+            Set(demo, "ButtonNext", Button("ButtonNext", demo.transform));
+            foreach (string name in new[] { "ButtonMegaSandbox", "ButtonSandbox", "ButtonQuiz", "ButtonReturn" })
+                Set(demo, name, Button(name, pages[2]));
+            foreach (string name in new[] { "ButtonMeetUs", "ButtonFriends", "ButtonWebSite", "ButtonReturn2" })
+                Set(demo, name, Button(name, pages[5]));
+            foreach (string name in new[] { "ButtonTeacherGuide", "ButtonFriends2", "ButtonReturn3" })
+                Set(demo, name, Button(name, final));
         }
 
         private static T Labelled<T>(T component) where T : Component
