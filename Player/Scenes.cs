@@ -109,6 +109,7 @@ namespace Player
                 context.gameObject.AddComponent<ProductContextMonoInstaller>();
                 context.gameObject.AddComponent<ProfileContextMonoInstaller>();
                 context.gameObject.AddComponent<TextToSpeechInstaller>();
+                DemoButton();
             });
             SceneTable.Register("ScHubProgression", Hub);
             SceneTable.Register("DemoProfileContext", DemoProfileContext);
@@ -177,13 +178,15 @@ namespace Player
             Set(Set(sessions, "startedSessionListScrollRect", scroll), "startedSessionListContainer", scroll.content);
             scroll = List("List", all);
             Set(Set(sessions, "themesListScrollRect", scroll), "themesListContainer", scroll.content);
-            DemoButton(canvas);
         }
 
-        /// <summary>The demo's button (Canvas/ButtonDemo): shown only in demo mode, it opens the demo.</summary>
-        private static void DemoButton(Transform canvas)
+        /// <summary>The demo's button (Canvas/ButtonDemo) over the profile's scenes: shown only in demo mode, it opens the demo in
+        /// place of the profile's hub.</summary>
+        private static void DemoButton()
         {
-            Button button = Button("ButtonDemo", canvas);
+            var canvas = new GameObject("Canvas").AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceOverlay;
+            Button button = Button("ButtonDemo", canvas.gameObject.AddComponent<GraphicRaycaster>().transform);
             button.gameObject.AddComponent<DemoModeComponent>();
             Set(button.gameObject.AddComponent<DemoLauncher>(), "button", button);
         }

@@ -45,6 +45,7 @@ namespace Tests
             player.Run("wait 2");
             Assert.True(SceneManager.GetSceneByName("DemoProfileContext").isLoaded);
             Assert.True(Player.Session.Find("Canvas/Demo/Page0").activeSelf);
+            Assert.False(SceneManager.GetSceneByName("ScHubProgression").isLoaded);
             player.Quit();
         }
     }
