@@ -32,6 +32,12 @@ using TalreLin.School.LoginAccess.TalreLin.AccountServices.Installers;
 using TalreLin.School.Products;
 using TalreLin.School.Products.Menu;
 using TalreLin.School.Profiles;
+using TalreLin.School.Activities.SliceNumbers_Quiz.SliceSystem;
+using TalreLin.School.Stickers.Views;
+using TalreLin.School.Stickers.Views.Desktop;
+using TalreLin.School.Stickers.Views.Movable;
+using TalreLin.School.Stickers.Views.Sticker;
+using TalreLin.School.Stickers.Views.StickerPack;
 using TalreLin.TextToSpeech;
 using TalreLin.Transitions;
 using TalreLin.Treatments;
@@ -57,6 +63,9 @@ namespace Player
 
         /// <summary>The dev launcher: the product, the sign-in mode and the launch options, then the sign-in mode's start scene.</summary>
         public const string ProductMenu = "ScProductMenu";
+
+        /// <summary>The sticker zone; the code names no scene for it.</summary>
+        public const string StickerZone = "ScStickerZone";
 
         /// <summary>The treatments service the ProjectContext's TreatmentsInstaller points at (its serialized root URL).</summary>
         public static string TreatmentsRootUrl = "http://127.0.0.1:3002/treatments";
@@ -111,6 +120,7 @@ namespace Player
             SceneTable.Register("ScHubProgression", Hub);
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
+            SceneTable.Register(StickerZone, StickerZoneScene);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -153,6 +163,8 @@ namespace Player
             Set(hub, "titleBar", TitleBar("TitleBar", basic));
             Set(hub, "magnifier", Panel("Magnifier", hubObject.transform).gameObject);
             Set(hub, "starAmount", Label("Stars", hubObject.transform));
+            Button stickers = Button("ButtonStickers", hubObject.transform);
+            stickers.onClick.AddListener(Set(stickers.gameObject.AddComponent<SceneContextMonoLoader>(), "sceneName", StickerZone).Load);
 
             Set(sessions, "navigator", navigator);
             Set(sessions, "hubManager", hub);
@@ -611,6 +623,89 @@ namespace Player
             Button("ButtonErase", panel).onClick.AddListener(input.EraseDigit);
             Button("ButtonOk", panel).onClick.AddListener(input.Validate);
             Button("ButtonCancel", panel).onClick.AddListener(input.Cancel);
+        }
+
+        /// <summary>The sticker zone, in the profile's context (the code names no scene; the hub's ButtonStickers opens it): the
+        /// pages (Canvas/StickerZone/Desktops/Pages/PageN, stickers on them named after their sticker), the page dots, the
+        /// worm, and the pack viewer where a newly earned pack arrives (Canvas/StickerZone/PackViewer/Packs/NAME; a drag on it
+        /// slices it open).</summary>
+        private static void StickerZoneScene(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            var zone = new GameObject("StickerZone", typeof(RectTransform));
+            zone.transform.SetParent(canvas);
+            var prefabs = new GameObject("Prefabs", typeof(RectTransform));
+            prefabs.transform.SetParent(zone.transform);
+            prefabs.SetActive(false);
+
+            var desktop = new GameObject("Desktops", typeof(RectTransform)).AddComponent<MultiDesktop>();
+            desktop.transform.SetParent(zone.transform);
+            var pages = new GameObject("Pages", typeof(RectTransform)).AddComponent<Movable>();
+            pages.transform.SetParent(desktop.transform);
+            for (int page = 0; page < 3; page++)
+            {
+                var container = new GameObject("Page" + page, typeof(RectTransform)).AddComponent<Container>();
+                container.transform.SetParent(pages.transform);
+                Set(container, "background", Panel("Background", container.transform).GetComponent<Image>());
+            }
+            var bar = new GameObject("NavigationBar", typeof(RectTransform)).AddComponent<NavigationBar>();
+            bar.transform.SetParent(desktop.transform);
+            Set(bar, "navigationBarItemContainer", new GameObject("Items", typeof(RectTransform)).transform);
+            bar.NavigationBarItemContainer.SetParent(bar.transform);
+            Set(bar, "itemPrefab", Button("Page", prefabs.transform));
+            Set(desktop, "desktopContainer", pages.transform);
+            Set(desktop, "movableContainer", pages);
+            Set(desktop, "navigationBar", bar);
+            Set(desktop, "canvasGroup", desktop.gameObject.AddComponent<CanvasGroup>());
+            MultiDesktopBorderFeedback Feedback(string name, Transform parent)
+            {
+                var glow = new GameObject(name, typeof(RectTransform)).AddComponent<Image>();
+                glow.transform.SetParent(parent);
+                return Set(Set(glow.gameObject.AddComponent<MultiDesktopBorderFeedback>(), "rectTransform", glow.transform), "image", glow);
+            }
+            foreach (string side in new[] { "left", "right" })
+            {
+                string name = char.ToUpper(side[0]) + side.Substring(1);
+                Set(desktop, side + "BorderFeedback", Feedback(name + "BorderFeedback", desktop.transform));
+                var border = new GameObject(name + "SwitchBorder", typeof(RectTransform)).AddComponent<MultiDesktopSwitchBorder>();
+                border.transform.SetParent(desktop.transform);
+                MultiDesktopBorderFeedback content = Feedback("Content", border.transform);
+                Set(Set(Set(border, "backgroundFeedback", Feedback("Background", border.transform)), "contentFeedback", content), "contentImage", content.GetComponent<Image>());
+                Set(desktop, side + "SwitchBorder", border);
+            }
+
+            var root = new GameObject("Zone", typeof(RectTransform));
+            root.transform.SetParent(zone.transform);
+            var views = root.AddComponent<StickerViewManager>();
+            var sticker = new GameObject("Sticker", typeof(RectTransform)).AddComponent<Element>().gameObject.AddComponent<StickerView>();
+            sticker.transform.SetParent(prefabs.transform);
+            var image = new GameObject("Image", typeof(RectTransform)).AddComponent<Image>();
+            image.transform.SetParent(sticker.transform);
+            Set(Set(sticker, "element", sticker.GetComponent<Element>()), "image", image);
+            Set(Set(views, "multiDesktop", desktop), "stickerViewPrefab", sticker);
+
+            var viewer = new GameObject("PackViewer", typeof(RectTransform)).AddComponent<StickerPackViewer>();
+            viewer.transform.SetParent(zone.transform);
+            Image background = Panel("Background", viewer.transform).GetComponent<Image>();
+            background.gameObject.AddComponent<CanvasGroup>();
+            Set(viewer, "background", background);
+            var packs = new GameObject("Packs", typeof(RectTransform)).transform;
+            packs.SetParent(viewer.transform);
+            new GameObject("ArrivalSpot", typeof(RectTransform)).transform.SetParent(packs);
+            Set(viewer, "stickerPackContainer", packs);
+            var pack = new GameObject("Pack", typeof(RectTransform)).AddComponent<Image>().gameObject.AddComponent<Sliceable>().gameObject.AddComponent<StickerPackView>();
+            pack.transform.SetParent(prefabs.transform);
+            Set(pack, "sliceable", pack.GetComponent<Sliceable>());
+            var system = root.AddComponent<StickerPackViewSystem>();
+            Set(Set(Set(system, "stickerPackViewer", viewer), "stickerPackViewPrefab", pack), "stickerViewManager", views);
+
+            var worm = root.AddComponent<StickerWormManager>();
+            Set(worm, "worm", new GameObject("Worm", typeof(RectTransform)).transform);
+            worm.Worm.SetParent(zone.transform);
+            var launcher = root.AddComponent<StickerZoneLauncher>();
+            Set(Set(Set(launcher, "stickerWormManager", worm), "stickerPackViewSystem", system), "stickerViewManager", views);
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>

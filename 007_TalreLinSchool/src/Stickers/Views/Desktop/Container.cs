@@ -31,7 +31,11 @@ namespace TalreLin.School.Stickers.Views.Desktop
 
         public Movable.Movable Movable
         {
-            get { return GetComponent<Movable.Movable>() ?? gameObject.AddComponent<Movable.Movable>(); }
+            get
+            {
+                var movable = GetComponent<Movable.Movable>();
+                return movable != null ? movable : gameObject.AddComponent<Movable.Movable>();
+            }
         }
 
         public void Add(Element element, bool worldPositionStays, bool notify)

@@ -21,20 +21,15 @@ namespace TalreLin.School.Stickers.Views.Desktop
             get
             {
                 var movable = GetComponent<Movable.Movable>();
-                if (movable == null)
-                {
-                    movable = gameObject.AddComponent<Movable.Movable>();
-                    movable.MoveBegin += (m, p) => onMoveBegin?.Invoke(this, p);
-                    movable.Move += (m, p) => onMove?.Invoke(this, p);
-                    movable.MoveEnd += (m, p) => onMoveEnd?.Invoke(this, p);
-                }
-                return movable;
+                return movable != null ? movable : gameObject.AddComponent<Movable.Movable>();
             }
         }
 
         void Awake()
         {
-            _ = Movable;
+            Movable.MoveBegin += (m, p) => onMoveBegin?.Invoke(this, p);
+            Movable.Move += (m, p) => onMove?.Invoke(this, p);
+            Movable.MoveEnd += (m, p) => onMoveEnd?.Invoke(this, p);
         }
 
         public float GetWidth()
