@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using TalreLin.School.Core.Curriculum;
+using TalreLin.School.Core.Progression;
+using TalreLin.School.Stickers;
+using TalreLin.School.Stickers.Packs;
+using TalreLin.Zenject.SceneContextHierarchy;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Zenject;
+
+namespace Tests
+{
+    public class StickersTests
+    {
+        private const string Packs = "Canvas/StickerZone/PackViewer/Packs/";
+
+        /// <summary>The profile's context (it outlives the hub and the sticker zone under it).</summary>
+        private static DiContainer Profile =>
+            ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName("ProfileContext"));
+
+        /// <summary>The Player's sign-in script: a student signs in, chooses the product and reaches the hub.</summary>
+        private static Player.Session SignIn(string folder)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
+            {
+                player.Run(line);
+            }
+            return player;
+        }
+
+        private static string[] Children(string path) =>
+            Player.Session.Find(path).transform.Cast<UnityEngine.Transform>().Select(child => child.name).ToArray();
+
+        [Fact]
+        public void APackOpensInTheStickerZoneOnceItsThresholdOfCompletedActivitiesIsReachedAndItsStickersAreOwnedAndSaved()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "stickers-" + Guid.NewGuid());
+            var player = SignIn(folder);
+            player.Run("click Canvas/Hub/ButtonStickers");
+            player.Run("frames 3");
+            // No activity is complete yet: only the welcome pack (threshold 0) arrives.
+            Assert.Equal(new[] { "ArrivalSpot", "Welcome" }, Children(Packs.TrimEnd('/')));
+            player.Run("drag " + Packs + "Welcome 200 0");
+            player.Run("frames 2");
+            player.Run("key Escape");
+            player.Run("wait 1");
+
+            var noomTetris = Profile.Resolve<ScriptableCurriculum>().Sessions[0].Activities[0];
+            Profile.Resolve<StatusManager>().SetActivityStars(noomTetris.FullyQualifiedName(), 1, false);
+            player.Run("click Canvas/Hub/ButtonStickers");
+            player.Run("frames 3");
+            Assert.Equal(new[] { "ArrivalSpot", "Animals" }, Children(Packs.TrimEnd('/')));
+            player.Run("drag " + Packs + "Animals 200 0");
+            player.Run("frames 2");
+            player.Quit();
+
+            // Read back from the saved profile: the stickers of both packs are owned, the packs recollected.
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            var owned = Profile.Resolve<StickerInstanceManager>().Stickers.ToList();
+            Assert.Equal(new[] { "Sun", "Star" }, owned.Select(s => s.name).Where(n => n == "Sun" || n == "Star").ToArray());
+            Assert.Single(owned, s => s.Tags.Contains("animals"));
+            Assert.All(Profile.Resolve<StickerPackManager>().StickerPacks, pack => Assert.True(pack.GetRecollected()));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+    }
+}
