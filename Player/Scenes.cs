@@ -634,6 +634,8 @@ namespace Player
             new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
             Camera();
             Transform canvas = Canvas();
+            canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.GetComponent<Canvas>().worldCamera = UnityEngine.Camera.main;
             var zone = new GameObject("StickerZone", typeof(RectTransform));
             zone.transform.SetParent(canvas);
             var prefabs = new GameObject("Prefabs", typeof(RectTransform));
@@ -659,6 +661,7 @@ namespace Player
             Set(desktop, "movableContainer", pages);
             Set(desktop, "navigationBar", bar);
             Set(desktop, "canvasGroup", desktop.gameObject.AddComponent<CanvasGroup>());
+            Set(desktop, "desktopElementSwitchWindow", new VALROVIA.Core.Math.BoundsPercentage());
             MultiDesktopBorderFeedback Feedback(string name, Transform parent)
             {
                 var glow = new GameObject(name, typeof(RectTransform)).AddComponent<Image>();

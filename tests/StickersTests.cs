@@ -6,6 +6,8 @@ using TalreLin.School.Core.Progression;
 using TalreLin.School.Stickers;
 using TalreLin.School.Stickers.Packs;
 using TalreLin.Zenject.SceneContextHierarchy;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Zenject;
@@ -33,7 +35,7 @@ namespace Tests
         }
 
         private static string[] Children(string path) =>
-            Player.Session.Find(path).transform.Cast<UnityEngine.Transform>().Select(child => child.name).ToArray();
+            Player.Session.Find(path).transform.Cast<Transform>().Select(child => child.name).ToArray();
 
         [Fact]
         public void APackOpensInTheStickerZoneOnceItsThresholdOfCompletedActivitiesIsReachedAndItsStickersAreOwnedAndSaved()
@@ -66,6 +68,38 @@ namespace Tests
             Assert.Equal(new[] { "Sun", "Star" }, owned.Select(s => s.name).Where(n => n == "Sun" || n == "Star").ToArray());
             Assert.Single(owned, s => s.Tags.Contains("animals"));
             Assert.All(Profile.Resolve<StickerPackManager>().StickerPacks, pack => Assert.True(pack.GetRecollected()));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+    
+        [Fact]
+        public void AStickerHeldAtTheScreenEdgeMovesToTheNextPageAndIsThereAfterAReload()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "stickers-" + Guid.NewGuid());
+            var player = SignIn(folder);
+            player.Run("click Canvas/Hub/ButtonStickers");
+            player.Run("frames 3");
+            player.Run("drag " + Packs + "Welcome 200 0");
+            player.Run("frames 2");
+
+            // The welcome pack's sun is dragged to the right edge of the first page and held there over a second.
+            GameObject sun = Player.Session.Find("Canvas/StickerZone/Desktops/Pages/Page0/Sun");
+            var pointer = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            ExecuteEvents.Execute(sun, pointer, ExecuteEvents.beginDragHandler);
+            pointer.position = new Vector2(Screen.width - 10f, Screen.height / 2f);
+            ExecuteEvents.Execute(sun, pointer, ExecuteEvents.dragHandler);
+            player.Run("wait 1.5");
+            ExecuteEvents.Execute(sun, pointer, ExecuteEvents.endDragHandler);
+            Assert.Equal(new[] { "Background", "Sun" }, Children("Canvas/StickerZone/Desktops/Pages/Page1"));
+            player.Quit();
+
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            player.Run("click Canvas/Hub/ButtonStickers");
+            player.Run("frames 3");
+            Assert.Equal(new[] { "Background" }, Children("Canvas/StickerZone/Desktops/Pages/Page0"));
+            Assert.Equal(new[] { "Background", "Sun" }, Children("Canvas/StickerZone/Desktops/Pages/Page1"));
             player.Quit();
             Directory.Delete(folder, true);
         }

@@ -47,6 +47,11 @@ namespace TalreLin.School.Stickers
             components.Add(component);
         }
 
+        public T GetComponent<T>() where T : StickerInstanceComponent
+        {
+            return components.OfType<T>().FirstOrDefault();
+        }
+
         public bool Equals(StickerInstance other)
         {
             if (other == null)

@@ -6,7 +6,8 @@ using Zenject;
 namespace TalreLin.School.Stickers.Views.Sticker
 {
     /// <summary>
-    /// Shows a StickerView for each owned sticker instance on the desktop pages; Stickers are the stickers shown.
+    /// Shows a StickerView for each owned sticker instance on its desktop page, where it was last put (a new one on the
+    /// current page); a sticker moved or put on another page is saved there. Stickers are the stickers shown.
     /// </summary>
     public class StickerViewManager : MonoBehaviour
     {
@@ -16,12 +17,15 @@ namespace TalreLin.School.Stickers.Views.Sticker
         [SerializeField] private StickerView stickerViewPrefab;
 
         private readonly Dictionary<StickerInstance, StickerView> views = new Dictionary<StickerInstance, StickerView>();
+        private readonly Dictionary<Element, StickerInstance> instances = new Dictionary<Element, StickerInstance>();
 
         public MultiDesktop MultiDesktop => multiDesktop;
         public IEnumerable<global::TalreLin.School.Stickers.Sticker> Stickers => stickerInstanceManager.Stickers;
 
         void Start()
         {
+            multiDesktop.onElementAdded += OnElementPlaced;
+            multiDesktop.onElementMoveEnd += (container, element, position) => OnElementPlaced(container, element);
             foreach (StickerInstance instance in stickerInstanceManager.StickerInstances)
             {
                 CreateStickerView(instance);
@@ -31,12 +35,29 @@ namespace TalreLin.School.Stickers.Views.Sticker
         public StickerView CreateStickerView(StickerInstance instance)
         {
             if (views.TryGetValue(instance, out StickerView existing)) return existing;
+            var placement = instance.GetComponent<StickerDesktopPlacement>();
+            if (placement == null)
+            {
+                placement = new StickerDesktopPlacement { desktop = multiDesktop.GetCurrentDesktopIndex() };
+                instance.AddComponent(placement);
+            }
             StickerView view = Instantiate(stickerViewPrefab);
             view.name = instance.StickerName;
             view.gameObject.SetActive(true);
-            multiDesktop.GetCurrentDesktop().Add(view.Element, false, true);
             views[instance] = view;
+            multiDesktop.GetDesktop(placement.desktop).Add(view.Element, false, false);
+            view.transform.localPosition = placement.position;
+            instances[view.Element] = instance;
             return view;
+        }
+
+        private void OnElementPlaced(Container container, Element element)
+        {
+            if (!instances.TryGetValue(element, out StickerInstance instance)) return;
+            var placement = instance.GetComponent<StickerDesktopPlacement>();
+            placement.desktop = container.transform.GetSiblingIndex();
+            placement.position = element.transform.localPosition;
+            stickerInstanceManager.SaveState();
         }
     }
 }
