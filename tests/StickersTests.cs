@@ -44,6 +44,7 @@ namespace Tests
             var player = SignIn(folder);
             player.Run("click Canvas/Hub/ButtonStickers");
             player.Run("frames 3");
+            Assert.False(SceneManager.GetSceneByName("ScHubProgression").isLoaded);
             // No activity is complete yet: only the welcome pack (threshold 0) arrives.
             Assert.Equal(new[] { "ArrivalSpot", "Welcome" }, Children(Packs.TrimEnd('/')));
             player.Run("drag " + Packs + "Welcome 200 0");
