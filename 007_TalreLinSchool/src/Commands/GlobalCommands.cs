@@ -1,0 +1,4 @@
+// The global namespace the quick-time button imports. It uses none of its members, so the namespace stays empty.
+namespace Commands
+{
+}
