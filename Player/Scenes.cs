@@ -22,6 +22,9 @@ using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
 using TalreLin.School.Core.Tools.Capsule;
 using TalreLin.School.Core.Tools.PersoShape;
+using TalreLin.School.Core.Tools.Nums.Sushi.Scripts.ContextualActions;
+using TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiExpression;
+using TalreLin.School.Utilities.QuickTimeButton;
 using TalreLin.School.Demo;
 using TalreLin.School.Glocalization;
 using TalreLin.School.Hub;
@@ -129,6 +132,7 @@ namespace Player
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
+            SceneTable.Register("ScToolSushi", ToolSushi);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -351,6 +355,61 @@ namespace Player
             Pad("ButtonLeft", buttons.transform, () => buttons.OnPointerDown_Direction(-1), buttons.OnPointerUp_StopAll);
             Pad("ButtonRight", buttons.transform, () => buttons.OnPointerDown_Direction(1), buttons.OnPointerUp_StopAll);
             Pad("ButtonDown", buttons.transform, buttons.OnPointerDown_GoDown, buttons.OnPointerUp_GoDown);
+        }
+
+        /// <summary>The sushi tool: a 3 x 4 multiplication array (Sushis/Sushi) in the sushi manager's registry, its expression
+        /// on the board (Canvas/Board), and the tap actions: rotate (a timed button, Canvas/Buttons/RotateButton(Clone)) and
+        /// slice (a scissors button dragged onto the array, Canvas/Buttons/ScissorsButton(Clone)), the scissors offer the
+        /// shorter.</summary>
+        private static void ToolSushi(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var sushis = new GameObject("Sushis").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiManager>();
+            sushis.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { sushis };
+            sushis.gameObject.GetComponent<ZenjectBinding>().BindType = ZenjectBinding.BindTypes.AllInterfacesAndSelf;
+            var sushi = new GameObject("Sushi").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.Scripts.Sushi>();
+            sushi.transform.SetParent(sushis.transform);
+            sushi.transform.position = new Vector3(-3, -2, 0);
+            Set(Set(Set(sushi, "multiplier", 3), "multiplicand", 4), "box", sushi.gameObject.AddComponent<BoxCollider>());
+            var expressionable = sushi.gameObject.AddComponent<SushiArrayExpressionable>();
+            Set(Set(expressionable, "sushi", sushi), "dragable", sushi.gameObject.AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.Scripts.DraggableSushi>());
+            foreach (string hider in new[] { "multiplicationHiderView", "divisionHiderView" })
+            {
+                var view = new GameObject(hider).AddComponent<valrovia.ViewSystem.View>();
+                view.transform.SetParent(sushi.transform);
+                Set(expressionable, hider, Set(view, "visible", false));
+            }
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var board = new GameObject("Board").AddComponent<SushiArrayBoardView>();
+            board.transform.SetParent(canvas);
+            Set(Set(Set(board, "textPrefab", Label("Expression", prefabs.transform)), "textContainer", board.GetComponent<RectTransform>()), "camera", UnityEngine.Camera.main);
+            var controller = new GameObject("Expressions").AddComponent<ExpressionBoardController>();
+            Set(controller, "expressionBoardView", board);
+            Set(controller.gameObject.AddComponent<SushiExpressionManager>(), "expressionBoardController", controller);
+
+            var buttons = new GameObject("Buttons").AddComponent<RectTransform>();
+            buttons.SetParent(canvas);
+            var rotate = Button("RotateButton", prefabs.transform).gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.View.QuickTimeButton>();
+            Set(Set(rotate, "button", rotate.GetComponent<Button>()), "duration", 3f);
+            var scissors = new GameObject("ScissorsButton").AddComponent<Image>().gameObject.AddComponent<QuickTimeButtonDrag>();
+            scissors.transform.SetParent(prefabs.transform);
+            Set(Set(scissors, "eventTriggers", scissors.gameObject.AddComponent<EventTrigger>()), "duration", 1f);
+            foreach (Transform button in new[] { rotate.transform, scissors.transform })
+            {
+                new GameObject("Icon").AddComponent<Image>().transform.SetParent(button);
+            }
+            var actions = new GameObject("SushiActions").AddComponent<SushiContextualActionsManager>();
+            var rotator = new GameObject("Rotator").AddComponent<SushiArrayContextualRotator>();
+            rotator.transform.SetParent(actions.transform);
+            Set(Set(rotator, "contextualButtonPrefab", rotate), "contextualButtonContainer", buttons);
+            var slicer = new GameObject("Slicer").AddComponent<SushiContextualSlicer>();
+            slicer.transform.SetParent(actions.transform);
+            var tool = new GameObject("Scissors").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiScissorDraggingTool>();
+            Set(Set(Set(slicer, "contextualButtonPrefab", scissors), "contextualButtonContainer", buttons), "sushiScissorDraggingTool", tool);
         }
 
         /// <summary>The look and sounds of the activities' achievements: the default font, the celebration effect and sound of
