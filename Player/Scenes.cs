@@ -20,6 +20,7 @@ using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
 using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
+using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using TalreLin.School.Core.Tools.Capsule;
 using TalreLin.School.Core.Tools.PersoShape;
 using TalreLin.School.Demo;
@@ -129,6 +130,7 @@ namespace Player
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
+            SceneTable.Register("ScToolDrawing", ToolDrawing);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -640,6 +642,23 @@ namespace Player
             Label("Label", template.transform);
             Set(menu, "localeButton", template);
             Set(new GameObject("ApplicationLanguageController").AddComponent<ApplicationLanguageController>(), "menuSelection", menu);
+        }
+
+        /// <summary>The bitmap drawing tool as an activity places it: an 8 x 8 drawing quad (Drawing) whose pointer strokes
+        /// the CPU engine paints into its texture.</summary>
+        private static void ToolDrawing(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Canvas();
+            var area = new GameObject("Drawing").AddComponent<MeshRenderer>();
+            area.transform.localScale = new Vector3(8, 8, 1);
+            area.gameObject.AddComponent<BoxCollider>();
+            var detector = area.gameObject.AddComponent<DragClickDetector>();
+            var drawingArea = Set(area.gameObject.AddComponent<BitmapDrawingAreaMeshRenderer>(), "areaRenderer", area);
+            var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
+            engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
+            Set(Set(engine, "dragClickDetector", detector), "drawingArea", drawingArea);
         }
 
         private static T Set<T>(T target, string field, object value)
