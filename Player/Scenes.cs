@@ -20,8 +20,10 @@ using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
 using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
+using TalreLin.School.Core.Views.Tools;
 using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using TalreLin.School.Core.Tools.Capsule;
+using TalreLin.School.Core.Tools.DrawBoard;
 using TalreLin.School.Core.Tools.PersoShape;
 using TalreLin.School.Demo;
 using TalreLin.School.Glocalization;
@@ -131,6 +133,7 @@ namespace Player
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
             SceneTable.Register("ScToolDrawing", ToolDrawing);
+            SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -659,6 +662,35 @@ namespace Player
             var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
             engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
             Set(Set(engine, "dragClickDetector", detector), "drawingArea", drawingArea);
+        }
+
+        /// <summary>The draw board as an activity places it: a 4 x 4 grid (cell 0,0 at -1.5,-1.5, one unit a cell) with its
+        /// undo history and one pencil on cell 0,0 dragged by its handle (DrawBoard/Pencil/Handle); the board is bound in
+        /// the scene for the AlgoCode draw nodes.</summary>
+        private static void ToolDrawBoard(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            Camera();
+            Canvas();
+            var holder = new GameObject("DrawBoard");
+            holder.SetActive(false);
+            holder.transform.position = new Vector3(-1.5f, -1.5f, 0);
+            var grid = holder.AddComponent<BoardGrid>();
+            var board = Set(holder.AddComponent<DrawBoard>(), "board", grid);
+            Set(holder.AddComponent<DrawBoardHistory>(), "drawBoard", board);
+            var pencil = new GameObject("Pencil").AddComponent<CanvasGroup>();
+            pencil.transform.SetParent(holder.transform, false);
+            var line = new GameObject("Line").AddComponent<UnityEngine.UI.Extensions.UILineRenderer>();
+            line.transform.SetParent(pencil.transform, false);
+            line.Points = new[] { Vector2.zero };
+            var handle = new GameObject("Handle").AddComponent<Movable>();
+            handle.transform.SetParent(pencil.transform, false);
+            handle.moveBoundsEnabled = true;
+            handle.gameObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            var drawPencil = pencil.gameObject.AddComponent<DrawPencil>();
+            Set(Set(Set(drawPencil, "handle", handle), "renderer", line), "canvasGroup", pencil);
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { board };
+            holder.SetActive(true);
         }
 
         private static T Set<T>(T target, string field, object value)

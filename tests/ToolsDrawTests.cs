@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using TalreLin.School.Core.Tools.AlgoCode.Nodes;
 using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
+using TalreLin.School.Core.Tools.DrawBoard;
+using TalreLin.School.Core.Tools.DrawBoard.Nodes;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +38,28 @@ namespace Tests
             Assert.True(engine.CanUndo);
             engine.Undo();
             Assert.Equal(Color.white, engine.TextureImageToDraw.GetPixel(400, 256));
+            player.Quit();
+        }
+
+        [Fact]
+        public void APencilDraggedByThePlayerSnapsToACellAndAnAlgoCodeProgramThenDrawsItOnward()
+        {
+            var player = Play("ScToolDrawBoard", "tool-drawboard.txt");
+            var board = Player.Session.Find("DrawBoard").GetComponent<DrawBoard>();
+            var pencil = board.Pencils.Single();
+            Assert.Equal(new[] { new Vector2Int(0, 0), new Vector2Int(1, 0) }, board.GetPencilPointsCoordinates(pencil).ToArray());
+
+            // Repeat(2, Draw(Up)), built by the draw library and injected as the AlgoCode builder does.
+            var library = new AlgoDrawNodeLibrary();
+            AlgoNode draw = library.Instantiate("Draw", new object[] { "up" });
+            UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Inject(draw);
+            library.Instantiate("Repeat", new object[] { 2, draw }).Execute();
+            player.Run("wait 3");
+            Assert.Equal(new Vector2Int(1, 2), board.GetPencilPointsCoordinates(pencil).Last());
+
+            // The undo history holds the Player's stroke only, its first snapshot: rewinding it clears the pencil.
+            board.GetComponent<DrawBoardHistory>().Rewind();
+            Assert.Empty(board.GetPencilPointsCoordinates(pencil));
             player.Quit();
         }
     }

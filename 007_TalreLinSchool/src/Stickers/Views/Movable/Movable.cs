@@ -5,11 +5,12 @@ namespace TalreLin.School.Stickers.Views.Movable
 {
     /// <summary>
     /// Follows a drag in world space (kept inside moveBounds when enabled) and raises MoveBegin, Move and MoveEnd with
-    /// its position; SetTarget slides it to a position. A disabled Movable ignores drags.
+    /// its position; SetTarget slides it to a position. A disabled Movable (or one with dragEnabled off) ignores drags.
     /// </summary>
     public class Movable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public bool moveBoundsEnabled;
+        public bool dragEnabled = true;
         public Bounds moveBounds;
         [SerializeField] private float speed = 40f;
 
@@ -42,7 +43,7 @@ namespace TalreLin.School.Stickers.Views.Movable
 
         public void OnBeginDrag(PointerEventData eventData)
         {
-            if (!enabled) return;
+            if (!enabled || !dragEnabled) return;
             dragging = true;
             hasTarget = false;
             grabOffset = transform.position - World(eventData.position);
