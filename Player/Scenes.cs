@@ -23,6 +23,7 @@ using TalreLin.School.Core.Menus.SuccessfulFeedback;
 using TalreLin.School.Core.Views.Tools;
 using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using TalreLin.School.Core.Tools.Capsule;
+using TalreLin.School.Core.Tools.DisplaceableTools.Scripts;
 using TalreLin.School.Core.Tools.DrawBoard;
 using TalreLin.School.Core.Tools.PersoShape;
 using TalreLin.School.Demo;
@@ -134,6 +135,7 @@ namespace Player
             SceneTable.Register(StickerZone, StickerZoneScene);
             SceneTable.Register("ScToolDrawing", ToolDrawing);
             SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
+            SceneTable.Register("ScToolResizableBox", ToolResizableBox);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -690,6 +692,29 @@ namespace Player
             var drawPencil = pencil.gameObject.AddComponent<DrawPencil>();
             Set(Set(Set(drawPencil, "handle", handle), "renderer", line), "canvasGroup", pencil);
             context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { board };
+            holder.SetActive(true);
+        }
+
+        /// <summary>A resizable box as an activity places it: its bottom-left corner at the origin, its top-right corner the
+        /// resize handle (ResizableBox/Handle, dragged through its collider), corners, edges and content as children.</summary>
+        private static void ToolResizableBox(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var holder = new GameObject("ResizableBox");
+            holder.SetActive(false);
+            var box = holder.AddComponent<ResizableBox>();
+            var handle = new GameObject("Handle").AddComponent<Dragable>();
+            handle.transform.SetParent(holder.transform, false);
+            handle.gameObject.AddComponent<BoxCollider>();
+            Set(Set(box, "resizeHandle", handle), "topRight", handle.transform);
+            foreach (string part in new[] { "topLeft", "bottomRight", "bottomLeft", "left", "right", "top", "bottom", "content" })
+            {
+                var child = new GameObject(char.ToUpper(part[0]) + part.Substring(1));
+                child.transform.SetParent(holder.transform, false);
+                Set(box, part, child.transform);
+            }
+            box.edgesDragableComponents = new Dragable[0];
             holder.SetActive(true);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TalreLin.School.Core.Tools.AlgoCode.Nodes;
 using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
+using TalreLin.School.Core.Tools.DisplaceableTools.Scripts;
 using TalreLin.School.Core.Tools.DrawBoard;
 using TalreLin.School.Core.Tools.DrawBoard.Nodes;
 using System.Linq;
@@ -60,6 +61,22 @@ namespace Tests
             // The undo history holds the Player's stroke only, its first snapshot: rewinding it clears the pencil.
             board.GetComponent<DrawBoardHistory>().Rewind();
             Assert.Empty(board.GetPencilPointsCoordinates(pencil));
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheResizableBoxFollowsItsDraggedHandleButNeverShrinksBelowItsMinimalSize()
+        {
+            var player = Play("ScToolResizableBox", "tool-resizablebox.txt");
+            var box = Player.Session.Find("ResizableBox").GetComponent<ResizableBox>();
+            Assert.Equal(3f, box.BoxSize.x, 3);
+            Assert.Equal(2f, box.BoxSize.y, 3);
+            Assert.Equal(3f, Player.Session.Find("ResizableBox/Top").transform.localScale.x, 3);
+
+            // Dragged past the bottom-left corner, the width stops at the minimal size (1).
+            player.Run("drag ResizableBox/Handle -540 0");
+            Assert.Equal(1f, box.BoxSize.x, 3);
+            Assert.Equal(2f, box.BoxSize.y, 3);
             player.Quit();
         }
     }
