@@ -20,7 +20,11 @@ using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
 using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
+using TalreLin.School.Core.Views.Tools;
+using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using TalreLin.School.Core.Tools.Capsule;
+using TalreLin.School.Core.Tools.DisplaceableTools.Scripts;
+using TalreLin.School.Core.Tools.DrawBoard;
 using TalreLin.School.Core.Tools.PersoShape;
 using TalreLin.School.Core.Tools.Nums.Sushi.Scripts.ContextualActions;
 using TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiExpression;
@@ -133,6 +137,9 @@ namespace Player
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
             SceneTable.Register("ScToolSushi", ToolSushi);
+            SceneTable.Register("ScToolDrawing", ToolDrawing);
+            SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
+            SceneTable.Register("ScToolResizableBox", ToolResizableBox);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -699,6 +706,75 @@ namespace Player
             Label("Label", template.transform);
             Set(menu, "localeButton", template);
             Set(new GameObject("ApplicationLanguageController").AddComponent<ApplicationLanguageController>(), "menuSelection", menu);
+        }
+
+        /// <summary>The bitmap drawing tool as an activity places it: an 8 x 8 drawing quad (Drawing) whose pointer strokes
+        /// the CPU engine paints into its texture.</summary>
+        private static void ToolDrawing(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Canvas();
+            var area = new GameObject("Drawing").AddComponent<MeshRenderer>();
+            area.transform.localScale = new Vector3(8, 8, 1);
+            area.gameObject.AddComponent<BoxCollider>();
+            var detector = area.gameObject.AddComponent<DragClickDetector>();
+            var drawingArea = Set(area.gameObject.AddComponent<BitmapDrawingAreaMeshRenderer>(), "areaRenderer", area);
+            var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
+            engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
+            Set(Set(engine, "dragClickDetector", detector), "drawingArea", drawingArea);
+        }
+
+        /// <summary>The draw board as an activity places it: a 4 x 4 grid (cell 0,0 at -1.5,-1.5, one unit a cell) with its
+        /// undo history and one pencil on cell 0,0 dragged by its handle (DrawBoard/Pencil/Handle); the board is bound in
+        /// the scene for the AlgoCode draw nodes.</summary>
+        private static void ToolDrawBoard(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            Camera();
+            Canvas();
+            var holder = new GameObject("DrawBoard");
+            holder.SetActive(false);
+            holder.transform.position = new Vector3(-1.5f, -1.5f, 0);
+            var grid = holder.AddComponent<BoardGrid>();
+            var board = Set(holder.AddComponent<DrawBoard>(), "board", grid);
+            Set(holder.AddComponent<DrawBoardHistory>(), "drawBoard", board);
+            var pencil = new GameObject("Pencil").AddComponent<CanvasGroup>();
+            pencil.transform.SetParent(holder.transform, false);
+            var line = new GameObject("Line").AddComponent<UnityEngine.UI.Extensions.UILineRenderer>();
+            line.transform.SetParent(pencil.transform, false);
+            line.Points = new[] { Vector2.zero };
+            var handle = new GameObject("Handle").AddComponent<Movable>();
+            handle.transform.SetParent(pencil.transform, false);
+            handle.moveBoundsEnabled = true;
+            handle.gameObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            var drawPencil = pencil.gameObject.AddComponent<DrawPencil>();
+            Set(Set(Set(drawPencil, "handle", handle), "renderer", line), "canvasGroup", pencil);
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { board };
+            holder.SetActive(true);
+        }
+
+        /// <summary>A resizable box as an activity places it: its bottom-left corner at the origin, its top-right corner the
+        /// resize handle (ResizableBox/Handle, dragged through its collider), corners, edges and content as children.</summary>
+        private static void ToolResizableBox(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var holder = new GameObject("ResizableBox");
+            holder.SetActive(false);
+            var box = holder.AddComponent<ResizableBox>();
+            var handle = new GameObject("Handle").AddComponent<Dragable>();
+            handle.transform.SetParent(holder.transform, false);
+            handle.gameObject.AddComponent<BoxCollider>();
+            Set(Set(box, "resizeHandle", handle), "topRight", handle.transform);
+            foreach (string part in new[] { "topLeft", "bottomRight", "bottomLeft", "left", "right", "top", "bottom", "content" })
+            {
+                var child = new GameObject(char.ToUpper(part[0]) + part.Substring(1));
+                child.transform.SetParent(holder.transform, false);
+                Set(box, part, child.transform);
+            }
+            box.edgesDragableComponents = new Dragable[0];
+            holder.SetActive(true);
         }
 
         private static T Set<T>(T target, string field, object value)

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using TalreLin.School.Core.Tools.AlgoCode.Nodes;
+using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
+using TalreLin.School.Core.Tools.DisplaceableTools.Scripts;
+using TalreLin.School.Core.Tools.DrawBoard;
+using TalreLin.School.Core.Tools.DrawBoard.Nodes;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class ToolsDrawTests
+    {
+        /// <summary>Starts a tool scene and plays its Player script.</summary>
+        private static Player.Session Play(string scene, string script)
+        {
+            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-draw-" + Guid.NewGuid()));
+            player.Start(scene);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)))
+            {
+                player.Run(line);
+            }
+            return player;
+        }
+
+        [Fact]
+        public void ADragOnTheDrawingPaintsTheBrushColourAlongTheStrokeOnly()
+        {
+            var player = Play("ScToolDrawing", "tool-drawing.txt");
+            var engine = Player.Session.Find("Drawing").GetComponent<BitmapDrawingToolSignal>();
+            Texture2D texture = engine.TextureImageToDraw;
+            // The stroke runs from the middle (256, 256) about 180 pixels to the right; the brush radius is 32 pixels.
+            Assert.Equal(Color.red, texture.GetPixel(256, 256));
+            Assert.Equal(Color.red, texture.GetPixel(400, 256));
+            Assert.Equal(Color.white, texture.GetPixel(256, 356));
+            Assert.Equal(Color.white, texture.GetPixel(100, 256));
+            Assert.True(engine.CanUndo);
+            engine.Undo();
+            Assert.Equal(Color.white, engine.TextureImageToDraw.GetPixel(400, 256));
+            player.Quit();
+        }
+
+        [Fact]
+        public void APencilDraggedByThePlayerSnapsToACellAndAnAlgoCodeProgramThenDrawsItOnward()
+        {
+            var player = Play("ScToolDrawBoard", "tool-drawboard.txt");
+            var board = Player.Session.Find("DrawBoard").GetComponent<DrawBoard>();
+            var pencil = board.Pencils.Single();
+            Assert.Equal(new[] { new Vector2Int(0, 0), new Vector2Int(1, 0) }, board.GetPencilPointsCoordinates(pencil).ToArray());
+
+            // Repeat(2, Draw(Up)), built by the draw library and injected as the AlgoCode builder does.
+            var library = new AlgoDrawNodeLibrary();
+            AlgoNode draw = library.Instantiate("Draw", new object[] { "up" });
+            UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Inject(draw);
+            library.Instantiate("Repeat", new object[] { 2, draw }).Execute();
+            player.Run("wait 3");
+            Assert.Equal(new Vector2Int(1, 2), board.GetPencilPointsCoordinates(pencil).Last());
+
+            // The undo history holds the Player's stroke only, its first snapshot: rewinding it clears the pencil.
+            board.GetComponent<DrawBoardHistory>().Rewind();
+            Assert.Empty(board.GetPencilPointsCoordinates(pencil));
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheResizableBoxFollowsItsDraggedHandleButNeverShrinksBelowItsMinimalSize()
+        {
+            var player = Play("ScToolResizableBox", "tool-resizablebox.txt");
+            var box = Player.Session.Find("ResizableBox").GetComponent<ResizableBox>();
+            Assert.Equal(3f, box.BoxSize.x, 3);
+            Assert.Equal(2f, box.BoxSize.y, 3);
+            Assert.Equal(3f, Player.Session.Find("ResizableBox/Top").transform.localScale.x, 3);
+
+            // Dragged past the bottom-left corner, the width stops at the minimal size (1).
+            player.Run("drag ResizableBox/Handle -540 0");
+            Assert.Equal(1f, box.BoxSize.x, 3);
+            Assert.Equal(2f, box.BoxSize.y, 3);
+            player.Quit();
+        }
+    }
+}
