@@ -129,6 +129,7 @@ namespace Player
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
+            SceneTable.Register("ScToolSpawn", ToolSpawnScene);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -767,6 +768,46 @@ namespace Player
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
+        /// <summary>Pipe-button spawning as an activity scene holds it: a noom pipe (Pipes/PipeNoom, one noom of 1 a click)
+        /// joined to its spawner controller, the spawner capped at 10, the control panel's pipe style (Canvas/ButtonWrite
+        /// turns it to the written number) and the user dialogs (Canvas/Dialogs/Choice) that tell the cap.</summary>
+        private static void ToolSpawnScene(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            Camera();
+            Transform canvas = Canvas();
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            var pipeStyle = new GameObject("ControlPanelInputPipeController").AddComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
+            Button("ButtonWrite", canvas).onClick.AddListener(() => pipeStyle.SetStyle(TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController.Style.Write));
+            var binding = context.gameObject.AddComponent<ZenjectBinding>();
+            binding.Components = new Component[] { dialogs, pipeStyle };
+            binding.BindType = ZenjectBinding.BindTypes.AllInterfacesAndSelf;
+
+            var noomType = ScriptableObject.CreateInstance<TalreLin.School.Core.Tools.EntitySystem.EntityType.EntityType>();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var noom = Sprite("Noom", prefabs.transform).AddComponent<TalreLin.School.Core.Valuables.Scripts.Valuable>();
+            var spawner = new GameObject("Spawner").AddComponent<ValuableSpawner>();
+            Set(spawner, "settings", new TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawnerBase.Settings { max = 10 });
+            var holder = new GameObject("Controllers");
+            holder.SetActive(false);
+            var controller = new GameObject("NoomsSpawner").AddComponent<TalreLin.School.Core.Tools.EntitySystem.ViewController.ValuableEntitySpawnerController>();
+            controller.transform.SetParent(holder.transform);
+            Set(controller, "camera", UnityEngine.Camera.main);
+            Set(controller, "spawner", spawner);
+            Set(controller, "outputPrefab", noom);
+            Set(controller, "valuableType", noomType);
+            var pipes = new GameObject("Pipes");
+            var pipe = Sprite("PipeNoom", pipes.transform).AddComponent<TalreLin.School.Core.Tools.Pipes2D.ValuablePipeButton>();
+            pipe.transform.position = new Vector3(-4, 3, 0);
+            Set(pipe, "valuableType", noomType);
+            controller.transform.SetParent(null);
+        }
+
         private static void HomeButton(Transform canvas)
         {
             Button button = Button("ButtonHome", canvas);

@@ -65,6 +65,9 @@ namespace TalreLin.School.App.Installers
             // The activities' numerical inputs (keypads in their scenes) add themselves to it.
             Container.Bind<NumericalInputMultiplexer>().AsSingle();
 
+            // The activities' spawner controllers register here; their pipe buttons and quizzes find them by entity type.
+            Container.BindInterfacesAndSelfTo<TalreLin.School.Core.Tools.EntitySystem.Manager.EntitySpawnerControllerManager>().AsSingle();
+
             // The app's version (the activities' reports carry it).
             Container.Bind<TalreLin.AccountServices.AppVersion.AppVersionManager>().AsSingle();
 
