@@ -23,6 +23,20 @@ namespace UnityEngine
         public static Color grey => gray;
         public static Color clear => new Color(0f, 0f, 0f, 0f);
 
+        /// <summary>Hue, saturation and value (brightness) of an RGB colour, each 0..1.</summary>
+        public static void RGBToHSV(Color rgb, out float H, out float S, out float V)
+        {
+            float max = System.Math.Max(rgb.r, System.Math.Max(rgb.g, rgb.b));
+            float min = System.Math.Min(rgb.r, System.Math.Min(rgb.g, rgb.b));
+            float d = max - min;
+            V = max;
+            S = max > 0f ? d / max : 0f;
+            if (d <= 0f) H = 0f;
+            else if (max == rgb.r) H = ((rgb.g - rgb.b) / d + 6f) % 6f / 6f;
+            else if (max == rgb.g) H = ((rgb.b - rgb.r) / d + 2f) / 6f;
+            else H = ((rgb.r - rgb.g) / d + 4f) / 6f;
+        }
+
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp01(t);
