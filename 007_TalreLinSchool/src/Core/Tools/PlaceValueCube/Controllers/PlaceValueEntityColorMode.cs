@@ -6,6 +6,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Controllers
         /// Color is 0, so default-initialised fields start in colour mode.
         /// </summary>
         Color,
-        BlackAndWhite
+        BlackAndWhite,
+        Normal = Color
     }
 }
