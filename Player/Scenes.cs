@@ -129,6 +129,7 @@ namespace Player
             SceneTable.Register("ScNoomTetris", NoomTetris);
             SceneTable.Register("ScCategoSbx", CategoSandbox);
             SceneTable.Register(StickerZone, StickerZoneScene);
+            SceneTable.Register("ScToolPlaceValue", PlaceValueTool);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -767,6 +768,98 @@ namespace Player
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
+        /// <summary>The place-value cube tool as an activity scene holds it (PlaceValue/...: pools of cubes named
+        /// Cube_PLACE_N, the break, group and trade-up controllers, the readout Canvas/Readout/Units..Thousands), with one
+        /// ten on the table as the activity puts it there. A tap on a cube offers Canvas/Buttons/ButtonBreak(Clone); a
+        /// drag of a unit across the others gathers them and, at ten or more, offers Canvas/Buttons/ButtonGroup(Clone).</summary>
+        private static void PlaceValueTool(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            var settings = new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings();
+            var pools = new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings();
+            var cubeSettings = new List<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube>();
+            var poolSettings = new List<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings.Pool>();
+            Set(settings, "settings", cubeSettings);
+            Set(pools, "pools", poolSettings);
+            var installer = context.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Installers.PlaceValueCubeInstaller>();
+            Set(Set(installer, "cubeSettings", settings), "poolSettings", pools);
+            Camera();
+            UnityEngine.Camera.main.orthographicSize = 8;
+            Transform canvas = Canvas();
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var cube = new GameObject("Cube").AddComponent<MeshRenderer>().gameObject.AddComponent<BoxCollider>().gameObject
+                .AddComponent<Movable>().gameObject.AddComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>().gameObject
+                .AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueCube>();
+            cube.transform.SetParent(prefabs.transform);
+            Set(cube, "renderer", cube.GetComponent<MeshRenderer>());
+            Set(cube, "collider", cube.GetComponent<BoxCollider>());
+            Set(cube, "movable", cube.GetComponent<Movable>());
+            Set(cube, "transformPerspective", cube.GetComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>());
+            Set(cube, "animation", Set(cube.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityAnimation>(), "targetSpace", cube.transform));
+            var colors = new[] { Color.yellow, Color.blue, Color.red, Color.green };
+            var scales = new[] { new Vector3(1, 1, 1), new Vector3(1, 10, 1), new Vector3(10, 10, 1), new Vector3(10, 10, 10) };
+            var sizes = new[] { 20, 5, 2, 1 };
+            for (int place = 0; place <= 3; place++)
+            {
+                cubeSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube { place = place, color = colors[place], scale = scales[place], hitDistance = 1.5f });
+                poolSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings.Pool { place = place, poolSize = sizes[place], prefab = cube });
+            }
+
+            var buttons = new GameObject("Buttons", typeof(RectTransform)).transform;
+            buttons.SetParent(canvas);
+            var buttonPrefabs = new GameObject("Prefabs", typeof(RectTransform));
+            buttonPrefabs.transform.SetParent(canvas);
+            buttonPrefabs.SetActive(false);
+            TalreLin.School.Core.Tools.PlaceValueCube.View.QuickTimeButton Confirm(string name)
+            {
+                Button button = Button(name, buttonPrefabs.transform);
+                button.gameObject.AddComponent<CanvasGroup>();
+                var timed = Set(button.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.View.QuickTimeButton>(), "button", button);
+                return Set(Set(timed, "duration", 5f), "canvasGroup", button.GetComponent<CanvasGroup>());
+            }
+
+            var tool = new GameObject("PlaceValue");
+            var poolManager = Set(tool.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager>(), "nameEntities", true);
+            var manager = Set(tool.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager>(), "poolManager", poolManager);
+            tool.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityEventSystem>();
+            Set(tool.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityColorManager>(), "entityManager", manager);
+            T Part<T>(string name, Transform parent) where T : Component
+            {
+                var part = new GameObject(name).AddComponent<T>();
+                part.transform.SetParent(parent);
+                return part;
+            }
+            var perspective = UnityEngine.Camera.main.gameObject.AddComponent<TalreLin.CameraPerspective.Scripts.CameraPerspective>();
+            var animator = Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityAnimator>("Animator", tool.transform), "manager", manager);
+            var model = Part<TalreLin.School.Core.Tools.PlaceValueCube.Model.PlaceValueNumberModel>("NumberModel", tool.transform);
+            var grouper = Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityGrouper>("Grouper", tool.transform), "entityManager", manager);
+            var upscaler = Part<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityUpscaler>("Upscaler", grouper.transform);
+            Set(Set(Set(upscaler, "grouper", grouper), "entityManager", manager), "entityAnimator", animator);
+            Set(Set(Set(upscaler, "upscalerViewPrefab", Confirm("ButtonGroup")), "upscalerViewContainer", buttons), "perspectiveCamera", perspective);
+            Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueGrouperPointerEffectController>("PointerEffect", grouper.transform), "camera", UnityEngine.Camera.main);
+            var downscaler = Part<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityDownscaler>("Downscaler", tool.transform);
+            Set(Set(Set(downscaler, "entityManager", manager), "grouper", grouper), "mode", TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueEntityDownscaler.Mode.Contextual);
+            Set(Set(Set(downscaler, "contextualButtonPrefab", Confirm("ButtonBreak")), "contextualButtonContainer", buttons), "perspectiveCamera", perspective);
+
+            var readout = new GameObject("Readout", typeof(RectTransform)).AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberCountView>();
+            readout.transform.SetParent(canvas);
+            var texts = new List<Text>();
+            foreach (string name in new[] { "Units", "Tens", "Hundreds", "Thousands" })
+                texts.Add(Label(name, readout.transform));
+            Set(Set(Set(readout, "placeValueTexts", texts), "placeLabelTexts", new List<Text>()), "placeLabel", Label("Label", readout.transform));
+            var views = new List<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberView> { readout };
+            Set(Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewController>("NumberView", tool.transform), "views", views), "model", model);
+
+            void PlaceTen(Scene loaded, LoadSceneMode mode)
+            {
+                SceneManager.sceneLoaded -= PlaceTen;
+                manager.CreateEntity(1).transform.position = new Vector3(0, -1, 0);
+            }
+            SceneManager.sceneLoaded += PlaceTen;
+        }
+
         private static void HomeButton(Transform canvas)
         {
             Button button = Button("ButtonHome", canvas);

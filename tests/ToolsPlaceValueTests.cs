@@ -1,0 +1,55 @@
+using Player;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ToolsPlaceValueTests
+    {
+        private static string Readout(string place) => Session.Find("Canvas/Readout/" + place).GetComponent<Text>().text;
+
+        /// <summary>The tool scene with its ten broken into ten units through the Player's pointer.</summary>
+        private static Session TenUnits()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValue");
+            player.Run("frames 2");
+            player.Run("click PlaceValue/Cube_1_0");
+            player.Run("frames 2");
+            player.Run("click Canvas/Buttons/ButtonBreak(Clone)");
+            player.Run("wait 1");
+            return player;
+        }
+
+        [Fact]
+        public void TenUnitCubesDraggedTogetherAndConfirmedBecomeOneTenAndTheReadoutShowsIt()
+        {
+            var player = TenUnits();
+            Assert.Equal(("10", "0"), (Readout("Units"), Readout("Tens")));
+
+            player.Run("drag PlaceValue/Cube_0_0 to PlaceValue/Cube_0_9");
+            player.Run("frames 2");
+            player.Run("click Canvas/Buttons/ButtonGroup(Clone)");
+            player.Run("wait 1");
+
+            Assert.Equal(("0", "1"), (Readout("Units"), Readout("Tens")));
+            Assert.True(Session.Find("PlaceValue/Cube_1_0").activeSelf);
+            Assert.False(Session.Find("PlaceValue/Cube_0_5").activeSelf);
+            player.Quit();
+        }
+
+        [Fact]
+        public void FewerThanTenGatheredUnitsAreNotOfferedATrade()
+        {
+            var player = TenUnits();
+
+            player.Run("drag PlaceValue/Cube_0_0 to PlaceValue/Cube_0_4");
+            player.Run("frames 2");
+
+            // Only the break's button is there: no trade is offered.
+            Assert.Equal(1, Session.Find("Canvas/Buttons").transform.childCount);
+            Assert.Equal(("10", "0"), (Readout("Units"), Readout("Tens")));
+            player.Quit();
+        }
+    }
+}
