@@ -851,6 +851,7 @@ namespace Player
             Set(Set(Set(readout, "placeValueTexts", texts), "placeLabelTexts", new List<Text>()), "placeLabel", Label("Label", readout.transform));
             var views = new List<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberView> { readout };
             Set(Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewController>("NumberView", tool.transform), "views", views), "model", model);
+            Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewLocalizer>("NumberViewLocalizer", tool.transform), "views", views);
 
             void PlaceTen(Scene loaded, LoadSceneMode mode)
             {

@@ -61,6 +61,7 @@ namespace TalreLin.School.App.Installers
             Container.Bind<ILocaleHandler>().To<ThreadLocaleHandler>().AsSingle();
             Container.Bind<ILocaleHandler>().To<SoundLocaleHandler>().AsSingle();
             Container.BindInterfacesAndSelfTo<LocaleHandlerAdderAndRemover>().AsSingle();
+            Container.Bind<LocalizerManager>().AsSingle();
 
             // The activities' numerical inputs (keypads in their scenes) add themselves to it.
             Container.Bind<NumericalInputMultiplexer>().AsSingle();
