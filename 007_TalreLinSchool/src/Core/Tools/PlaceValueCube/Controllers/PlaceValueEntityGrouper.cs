@@ -93,8 +93,26 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Controllers
             foreach (var handler in endHandlers) handler.OnEndGroupDragHandler(group, data);
         }
 
+        /// <summary>
+        /// A group that loses a member (traded up, broken, cleared) lets its other members go, so they can be gathered
+        /// again.
+        /// </summary>
         public void OnEntityRemoved(Entity.PlaceValueCube entity)
         {
+            var group = entity.group;
+            if (group != null)
+            {
+                foreach (var member in group.Members())
+                {
+                    if (member != entity && member.group == group)
+                    {
+                        member.animation.StopTarget();
+                        member.grouped = false;
+                        member.group = null;
+                    }
+                }
+            }
+
             entity.grouped = false;
             entity.group = null;
         }
