@@ -110,19 +110,19 @@ namespace TalreLin.School.Core.Tools.EntitySystem
 			return obj;
 		}
 
-		private void OnNoomSlicerCreatedNoom(Nums noom)
+		private void OnNoomSlicerCreatedNoom(Nums.Scripts.Nums noom)
 		{
 			var fvaluable = noom.GetComponent<ValuableBase>();
 			AddEntity(fvaluable);
 		}
 
-		private void OnBeforeNoomSlicerDestroysNoom(Nums noom)
+		private void OnBeforeNoomSlicerDestroysNoom(Nums.Scripts.Nums noom)
 		{
 			var fvaluable = noom.gameObject.GetComponent<ValuableBase>();
 			RemoveEntity(fvaluable);
 		}
 
-		private void OnBeforeNoomsEat(Nums noom)
+		private void OnBeforeNoomsEat(Nums.Scripts.Nums noom)
 		{
 			var fvaluable = noom.gameObject.GetComponent<ValuableBase>();
 			RemoveEntity(fvaluable);

@@ -1,4 +1,6 @@
+using TalreLin.School.Core.Tools.PlaceValueCube.Entity;
 using UnityEngine;
+using Zenject;
 
 namespace TalreLin.School.Core.Tools.EntitySystem.Spawner
 {
@@ -12,6 +14,9 @@ namespace TalreLin.School.Core.Tools.EntitySystem.Spawner
 
         [SerializeField]
         protected float scaleSmoothTime;
+
+        [Inject]
+        protected PlaceValueEntityManager.Settings cubeSettings;
 
         protected Bounds outerBounds;
 

@@ -1,0 +1,95 @@
+using System;
+using TalreLin.School.Core.Tools.EntitySystem.Manager;
+using TalreLin.School.Core.Valuables.Scripts;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace TalreLin.School.Core.Tools.Pipes2D
+{
+    /// <summary>
+    /// A pipe that makes valuables: a click makes one piece of its value, or, with numerical input, the number
+    /// written in its field. It registers with the scene's current valuable spawner controller.
+    /// </summary>
+    public class PipeButton : MonoBehaviour, IPipeButton
+    {
+        [Inject]
+        private IEntitySpawnerControllerManager controllerManager;
+
+        [SerializeField]
+        private Button button;
+
+        [SerializeField]
+        private InputField input;
+
+        [SerializeField]
+        private bool useNumericalInput;
+
+        [SerializeField]
+        private int value = 1;
+
+        [SerializeField]
+        private int place;
+
+        public event Action<IPipe> onClick;
+
+        public event Action<IPipeButton> onCreateByClick;
+
+        public event Action<IPipeButton, int> onCreateByInput;
+
+        public Type pipeType
+        {
+            get { return typeof(ValuableBase); }
+        }
+
+        public bool UseNumericalInput
+        {
+            get { return useNumericalInput; }
+        }
+
+        public int Value
+        {
+            get { return value; }
+        }
+
+        public int Place
+        {
+            get { return place; }
+        }
+
+        public Transform Transform
+        {
+            get { return transform; }
+        }
+
+        private void Start()
+        {
+            controllerManager.GetCurrentController<ValuableBase>().RegisterPipeButton(this);
+            button.onClick.AddListener(OnButtonClicked);
+        }
+
+        private void OnButtonClicked()
+        {
+            onClick?.Invoke(this);
+            if (useNumericalInput && int.TryParse(input.text, out int written))
+                CreateNumsByInput(written);
+            else
+                CreateNumByClick();
+        }
+
+        public void CreateNumsByInput(int val)
+        {
+            onCreateByInput?.Invoke(this, val);
+        }
+
+        public void CreateNumByClick()
+        {
+            onCreateByClick?.Invoke(this);
+        }
+
+        public void SetActive(bool active)
+        {
+            button.interactable = active;
+        }
+    }
+}
