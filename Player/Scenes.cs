@@ -141,6 +141,7 @@ namespace Player
             SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
             SceneTable.Register("ScToolResizableBox", ToolResizableBox);
             SceneTable.Register("ScToolPlaceValue", PlaceValueTool);
+            SceneTable.Register("ScToolSpawn", ToolSpawn);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -994,6 +995,49 @@ namespace Player
                 manager.CreateEntity(1).transform.position = new Vector3(0, -1, 0);
             }
             SceneManager.sceneLoaded += PlaceTen;
+        }
+
+        /// <summary>A pipe that spawns valuables as an activity scene holds it: Canvas/Pipe (a click spawns the number written
+        /// in Canvas/Pipe/Input) over the spawner controller, the spawner (cap 10) and the valuables' manager (Spawn/...),
+        /// with the choice dialog Canvas/Dialogs/Choice installed as the product menu installs it.</summary>
+        private static void ToolSpawn(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            var settings = new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings();
+            var pools = new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings();
+            Set(settings, "settings", new List<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube>
+                { new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube { place = 0, scale = Vector3.one } });
+            Set(pools, "pools", new List<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings.Pool>());
+            var installer = context.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Installers.PlaceValueCubeInstaller>();
+            Set(Set(installer, "cubeSettings", settings), "poolSettings", pools);
+            var pipeStyle = new GameObject("InputPipe").AddComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
+            pipeStyle.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { pipeStyle };
+            Camera();
+            Transform canvas = Canvas();
+
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            TalreLin.AccountServices.UserDialog.UserDialogSystemInstaller.Install(StaticContext.Container, dialogs);
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var valuable = new GameObject("Valuable").AddComponent<TalreLin.School.Core.Valuables.Scripts.Valuable>();
+            valuable.transform.SetParent(prefabs.transform);
+
+            var tool = new GameObject("Spawn");
+            var manager = Set(tool.AddComponent<TalreLin.School.Core.Tools.EntitySystem.ValuableEntityManager>(), "numsSlicer", tool.AddComponent<TalreLin.School.Core.Tools.Nums.Scripts.NumsSlicer>());
+            var spawner = Set(tool.AddComponent<TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawner>(), "entityManager", manager);
+            Set(Set(Set(spawner, "settings", new TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawnerBase.Settings { max = 10 }), "scaleDuration", 0.05f), "scaleSmoothTime", 0.2f);
+            var controller = tool.AddComponent<TalreLin.School.Core.Tools.EntitySystem.ViewController.ValuableEntitySpawnerController>();
+            Set(Set(Set(controller, "camera", UnityEngine.Camera.main), "spawner", spawner), "outputPrefab", valuable);
+
+            Button pipe = Button("Pipe", canvas);
+            InputField input = Field("Input", pipe.transform);
+            var pipeButton = pipe.gameObject.AddComponent<TalreLin.School.Core.Tools.Pipes2D.PipeButton>();
+            Set(Set(Set(pipeButton, "button", pipe), "input", input), "useNumericalInput", true);
         }
 
         private static void HomeButton(Transform canvas)
