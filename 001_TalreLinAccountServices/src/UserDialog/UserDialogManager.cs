@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UniRx;
 using UnityEngine;
+using Zenject;
 
 namespace TalreLin.AccountServices.UserDialog
 {
@@ -11,7 +12,7 @@ namespace TalreLin.AccountServices.UserDialog
     /// before it is answered. Each request goes to the provider of its answer type; the providers
     /// under this object are added on Initialize.
     /// </summary>
-    public class UserDialogManager : MonoBehaviour, IUserDialogManager
+    public class UserDialogManager : MonoBehaviour, IUserDialogManager, IInitializable
     {
         private readonly List<IUserDialogProvider> providers = new List<IUserDialogProvider>();
         private readonly Queue<Func<IDisposable>> waiting = new Queue<Func<IDisposable>>();
