@@ -141,6 +141,9 @@ namespace Player
             SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
             SceneTable.Register("ScToolResizableBox", ToolResizableBox);
             SceneTable.Register("ScToolPlaceValue", PlaceValueTool);
+            SceneTable.Register("ScToolPlaceValueBoxes", ToolPlaceValueBoxes);
+            SceneTable.Register("ScToolNoomFence", ToolNoomFence);
+            SceneTable.Register("ScToolSnapBeam", ToolSnapBeam);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -776,6 +779,75 @@ namespace Player
             }
             box.edgesDragableComponents = new Dragable[0];
             holder.SetActive(true);
+        }
+
+        /// <summary>The place-value boxes as an activity places them: units, tens and hundreds boxes (PlaceValueBoxes/Units..),
+        /// each spawning physics cubes at its spawn root, with its buttons and count (Canvas/Units/Add, Remove, Count) and a
+        /// button freezing the cubes of all three (Canvas/Freeze).</summary>
+        private static void ToolPlaceValueBoxes(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var cube = new GameObject("Cube").AddComponent<BoxCollider>().gameObject.AddComponent<Rigidbody>().gameObject;
+            cube.transform.SetParent(prefabs.transform);
+            Set(cube.AddComponent<TalreLin.School.Core.Tools.PlaceValue.CubeMover>(), "cubeRigidbody", cube.GetComponent<Rigidbody>());
+            var holder = new GameObject("PlaceValueBoxes");
+            var boxes = holder.AddComponent<TalreLin.School.Core.Tools.PlaceValue.PlaceValueBoxes>();
+            foreach (var (name, field) in new[] { ("Units", "boxUnite"), ("Tens", "boxDizaine"), ("Hundreds", "boxCentaine") })
+            {
+                var box = new GameObject(name).AddComponent<TalreLin.School.Core.Tools.PlaceValue.Box>();
+                box.transform.SetParent(holder.transform);
+                var spawn = new GameObject("Spawn");
+                spawn.transform.SetParent(box.transform);
+                var ui = new GameObject(name, typeof(RectTransform));
+                ui.transform.SetParent(canvas);
+                Set(Set(Set(box, "rootSpawn", spawn), "cubePrefab", cube), "cubes", new List<GameObject>());
+                Set(Set(box, "countObject", Label("Count", ui.transform)), "canvas", ui);
+                Button("Add", ui.transform).onClick.AddListener(box.Add);
+                Button("Remove", ui.transform).onClick.AddListener(box.Remove);
+                Set(boxes, field, box);
+            }
+            Button("Freeze", canvas).onClick.AddListener(() => boxes.PauseBoxes(true));
+        }
+
+        /// <summary>The noom-fence counter as an activity places it: a fence of columns of ten (NoomFence) with its counter
+        /// (NoomFence/Counter), moved to the cell of the value the activity counts, one more or one less a button
+        /// (Canvas/Plus, Canvas/Minus; the count starts at 1).</summary>
+        private static void ToolNoomFence(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var fence = new GameObject("NoomFence");
+            fence.transform.position = new Vector3(-2, -5, 0);
+            var counter = new GameObject("Counter").AddComponent<TalreLin.School.Core.Tools.Nums.NoomFenceAnimator>();
+            counter.transform.SetParent(fence.transform, false);
+            int value = 1;
+            Button("Plus", canvas).onClick.AddListener(() => counter.UpdateValue(++value, 10));
+            Button("Minus", canvas).onClick.AddListener(() => counter.UpdateValue(--value, 10));
+        }
+
+        /// <summary>The snap beam as a sushi snap shows it: a beam (SnapBeam, four frames) joining a fixed anchor at the origin
+        /// (Anchor) and a piece dragged by its collider (Piece, at 2,0), re-anchored at each new position of the piece.</summary>
+        private static void ToolSnapBeam(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var anchor = new GameObject("Anchor").transform;
+            var piece = new GameObject("Piece").AddComponent<BoxCollider>().gameObject.AddComponent<Dragable>();
+            piece.transform.position = new Vector3(2, 0, 0);
+            var beam = new GameObject("SnapBeam").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.FxSnap.Beam>();
+            var frames = new List<UnityEngine.Sprite>();
+            for (int i = 0; i < 4; i++)
+            {
+                frames.Add(UnityEngine.Sprite.Create(new Texture2D(64, 50), new Rect(0, 0, 64, 50), new Vector2(0.5f, 0.5f)));
+            }
+            Set(Set(beam, "spriteRenderer", Sprite("Sprite", beam.transform).GetComponent<SpriteRenderer>()), "sprites", frames);
+            beam.AnchorePoints(anchor.position, piece.transform.position);
+            piece.m_OnNewPos = position => beam.AnchorePoints(anchor.position, position);
         }
 
         private static T Set<T>(T target, string field, object value)

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ToolsSmallTests
+    {
+        /// <summary>Starts a tool scene and plays its Player script.</summary>
+        private static Player.Session Play(string scene, string script)
+        {
+            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-small-" + Guid.NewGuid()));
+            player.Start(scene);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)))
+            {
+                player.Run(line);
+            }
+            return player;
+        }
+
+        [Fact]
+        public void TheBoxesCountTheCubesAddedAndRemovedByTheirButtonsAndTheFreezeButtonStopsThemAll()
+        {
+            var player = Play("ScToolPlaceValueBoxes", "tool-placevalueboxes.txt");
+            Assert.Equal("1", Player.Session.Find("Canvas/Units/Count").GetComponent<Text>().text);
+            Assert.Equal("1", Player.Session.Find("Canvas/Tens/Count").GetComponent<Text>().text);
+            Assert.Equal(1, Player.Session.Find("PlaceValueBoxes/Units/Spawn").transform.childCount);
+            Assert.True(Player.Session.Find("PlaceValueBoxes/Tens/Spawn").transform.GetChild(0).GetComponent<Rigidbody>().isKinematic);
+
+            // With no cube left, a removal changes nothing.
+            player.Run("click Canvas/Units/Remove");
+            player.Run("click Canvas/Units/Remove");
+            Assert.Equal("0", Player.Session.Find("Canvas/Units/Count").GetComponent<Text>().text);
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheNoomFenceCounterMovesToTheColumnAndRowOfItsValue()
+        {
+            var player = Play("ScToolNoomFence", "tool-noomfence.txt");
+            // 12 in base 10: column 1, row 2, centred in its cell.
+            Vector3 position = Player.Session.Find("NoomFence/Counter").transform.localPosition;
+            Assert.Equal(1f, position.x, 2);
+            Assert.Equal(1.5f, position.y, 2);
+
+            // 10 tops column 0 rather than opening column 1.
+            player.Run("click Canvas/Minus");
+            player.Run("click Canvas/Minus");
+            player.Run("wait 3");
+            position = Player.Session.Find("NoomFence/Counter").transform.localPosition;
+            Assert.Equal(0f, position.x, 2);
+            Assert.Equal(9.5f, position.y, 2);
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheSnapBeamStretchesAndTurnsToFollowTheDraggedPiece()
+        {
+            var player = Play("ScToolSnapBeam", "tool-snapbeam.txt");
+            Transform beam = Player.Session.Find("SnapBeam").transform;
+            Transform sprite = Player.Session.Find("SnapBeam/Sprite").transform;
+            // The piece went from 2,0 to 2,2: the beam is centred between it and the origin, its 0.5-unit frame scaled to
+            // the distance (2.83 units) and turned from upright to point along the diagonal.
+            Assert.Equal(1f, beam.position.x, 2);
+            Assert.Equal(1f, beam.position.y, 2);
+            Assert.Equal(Mathf.Sqrt(8) / 0.5f, sprite.localScale.y, 2);
+            Assert.Equal(135f, sprite.rotation.eulerAngles.z, 1);
+            player.Quit();
+        }
+    }
+}
