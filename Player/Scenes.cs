@@ -144,6 +144,7 @@ namespace Player
             SceneTable.Register("ScToolPlaceValueBoxes", ToolPlaceValueBoxes);
             SceneTable.Register("ScToolNoomFence", ToolNoomFence);
             SceneTable.Register("ScToolSnapBeam", ToolSnapBeam);
+            SceneTable.Register("ScToolLens", ToolLens);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -848,6 +849,54 @@ namespace Player
             Set(Set(beam, "spriteRenderer", Sprite("Sprite", beam.transform).GetComponent<SpriteRenderer>()), "sprites", frames);
             beam.AnchorePoints(anchor.position, piece.transform.position);
             piece.m_OnNewPos = position => beam.AnchorePoints(anchor.position, position);
+        }
+
+        /// <summary>The (old) x-ray lens as an activity places it: its bottom-left corner at -2,-1 (Lens), its screen showing a
+        /// second camera's picture (Lens/Root/Anchor/Screen), its top-right corner the resize handle (Lens/Handle, dragged
+        /// through its collider), corners, borders, the x-ray lever, the clear button and the slate's writing roots.</summary>
+        private static void ToolLens(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { MultiTouchMgr.Instance };
+            Camera();
+            var holder = new GameObject("Lens");
+            holder.SetActive(false);
+            holder.transform.position = new Vector3(-2, -1, 0);
+#pragma warning disable CS0618
+            var lens = holder.AddComponent<TalreLin.School.Core.Tools.OldScanner.Scanner>();
+#pragma warning restore CS0618
+            GameObject Child(string name, Transform parent)
+            {
+                var child = new GameObject(name);
+                child.transform.SetParent(parent, false);
+                return child;
+            }
+            var lensCamera = Child("LensCamera", holder.transform).AddComponent<Camera>();
+            lensCamera.orthographic = true;
+            var root = Child("Root", holder.transform);
+            var anchor = Child("Anchor", root.transform).AddComponent<RendererAnchor>();
+            anchor.m_Anchor = Vector2.zero;
+            var screen = Child("Screen", anchor.transform).AddComponent<MeshRenderer>();
+            var handle = Child("Handle", holder.transform).AddComponent<BoxCollider>().gameObject.AddComponent<Dragable>();
+            handle.transform.localPosition = new Vector3(0, 0, -1);
+            Set(Set(Set(Set(lens, "m_Cam", lensCamera), "m_Screen", screen), "m_AnchorScreen", anchor), "m_RootScreen", root);
+            Set(Set(lens, "m_Tch", handle), "m_ScreenCollider", screen.gameObject.AddComponent<BoxCollider>());
+            Set(lens, "m_ScreenTch", screen.gameObject.AddComponent<Touchable>());
+            foreach (string corner in new[] { "m_CornerUL", "m_CornerUR", "m_CornerDR", "m_LevierXray2", "m_BTClear" })
+            {
+                Set(lens, corner, Child(corner.Substring(2), holder.transform));
+            }
+            foreach (string border in new[] { "m_BorderL", "m_BorderR", "m_BorderU", "m_BorderD" })
+            {
+                Set(lens, border, Child(border.Substring(2), holder.transform).AddComponent<MeshRenderer>());
+            }
+            Set(lens, "m_TchClear", lens.transform.Find("BTClear").gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>());
+            var write = Child("Write", holder.transform);
+            Set(Set(lens, "m_RootWrite", write), "m_RootBrush", Child("Brush", write.transform));
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            Set(Set(lens, "m_TrailPrefab", Child("Trail", prefabs.transform).AddComponent<LineRenderer>()), "m_LBxFit", new List<TalreLin.School.Core.Tools.OldScanner.BoxFit>());
+            holder.SetActive(true);
         }
 
         private static T Set<T>(T target, string field, object value)

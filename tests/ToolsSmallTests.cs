@@ -69,5 +69,28 @@ namespace Tests
             Assert.Equal(135f, sprite.rotation.eulerAngles.z, 1);
             player.Quit();
         }
+
+        [Fact]
+        public void TheLensFollowsItsDraggedHandleAndCropsTheSecondCamerasPictureToItsSize()
+        {
+            var player = Play("ScToolLens", "tool-lens.txt");
+            Transform screen = Player.Session.Find("Lens/Root/Anchor/Screen").transform;
+            // The handle went from 1,1 to 3,2 past the lens's corner: a 3 x 2 screen, its right border and top-right corner
+            // moved with it.
+            Assert.Equal(3f, screen.localScale.x, 3);
+            Assert.Equal(2f, screen.localScale.y, 3);
+            Assert.Equal(3f, Player.Session.Find("Lens/CornerUR").transform.localPosition.x, 3);
+            Assert.Equal(2f, Player.Session.Find("Lens/CornerUR").transform.localPosition.y, 3);
+            // The main camera frames 17.78 x 10 units around the origin: the lens crops that share of the picture, from its
+            // corner at -2,-1.
+            Material material = screen.GetComponent<Renderer>().material;
+            float width = 10f * Screen.width / Screen.height;
+            Assert.Equal(3f / width, material.mainTextureScale.x, 3);
+            Assert.Equal(0.2f, material.mainTextureScale.y, 3);
+            Assert.Equal((width / 2 - 2) / width, material.mainTextureOffset.x, 3);
+            Assert.Equal(0.4f, material.mainTextureOffset.y, 3);
+            Assert.IsType<RenderTexture>(material.mainTexture);
+            player.Quit();
+        }
     }
 }
