@@ -145,6 +145,7 @@ namespace Player
             SceneTable.Register("ScToolNoomFence", ToolNoomFence);
             SceneTable.Register("ScToolSnapBeam", ToolSnapBeam);
             SceneTable.Register("ScToolLens", ToolLens);
+            SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -897,6 +898,50 @@ namespace Player
             prefabs.SetActive(false);
             Set(Set(lens, "m_TrailPrefab", Child("Trail", prefabs.transform).AddComponent<LineRenderer>()), "m_LBxFit", new List<TalreLin.School.Core.Tools.OldScanner.BoxFit>());
             holder.SetActive(true);
+        }
+
+        /// <summary>The shape characters as an activity makes them: a creator (ShapeCreator) holding the square's prefab (its
+        /// normal, "haut" and 3D sprites and pose skeletons, arms, face and ribbon), which Canvas/Create asks for a white
+        /// square with a face, in normal pose and with its sorting tags; Canvas/Haut, Canvas/Red and Canvas/Arms then change
+        /// the newest character's pose, colour and arms.</summary>
+        private static void ToolShapeCharacters(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var prefab = Character("Carre", prefabs.transform).GetComponent<PersoShapeBase>();
+            prefab.m_SpriteHaut = Resources.Load<UnityEngine.Sprite>("PersoShape/CarreHaut");
+            prefab.m_Sprite3D = Resources.Load<UnityEngine.Sprite>("PersoShape/Carre3D");
+            prefab.m_RootBrasL = Sprite("RootBrasL", prefab.transform);
+            prefab.m_RootBrasR = Sprite("RootBrasR", prefab.transform);
+            prefab.m_RootFace = prefab.m_Face;
+            prefab.m_RootRuban = prefab.m_Ruban;
+            prefab.m_Bras.transform.SetParent(prefab.m_RootBrasL.transform);
+            var skeletons = new List<GameObject>();
+            foreach (string pose in new[] { "SkelNormal", "SkelHaut", "Skel3D" })
+            {
+                var skeleton = new GameObject(pose);
+                skeleton.transform.SetParent(prefab.transform);
+                foreach (string bone in new[] { "BrasGauche", "BrasDroit", "Face", "Ruban" })
+                {
+                    var child = new GameObject(bone);
+                    child.transform.SetParent(skeleton.transform);
+                    child.transform.localPosition = new Vector3(bone == "BrasDroit" ? 0.5f : bone == "BrasGauche" ? -0.5f : 0, pose == "SkelHaut" ? 0.5f : 0, 0);
+                }
+                skeletons.Add(skeleton);
+            }
+            prefab.m_SkelNormal = skeletons[0];
+            prefab.m_SkelHaut = skeletons[1];
+            prefab.m_Skel3D = skeletons[2];
+            var creator = new GameObject("ShapeCreator").AddComponent<PersoShapeCreator>();
+            creator.m_LPerso.Add(prefab.gameObject);
+            PersoShapeBase newest = null;
+            Button("Create", canvas).onClick.AddListener(() => newest = creator.Create(new PersoShapeConfig { Name = "Carre", Face = true, Mode = "normal", Col = Color.white }, true));
+            Button("Haut", canvas).onClick.AddListener(() => newest.SetMode("haut"));
+            Button("Red", canvas).onClick.AddListener(() => newest.SetColor(Color.red));
+            Button("Arms", canvas).onClick.AddListener(() => newest.m_Bras.SetActive(!newest.m_Bras.activeSelf));
         }
 
         private static T Set<T>(T target, string field, object value)

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using TalreLin.School.Core.Tools.PersoShape;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -90,6 +92,22 @@ namespace Tests
             Assert.Equal((width / 2 - 2) / width, material.mainTextureOffset.x, 3);
             Assert.Equal(0.4f, material.mainTextureOffset.y, 3);
             Assert.IsType<RenderTexture>(material.mainTexture);
+            player.Quit();
+        }
+
+        [Fact]
+        public void AShapeCharacterMadeByTheCreatorIsSortedByTagsThatFollowItsPoseColourAndArms()
+        {
+            var player = Play("ScToolShapeCharacters", "tool-shapecharacters.txt");
+            var tags = UnityEngine.Object.FindObjectsOfType<PersoTags>().Single();
+            // Legs show in the "haut" pose only; the red is named by the nearest named colour.
+            Assert.Equal(new[] { "Carre", "Rouge", "Bras", "Jambe", "sourire" }, tags.GetLTags());
+            Assert.Equal("CarreHaut", tags.GetComponent<PersoShapeBase>().m_Spr.sprite.name);
+
+            // Made again from its config, a character comes back with the same tags.
+            var config = (PersoShapeConfig)tags.GetComponent<PersoShapeBase>().GetConfig();
+            var copy = UnityEngine.Object.FindObjectOfType<PersoShapeCreator>().Create(config, true);
+            Assert.Equal(tags.GetLTags(), copy.GetComponent<PersoTags>().GetLTags());
             player.Quit();
         }
     }
