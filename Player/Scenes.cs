@@ -146,6 +146,7 @@ namespace Player
             SceneTable.Register("ScToolSnapBeam", ToolSnapBeam);
             SceneTable.Register("ScToolLens", ToolLens);
             SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
+            SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -942,6 +943,26 @@ namespace Player
             Button("Haut", canvas).onClick.AddListener(() => newest.SetMode("haut"));
             Button("Red", canvas).onClick.AddListener(() => newest.SetColor(Color.red));
             Button("Arms", canvas).onClick.AddListener(() => newest.m_Bras.SetActive(!newest.m_Bras.activeSelf));
+        }
+
+        /// <summary>The teacher's pointer hand as an activity holds it: its overlay camera and finger (TeacherHand/Finger),
+        /// shown while teacher mode is on and the teacher lets the hand show (the H key), and a spot to point at (Spot, at
+        /// 2,1).</summary>
+        private static void ToolTeacherHand(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { MultiTouchMgr.Instance };
+            Camera();
+            var hand = new GameObject("TeacherHand");
+            hand.SetActive(false);
+            var master = hand.AddComponent<TalreLin.School.Core.Tools.HandMaster.HandMaster>();
+            var handCamera = new GameObject("HandCamera").AddComponent<Camera>();
+            handCamera.transform.SetParent(hand.transform);
+            var finger = new GameObject("Finger");
+            finger.transform.SetParent(hand.transform);
+            Set(Set(Set(master, "m_Cam", handCamera), "m_RootFinger", finger), "m_Finger", Sprite("Sprite", finger.transform).GetComponent<SpriteRenderer>());
+            new GameObject("Spot").AddComponent<BoxCollider>().transform.position = new Vector3(2, 1, 0);
+            hand.SetActive(true);
         }
 
         private static T Set<T>(T target, string field, object value)

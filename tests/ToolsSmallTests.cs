@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using TalreLin.AccountServices.TeacherAccess;
 using TalreLin.School.Core.Tools.PersoShape;
 using UnityEngine;
 using UnityEngine.UI;
@@ -108,6 +109,30 @@ namespace Tests
             var config = (PersoShapeConfig)tags.GetComponent<PersoShapeBase>().GetConfig();
             var copy = UnityEngine.Object.FindObjectOfType<PersoShapeCreator>().Create(config, true);
             Assert.Equal(tags.GetLTags(), copy.GetComponent<PersoTags>().GetLTags());
+            player.Quit();
+        }
+
+        [Fact]
+        public void InTeacherModeTheHKeyShowsTheTeachersHandWhichFollowsThePointer()
+        {
+            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-small-" + Guid.NewGuid()));
+            player.Start("ScToolTeacherHand");
+            Assert.False(Player.Session.Find("TeacherHand/Finger").activeSelf);
+            Zenject.ProjectContext.Instance.Container.Resolve<TeacherMode>().Active = true;
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "tool-teacherhand.txt")))
+            {
+                player.Run(line);
+            }
+            Transform finger = Player.Session.Find("TeacherHand/Finger").transform;
+            Assert.True(finger.gameObject.activeSelf);
+            Assert.Equal(2f, finger.position.x, 2);
+            Assert.Equal(1f, finger.position.y, 2);
+            // Pressed, the hand is half see-through.
+            Assert.Equal(0.5f, finger.GetComponentInChildren<SpriteRenderer>().color.a, 2);
+
+            // H again hides it.
+            player.Run("key H");
+            Assert.False(finger.gameObject.activeSelf);
             player.Quit();
         }
     }
