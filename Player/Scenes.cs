@@ -142,6 +142,12 @@ namespace Player
             SceneTable.Register("ScToolResizableBox", ToolResizableBox);
             SceneTable.Register("ScToolPlaceValue", PlaceValueTool);
             SceneTable.Register("ScToolSpawn", ToolSpawn);
+            SceneTable.Register("ScToolPlaceValueBoxes", ToolPlaceValueBoxes);
+            SceneTable.Register("ScToolNoomFence", ToolNoomFence);
+            SceneTable.Register("ScToolSnapBeam", ToolSnapBeam);
+            SceneTable.Register("ScToolLens", ToolLens);
+            SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
+            SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -777,6 +783,187 @@ namespace Player
             }
             box.edgesDragableComponents = new Dragable[0];
             holder.SetActive(true);
+        }
+
+        /// <summary>The place-value boxes as an activity places them: units, tens and hundreds boxes (PlaceValueBoxes/Units..),
+        /// each spawning physics cubes at its spawn root, with its buttons and count (Canvas/Units/Add, Remove, Count) and a
+        /// button freezing the cubes of all three (Canvas/Freeze).</summary>
+        private static void ToolPlaceValueBoxes(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var cube = new GameObject("Cube").AddComponent<BoxCollider>().gameObject.AddComponent<Rigidbody>().gameObject;
+            cube.transform.SetParent(prefabs.transform);
+            Set(cube.AddComponent<TalreLin.School.Core.Tools.PlaceValue.CubeMover>(), "cubeRigidbody", cube.GetComponent<Rigidbody>());
+            var holder = new GameObject("PlaceValueBoxes");
+            var boxes = holder.AddComponent<TalreLin.School.Core.Tools.PlaceValue.PlaceValueBoxes>();
+            foreach (var (name, field) in new[] { ("Units", "boxUnite"), ("Tens", "boxDizaine"), ("Hundreds", "boxCentaine") })
+            {
+                var box = new GameObject(name).AddComponent<TalreLin.School.Core.Tools.PlaceValue.Box>();
+                box.transform.SetParent(holder.transform);
+                var spawn = new GameObject("Spawn");
+                spawn.transform.SetParent(box.transform);
+                var ui = new GameObject(name, typeof(RectTransform));
+                ui.transform.SetParent(canvas);
+                Set(Set(Set(box, "rootSpawn", spawn), "cubePrefab", cube), "cubes", new List<GameObject>());
+                Set(Set(box, "countObject", Label("Count", ui.transform)), "canvas", ui);
+                Button("Add", ui.transform).onClick.AddListener(box.Add);
+                Button("Remove", ui.transform).onClick.AddListener(box.Remove);
+                Set(boxes, field, box);
+            }
+            Button("Freeze", canvas).onClick.AddListener(() => boxes.PauseBoxes(true));
+        }
+
+        /// <summary>The noom-fence counter as an activity places it: a fence of columns of ten (NoomFence) with its counter
+        /// (NoomFence/Counter), moved to the cell of the value the activity counts, one more or one less a button
+        /// (Canvas/Plus, Canvas/Minus; the count starts at 1).</summary>
+        private static void ToolNoomFence(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var fence = new GameObject("NoomFence");
+            fence.transform.position = new Vector3(-2, -5, 0);
+            var counter = new GameObject("Counter").AddComponent<TalreLin.School.Core.Tools.Nums.NoomFenceAnimator>();
+            counter.transform.SetParent(fence.transform, false);
+            int value = 1;
+            Button("Plus", canvas).onClick.AddListener(() => counter.UpdateValue(++value, 10));
+            Button("Minus", canvas).onClick.AddListener(() => counter.UpdateValue(--value, 10));
+        }
+
+        /// <summary>The snap beam as a sushi snap shows it: a beam (SnapBeam, four frames) joining a fixed anchor at the origin
+        /// (Anchor) and a piece dragged by its collider (Piece, at 2,0), re-anchored at each new position of the piece.</summary>
+        private static void ToolSnapBeam(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var anchor = new GameObject("Anchor").transform;
+            var piece = new GameObject("Piece").AddComponent<BoxCollider>().gameObject.AddComponent<Dragable>();
+            piece.transform.position = new Vector3(2, 0, 0);
+            var beam = new GameObject("SnapBeam").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.FxSnap.Beam>();
+            var frames = new List<UnityEngine.Sprite>();
+            for (int i = 0; i < 4; i++)
+            {
+                frames.Add(UnityEngine.Sprite.Create(new Texture2D(64, 50), new Rect(0, 0, 64, 50), new Vector2(0.5f, 0.5f)));
+            }
+            Set(Set(beam, "spriteRenderer", Sprite("Sprite", beam.transform).GetComponent<SpriteRenderer>()), "sprites", frames);
+            beam.AnchorePoints(anchor.position, piece.transform.position);
+            piece.m_OnNewPos = position => beam.AnchorePoints(anchor.position, position);
+        }
+
+        /// <summary>The (old) x-ray lens as an activity places it: its bottom-left corner at -2,-1 (Lens), its screen showing a
+        /// second camera's picture (Lens/Root/Anchor/Screen), its top-right corner the resize handle (Lens/Handle, dragged
+        /// through its collider), corners, borders, the x-ray lever, the clear button and the slate's writing roots.</summary>
+        private static void ToolLens(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { MultiTouchMgr.Instance };
+            Camera();
+            var holder = new GameObject("Lens");
+            holder.SetActive(false);
+            holder.transform.position = new Vector3(-2, -1, 0);
+#pragma warning disable CS0618
+            var lens = holder.AddComponent<TalreLin.School.Core.Tools.OldScanner.Scanner>();
+#pragma warning restore CS0618
+            GameObject Child(string name, Transform parent)
+            {
+                var child = new GameObject(name);
+                child.transform.SetParent(parent, false);
+                return child;
+            }
+            var lensCamera = Child("LensCamera", holder.transform).AddComponent<Camera>();
+            lensCamera.orthographic = true;
+            var root = Child("Root", holder.transform);
+            var anchor = Child("Anchor", root.transform).AddComponent<RendererAnchor>();
+            anchor.m_Anchor = Vector2.zero;
+            var screen = Child("Screen", anchor.transform).AddComponent<MeshRenderer>();
+            var handle = Child("Handle", holder.transform).AddComponent<BoxCollider>().gameObject.AddComponent<Dragable>();
+            handle.transform.localPosition = new Vector3(0, 0, -1);
+            Set(Set(Set(Set(lens, "m_Cam", lensCamera), "m_Screen", screen), "m_AnchorScreen", anchor), "m_RootScreen", root);
+            Set(Set(lens, "m_Tch", handle), "m_ScreenCollider", screen.gameObject.AddComponent<BoxCollider>());
+            Set(lens, "m_ScreenTch", screen.gameObject.AddComponent<Touchable>());
+            foreach (string corner in new[] { "m_CornerUL", "m_CornerUR", "m_CornerDR", "m_LevierXray2", "m_BTClear" })
+            {
+                Set(lens, corner, Child(corner.Substring(2), holder.transform));
+            }
+            foreach (string border in new[] { "m_BorderL", "m_BorderR", "m_BorderU", "m_BorderD" })
+            {
+                Set(lens, border, Child(border.Substring(2), holder.transform).AddComponent<MeshRenderer>());
+            }
+            Set(lens, "m_TchClear", lens.transform.Find("BTClear").gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>());
+            var write = Child("Write", holder.transform);
+            Set(Set(lens, "m_RootWrite", write), "m_RootBrush", Child("Brush", write.transform));
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            Set(Set(lens, "m_TrailPrefab", Child("Trail", prefabs.transform).AddComponent<LineRenderer>()), "m_LBxFit", new List<TalreLin.School.Core.Tools.OldScanner.BoxFit>());
+            holder.SetActive(true);
+        }
+
+        /// <summary>The shape characters as an activity makes them: a creator (ShapeCreator) holding the square's prefab (its
+        /// normal, "haut" and 3D sprites and pose skeletons, arms, face and ribbon), which Canvas/Create asks for a white
+        /// square with a face, in normal pose and with its sorting tags; Canvas/Haut, Canvas/Red and Canvas/Arms then change
+        /// the newest character's pose, colour and arms.</summary>
+        private static void ToolShapeCharacters(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var prefab = Character("Carre", prefabs.transform).GetComponent<PersoShapeBase>();
+            prefab.m_SpriteHaut = Resources.Load<UnityEngine.Sprite>("PersoShape/CarreHaut");
+            prefab.m_Sprite3D = Resources.Load<UnityEngine.Sprite>("PersoShape/Carre3D");
+            prefab.m_RootBrasL = Sprite("RootBrasL", prefab.transform);
+            prefab.m_RootBrasR = Sprite("RootBrasR", prefab.transform);
+            prefab.m_RootFace = prefab.m_Face;
+            prefab.m_RootRuban = prefab.m_Ruban;
+            prefab.m_Bras.transform.SetParent(prefab.m_RootBrasL.transform);
+            var skeletons = new List<GameObject>();
+            foreach (string pose in new[] { "SkelNormal", "SkelHaut", "Skel3D" })
+            {
+                var skeleton = new GameObject(pose);
+                skeleton.transform.SetParent(prefab.transform);
+                foreach (string bone in new[] { "BrasGauche", "BrasDroit", "Face", "Ruban" })
+                {
+                    var child = new GameObject(bone);
+                    child.transform.SetParent(skeleton.transform);
+                    child.transform.localPosition = new Vector3(bone == "BrasDroit" ? 0.5f : bone == "BrasGauche" ? -0.5f : 0, pose == "SkelHaut" ? 0.5f : 0, 0);
+                }
+                skeletons.Add(skeleton);
+            }
+            prefab.m_SkelNormal = skeletons[0];
+            prefab.m_SkelHaut = skeletons[1];
+            prefab.m_Skel3D = skeletons[2];
+            var creator = new GameObject("ShapeCreator").AddComponent<PersoShapeCreator>();
+            creator.m_LPerso.Add(prefab.gameObject);
+            PersoShapeBase newest = null;
+            Button("Create", canvas).onClick.AddListener(() => newest = creator.Create(new PersoShapeConfig { Name = "Carre", Face = true, Mode = "normal", Col = Color.white }, true));
+            Button("Haut", canvas).onClick.AddListener(() => newest.SetMode("haut"));
+            Button("Red", canvas).onClick.AddListener(() => newest.SetColor(Color.red));
+            Button("Arms", canvas).onClick.AddListener(() => newest.m_Bras.SetActive(!newest.m_Bras.activeSelf));
+        }
+
+        /// <summary>The teacher's pointer hand as an activity holds it: its overlay camera and finger (TeacherHand/Finger),
+        /// shown while teacher mode is on and the teacher lets the hand show (the H key), and a spot to point at (Spot, at
+        /// 2,1).</summary>
+        private static void ToolTeacherHand(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { MultiTouchMgr.Instance };
+            Camera();
+            var hand = new GameObject("TeacherHand");
+            hand.SetActive(false);
+            var master = hand.AddComponent<TalreLin.School.Core.Tools.HandMaster.HandMaster>();
+            var handCamera = new GameObject("HandCamera").AddComponent<Camera>();
+            handCamera.transform.SetParent(hand.transform);
+            var finger = new GameObject("Finger");
+            finger.transform.SetParent(hand.transform);
+            Set(Set(Set(master, "m_Cam", handCamera), "m_RootFinger", finger), "m_Finger", Sprite("Sprite", finger.transform).GetComponent<SpriteRenderer>());
+            new GameObject("Spot").AddComponent<BoxCollider>().transform.position = new Vector3(2, 1, 0);
+            hand.SetActive(true);
         }
 
         private static T Set<T>(T target, string field, object value)
