@@ -735,7 +735,7 @@ namespace Player
 
         /// <summary>The draw board as an activity places it: a 4 x 4 grid (cell 0,0 at -1.5,-1.5, one unit a cell) with its
         /// undo history and one pencil on cell 0,0 dragged by its handle (DrawBoard/Pencil/Handle); the board is bound in
-        /// the scene for the AlgoCode draw nodes.</summary>
+        /// the scene for the AlgoCode draw nodes, which its AlgoDrawCodeController builds from code text.</summary>
         private static void ToolDrawBoard(Scene scene)
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
@@ -747,6 +747,7 @@ namespace Player
             var grid = holder.AddComponent<BoardGrid>();
             var board = Set(holder.AddComponent<DrawBoard>(), "board", grid);
             Set(holder.AddComponent<DrawBoardHistory>(), "drawBoard", board);
+            holder.AddComponent<TalreLin.School.Core.Tools.DrawBoard.Nodes.AlgoDrawCodeController>();
             var pencil = new GameObject("Pencil").AddComponent<CanvasGroup>();
             pencil.transform.SetParent(holder.transform, false);
             var line = new GameObject("Line").AddComponent<UnityEngine.UI.Extensions.UILineRenderer>();

@@ -50,11 +50,10 @@ namespace Tests
             var pencil = board.Pencils.Single();
             Assert.Equal(new[] { new Vector2Int(0, 0), new Vector2Int(1, 0) }, board.GetPencilPointsCoordinates(pencil).ToArray());
 
-            // Repeat(2, Draw(Up)), built by the draw library and injected as the AlgoCode builder does.
-            var library = new AlgoDrawNodeLibrary();
-            AlgoNode draw = library.Instantiate("Draw", new object[] { "up" });
-            UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Inject(draw);
-            library.Instantiate("Repeat", new object[] { 2, draw }).Execute();
+            // The board's AlgoCode controller builds the program from its code text and runs it.
+            var code = board.GetComponent<AlgoDrawCodeController>();
+            code.SetCode(new valrovia.Expressions.Expression("Repeat(2, Draw(up))"));
+            code.Execute();
             player.Run("wait 3");
             Assert.Equal(new Vector2Int(1, 2), board.GetPencilPointsCoordinates(pencil).Last());
 
