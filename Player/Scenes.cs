@@ -1112,22 +1112,26 @@ namespace Player
 
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
-            var cube = new GameObject("Cube").AddComponent<MeshRenderer>().gameObject.AddComponent<BoxCollider>().gameObject
-                .AddComponent<Movable>().gameObject.AddComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>().gameObject
-                .AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueCube>();
-            cube.transform.SetParent(prefabs.transform);
-            Set(cube, "renderer", cube.GetComponent<MeshRenderer>());
-            Set(cube, "collider", cube.GetComponent<BoxCollider>());
-            Set(cube, "movable", cube.GetComponent<Movable>());
-            Set(cube, "transformPerspective", cube.GetComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>());
-            Set(cube, "animation", Set(cube.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityAnimation>(), "targetSpace", cube.transform));
+            TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueCube Prefab(int place)
+            {
+                var cube = new GameObject("Cube").AddComponent<MeshRenderer>().gameObject.AddComponent<BoxCollider>().gameObject
+                    .AddComponent<Movable>().gameObject.AddComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>().gameObject
+                    .AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueCube>();
+                cube.transform.SetParent(prefabs.transform);
+                Set(cube, "place", place);
+                Set(cube, "renderer", cube.GetComponent<MeshRenderer>());
+                Set(cube, "collider", cube.GetComponent<BoxCollider>());
+                Set(cube, "movable", cube.GetComponent<Movable>());
+                Set(cube, "transformPerspective", cube.GetComponent<TalreLin.CameraPerspective.Scripts.TransformPerspective>());
+                return Set(cube, "animation", Set(cube.gameObject.AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityAnimation>(), "targetSpace", cube.transform));
+            }
             var colors = new[] { Color.yellow, Color.blue, Color.red, Color.green };
             var scales = new[] { new Vector3(1, 1, 1), new Vector3(1, 10, 1), new Vector3(10, 10, 1), new Vector3(10, 10, 10) };
             var sizes = new[] { 20, 5, 2, 1 };
             for (int place = 0; place <= 3; place++)
             {
                 cubeSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube { place = place, color = colors[place], scale = scales[place], hitDistance = 1.5f });
-                poolSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings.Pool { place = place, poolSize = sizes[place], prefab = cube });
+                poolSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityPoolManager.Settings.Pool { place = place, poolSize = sizes[place], prefab = Prefab(place) });
             }
 
             var buttons = new GameObject("Buttons", typeof(RectTransform)).transform;
@@ -1176,12 +1180,28 @@ namespace Player
             Set(Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewController>("NumberView", tool.transform), "views", views), "model", model);
             Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewLocalizer>("NumberViewLocalizer", tool.transform), "views", views);
 
-            void PlaceTen(Scene loaded, LoadSceneMode mode)
+
+            // The pipes (Canvas/Pipes/Units..Thousands) spawn cubes through the cubes' spawner controller (cap 1000).
+            var pipeStyle = new GameObject("InputPipe").AddComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
+            pipeStyle.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { pipeStyle };
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
+            dialogBinding.Components = new Component[] { dialogs };
+            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            var spawner = Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntitySpawner>("Spawner", tool.transform), "entityManager", manager);
+            Set(Set(spawner, "settings", new TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawnerBase.Settings { max = 1000 }), "scaleSmoothTime", 0.05f);
+            var spawnerController = Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueEntitySpawnerController>("SpawnerController", tool.transform);
+            Set(Set(Set(spawnerController, "camera", UnityEngine.Camera.main), "spawner", spawner), "model", model);
+            var pipes = new GameObject("Pipes", typeof(RectTransform)).transform;
+            pipes.SetParent(canvas);
+            string[] places = { "Units", "Tens", "Hundreds", "Thousands" };
+            for (int place = 0; place <= 3; place++)
             {
-                SceneManager.sceneLoaded -= PlaceTen;
-                manager.CreateEntity(1).transform.position = new Vector3(0, -1, 0);
+                Button pipe = Button(places[place], pipes);
+                var pipeButton = Set(Set(pipe.gameObject.AddComponent<TalreLin.School.Core.Tools.Pipes2D.PipeButton>(), "button", pipe), "place", place);
+                Set(Set(pipeButton, "input", Field("Input", pipe.transform)), "useNumericalInput", true);
             }
-            SceneManager.sceneLoaded += PlaceTen;
         }
 
         /// <summary>A pipe that spawns valuables as an activity scene holds it: Canvas/Pipe (a click spawns the number written

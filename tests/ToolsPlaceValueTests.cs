@@ -8,12 +8,15 @@ namespace Tests
     {
         private static string Readout(string place) => Session.Find("Canvas/Readout/" + place).GetComponent<Text>().text;
 
-        /// <summary>The tool scene with its ten broken into ten units through the Player's pointer.</summary>
+        /// <summary>The tool scene with a ten spawned from its pipe and broken into ten units through the Player's pointer.</summary>
         private static Session TenUnits()
         {
             var player = new Session();
             player.Start("ScToolPlaceValue");
             player.Run("frames 2");
+            player.Run("click Canvas/Pipes/Tens");
+            player.Run("wait 1");
+            Assert.Equal(("0", "1"), (Readout("Units"), Readout("Tens")));
             player.Run("click PlaceValue/Cube_1_0");
             player.Run("frames 2");
             player.Run("click Canvas/Buttons/ButtonBreak(Clone)");

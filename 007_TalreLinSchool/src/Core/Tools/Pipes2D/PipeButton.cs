@@ -9,7 +9,7 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 {
     /// <summary>
     /// A pipe that makes valuables: a click makes one piece of its value, or, with numerical input, the number
-    /// written in its field. It registers with the scene's current valuable spawner controller.
+    /// written in its field. It registers with the scene's current cube or valuable spawner controller.
     /// </summary>
     public class PipeButton : MonoBehaviour, IPipeButton
     {
@@ -37,9 +37,11 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         public event Action<IPipeButton, int> onCreateByInput;
 
+        private Type type = typeof(ValuableBase);
+
         public Type pipeType
         {
-            get { return typeof(ValuableBase); }
+            get { return type; }
         }
 
         public bool UseNumericalInput
@@ -64,7 +66,15 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         private void Start()
         {
-            controllerManager.GetCurrentController<ValuableBase>().RegisterPipeButton(this);
+            // In a place-value scene the pipe makes cubes for the cubes' controller, otherwise valuables.
+            var cubes = controllerManager.GetCurrentController<PlaceValueCube.Entity.PlaceValueCube>();
+            if (cubes != null)
+            {
+                type = typeof(PlaceValueCube.Entity.PlaceValueCube);
+                cubes.RegisterPipeButton(this);
+            }
+            else
+                controllerManager.GetCurrentController<ValuableBase>().RegisterPipeButton(this);
             button.onClick.AddListener(OnButtonClicked);
         }
 
