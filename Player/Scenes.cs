@@ -141,6 +141,7 @@ namespace Player
             SceneTable.Register("ScToolDrawBoard", ToolDrawBoard);
             SceneTable.Register("ScToolResizableBox", ToolResizableBox);
             SceneTable.Register("ScToolPlaceValue", PlaceValueTool);
+            SceneTable.Register("ScToolPlaceValueDecimal", PlaceValueToolDecimal);
             SceneTable.Register("ScToolSpawn", ToolSpawn);
             SceneTable.Register("ScToolPlaceValueBoxes", ToolPlaceValueBoxes);
             SceneTable.Register("ScToolNoomFence", ToolNoomFence);
@@ -1095,6 +1096,18 @@ namespace Player
         /// Cube_PLACE_N, the break, group and trade-up controllers, the readout Canvas/Readout/Units..Thousands), with one
         /// ten on the table as the activity puts it there. A tap on a cube offers Canvas/Buttons/ButtonBreak(Clone); a
         /// drag of a unit across the others gathers them and, at ten or more, offers Canvas/Buttons/ButtonGroup(Clone).</summary>
+        /// <summary>The place-value tool in negative (decimal) mode, with the keypad whose text the decimal input rewrites
+        /// and Canvas/Write standing in for the control panel's Write toggle of the pipes' input style.</summary>
+        private static void PlaceValueToolDecimal(Scene scene)
+        {
+            PlaceValueTool(scene);
+            Set(UnityEngine.Object.FindObjectOfType<TalreLin.School.Core.Tools.PlaceValueCube.Installers.PlaceValueCubeInstaller>(), "placeValueMode", TalreLin.School.Core.Tools.PlaceValueCube.Installers.PlaceValueMode.Negative);
+            var pipeStyle = UnityEngine.Object.FindObjectOfType<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
+            Button("Write", GameObject.Find("Canvas").transform).onClick.AddListener(() => pipeStyle.SetStyle(TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController.Style.Write));
+            NumericalInput(UnityEngine.Camera.main);
+            new GameObject("InputTextOverrider").AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueInputTextOverrider>();
+        }
+
         private static void PlaceValueTool(Scene scene)
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();

@@ -1,6 +1,8 @@
 using Player;
+using TalreLin.NumericalInput;
 using UnityEngine.UI;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -52,6 +54,23 @@ namespace Tests
             // Only the break's button is there: no trade is offered.
             Assert.Equal(1, Session.Find("Canvas/Buttons").transform.childCount);
             Assert.Equal(("10", "0"), (Readout("Units"), Readout("Tens")));
+            player.Quit();
+        }
+
+        [Fact]
+        public void InNegativeModeTheKeypadValueTypedForACubePipeShowsInThousandths()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValueDecimal");
+            player.Run("frames 2");
+            player.Run("click Canvas/Pipes/Units");
+            player.Run("click Canvas/Write");
+            // The keypad's request, as the written input style shows it (no code of the game requests it for a pipe yet).
+            ProjectContext.Instance.Container.Resolve<NumericalInputMultiplexer>().RequestInput<uint>(0u);
+            player.Run("click NumericalInputCanvas/Keypad/Panel/Button4");
+            player.Run("click NumericalInputCanvas/Keypad/Panel/Button2");
+
+            Assert.Equal("0.042", Session.Find("NumericalInputCanvas/Keypad/Panel/Screen").GetComponent<Text>().text);
             player.Quit();
         }
     }

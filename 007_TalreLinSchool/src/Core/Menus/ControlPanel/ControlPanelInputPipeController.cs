@@ -1,5 +1,6 @@
 using System;
 using TalreLin.School.Core.Menus.ControlPanel.Interface;
+using TalreLin.School.Core.Tools.Pipes2D;
 using UnityEngine;
 
 namespace TalreLin.School.Core.Menus.ControlPanel
@@ -19,6 +20,11 @@ namespace TalreLin.School.Core.Menus.ControlPanel
         public event Action<bool> onInputVisibleChanged;
 
         public Style CurrentStyle { get; private set; } = Style.Pipe;
+
+        /// <summary>
+        /// The pipe last clicked, whose numbers the written input makes.
+        /// </summary>
+        public IPipe CurrentPipe { get; set; }
 
         public void SetStyle(Style style)
         {

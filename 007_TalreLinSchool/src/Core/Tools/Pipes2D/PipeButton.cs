@@ -1,4 +1,5 @@
 using System;
+using TalreLin.School.Core.Menus.ControlPanel;
 using TalreLin.School.Core.Tools.EntitySystem.Manager;
 using TalreLin.School.Core.Valuables.Scripts;
 using UnityEngine;
@@ -15,6 +16,9 @@ namespace TalreLin.School.Core.Tools.Pipes2D
     {
         [Inject]
         private IEntitySpawnerControllerManager controllerManager;
+
+        [InjectOptional]
+        private ControlPanelInputPipeController pipeController;
 
         [SerializeField]
         private Button button;
@@ -80,6 +84,8 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         private void OnButtonClicked()
         {
+            if (pipeController != null)
+                pipeController.CurrentPipe = this;
             onClick?.Invoke(this);
             if (useNumericalInput && int.TryParse(input.text, out int written))
                 CreateNumsByInput(written);
