@@ -1092,10 +1092,6 @@ namespace Player
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
-        /// <summary>The place-value cube tool as an activity scene holds it (PlaceValue/...: pools of cubes named
-        /// Cube_PLACE_N, the break, group and trade-up controllers, the readout Canvas/Readout/Units..Thousands), with one
-        /// ten on the table as the activity puts it there. A tap on a cube offers Canvas/Buttons/ButtonBreak(Clone); a
-        /// drag of a unit across the others gathers them and, at ten or more, offers Canvas/Buttons/ButtonGroup(Clone).</summary>
         /// <summary>The place-value tool in negative (decimal) mode, with the keypad whose text the decimal input rewrites
         /// and Canvas/Write standing in for the control panel's Write toggle of the pipes' input style.</summary>
         private static void PlaceValueToolDecimal(Scene scene)
@@ -1108,6 +1104,11 @@ namespace Player
             new GameObject("InputTextOverrider").AddComponent<TalreLin.School.Core.Tools.PlaceValueCube.Controllers.PlaceValueInputTextOverrider>();
         }
 
+        /// <summary>The place-value cube tool as an activity scene holds it (PlaceValue/...: pools of cubes named
+        /// Cube_PLACE_N, the break, group and trade-up controllers, the readout Canvas/Readout/Units..Thousands), with the
+        /// pipes Canvas/Pipes/Units..Thousands (a click spawns a cube of that place). A tap on a cube offers
+        /// Canvas/Buttons/ButtonBreak(Clone); a drag of a unit across the others gathers them and, at ten or more, offers
+        /// Canvas/Buttons/ButtonGroup(Clone).</summary>
         private static void PlaceValueTool(Scene scene)
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
