@@ -1,6 +1,8 @@
 using Player;
+using TalreLin.NumericalInput;
 using UnityEngine.UI;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -8,12 +10,15 @@ namespace Tests
     {
         private static string Readout(string place) => Session.Find("Canvas/Readout/" + place).GetComponent<Text>().text;
 
-        /// <summary>The tool scene with its ten broken into ten units through the Player's pointer.</summary>
+        /// <summary>The tool scene with a ten spawned from its pipe and broken into ten units through the Player's pointer.</summary>
         private static Session TenUnits()
         {
             var player = new Session();
             player.Start("ScToolPlaceValue");
             player.Run("frames 2");
+            player.Run("click Canvas/Pipes/Tens");
+            player.Run("wait 1");
+            Assert.Equal(("0", "1"), (Readout("Units"), Readout("Tens")));
             player.Run("click PlaceValue/Cube_1_0");
             player.Run("frames 2");
             player.Run("click Canvas/Buttons/ButtonBreak(Clone)");
@@ -49,6 +54,23 @@ namespace Tests
             // Only the break's button is there: no trade is offered.
             Assert.Equal(1, Session.Find("Canvas/Buttons").transform.childCount);
             Assert.Equal(("10", "0"), (Readout("Units"), Readout("Tens")));
+            player.Quit();
+        }
+
+        [Fact]
+        public void InNegativeModeTheKeypadValueTypedForACubePipeShowsInThousandths()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValueDecimal");
+            player.Run("frames 2");
+            player.Run("click Canvas/Pipes/Units");
+            player.Run("click Canvas/Write");
+            // The keypad's request, as the written input style shows it (no code of the game requests it for a pipe yet).
+            ProjectContext.Instance.Container.Resolve<NumericalInputMultiplexer>().RequestInput<uint>(0u);
+            player.Run("click NumericalInputCanvas/Keypad/Panel/Button4");
+            player.Run("click NumericalInputCanvas/Keypad/Panel/Button2");
+
+            Assert.Equal("0.042", Session.Find("NumericalInputCanvas/Keypad/Panel/Screen").GetComponent<Text>().text);
             player.Quit();
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using TalreLin.School.Core.Menus.ControlPanel;
 using TalreLin.School.Core.Tools.EntitySystem.Manager;
 using TalreLin.School.Core.Valuables.Scripts;
 using UnityEngine;
@@ -9,12 +10,15 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 {
     /// <summary>
     /// A pipe that makes valuables: a click makes one piece of its value, or, with numerical input, the number
-    /// written in its field. It registers with the scene's current valuable spawner controller.
+    /// written in its field. It registers with the scene's current cube or valuable spawner controller.
     /// </summary>
     public class PipeButton : MonoBehaviour, IPipeButton
     {
         [Inject]
         private IEntitySpawnerControllerManager controllerManager;
+
+        [InjectOptional]
+        private ControlPanelInputPipeController pipeController;
 
         [SerializeField]
         private Button button;
@@ -37,9 +41,11 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         public event Action<IPipeButton, int> onCreateByInput;
 
+        private Type type = typeof(ValuableBase);
+
         public Type pipeType
         {
-            get { return typeof(ValuableBase); }
+            get { return type; }
         }
 
         public bool UseNumericalInput
@@ -64,12 +70,22 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         private void Start()
         {
-            controllerManager.GetCurrentController<ValuableBase>().RegisterPipeButton(this);
+            // In a place-value scene the pipe makes cubes for the cubes' controller, otherwise valuables.
+            var cubes = controllerManager.GetCurrentController<PlaceValueCube.Entity.PlaceValueCube>();
+            if (cubes != null)
+            {
+                type = typeof(PlaceValueCube.Entity.PlaceValueCube);
+                cubes.RegisterPipeButton(this);
+            }
+            else
+                controllerManager.GetCurrentController<ValuableBase>().RegisterPipeButton(this);
             button.onClick.AddListener(OnButtonClicked);
         }
 
         private void OnButtonClicked()
         {
+            if (pipeController != null)
+                pipeController.CurrentPipe = this;
             onClick?.Invoke(this);
             if (useNumericalInput && int.TryParse(input.text, out int written))
                 CreateNumsByInput(written);
