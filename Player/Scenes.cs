@@ -1092,7 +1092,6 @@ namespace Player
             Set(Set(Set(launcher, "stickerWormManager", worm), "stickerPackViewSystem", system), "stickerViewManager", views);
         }
 
-        /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
         /// <summary>The place-value tool in negative (decimal) mode, with the keypad whose text the decimal input rewrites
         /// and Canvas/Write standing in for the control panel's Write toggle of the pipes' input style.</summary>
         private static void PlaceValueToolDecimal(Scene scene)
@@ -1264,6 +1263,7 @@ namespace Player
             Set(Set(Set(pipeButton, "button", pipe), "input", input), "useNumericalInput", true);
         }
 
+        /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
         private static void HomeButton(Transform canvas)
         {
             Button button = Button("ButtonHome", canvas);
