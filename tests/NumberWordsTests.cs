@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Humanizer;
+using TalreLin.School.Utilities;
 using Xunit;
 
 namespace Tests
@@ -56,6 +57,15 @@ namespace Tests
             Assert.Equal("einundsiebzig", 71.ToWords(new CultureInfo("de-AT")));
             Assert.Equal("1 millier", 1000.ToWordsDecomposed(ShowDigitQuantityAs.Numbers, DecompositionSeparator.Equation, new CultureInfo("fr-BE")));
             Assert.Equal("1 thousand", 1000.ToWordsDecomposed(ShowDigitQuantityAs.Numbers, DecompositionSeparator.Equation, new CultureInfo("de-AT")));
+        }
+
+        [Fact]
+        public void AnExpressionIsWrittenWithItsNumbersInWordsBracketsWhereThePrecedenceNeedsThemAndQuestionMarksForVariables()
+        {
+            Assert.Equal("(2+3)*4", new valrovia.Expressions.Expression("(2 + 3) * 4").Humanize());
+            Assert.Equal("twenty-one + x", new valrovia.Expressions.Expression("21 + x").Humanize(DisplayTypeEnum.Words, En));
+            Assert.Equal("3*?", new valrovia.Expressions.Expression("3 * x").Humanize(DisplayTypeEnum.Numerical, En,
+                TalreLin.School.Utilities.ExpressionDisplayTypeOptions.ReplaceVariablesByQuestionMarks));
         }
 
         [Fact]

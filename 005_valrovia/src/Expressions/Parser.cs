@@ -99,8 +99,8 @@ namespace valrovia.Expressions
             }
         }
 
-        private static readonly string[] Symbols = { "==", "!=", "<=", ">=", "&&", "||", "+", "-", "*", "/", "%", "^", "<", ">", "!", "(", ")", "," };
-        private static readonly int[] SymbolTypes =
+        internal static readonly string[] Symbols = { "==", "!=", "<=", ">=", "&&", "||", "+", "-", "*", "/", "%", "^", "<", ">", "!", "(", ")", "," };
+        internal static readonly int[] SymbolTypes =
         {
             Token.PS_Equal, Token.PS_Different, Token.PS_LessOrEqual, Token.PS_GreaterOrEqual, Token.LP_And, Token.LP_Or,
             Token.Op_Add, Token.Op_Subtract, Token.Op_Multiply, Token.Op_Divide, Token.Op_Modulo, Token.Op_Power,

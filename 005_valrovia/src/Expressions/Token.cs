@@ -82,6 +82,15 @@ namespace valrovia.Expressions
             return type == LP_Or || type == LP_And || (type >= PS_Equal && type <= PS_GreaterOrEqual);
         }
 
+        /// <summary>
+        /// The text of a symbol token type as the parser reads it ("(" for LeftParenthesis); "" for a type with no fixed text.
+        /// </summary>
+        public static string GetTokenText(int type)
+        {
+            int index = System.Array.IndexOf(Parser.SymbolTypes, type);
+            return index < 0 ? "" : Parser.Symbols[index];
+        }
+
         public override string ToString()
         {
             return Text;
