@@ -1,0 +1,34 @@
+using Player;
+using TalreLin.School.Core.Achievements.Components;
+using TalreLin.School.Core.Achievements.Loaders;
+using TalreLin.School.Core.Tools.PlaceValueCube.Model;
+using VALROVIA.Achievements;
+using Xunit;
+using Zenject;
+
+namespace Tests
+{
+    public class ToolAchievementsTests
+    {
+        [Fact]
+        public void APlaceValueTaskIsMetByTheCubesOnTheTableOnceTheirValueIsTheExpressions()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValue");
+            player.Run("frames 2");
+            var achievement = (Achievement)new AchievementPlaceValueLoader().Load("placevalue_text_4*3");
+            var container = new DiContainer();
+            container.Bind<PlaceValueNumberModel>().FromInstance(Session.Find("PlaceValue/NumberModel").GetComponent<PlaceValueNumberModel>());
+            container.Inject(achievement.GetComponent<AchievementPlaceValue>());
+
+            player.Run("click Canvas/Pipes/Tens");
+            player.Run("wait 1");
+            Assert.False(achievement.Evaluate());
+
+            player.Run("click Canvas/Pipes/Units");
+            player.Run("click Canvas/Pipes/Units");
+            player.Run("wait 1");
+            Assert.True(achievement.Evaluate());
+        }
+    }
+}
