@@ -13,14 +13,14 @@ namespace TalreLin.School.Activities.SoundBlitz_Quiz
         /// </summary>
         public static IEnumerable<string> ToSoundSentence(this Expression expression)
         {
-            foreach (Match match in Regex.Matches(expression.Humanize(), @"\d+|[+\-*/=x×÷]"))
+            foreach (Match match in Regex.Matches(expression.Humanize(), @"\d+|[+\-*/=x]"))
             {
                 switch (match.Value)
                 {
                     case "+": yield return "PLUS"; break;
                     case "-": yield return "MINUS"; break;
-                    case "*": case "×": yield return "BY"; break;
-                    case "/": case "÷": yield return "DIVIDED"; break;
+                    case "*": yield return "BY"; break;
+                    case "/": yield return "DIVIDED"; break;
                     case "=": yield return "EQUALS"; break;
                     case "x": yield return "QUESTION"; break;
                     default: yield return match.Value; break;
