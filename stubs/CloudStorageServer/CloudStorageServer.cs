@@ -6,44 +6,25 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 namespace CloudStorage
 {
-    public class CloudStorageServer : IDisposable
+    public class CloudStorageServer : LocalServers.LocalServer
     {
         const string metaPrefix = "X-Meta-";
 
-        readonly HttpListener listener = new HttpListener();
         readonly string folder;
 
-        public CloudStorageServer(string folder, int port)
+        public CloudStorageServer(string folder, int port) : base($"http://127.0.0.1:{port}/storage/")
         {
             this.folder = folder;
             RootUrl = $"http://127.0.0.1:{port}/storage";
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/storage/");
-            listener.Start();
-            Task.Run(Serve);
         }
 
         /// <summary>The URL the game's cloud storage setting points at.</summary>
         public string RootUrl { get; }
 
-        async Task Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    Answer(await listener.GetContextAsync());
-                }
-            }
-            catch (Exception) when (!listener.IsListening)
-            {
-            }
-        }
-
-        void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             var request = context.Request;
             var response = context.Response;
@@ -75,12 +56,6 @@ namespace CloudStorage
                 }
             }
             response.Close();
-        }
-
-        public void Dispose()
-        {
-            listener.Stop();
-            listener.Close();
         }
     }
 }

@@ -3,22 +3,16 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Threading.Tasks;
 
 namespace ContentService
 {
-    public class ContentServer : IDisposable
+    public class ContentServer : LocalServers.LocalServer
     {
         static readonly string bundleFile = Path.Combine(AppContext.BaseDirectory, "BookInfoBundle.json");
 
-        readonly HttpListener listener = new HttpListener();
-
-        public ContentServer(int port)
+        public ContentServer(int port) : base($"http://127.0.0.1:{port}/")
         {
             RootUrl = $"http://127.0.0.1:{port}/";
-            listener.Prefixes.Add(RootUrl);
-            listener.Start();
-            Task.Run(Serve);
         }
 
         /// <summary>The address the game's content root is routed to.</summary>
@@ -41,21 +35,7 @@ namespace ContentService
         }
 #pragma warning restore SYSLIB0014
 
-        async Task Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    Answer(await listener.GetContextAsync());
-                }
-            }
-            catch (Exception) when (!listener.IsListening)
-            {
-            }
-        }
-
-        void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             bool found = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.EndsWith("/BookInfoBundle.json");
             byte[] bytes = found ? File.ReadAllBytes(bundleFile) : new byte[0];
@@ -64,7 +44,5 @@ namespace ContentService
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }
-
-        public void Dispose() => listener.Close();
     }
 }

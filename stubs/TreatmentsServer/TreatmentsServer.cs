@@ -6,56 +6,27 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
-using System.Threading.Tasks;
 using System.Web;
 
 namespace TreatmentsService
 {
-    public class TreatmentsServer : IDisposable
+    public class TreatmentsServer : LocalServers.LocalServer
     {
         static readonly string[] fields = { "name", "source", "medium", "account_id" };
 
-        readonly HttpListener listener = new HttpListener();
         readonly List<Dictionary<string, object>> treatments = new List<Dictionary<string, object>>();
 
-        public TreatmentsServer(int port)
+        public TreatmentsServer(int port) : base($"http://127.0.0.1:{port}/")
         {
             RootUrl = $"http://127.0.0.1:{port}/treatments";
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
-            Task.Run(Serve);
         }
 
         /// <summary>The URL the game's treatments root URL setting points at.</summary>
         public string RootUrl { get; }
 
-        public static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        async Task Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    Answer(await listener.GetContextAsync());
-                }
-            }
-            catch (Exception) when (!listener.IsListening)
-            {
-            }
-        }
-
-        void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             var request = context.Request;
             int status = 404;
@@ -109,7 +80,5 @@ namespace TreatmentsService
         }
 
         static DateTime Date(string value) => DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
-
-        public void Dispose() => listener.Close();
     }
 }
