@@ -30,8 +30,7 @@ namespace Tests
             public override void InstallBindings() => Container.BindInterfacesAndSelfTo<AchievementSaver>().AsSingle();
         }
 
-        private static DiContainer ContainerOf(string scene) =>
-            ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName(scene));
+        private static DiContainer ContainerOf(string scene) => Start.ContainerOf(scene);
 
         /// <summary>A task checked by <see cref="FlagCheck"/>.</summary>
         internal static Achievement Task(string name)

@@ -11,17 +11,8 @@ namespace Tests
 {
     public class DemoTests
     {
-        /// <summary>The Player's sign-in script, on a fresh data folder: a student types a name, chooses the product and reaches the hub.</summary>
-        private static Player.Session SignIn()
-        {
-            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "demo-" + Guid.NewGuid()));
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
-            {
-                player.Run(line);
-            }
-            return player;
-        }
+        /// <summary>The Player's sign-in script, on a fresh data folder.</summary>
+        private static Player.Session SignIn() => Start.SignIn(Path.Combine(Path.GetTempPath(), "demo-" + Guid.NewGuid()));
 
         [Fact]
         public void DemoIsHiddenForAnUnregisteredAccountAndOpensOnceTheAccountIsRegistered()

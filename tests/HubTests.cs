@@ -19,26 +19,14 @@ namespace Tests
         private static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
 
         /// <summary>The profile's context (it outlives the hub and the activities under it).</summary>
-        private static DiContainer Profile =>
-            ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName("ProfileContext"));
+        private static DiContainer Profile => Start.ContainerOf("ProfileContext");
 
-        /// <summary>The Player's sign-in script: a student signs in, chooses the product and reaches the hub.</summary>
-        private static Player.Session SignIn(string folder)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
-            {
-                player.Run(line);
-            }
-            return player;
-        }
 
         [Fact]
         public void TheProfilesStarsAndProgressionAreSavedAndReadBackWholeAndTheHubCardShowsTheStars()
         {
             string folder = Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid());
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             var noomTetris = Profile.Resolve<ScriptableCurriculum>().Sessions[0].Activities[0];
             Profile.Resolve<StatusManager>().SetActivityStars(noomTetris.FullyQualifiedName(), 2, false);
             var progressions = Profile.Resolve<ProgressionStatusManager>();
@@ -64,7 +52,7 @@ namespace Tests
         public void ClickingACardOnTheHubOpensItsActivityInTheSessionAndLoadsItsSceneInPlaceOfTheHub()
         {
             string folder = Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid());
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
 
             player.Run("click " + NoomTetrisCard);
             player.Run("frames 2");

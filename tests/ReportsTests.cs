@@ -15,26 +15,19 @@ namespace Tests
 {
     public class ReportsTests
     {
-        private static DiContainer ContainerOf(string scene) =>
-            ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName(scene));
 
         [Fact]
         public void TheReportOfAFinishedActivityReachesTheUserBackendAndLeavesTheProfilesQueue()
         {
             string folder = Path.Combine(Path.GetTempPath(), "rep-" + Guid.NewGuid());
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
             // The teacher opens the Catego sandbox, accomplishes a task and goes home (the activity ends).
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "sandbox.txt")).Where(l => l != "quit"))
-            {
-                player.Run(line);
-            }
+            var player = Start.Run(folder, "sandbox.txt");
 
             var report = Assert.Single(((StubUserBackend)ProjectContext.Instance.Container.Resolve<IUserBackend>()).ActivityReports);
-            Assert.Equal(ContainerOf("ProfileContext").Resolve<Ralvania.Profiles.IProfile>().Id, report.profileId);
+            Assert.Equal(Start.ContainerOf("ProfileContext").Resolve<Ralvania.Profiles.IProfile>().Id, report.profileId);
             Assert.Equal("Data1", report.sessionName);
             Assert.True(report.achievements["Ach_Catego_1"]);
-            Assert.Empty(ContainerOf("ProfileContext").Resolve<ActivityReportManager>().ReportsToSend);
+            Assert.Empty(Start.ContainerOf("ProfileContext").Resolve<ActivityReportManager>().ReportsToSend);
             player.Quit();
             Directory.Delete(folder, true);
         }
@@ -43,16 +36,11 @@ namespace Tests
         public void TheProductsBookBundleIsFetchedFromTheContentServerStoredAndReadBackWithoutIt()
         {
             string folder = Path.Combine(Path.GetTempPath(), "rep-" + Guid.NewGuid());
-            var player = new Player.Session(folder);
             var server = new ContentServer(TreatmentsServer.FreePort());
             ContentServer.Route(BookInfoFetcher.root, server.RootUrl);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
-            {
-                player.Run(line);
-            }
+            var player = Start.SignIn(folder);
 
-            var fetcher = ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
+            var fetcher = Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
             fetcher.Initialize();
             var work = Assert.Single(fetcher.GetAllBookInfo());
             Assert.Equal(BookName.Work, work.BookName);
@@ -64,7 +52,7 @@ namespace Tests
             player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
             player.Run("wait 2");
-            fetcher = ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
+            fetcher = Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
             fetcher.Initialize();
             Assert.Equal(work, Assert.Single(fetcher.GetAllBookInfo()));
             player.Quit();

@@ -53,19 +53,8 @@ namespace Tests
 
         private static DiContainer Project => ProjectContext.Instance.Container;
 
-        private static DiContainer Hub => Project.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName("ScHubProgression"));
+        private static DiContainer Hub => Start.ContainerOf("ScHubProgression");
 
-        /// <summary>The Player's sign-in script: a student types a name, chooses the product and reaches the hub.</summary>
-        private static Player.Session SignIn(string folder)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
-            {
-                player.Run(line);
-            }
-            return player;
-        }
 
         /// <summary>Runs the Player's frames until the task ends.</summary>
         private static void Run(Player.Session player, UniTask task)
@@ -83,7 +72,7 @@ namespace Tests
         public void AStudentSignsInChoosesTheProductAndReachesTheHubAndTheNextLaunchGoesStraightThere()
         {
             string folder = TempFolder();
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             Assert.True(Loaded("ScHubProgression"));
             Assert.False(Loaded("ScLoginAccess"));
             Assert.Equal("Ada", ((Profile)Project.Resolve<IProfileManager>().Current).Nickname);
@@ -104,7 +93,7 @@ namespace Tests
         public void SigningOutForgetsTheProductSoTheNextSignInAsksForOne()
         {
             string folder = TempFolder();
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             Project.Resolve<ILoginAccessController>().ForceLogout();
             Assert.Null(Project.Resolve<IProductManager>().Current);
             player.Quit();
@@ -126,7 +115,7 @@ namespace Tests
         public void TheProfileSavesGoToItsOwnFileInTheProductsFolder()
         {
             string folder = TempFolder();
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             var profile = Hub.Resolve<IProfile>();
             var status = Hub.Resolve<StatusManager>();
             status.Status.version = 7;
@@ -147,7 +136,7 @@ namespace Tests
         public void TheProfileSessionReloadsTheHubAndQuitsToTheSignIn()
         {
             string folder = TempFolder();
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             var session = Hub.Resolve<IProfileSession>();
             var hub = Hub;
 
@@ -168,7 +157,7 @@ namespace Tests
         public void ResettingTheProgressionStampsANewStatusVersionAndReloadsTheHub()
         {
             string folder = TempFolder();
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             var status = Hub.Resolve<StatusManager>();
             status.Status.version = 3;
             var hub = Hub;
@@ -220,7 +209,7 @@ namespace Tests
             // The launcher's debug setting: every resume synchronizes, whatever the pause.
             StaticContext.Container.BindInstance(new ProfileOnlineManagerInstaller.DebugSettings { debug = true });
 
-            var player = SignIn(first);
+            var player = Start.SignIn(first);
             var status = Hub.Resolve<StatusManager>();
             status.Status.version = 7;
             status.SaveStatus();
@@ -231,7 +220,7 @@ namespace Tests
             Assert.Contains("\"Status\"", File.ReadAllText(Path.Combine(cloud, "student-ada", "Year3", "state")));
             player.Quit();
 
-            player = SignIn(second);
+            player = Start.SignIn(second);
             Assert.NotEqual(7, Hub.Resolve<StatusManager>().Status.version);
             PauseAndResume(player);
             Assert.Equal(7, Hub.Resolve<StatusManager>().Status.version);

@@ -19,20 +19,8 @@ namespace Tests
         private const string Packs = "Canvas/StickerZone/PackViewer/Packs/";
 
         /// <summary>The profile's context (it outlives the hub and the sticker zone under it).</summary>
-        private static DiContainer Profile =>
-            ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName("ProfileContext"));
+        private static DiContainer Profile => Start.ContainerOf("ProfileContext");
 
-        /// <summary>The Player's sign-in script: a student signs in, chooses the product and reaches the hub.</summary>
-        private static Player.Session SignIn(string folder)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "signin.txt")))
-            {
-                player.Run(line);
-            }
-            return player;
-        }
 
         private static string[] Children(string path) =>
             Player.Session.Find(path).transform.Cast<Transform>().Select(child => child.name).ToArray();
@@ -41,7 +29,7 @@ namespace Tests
         public void APackOpensInTheStickerZoneOnceItsThresholdOfCompletedActivitiesIsReachedAndItsStickersAreOwnedAndSaved()
         {
             string folder = Path.Combine(Path.GetTempPath(), "stickers-" + Guid.NewGuid());
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             player.Run("click Canvas/Hub/ButtonStickers");
             player.Run("frames 3");
             Assert.False(SceneManager.GetSceneByName("ScHubProgression").isLoaded);
@@ -77,7 +65,7 @@ namespace Tests
         public void AStickerHeldAtTheScreenEdgeMovesToTheNextPageAndIsThereAfterAReload()
         {
             string folder = Path.Combine(Path.GetTempPath(), "stickers-" + Guid.NewGuid());
-            var player = SignIn(folder);
+            var player = Start.SignIn(folder);
             player.Run("click Canvas/Hub/ButtonStickers");
             player.Run("frames 3");
             player.Run("drag " + Packs + "Welcome 200 0");
