@@ -398,8 +398,7 @@ namespace Player
                 Set(expressionable, hider, Set(view, "visible", false));
             }
 
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             var board = new GameObject("Board").AddComponent<SushiArrayBoardView>();
             board.transform.SetParent(canvas);
             Set(Set(Set(board, "textPrefab", Label("Expression", prefabs.transform)), "textContainer", board.GetComponent<RectTransform>()), "camera", UnityEngine.Camera.main);
@@ -489,8 +488,7 @@ namespace Player
                 spot.transform.position = new Vector3(x, y, 0);
             }
 
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             var poper = new GameObject("CapsulePoper").AddComponent<CapsulePoper>();
             poper.m_CapsulePrefab = Capsule(prefabs.transform);
             poper.m_ToCreate = Character("Carre", prefabs.transform);
@@ -795,8 +793,7 @@ namespace Player
             SceneContext();
             Camera();
             Transform canvas = Canvas();
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             var cube = new GameObject("Cube").AddComponent<BoxCollider>().gameObject.AddComponent<Rigidbody>().gameObject;
             cube.transform.SetParent(prefabs.transform);
             Set(cube.AddComponent<TalreLin.School.Core.Tools.PlaceValue.CubeMover>(), "cubeRigidbody", cube.GetComponent<Rigidbody>());
@@ -898,8 +895,7 @@ namespace Player
             Set(lens, "m_TchClear", lens.transform.Find("BTClear").gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>());
             var write = Child("Write", holder.transform);
             Set(Set(lens, "m_RootWrite", write), "m_RootBrush", Child("Brush", write.transform));
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             Set(Set(lens, "m_TrailPrefab", Child("Trail", prefabs.transform).AddComponent<LineRenderer>()), "m_LBxFit", new List<TalreLin.School.Core.Tools.OldScanner.BoxFit>());
             holder.SetActive(true);
         }
@@ -913,8 +909,7 @@ namespace Player
             SceneContext();
             Camera();
             Transform canvas = Canvas();
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             var prefab = Character("Carre", prefabs.transform).GetComponent<PersoShapeBase>();
             prefab.m_SpriteHaut = Resources.Load<UnityEngine.Sprite>("PersoShape/CarreHaut");
             prefab.m_Sprite3D = Resources.Load<UnityEngine.Sprite>("PersoShape/Carre3D");
@@ -1124,8 +1119,7 @@ namespace Player
             UnityEngine.Camera.main.orthographicSize = 8;
             Transform canvas = Canvas();
 
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueCube Prefab(int place)
             {
                 var cube = new GameObject("Cube").AddComponent<MeshRenderer>().gameObject.AddComponent<BoxCollider>().gameObject
@@ -1245,8 +1239,7 @@ namespace Player
             dialogBinding.Components = new Component[] { dialogs };
             dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
 
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Prefabs();
             var valuable = new GameObject("Valuable").AddComponent<TalreLin.School.Core.Valuables.Scripts.Valuable>();
             valuable.transform.SetParent(prefabs.transform);
 
@@ -1269,6 +1262,14 @@ namespace Player
             Button button = Button("ButtonHome", canvas);
             var loader = Set(button.gameObject.AddComponent<SceneContextMonoLoader>(), "sceneName", "ScHubProgression");
             button.onClick.AddListener(loader.Load);
+        }
+
+        /// <summary>The inactive holder of a scene's prefabs (copied by the scene's code, never shown themselves).</summary>
+        private static GameObject Prefabs()
+        {
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            return prefabs;
         }
 
         private static void SceneContext()
