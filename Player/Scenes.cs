@@ -65,7 +65,7 @@ namespace Player
     /// The scene table: what each scene the game loads holds (its root GameObjects with their components, its SceneContext
     /// installers and contract names), since the engine's scene files are not in the repo. It binds nothing itself.
     /// </summary>
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string Boot = "Boot";
 
