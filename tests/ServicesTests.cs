@@ -47,6 +47,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBootSceneTakesTheScreenOrientationOfTheSettings()
+        {
+            Screen.orientation = ScreenOrientation.Portrait;
+            Screen.autorotateToPortrait = true;
+            var player = new Player.Session();
+            player.Start(Player.Scenes.Boot);
+            player.Run("frames 1");
+            Assert.Equal((ScreenOrientation.AutoRotation, false, true), (Screen.orientation, Screen.autorotateToPortrait, Screen.autorotateToLandscapeRight));
+        }
+
+        [Fact]
         public void SceneLoadsAndTheMemoryAtStartAreLogged()
         {
             string output = Output(() =>

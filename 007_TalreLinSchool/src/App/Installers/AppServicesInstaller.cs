@@ -74,6 +74,9 @@ namespace TalreLin.School.App.Installers
 
             // Each scene load is logged.
             Container.BindInterfacesTo<SceneLoadingLogger>().AsSingle();
+            // Each scene's screen orientation, from the settings asset (scenes it doesn't list take its default).
+            Container.BindInstance(Resources.Load<VALROVIA.ScreenOrientationManagement.ScreenOrientationSettings>("ScreenOrientationSettings"));
+            VALROVIA.ScreenOrientationManagement.ScreenOrientationManagerInstaller.Install(Container);
 
             Container.BindInstance(achievementAdapterSettings);
 
