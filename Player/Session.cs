@@ -138,7 +138,7 @@ namespace Player
             Text label = go.GetComponent<Text>();
             TMP_Text tmp = go.GetComponent<TMP_Text>();
             TextMesh mesh = go.GetComponent<TextMesh>();
-            string shown = label != null ? label.text : tmp != null ? tmp.text : mesh != null ? mesh.text : null;
+            string shown = label != null ? (label.enabled ? label.text : null) : tmp != null ? tmp.text : mesh != null ? mesh.text : null;
             if (shown != null)
             {
                 text.Append(" \"").Append(shown).Append('"');

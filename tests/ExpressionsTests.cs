@@ -19,6 +19,8 @@ namespace Tests
             Assert.Equal("(1 + 2) * -(3 - x)", history.Peek().Print());
             var context = new EvaluationContext { EvaluateParameter = (name, c) => 5 };
             Assert.Equal(6, history.Pop().Evaluate(context));
+            context.InvokeFunction = (name, arguments, c) => name == "twice" ? 2 * (int)arguments[0].Evaluate(c) : null;
+            Assert.Equal(16, new Expression("twice(x + 3)").Evaluate(context));
         }
     }
 }

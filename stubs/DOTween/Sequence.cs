@@ -58,7 +58,7 @@ namespace DG.Tweening
             {
                 if (item.callback != null)
                 {
-                    if (withCallbacks && rendered < item.at && item.at <= loopTime + TimeEpsilon) Invoke(item.callback);
+                    if (withCallbacks && rendered + TimeEpsilon < item.at && item.at <= loopTime + TimeEpsilon) Invoke(item.callback);
                     continue;
                 }
                 var tween = item.tween;

@@ -26,6 +26,10 @@ namespace valrovia.Expressions
                 case ExpressionFunction function:
                     text = function.Token.Text + "(" + string.Join(", ", function.Args.Select(Print)) + ")";
                     break;
+                case ExpressionOperand number when number.Type == Token.Constant_Int || number.Type == Token.Constant_Float:
+                    // A merged operand holds its new value, not its token's text.
+                    text = System.Convert.ToString(number.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    break;
                 default:
                     text = node.Type == Token.Constant_String ? "\"" + node.Token.Text + "\"" : node.Token.Text;
                     break;

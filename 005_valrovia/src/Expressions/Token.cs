@@ -72,6 +72,14 @@ namespace valrovia.Expressions
             return Type == NEG || Type == NOT;
         }
 
+        /// <summary>
+        /// A constant or a variable: a leaf of the tree.
+        /// </summary>
+        public bool IsOperand()
+        {
+            return Type >= Constant_Int && Type <= Var_Local;
+        }
+
         public bool IsBinaryOperator()
         {
             return Precedence() > 0 && !IsUnaryOperator();

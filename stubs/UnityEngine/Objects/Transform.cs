@@ -59,6 +59,7 @@ namespace UnityEngine
         public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : Siblings().IndexOf(gameObject);
         public void SetAsLastSibling() => MoveSibling(int.MaxValue);
         public void SetAsFirstSibling() => MoveSibling(0);
+        public void SetSiblingIndex(int index) => MoveSibling(index);
 
         List<GameObject> Siblings() => gameObject.sceneData?.roots ?? new List<GameObject>();
 

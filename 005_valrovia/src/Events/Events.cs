@@ -1,0 +1,4 @@
+// The namespace ExpressionViewMerger imports. It uses none of its members, so the namespace stays empty.
+namespace valrovia.Events
+{
+}

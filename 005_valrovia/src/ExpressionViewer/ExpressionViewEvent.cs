@@ -1,0 +1,4 @@
+namespace valrovia.ExpressionViewer
+{
+  public delegate void ExpressionViewEvent(ExpressionView view);
+}
