@@ -2,7 +2,7 @@ using UnityEngine;
 using Zenject;
 using TalreLin.UI.Utils;
 using UnityEngine.UI;
-using TalreLin.View.Message;
+using TalreLin.Views;
 using UnityEngine.EventSystems;
 
 namespace VALROVIA.NumberLine

@@ -71,6 +71,11 @@ namespace UnityEngine
     {
         private Vector3[] positions = new Vector3[0];
 
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+
         public int positionCount
         {
             get => positions.Length;

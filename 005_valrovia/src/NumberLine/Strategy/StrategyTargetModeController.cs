@@ -58,7 +58,7 @@ namespace VALROVIA.NumberLine.Strategy
             if (startTargetPointer != null || startTargetPointer == pointer) return;
 
             // Registered as cancelable so that a cancel during the drag reaches Cancel below.
-            amx.AddCancelable(this);
+            cancelableManager.AddCancelable(this);
             isDragging = true;
             startTargetPointer = pointer;
 
@@ -130,7 +130,7 @@ namespace VALROVIA.NumberLine.Strategy
         /// </summary>
         void Init()
         {
-            amx.AddCancelable(this);
+            cancelableManager.AddCancelable(this);
             pointer0.SetInteractable(false);
             pointer1.SetInteractable(false);
             pointer0.SetCurrentPoint(strategyManager.FirstPoint);
@@ -186,7 +186,7 @@ namespace VALROVIA.NumberLine.Strategy
             dragPoint.onClickValidate -= DragPointValidateSetTargetPoint;
             dragPoint.onClickValidate -= DragPointValidateSetTargetStartEndPoint;
 
-            amx.RemoveCancelable(this);
+            cancelableManager.RemoveCancelable(this);
         }
 
         public void NumberLineUpdated(INumberLine _numberline)

@@ -19,9 +19,25 @@ namespace VALROVIA.NumberLine.Strategy {
 
 		private void Awake()
 		{
+			if (isEnabled)
+			{
+				strategyManager.onAddStrategyPoint += OnPointValidate;
+				headMarkViewValueHider.onSelectHeadMark += OnSelectHeadMark;
+			}
 		}
 
 		void OnDestroy() {
+			strategyManager.onAddStrategyPoint -= OnPointValidate;
+			headMarkViewValueHider.onSelectHeadMark -= OnSelectHeadMark;
+		}
+
+		/// <summary>
+		/// A click on a hidden mark reveals its value, and the equations follow.
+		/// </summary>
+		void OnSelectHeadMark(HeadMarkView _mark)
+		{
+			headMarkViewValueHider.RemovePointToHide(_mark);
+			Refresh();
 		}
 
 		/// <summary>

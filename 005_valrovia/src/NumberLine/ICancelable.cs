@@ -1,0 +1,7 @@
+namespace VALROVIA.NumberLine
+{
+    public interface ICancelable
+    {
+        void Cancel();
+    }
+}

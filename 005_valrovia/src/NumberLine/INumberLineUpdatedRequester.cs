@@ -1,0 +1,7 @@
+namespace VALROVIA.NumberLine
+{
+    public interface INumberLineUpdatedRequester
+    {
+        void NumberLineUpdated(INumberLine _numberline);
+    }
+}

@@ -1,0 +1,10 @@
+namespace VALROVIA.NumberLine
+{
+    public interface ISelectable
+    {
+        bool Selected { get; }
+
+        void Select();
+        void UnSelect();
+    }
+}

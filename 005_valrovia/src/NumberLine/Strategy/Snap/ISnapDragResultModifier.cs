@@ -1,0 +1,9 @@
+namespace VALROVIA.NumberLine.Strategy.Snap
+{
+    public interface ISnapDragResultModifier
+    {
+        bool ModifierEnabled { get; set; }
+
+        void ModifyData(ref SnapDragResult _snapDragResult);
+    }
+}
