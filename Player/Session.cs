@@ -11,7 +11,7 @@ namespace Player
 {
     /// <summary>
     /// One run of the game on the stand-in engine: the scene table registered, the first scene loaded, and the commands
-    /// (wait, frames, click, down, up, drag, key, type, tree, quit) turned into frames and device input.
+    /// (wait, frames, click, down, up, drag, key, scroll, type, tree, quit) turned into frames and device input.
     /// </summary>
     public class Session
     {
@@ -62,6 +62,10 @@ namespace Player
                     Input.SetKey(key, true);
                     EngineLoop.Frame();
                     Input.SetKey(key, false);
+                    EngineLoop.Frame();
+                    break;
+                case "scroll":
+                    Input.SetAxis("Mouse ScrollWheel", float.Parse(words[1], CultureInfo.InvariantCulture));
                     EngineLoop.Frame();
                     break;
                 case "type":

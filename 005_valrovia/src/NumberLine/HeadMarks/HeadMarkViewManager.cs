@@ -38,6 +38,7 @@ namespace VALROVIA.NumberLine.HeadMarks
             {
                 var instance = container.InstantiatePrefab(headMarkViewPrefab).GetComponent<HeadMarkView>();
                 instance.transform.SetParent(headMarkViewsContainer, false);
+                instance.name = headMarkViewPrefab.name + headMarkViews.Count;
                 headMarkViews.Add(instance);
             }
 
