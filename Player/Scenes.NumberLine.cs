@@ -23,8 +23,9 @@ namespace Player
         /// its graduation tiers; the strategy: the drag point with its value, validate and +/- buttons
         /// (Strategy/DragPoint/Feedback/Controls/Validate), the handle on the last point that a drag turns into a jump
         /// (Strategy/DragPointCreator), the marks of the points (Strategy/Marks/HeadMarkN, a click reveals a hidden value) and
-        /// the arcs; the equations (Canvas/Equations/Full, Short), clear and undo buttons; and the keypad a jump opens
-        /// (Canvas/Keypad/Button0..9, Validate, Delete) under the equation it asks for (Canvas/KeyboardEquation).</summary>
+        /// the arcs; a click on the line from the last point makes a target jump, validated at its arc (Strategy/GoButton);
+        /// the equations (Canvas/Equations/Full, Short), clear and undo buttons (Canvas/Clear, Undo); and the keypad a jump
+        /// opens (Canvas/Keypad/Button0..9, Validate, Delete) under the equation it asks for (Canvas/KeyboardEquation).</summary>
         private static void ToolNumberLine(Scene scene)
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>().gameObject;
@@ -109,7 +110,7 @@ namespace Player
             Set(handle, "interactable", false);
             var current = new GameObject("CurrentPoint").AddComponent<StrategyCreatorCurrentPointView>();
             current.transform.SetParent(strategy.transform);
-            Set(Set(Set(zoom, "dragPoint", dragPoint), "currentPointView", current), "pinchEnabled", true);
+            Set(Set(zoom, "dragPoint", dragPoint), "currentPointView", current);
 
             var dragSpline = NumberLineSpline("DragSpline", strategy.transform);
             var splineController = new GameObject("DragSplineController").AddComponent<StrategyDragPointSplineController>();
