@@ -150,6 +150,7 @@ namespace Player
             SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
             SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
             RegisterExpressionViewer();
+            RegisterNumberLine();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
