@@ -23,7 +23,7 @@ namespace VALROVIA.Basket {
 
 		public bool m_ApplyCount = false;
 
-		public enum ModelType { Positiv, Zero , Negativ , Trace };
+		public enum ModelType { Positiv, Zero , Negativ , Trace, Base = Positiv };
 		public abstract string GetModelNameStr();
 
 		/// <summary>
