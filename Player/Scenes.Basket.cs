@@ -101,8 +101,9 @@ namespace Player
             tutoMgr.m_Hand = Sprite("Hand", tuto.transform);
             tutoMgr.m_Hand.AddComponent<GUIAnchor>();
             tutoMgr.m_Hand.SetActive(false);
-            BasketChild("ClicPosition", tuto.transform).AddComponent<BkTutoClicPosition>();
-            BasketChild("ClicListCounting", tuto.transform).AddComponent<BkTutoClicListPosition_Counting>();
+            BasketChild("ClicPosition", tuto.transform).AddComponent<BkTutoClicPosition>().m_Hand = tutoMgr.m_Hand;
+            tutoMgr.m_TutoClicListPosition_Counting = BasketChild("ClicListCounting", tuto.transform).AddComponent<BkTutoClicListPosition_Counting>();
+            tutoMgr.m_TutoClicListPosition_Counting.m_Hand = tutoMgr.m_Hand;
 
             tuto.SetActive(true);
             basket.SetActive(true);

@@ -103,13 +103,14 @@ namespace VALROVIA.Basket
         void Update()
         {
             m_ActionMgr.Update();
-            // The tutorials register in their Start; the hand is then shown the first item to move.
+            // The tutorials register in their Start; the hand is then pointed at this exercise's first
+            // item to move.
             if (!m_TutoTargetSet && BkTutoMgr.Instance != null && m_FirstItem != null)
             {
                 BkTutoClicPosition tuto = BkTutoMgr.Instance.GetTuto<BkTutoClicPosition>();
                 if (tuto != null)
                 {
-                    tuto.SetTarget(m_FirstItem.transform);
+                    tuto.m_TargetToClic = m_FirstItem.transform;
                     m_TutoTargetSet = true;
                 }
             }
