@@ -58,6 +58,7 @@ namespace VALROVIA.Basket
         private BkTrayBase m_HandSource;
         private BkItemBase m_FirstItem;
         private bool m_TutoTargetSet;
+        private bool m_CountingTutoSet;
         private int[] m_NbItemNamed = new int[ColumnPrefix.Length];
         private Dictionary<int, GameObject> m_CardOnTransfo = new Dictionary<int, GameObject>();
 
@@ -114,6 +115,37 @@ namespace VALROVIA.Basket
                     m_TutoTargetSet = true;
                 }
             }
+            // Once every item is gathered, the counting hand goes over the chests to the lid.
+            if (!m_CountingTutoSet && m_IsOpen && BkTutoMgr.Instance != null && IsAllGathered())
+            {
+                BkTutoClicListPosition_Counting counting = BkTutoMgr.Instance.m_TutoClicListPosition_Counting;
+                counting.CleanTarget();
+                for (int col = GetNbCollumn() - 1; col >= 0; col--)
+                {
+                    counting.SetTarget(m_Level.m_TrayMgr.GetTray(col, BkLevel.LineChest).m_GO.transform);
+                }
+                counting.SetTarget(GetComponentInChildren<BkButtonClose>().transform);
+                m_CountingTutoSet = true;
+            }
+        }
+
+        /// <summary>
+        /// No item is left to move or to cancel on the operands' trays.
+        /// </summary>
+        private bool IsAllGathered()
+        {
+            for (int col = 0; col < GetNbCollumn(); col++)
+            {
+                foreach (int line in new[] { BkLevel.LineTop, BkLevel.LineBottom })
+                {
+                    BkTrayItemMgr items = m_Level.m_TrayMgr.GetTray(col, line).m_TrayItemMgr;
+                    if (items.Find(BkItemBase.ModelType.Positiv) != null || items.Find(BkItemBase.ModelType.Negativ) != null)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
         }
 
         private static BkModelBase CreateModel(string _Name)
