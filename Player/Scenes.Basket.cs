@@ -70,6 +70,8 @@ namespace Player
             BasketChild("Item", created.transform);
             controller.m_SpriteOK = Sprite("OK", basket.transform);
             controller.m_SpriteNotOK = Sprite("NotOK", basket.transform);
+            controller.m_SpriteOK.AddComponent<BkAutoBounce>();
+            controller.m_SpriteNotOK.AddComponent<BkAutoBounce>();
             controller.m_SpriteOK.SetActive(false);
             controller.m_SpriteNotOK.SetActive(false);
             var lid = Sprite("Lid", basket.transform);

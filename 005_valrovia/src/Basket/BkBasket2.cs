@@ -532,12 +532,14 @@ namespace VALROVIA.Basket
         {
             m_SpriteNotOK.SetActive(false);
             m_SpriteOK.SetActive(true);
+            m_SpriteOK.GetComponent<BkAutoBounce>().StartBounce();
         }
 
         public void ShowSpriteNotOKOnBasket()
         {
             m_SpriteOK.SetActive(false);
             m_SpriteNotOK.SetActive(true);
+            m_SpriteNotOK.GetComponent<BkAutoBounce>().StartNoNo();
         }
 
         /// <summary>
