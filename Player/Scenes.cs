@@ -151,6 +151,7 @@ namespace Player
             SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
             RegisterExpressionViewer();
             RegisterNumberLine();
+            RegisterBasket();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
