@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace VALROVIA.FractionTool
+{
+    /// <summary>
+    /// A fraction display linked to one shape: it shows the shape's fraction and steps it.
+    /// </summary>
+    public class FractionController : MonoBehaviour
+    {
+        [SerializeField] private Text numeratorText;
+        [SerializeField] private Text denominatorText;
+
+        private IFraction fractionable;
+
+        public IFraction Fractionable => fractionable;
+
+        /// <summary>
+        /// Null unlinks it; the display then stays empty.
+        /// </summary>
+        public void SetFractionable(IFraction _fractionable)
+        {
+            if (fractionable != null)
+            {
+                fractionable.onFractionChange -= Show;
+            }
+            fractionable = _fractionable;
+            if (fractionable != null)
+            {
+                fractionable.onFractionChange += Show;
+                Show(fractionable.Numerator, fractionable.Denominator);
+            }
+            else
+            {
+                numeratorText.text = "";
+                denominatorText.text = "";
+            }
+        }
+
+        public void IncrementNumerator(int _increment)
+        {
+            if (fractionable != null)
+            {
+                fractionable.SetFraction(Mathf.Max(0, fractionable.Numerator + _increment), fractionable.Denominator);
+            }
+        }
+
+        public void IncrementDenominator(int _increment)
+        {
+            if (fractionable != null)
+            {
+                fractionable.SetFraction(fractionable.Numerator, Mathf.Max(1, fractionable.Denominator + _increment));
+            }
+        }
+
+        private void Show(int _numerator, int _denominator)
+        {
+            numeratorText.text = _numerator.ToString();
+            denominatorText.text = _denominator.ToString();
+        }
+    }
+}
