@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace VALROVIA.FractionTool
 {
     /// <summary>
-    /// A fraction display linked to one shape: it shows the shape's fraction and steps it.
+    /// A fraction display linked to one shape: it shows the shape's fraction as it changes.
     /// </summary>
     public class FractionController : MonoBehaviour
     {
@@ -34,22 +34,6 @@ namespace VALROVIA.FractionTool
             {
                 numeratorText.text = "";
                 denominatorText.text = "";
-            }
-        }
-
-        public void IncrementNumerator(int _increment)
-        {
-            if (fractionable != null)
-            {
-                fractionable.SetFraction(Mathf.Max(0, fractionable.Numerator + _increment), fractionable.Denominator);
-            }
-        }
-
-        public void IncrementDenominator(int _increment)
-        {
-            if (fractionable != null)
-            {
-                fractionable.SetFraction(fractionable.Numerator, Mathf.Max(1, fractionable.Denominator + _increment));
             }
         }
 

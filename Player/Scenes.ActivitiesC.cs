@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using TalreLin.School.Activities.FractionShape_Quiz;
+using TalreLin.School.Activities.FractionShape_Sandbox;
+using TalreLin.School.Activities.FractionShape_Sandbox.InputToolBar;
+using TalreLin.School.Activities.FractionShape_Sandbox.InputTools;
+using TalreLin.School.Activities.FractionShape_Sandbox.SpawnerToolBar;
+using TalreLin.School.Activities.FractionShape_Sandbox.Trashable;
+using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Tools.Poubelle;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using VALROVIA.FractionTool;
+using VALROVIA.FractionTool.Circle;
+using VALROVIA.InputEventSystem;
+using Zenject;
+
+namespace Player
+{
+    /// <summary>The scenes of the activities FractionShape (quiz keyboard and sandbox) and GeometryBoard.</summary>
+    public static partial class Scenes
+    {
+        private static void RegisterActivitiesC()
+        {
+            SceneTable.Register("ScFractionShape_Quiz", FractionShapeQuiz);
+            SceneTable.Register("ScFractionShape_Sandbox", FractionShapeSandbox);
+        }
+
+        private static T Add<T>(string name, Transform parent) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent);
+            return go.AddComponent<T>();
+        }
+
+        private static T AddUI<T>(string name, Transform parent) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>The FractionShape quiz's keypad fraction (no quiz controller is in the code): Canvas/FractionKeyboard with its
+        /// numerator and denominator and their step buttons (NumeratorUp/Down, DenominatorUp/Down).</summary>
+        private static void FractionShapeQuiz(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            var keyboard = AddUI<FractionKeyboard>("FractionKeyboard", canvas);
+            Label("Numerator", keyboard.transform).text = "0";
+            Label("Denominator", keyboard.transform).text = "0";
+            Set(keyboard, "numeratorText", keyboard.transform.Find("Numerator").GetComponent<Text>());
+            Set(keyboard, "denominatorText", keyboard.transform.Find("Denominator").GetComponent<Text>());
+            Button("NumeratorUp", keyboard.transform).onClick.AddListener(() => keyboard.IncrementNumerator(1));
+            Button("NumeratorDown", keyboard.transform).onClick.AddListener(() => keyboard.IncrementNumerator(-1));
+            Button("DenominatorUp", keyboard.transform).onClick.AddListener(() => keyboard.IncrementDenominator(1));
+            Button("DenominatorDown", keyboard.transform).onClick.AddListener(() => keyboard.IncrementDenominator(-1));
+        }
+
+        /// <summary>The FractionShape sandbox: its controller with the default config, the input event system (bound by its
+        /// installer), the tools (Tools/Move, Scissor, Sizer, Switch, Trash, Link) chosen from Canvas/ToolBar, the circle spawners
+        /// the config adds under Canvas/Spawners (dragged out onto the board, Shapes/Circle(Clone)), the fraction controller
+        /// spawner, the merge and link listeners of the move tool, the drop area TrashArea and the bin Canvas/Trash.</summary>
+        private static void FractionShapeSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            var inputSystem = new GameObject("InputEventSystem").AddComponent<InputEventSystemMono>();
+            Set(context.AddComponent<InputEventSystemInstaller>(), "inputEventHandlerManager", inputSystem);
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            AchievementMenu(context, canvas);
+
+            var board = new GameObject("Board").transform;
+            foreach (var (name, x, y) in new[] { ("SpotA", -3f, 1f), ("SpotB", 3f, 1f), ("SpotC", 0f, -3f) })
+            {
+                var spot = new GameObject(name).transform;
+                spot.SetParent(board);
+                spot.position = new Vector3(x, y, 0);
+            }
+            var shapes = new GameObject("Shapes").transform;
+
+            var prefabs = Prefabs();
+            var circle = Add<CircleFractionable>("Circle", prefabs.transform);
+            var configurator = circle.gameObject.AddComponent<CircleFractionConfigurator>();
+            Set(Set(configurator, "circle", circle), "circleRenderer", circle.gameObject.AddComponent<SpriteRenderer>());
+            circle.gameObject.AddComponent<BoxCollider2D>();
+            Shape(circle.gameObject);
+            var editTools = new GameObject("EditTools");
+            editTools.transform.SetParent(circle.transform);
+            Set(circle.gameObject.AddComponent<EditableShape>(), "editingTools", editTools);
+
+            var part = Add<CirclePartFraction>("Part", prefabs.transform);
+            var slice = Add<CirclePart>("Slice", part.transform);
+            Set(slice, "sliceRenderer", slice.gameObject.AddComponent<SpriteRenderer>());
+            Set(part, "circlePart", slice);
+            Set(Set(part.gameObject.AddComponent<CirclePartFractionMerger>(), "circlePartFraction", part), "circlePrefab", circle);
+            part.gameObject.AddComponent<BoxCollider2D>();
+            Shape(part.gameObject);
+
+            var tools = new GameObject("Tools").transform;
+            var move = Add<InputEventControllerMove>("Move", tools);
+            var scissor = Set(Add<InputEventControllerScissor>("Scissor", tools), "circlePartPrefab", part);
+            var sizer = Add<InputEventControllerCircleSizer>("Sizer", tools);
+            var edit = Add<InputEventControllerSwitch>("Switch", tools);
+            var trashTool = Add<InputEventControllerTrash>("Trash", tools);
+            var link = Add<InputEventControllerFractionableLinker>("Link", tools);
+            Set(link, "link", Sprite("Line", link.transform).GetComponent<SpriteRenderer>());
+            Set(Add<CirclePartMergerInputController>("MergerInput", tools), "inputEventHandler", move);
+            Set(Add<FractionableControllerLinker>("ControllerLinker", tools), "inputEventHandler", move);
+
+            var toolBar = AddUI<InputToolBar>("ToolBar", canvas);
+            foreach (var (name, tool) in new (string, InputEventControllerMono)[] { ("Move", move), ("Scissor", scissor), ("Sizer", sizer), ("Switch", edit), ("Trash", trashTool), ("Link", link) })
+            {
+                var button = AddUI<Image>(name, toolBar.transform).gameObject.AddComponent<InputHandlerButton>();
+                Set(Set(button, "inputEventHandler", tool), "background", button.GetComponent<Image>());
+            }
+
+            var trashArea = Add<BoxCollider2D>("TrashArea", null);
+            trashArea.transform.position = new Vector3(7, -4, 0);
+            trashArea.size = new Vector2(2, 2);
+            Set(trashArea.gameObject.AddComponent<TrashableDropArea>(), "dropAreaCollider", trashArea);
+            var trash = AddUI<Image>("Trash", canvas).gameObject.AddComponent<Trash>();
+
+            var uiPrefabs = AddUI<RectTransform>("SpawnerPrefabs", canvas);
+            uiPrefabs.gameObject.SetActive(false);
+            var spawner = Spawner<SpawnerCircleButton>("SpawnerCircle", uiPrefabs, circle.gameObject, shapes);
+            Set(spawner, "icon", Image("Icon", spawner.transform));
+            Set(spawner, "dragIcon", spawner.transform.Find("Drag").GetComponent<Image>());
+
+            var controller = AddUI<Image>("FractionController", uiPrefabs).gameObject.AddComponent<FractionController>();
+            Set(controller, "numeratorText", Label("Numerator", controller.transform));
+            Set(controller, "denominatorText", Label("Denominator", controller.transform));
+            Shape(controller.gameObject);
+            var spawners = AddUI<RectTransform>("Spawners", canvas);
+            var controllers = AddUI<RectTransform>("Controllers", canvas);
+            var controllerSpawner = Spawner<SpawnerButton>("ControllerSpawner", spawners, controller.gameObject, controllers);
+
+            var sandbox = new GameObject("FractionShape_Sandbox").AddComponent<FractionShape_Sandbox>();
+            Set(sandbox, "activityName", "Gym_FractionShape_Sandbox");
+            Set(sandbox, "activityType", ActivityType.Sandbox);
+            Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/FractionShape_Sandbox"));
+            Set(sandbox, "trash", trash);
+            Set(sandbox, "inputHandlerCircleScissor", scissor);
+            Set(sandbox, "spawners", new List<SpawnerButton> { controllerSpawner });
+            Set(sandbox, "spawnerPrefab", spawner);
+            Set(sandbox, "spawnerRoot", spawners.gameObject);
+            Set(sandbox, "fractionControllerSpawner", controllerSpawner.gameObject);
+        }
+
+        /// <summary>A shape's pointer handling as its prefab holds it: the trigger handler passing its events to the selected
+        /// tools, and the trashable, both with the shape as root.</summary>
+        private static void Shape(GameObject root)
+        {
+            Set(root.AddComponent<InputEventTriggerHandler>(), "root", root);
+            Set(root.AddComponent<Trashable>(), "root", root);
+        }
+
+        /// <summary>A spawner button (a press dragged off it and let go spawns its prefab there, under root): its background,
+        /// and its drag image (Drag, hidden).</summary>
+        private static T Spawner<T>(string name, Transform parent, GameObject prefab, Transform root) where T : SpawnerButton
+        {
+            var spawner = AddUI<Image>(name, parent).gameObject.AddComponent<T>();
+            Set(Set(spawner, "prefabToSpawn", prefab), "rootSpawn", root);
+            Set(spawner, "background", spawner.GetComponent<Image>());
+            var drag = Image("Drag", spawner.transform);
+            drag.gameObject.SetActive(false);
+            Set(spawner, "spawnImg", drag);
+            return spawner;
+        }
+    }
+}
