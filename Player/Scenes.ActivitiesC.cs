@@ -5,6 +5,8 @@ using TalreLin.School.Activities.FractionShape_Sandbox.InputToolBar;
 using TalreLin.School.Activities.FractionShape_Sandbox.InputTools;
 using TalreLin.School.Activities.FractionShape_Sandbox.SpawnerToolBar;
 using TalreLin.School.Activities.FractionShape_Sandbox.Trashable;
+using TalreLin.School.Activities.GeometryBoard_Sandbox;
+using TalreLin.School.Activities.GeometryBoard_Sandbox.Achievement;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Tools.Poubelle;
 using UnityEngine;
@@ -12,6 +14,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VALROVIA.FractionTool;
 using VALROVIA.FractionTool.Circle;
+using VALROVIA.GeometryBoard;
 using VALROVIA.InputEventSystem;
 using Zenject;
 
@@ -24,6 +27,7 @@ namespace Player
         {
             SceneTable.Register("ScFractionShape_Quiz", FractionShapeQuiz);
             SceneTable.Register("ScFractionShape_Sandbox", FractionShapeSandbox);
+            SceneTable.Register("ScGeometryBoard_Sandbox", GeometryBoardSandbox);
         }
 
         private static T Add<T>(string name, Transform parent) where T : Component
@@ -148,6 +152,43 @@ namespace Player
             Set(sandbox, "spawnerPrefab", spawner);
             Set(sandbox, "spawnerRoot", spawners.gameObject);
             Set(sandbox, "fractionControllerSpawner", controllerSpawner.gameObject);
+        }
+
+        /// <summary>The GeometryBoard sandbox: its controller with the default config, the board (Canvas/Board, bound by the game's
+        /// installer) whose pegs Canvas/Board/Point(x,y) are tapped to stretch elastics, and the board's three state managers
+        /// (BoardStates, bound by their interfaces for the achievements).</summary>
+        private static void GeometryBoardSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+
+            var prefabs = AddUI<RectTransform>("BoardPrefabs", canvas);
+            prefabs.gameObject.SetActive(false);
+            var point = AddUI<Image>("Point", prefabs).gameObject.AddComponent<GeometryBoardPoint>();
+            Set(point, "imgPoint", point.GetComponent<Image>());
+            point.gameObject.AddComponent<Animator>();
+            var geoPoint = AddUI<Animator>("GeoPoint", prefabs).gameObject.AddComponent<GeometryBoardGeoPoint>();
+            Set(geoPoint, "animator", geoPoint.GetComponent<Animator>());
+            var board = AddUI<GeometryBoardMain>("Board", canvas);
+            Set(Set(board, "pointPrefab", point), "geoPointPrefab", geoPoint);
+            Set(context.AddComponent<GeometryBoardGameInstaller>(), "geometryBoardMain", board);
+
+            var states = new GameObject("BoardStates").AddComponent<ZenjectBinding>();
+            states.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            states.Components = new Component[]
+            {
+                states.gameObject.AddComponent<GeometryBoardStateManager>(),
+                states.gameObject.AddComponent<GeometryBoardShapeStateManager>(),
+                states.gameObject.AddComponent<GeometryBoardMoveDataStateManager>(),
+            };
+            AchievementMenu(context, canvas);
+
+            var sandbox = new GameObject("GeometryBoard_Sandbox").AddComponent<GeometryBoard_Sandbox>();
+            Set(sandbox, "activityName", "Gym_GeometryBoard_Sandbox");
+            Set(sandbox, "activityType", ActivityType.Sandbox);
+            Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/GeometryBoard_Sandbox"));
         }
 
         /// <summary>A shape's pointer handling as its prefab holds it: the trigger handler passing its events to the selected

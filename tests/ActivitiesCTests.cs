@@ -5,7 +5,10 @@ using TalreLin.School.Core.Activities.Sandbox;
 using TalreLin.School.Core.Progression;
 using UnityEngine;
 using UnityEngine.UI;
+using TalreLin.School.Activities.GeometryBoard_Sandbox.Achievement;
+using VALROVIA.Core;
 using VALROVIA.FractionTool.Circle;
+using VALROVIA.GeometryBoard;
 using Xunit;
 
 namespace Tests
@@ -106,6 +109,36 @@ namespace Tests
             player.Run("drag Shapes/Circle(Clone) to TrashArea");
             player.Run("frames 2");
             Assert.Equal(0, Count<CircleFractionable>("Shapes"));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheGeometryBoardStretchesARectangleThatIsNoSquareThenASquareItsShapeStateMatchesAndItSavesItsTime()
+        {
+            string folder = NewFolder();
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            string[] rest = RunUntil(player, "activity-geometryboard.txt", "click Canvas/Board/Point(2,2)");
+            var shapes = Start.ContainerOf("ScGeometryBoard_Sandbox").Resolve<IStateable<GeometryBoardShapeState>>();
+            var square = new GeometryBoardShapeState { shapeTypeList = { GeometryTypes.Square } };
+            // The 2 x 1 elastic is a rectangle: the square task is not met.
+            Assert.False(shapes.GetState().Equals(square));
+
+            RunAll(player, rest.TakeWhile(l => l != "tree Canvas/Board").ToArray());
+            // 2 x 2: a square beside the rectangle, in whatever order.
+            Assert.True(shapes.GetState().Equals(new GeometryBoardShapeState { shapeTypeList = { GeometryTypes.Square, GeometryTypes.Rectangle } }));
+            var board = Start.ContainerOf("ScGeometryBoard_Sandbox").Resolve<IStateable<GeometryBoardState>>().GetState();
+            Assert.Equal(new[] { new GeoCoordinate(2, 2), new GeoCoordinate(4, 2), new GeoCoordinate(4, 4), new GeoCoordinate(2, 4) },
+                board.data.elasticDatas[1].coordinates);
+            RunAll(player, rest.SkipWhile(l => l != "tree Canvas/Board").ToArray());
+            player.Quit();
+
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            var saved = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_GeometryBoard_Sandbox_Default");
+            Assert.True(saved.time > 0f);
             player.Quit();
             Directory.Delete(folder, true);
         }

@@ -41,7 +41,7 @@ namespace TalreLin.School.Reports
         public void RemoveSent(int count)
         {
             var queue = ReportsToSend;
-            queue.RemoveRange(0, Math.Min(count, queue.Count));
+            queue.RemoveRange(0, System.Math.Min(count, queue.Count));
             dataStorage.SetString(queueKey, JsonConvert.SerializeObject(queue));
         }
     }

@@ -25,7 +25,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Model
             }
         }
 
-        public PlaceValueNumber(double number) : this((int)Math.Round(number))
+        public PlaceValueNumber(double number) : this((int)System.Math.Round(number))
         {
         }
 

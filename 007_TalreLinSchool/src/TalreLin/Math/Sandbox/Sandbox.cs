@@ -1,0 +1,4 @@
+// The namespace the geometry board sandbox imports. It uses none of its members, so the namespace stays empty.
+namespace TalreLin.Math.Sandbox
+{
+}
