@@ -30,14 +30,14 @@ namespace Player
             SceneTable.Register("ScGeometryBoard_Sandbox", GeometryBoardSandbox);
         }
 
-        private static T Add<T>(string name, Transform parent) where T : Component
+        private static T FsChild<T>(string name, Transform parent) where T : Component
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent);
             return go.AddComponent<T>();
         }
 
-        private static T AddUI<T>(string name, Transform parent) where T : Component
+        private static T FsUIChild<T>(string name, Transform parent) where T : Component
         {
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent);
@@ -52,7 +52,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
             HomeButton(canvas);
-            var keyboard = AddUI<FractionKeyboard>("FractionKeyboard", canvas);
+            var keyboard = FsUIChild<FractionKeyboard>("FractionKeyboard", canvas);
             Label("Numerator", keyboard.transform).text = "0";
             Label("Denominator", keyboard.transform).text = "0";
             Set(keyboard, "numeratorText", keyboard.transform.Find("Numerator").GetComponent<Text>());
@@ -87,60 +87,60 @@ namespace Player
             var shapes = new GameObject("Shapes").transform;
 
             var prefabs = Prefabs();
-            var circle = Add<CircleFractionable>("Circle", prefabs.transform);
+            var circle = FsChild<CircleFractionable>("Circle", prefabs.transform);
             var configurator = circle.gameObject.AddComponent<CircleFractionConfigurator>();
             Set(Set(configurator, "circle", circle), "circleRenderer", circle.gameObject.AddComponent<SpriteRenderer>());
             circle.gameObject.AddComponent<BoxCollider2D>();
-            Shape(circle.gameObject);
+            FsShape(circle.gameObject);
             var editTools = new GameObject("EditTools");
             editTools.transform.SetParent(circle.transform);
             Set(circle.gameObject.AddComponent<EditableShape>(), "editingTools", editTools);
 
-            var part = Add<CirclePartFraction>("Part", prefabs.transform);
-            var slice = Add<CirclePart>("Slice", part.transform);
+            var part = FsChild<CirclePartFraction>("Part", prefabs.transform);
+            var slice = FsChild<CirclePart>("Slice", part.transform);
             Set(slice, "sliceRenderer", slice.gameObject.AddComponent<SpriteRenderer>());
             Set(part, "circlePart", slice);
             Set(Set(part.gameObject.AddComponent<CirclePartFractionMerger>(), "circlePartFraction", part), "circlePrefab", circle);
             part.gameObject.AddComponent<BoxCollider2D>();
-            Shape(part.gameObject);
+            FsShape(part.gameObject);
 
             var tools = new GameObject("Tools").transform;
-            var move = Add<InputEventControllerMove>("Move", tools);
-            var scissor = Set(Add<InputEventControllerScissor>("Scissor", tools), "circlePartPrefab", part);
-            var sizer = Add<InputEventControllerCircleSizer>("Sizer", tools);
-            var edit = Add<InputEventControllerSwitch>("Switch", tools);
-            var trashTool = Add<InputEventControllerTrash>("Trash", tools);
-            var link = Add<InputEventControllerFractionableLinker>("Link", tools);
+            var move = FsChild<InputEventControllerMove>("Move", tools);
+            var scissor = Set(FsChild<InputEventControllerScissor>("Scissor", tools), "circlePartPrefab", part);
+            var sizer = FsChild<InputEventControllerCircleSizer>("Sizer", tools);
+            var edit = FsChild<InputEventControllerSwitch>("Switch", tools);
+            var trashTool = FsChild<InputEventControllerTrash>("Trash", tools);
+            var link = FsChild<InputEventControllerFractionableLinker>("Link", tools);
             Set(link, "link", Sprite("Line", link.transform).GetComponent<SpriteRenderer>());
-            Set(Add<CirclePartMergerInputController>("MergerInput", tools), "inputEventHandler", move);
-            Set(Add<FractionableControllerLinker>("ControllerLinker", tools), "inputEventHandler", move);
+            Set(FsChild<CirclePartMergerInputController>("MergerInput", tools), "inputEventHandler", move);
+            Set(FsChild<FractionableControllerLinker>("ControllerLinker", tools), "inputEventHandler", move);
 
-            var toolBar = AddUI<InputToolBar>("ToolBar", canvas);
+            var toolBar = FsUIChild<InputToolBar>("ToolBar", canvas);
             foreach (var (name, tool) in new (string, InputEventControllerMono)[] { ("Move", move), ("Scissor", scissor), ("Sizer", sizer), ("Switch", edit), ("Trash", trashTool), ("Link", link) })
             {
-                var button = AddUI<Image>(name, toolBar.transform).gameObject.AddComponent<InputHandlerButton>();
+                var button = FsUIChild<Image>(name, toolBar.transform).gameObject.AddComponent<InputHandlerButton>();
                 Set(Set(button, "inputEventHandler", tool), "background", button.GetComponent<Image>());
             }
 
-            var trashArea = Add<BoxCollider2D>("TrashArea", null);
+            var trashArea = FsChild<BoxCollider2D>("TrashArea", null);
             trashArea.transform.position = new Vector3(7, -4, 0);
             trashArea.size = new Vector2(2, 2);
             Set(trashArea.gameObject.AddComponent<TrashableDropArea>(), "dropAreaCollider", trashArea);
-            var trash = AddUI<Image>("Trash", canvas).gameObject.AddComponent<Trash>();
+            var trash = FsUIChild<Image>("Trash", canvas).gameObject.AddComponent<Trash>();
 
-            var uiPrefabs = AddUI<RectTransform>("SpawnerPrefabs", canvas);
+            var uiPrefabs = FsUIChild<RectTransform>("SpawnerPrefabs", canvas);
             uiPrefabs.gameObject.SetActive(false);
-            var spawner = Spawner<SpawnerCircleButton>("SpawnerCircle", uiPrefabs, circle.gameObject, shapes);
+            var spawner = FsSpawner<SpawnerCircleButton>("SpawnerCircle", uiPrefabs, circle.gameObject, shapes);
             Set(spawner, "icon", Image("Icon", spawner.transform));
             Set(spawner, "dragIcon", spawner.transform.Find("Drag").GetComponent<Image>());
 
-            var controller = AddUI<Image>("FractionController", uiPrefabs).gameObject.AddComponent<FractionController>();
+            var controller = FsUIChild<Image>("FractionController", uiPrefabs).gameObject.AddComponent<FractionController>();
             Set(controller, "numeratorText", Label("Numerator", controller.transform));
             Set(controller, "denominatorText", Label("Denominator", controller.transform));
-            Shape(controller.gameObject);
-            var spawners = AddUI<RectTransform>("Spawners", canvas);
-            var controllers = AddUI<RectTransform>("Controllers", canvas);
-            var controllerSpawner = Spawner<SpawnerButton>("ControllerSpawner", spawners, controller.gameObject, controllers);
+            FsShape(controller.gameObject);
+            var spawners = FsUIChild<RectTransform>("Spawners", canvas);
+            var controllers = FsUIChild<RectTransform>("Controllers", canvas);
+            var controllerSpawner = FsSpawner<SpawnerButton>("ControllerSpawner", spawners, controller.gameObject, controllers);
 
             var sandbox = new GameObject("FractionShape_Sandbox").AddComponent<FractionShape_Sandbox>();
             Set(sandbox, "activityName", "Gym_FractionShape_Sandbox");
@@ -164,14 +164,14 @@ namespace Player
             Transform canvas = Canvas();
             HomeButton(canvas);
 
-            var prefabs = AddUI<RectTransform>("BoardPrefabs", canvas);
+            var prefabs = FsUIChild<RectTransform>("BoardPrefabs", canvas);
             prefabs.gameObject.SetActive(false);
-            var point = AddUI<Image>("Point", prefabs).gameObject.AddComponent<GeometryBoardPoint>();
+            var point = FsUIChild<Image>("Point", prefabs).gameObject.AddComponent<GeometryBoardPoint>();
             Set(point, "imgPoint", point.GetComponent<Image>());
             point.gameObject.AddComponent<Animator>();
-            var geoPoint = AddUI<Animator>("GeoPoint", prefabs).gameObject.AddComponent<GeometryBoardGeoPoint>();
+            var geoPoint = FsUIChild<Animator>("GeoPoint", prefabs).gameObject.AddComponent<GeometryBoardGeoPoint>();
             Set(geoPoint, "animator", geoPoint.GetComponent<Animator>());
-            var board = AddUI<GeometryBoardMain>("Board", canvas);
+            var board = FsUIChild<GeometryBoardMain>("Board", canvas);
             Set(Set(board, "pointPrefab", point), "geoPointPrefab", geoPoint);
             Set(context.AddComponent<GeometryBoardGameInstaller>(), "geometryBoardMain", board);
 
@@ -193,7 +193,7 @@ namespace Player
 
         /// <summary>A shape's pointer handling as its prefab holds it: the trigger handler passing its events to the selected
         /// tools, and the trashable, both with the shape as root.</summary>
-        private static void Shape(GameObject root)
+        private static void FsShape(GameObject root)
         {
             Set(root.AddComponent<InputEventTriggerHandler>(), "root", root);
             Set(root.AddComponent<Trashable>(), "root", root);
@@ -201,9 +201,9 @@ namespace Player
 
         /// <summary>A spawner button (a press dragged off it and let go spawns its prefab there, under root): its background,
         /// and its drag image (Drag, hidden).</summary>
-        private static T Spawner<T>(string name, Transform parent, GameObject prefab, Transform root) where T : SpawnerButton
+        private static T FsSpawner<T>(string name, Transform parent, GameObject prefab, Transform root) where T : SpawnerButton
         {
-            var spawner = AddUI<Image>(name, parent).gameObject.AddComponent<T>();
+            var spawner = FsUIChild<Image>(name, parent).gameObject.AddComponent<T>();
             Set(Set(spawner, "prefabToSpawn", prefab), "rootSpawn", root);
             Set(spawner, "background", spawner.GetComponent<Image>());
             var drag = Image("Drag", spawner.transform);

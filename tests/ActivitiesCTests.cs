@@ -56,24 +56,21 @@ namespace Tests
             string folder = NewFolder();
             var player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
-            string[] rest = RunUntil(player, "activity-fractionshape.txt", "click Canvas/ToolBar/Move");
+            RunUntil(player, "activity-fractionshape.txt", "click Canvas/ToolBar/Move");
             // The scissor's double tap: the half circle is now two parts of one half each.
             var parts = Player.Session.Find("Shapes").GetComponentsInChildren<CirclePartFraction>();
             Assert.Equal(new[] { (1, 2), (1, 2) }, parts.Select(p => (p.Numerator, p.Denominator)));
             Assert.Equal(0, Count<CircleFractionable>("Shapes"));
 
             // A half let go far from the other stays apart (the wrong move); let go beside it, the two make a whole again.
-            player.Run(rest[0]);
-            player.Run(rest[1]);
-            player.Run(rest[2]);
+            RunAll(player, new[] { "click Canvas/ToolBar/Move", "drag Shapes/Part(Clone) to Board/SpotC", "wait 1" });
             Assert.Equal(2, Count<CirclePartFraction>("Shapes"));
-            player.Run(rest[4]);
-            player.Run(rest[5]);
+            RunAll(player, new[] { "drag Shapes/Part(Clone) to Board/SpotA", "wait 1" });
             var circle = Player.Session.Find("Shapes").GetComponentsInChildren<CircleFractionable>().Single();
             Assert.Equal((2, 2), (circle.Numerator, circle.Denominator));
             Assert.Equal(0, Count<CirclePartFraction>("Shapes"));
 
-            RunAll(player, rest.Skip(6).ToArray());
+            RunAll(player, new[] { "click Canvas/ButtonHome", "wait 1" });
             player.Quit();
 
             player = new Player.Session(folder);
