@@ -152,6 +152,7 @@ namespace Player
             RegisterExpressionViewer();
             RegisterNumberLine();
             RegisterBasket();
+            RegisterActivitiesC();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
