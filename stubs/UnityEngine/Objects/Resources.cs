@@ -30,8 +30,8 @@ namespace UnityEngine
         public static Object Load(string path) => Load(path, typeof(Object));
 
         /// <summary>
-        /// A TextAsset from a data file; a ScriptableObject from its .json (of the class its "m_Script" names); a prefab asked for as a component type (an abstract one: the type
-        /// of the asset's name), a GameObject,
+        /// A TextAsset from a data file; a ScriptableObject from its .json (of the class its "m_Script" names); a prefab described by
+        /// its .json (DescribedPrefab); else a prefab asked for as a component type (an abstract one: the type of the asset's name), a GameObject,
         /// or art (any other asset type) is blank. The same path and type give the same object.
         /// </summary>
         public static Object Load(string path, Type type)
@@ -63,7 +63,9 @@ namespace UnityEngine
                 // A prefab asked for as an abstract component type carries the concrete type it is named after.
                 Type carried = type.IsAbstract ? AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
                     .FirstOrDefault(t => t.Name == name && !t.IsAbstract && type.IsAssignableFrom(t)) : type;
-                if (carried != null) asset = Prefab(name, carried);
+                string json = Path.Combine(Root, path + ".json");
+                if (File.Exists(json)) asset = DescribedPrefab(name, type, File.ReadAllText(json));
+                else if (carried != null) asset = Prefab(name, carried);
             }
             else if (!type.IsAbstract) asset = Serializer.BlankAsset(type, name, 0);
             if (asset != null) loaded[(path, type)] = asset;
@@ -93,6 +95,27 @@ namespace UnityEngine
                 return c;
             }
             finally { EngineLoop.assetDepth--; }
+        }
+
+        /// <summary>A prefab described by its .json: the component its "m_Script" names (with the JSON's field values) and the
+        /// components "m_Components" names, on one blank GameObject; the asked type's component of it is returned.</summary>
+        static Object DescribedPrefab(string name, Type type, string json)
+        {
+            var description = Newtonsoft.Json.Linq.JObject.Parse(json);
+            Type TypeNamed(string typeName) => AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                .First(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+            var go = (GameObject)Prefab(name, typeof(GameObject));
+            EngineLoop.assetDepth++;
+            try
+            {
+                var main = go.AddComponent(TypeNamed((string)description["m_Script"]));
+                foreach (var other in description["m_Components"]?.Values<string>() ?? Enumerable.Empty<string>())
+                    if (go.GetComponent(TypeNamed(other)) == null) go.AddComponent(TypeNamed(other));
+                JsonUtility.Populate(json, main);
+                Serializer.FillHierarchy(go, 0);
+            }
+            finally { EngineLoop.assetDepth--; }
+            return type == typeof(GameObject) ? go : go.GetComponent(type);
         }
 
         public static void UnloadAsset(Object assetToUnload) { }

@@ -1,3 +1,4 @@
+using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Sandbox;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,10 +1,16 @@
+using UnityEngine;
+
 namespace TalreLin.School.Core.Tools.Pipes
 {
     /// <summary>
-    /// The product's bank of valuable pipes, bound once per product. Its look-up (GetElement)
-    /// returns PipeVlb prefabs, which come with the pipes' area.
+    /// The product's bank of valuable pipes, bound once per product: each is the resource
+    /// "Pipes/KEY" (e.g. "Std"), a PipeVlb prefab.
     /// </summary>
     public class PipeVlbBk
     {
+        public PipeVlb GetElement(string _key)
+        {
+            return Resources.Load<PipeVlb>("Pipes/" + _key);
+        }
     }
 }

@@ -14,6 +14,11 @@ namespace TalreLin.School.Core.Valuables.Scripts
 
         protected float m_Value;
 
+        /// <summary>
+        /// The pieces the valuable is drawn with.
+        /// </summary>
+        public List<GameObject> LChild = new List<GameObject>();
+
         public float Value
         {
             get { return m_Value; }
