@@ -93,7 +93,7 @@ namespace TalreLin.School.Core.Tools.NumBox
 
         /// <summary>
         /// In smart mode: tens fill columns from the left, then units fill the next cells column by
-        /// column.
+        /// column (cells of one unit around the collider's center).
         /// </summary>
         private void Arrange()
         {
@@ -101,15 +101,16 @@ namespace TalreLin.School.Core.Tools.NumBox
             {
                 return;
             }
+            Vector3 center = GetComponent<BoxCollider>().center;
             int cell = 0;
             foreach (ValuableBase ten in m_Held.FindAll(vlb => vlb.IntValue == 10))
             {
-                ten.transform.localPosition = new Vector3(cell / 10 - 4.5f, 0f, 0f);
+                ten.transform.localPosition = center + new Vector3(cell / 10 - 4.5f, 0f, 0f);
                 cell += 10;
             }
             foreach (ValuableBase unit in m_Held.FindAll(vlb => vlb.IntValue != 10))
             {
-                unit.transform.localPosition = new Vector3(cell / 10 - 4.5f, 4.5f - cell % 10, 0f);
+                unit.transform.localPosition = center + new Vector3(cell / 10 - 4.5f, 4.5f - cell % 10, 0f);
                 cell += Mathf.Max(1, unit.IntValue);
             }
         }
