@@ -72,14 +72,17 @@ namespace TalreLin.School.Core.Tools.Pipes
         }
 
         /// <summary>
-        /// Shows the pipe after the one shown, in turn (a dispenser showing one pipe at a time).
+        /// Shows the pipe after the one shown, in turn, in its place (a dispenser showing one pipe
+        /// at a time).
         /// </summary>
         public void NextPipe()
         {
             int shown = PipeList.FindIndex(p => p.gameObject.activeSelf);
+            int next = (shown + 1) % PipeList.Count;
+            PipeList[next].transform.localPosition = PipeList[Mathf.Max(shown, 0)].transform.localPosition;
             for (int i = 0; i < PipeList.Count; i++)
             {
-                PipeList[i].gameObject.SetActive(i == (shown + 1) % PipeList.Count);
+                PipeList[i].gameObject.SetActive(i == next);
             }
         }
 
