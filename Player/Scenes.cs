@@ -153,6 +153,7 @@ namespace Player
             RegisterNumberLine();
             RegisterBasket();
             RegisterActivitiesC();
+            RegisterActivitiesE();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
