@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using TalreLin.Analytics;
+using TalreLin.School.Demo;
+using TalreLin.Treatments;
+using TreatmentsService;
+using UnityEngine;
+using TalreLin.School.Core.Activities.Quiz;
+using TalreLin.School.Core.Progression;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+namespace Tests
+{
+    public class ActivitiesBTests
+    {
+        private static DiContainer Profile => Start.ContainerOf("ProfileContext");
+
+        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
+
+        /// <summary>Signs in a student on a new profile and opens a card of the hub's current session.</summary>
+        private static Player.Session Open(string folder, string activity)
+        {
+            var player = Start.SignIn(folder);
+            player.Run("click Canvas/Hub/SessionBasic/Basic/Content/" + activity);
+            player.Run("frames 3");
+            return player;
+        }
+
+        [Fact]
+        public void TheGreaterThanQuizTakesTheRightSignBetweenItsNumbersCountsAWrongOneAndSavesItsStep()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
+            var player = Open(folder, "Gym_GreaterThan_Quiz");
+            Assert.True(SceneManager.GetSceneByName("ScGreaterThan").isLoaded);
+            int left = int.Parse(Text("Canvas/Game/Left")), right = int.Parse(Text("Canvas/Game/Right"));
+            string[] signs = { "ButtonLess", "ButtonEqual", "ButtonGreater" };
+
+            player.Run("click Canvas/Game/" + signs[(left.CompareTo(right) + 2) % 3]);
+            Assert.Equal(left.ToString(), Text("Canvas/Game/Left"));
+            player.Run("click Canvas/Game/" + signs[left.CompareTo(right) + 1]);
+
+            var progressions = Profile.Resolve<ProgressionStatusManager>();
+            progressions.Load();
+            var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_GreaterThan_Quiz_Default");
+            // After a wrong answer, the right one brings the config's Back steps (0: another question of the same step).
+            Assert.Equal(0, saved.step);
+            Assert.Equal(new List<int> { 1, 0, 0, 0, 0 }, saved.errors);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheDemosQuizButtonOpensTheGreaterThanQuizOnTheDemoConfigAndItsFinalPanelReturnsToTheDemo()
+        {
+            using var server = new TreatmentsServer(TreatmentsServer.FreePort());
+            Player.Scenes.TreatmentsRootUrl = server.RootUrl;
+            string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
+            var player = Start.SignIn(folder);
+            ProjectContext.Instance.Container.Resolve<TreatmentsManager>().ReportTreatment($"Teachers.Demo{AppInfoUtility.GetVersionMajor()}.Register");
+            player.Run("frames 2");
+            player.Quit();
+            Directory.Delete(folder, true);
+            // The registered account signs in again on a fresh device, and the hub offers the demo.
+            player = Start.SignIn(folder);
+            player.Run("click Canvas/ButtonDemo");
+            player.Run("wait 2");
+            player.Run("click Canvas/Demo/ButtonNext");
+            player.Run("click Canvas/Demo/ButtonNext");
+            player.Run("click Canvas/Demo/Page2/ButtonQuiz");
+            player.Run("frames 3");
+
+            Assert.True(Player.Session.Find("Canvas/PanelIntro").activeSelf);
+            Assert.False(Player.Session.Find("Canvas/ButtonHome").activeSelf);
+            player.Run("wait 1");
+            player.Run("click Canvas/PanelIntro");
+            Assert.False(Player.Session.Find("Canvas/PanelIntro").activeSelf);
+            // The demo config asks three questions; the quiz's own end popup is off, the final panel comes 4.5 s after.
+            for (int i = 0; i < 3; i++)
+            {
+                int left = int.Parse(Text("Canvas/Game/Left")), right = int.Parse(Text("Canvas/Game/Right"));
+                player.Run("click Canvas/Game/" + new[] { "ButtonLess", "ButtonEqual", "ButtonGreater" }[left.CompareTo(right) + 1]);
+            }
+            player.Run("wait 4");
+            Assert.False(Player.Session.Find("Canvas/PanelFinal").activeSelf);
+            player.Run("wait 1");
+            Assert.True(Player.Session.Find("Canvas/PanelFinal").activeSelf);
+            Assert.Null(GameObject.Find("Canvas/QuizResult(Clone)"));
+
+            player.Run("click Canvas/PanelFinal/ButtonReturn");
+            player.Run("frames 3");
+            Assert.True(SceneManager.GetSceneByName("ScDemo").isLoaded);
+            // The demo keeps its page in a static field: back to the first, for the next run.
+            typeof(ScDemo).GetField("CurrentPage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+    }
+}
