@@ -1,5 +1,11 @@
 using System.Collections.Generic;
 using TalreLin.School.Activities._Quarantine.Template;
+using TalreLin.AccountServices.Utilities;
+using TalreLin.Entities;
+using TalreLin.School.Activities.CountingJump_MiniGame.Entities;
+using TalreLin.School.Activities.CountingJump_MiniGame.Installer;
+using TalreLin.School.Activities.CountingJump_MiniGame.Systems;
+using TalreLin.School.Activities.CountingJump_MiniGame.View;
 using TalreLin.School.Activities.GreaterThan_Quiz.Scripts;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
@@ -17,6 +23,7 @@ namespace Player
         private static void RegisterActivitiesB()
         {
             SceneTable.Register("ScGreaterThan", GreaterThan);
+            SceneTable.Register("ScCountingJump", CountingJump);
         }
 
         /// <summary>A quiz's frame, as the quiz prefabs hold it: the star bar (bound with the home button for the quiz view),
@@ -81,6 +88,98 @@ namespace Player
             Set(goToQuiz.gameObject.AddComponent<BT_ReplayQuiz>(), "m_Demo", demo);
             Set(demo, "ButtonTopLeftGoToQuiz", goToQuiz.gameObject);
             Set(demo, "ButtonTopLeftToHide", canvas.Find("ButtonHome").gameObject);
+        }
+    
+        /// <summary>CountingJump: the start screen (Canvas/StartScreen/Button1..3, players), the players' jump pads
+        /// (Canvas/Pads/NumericPad/ButtonN), the score (Canvas/Score), the game over screen with its button back to the start
+        /// (Canvas/GameOver/ButtonStart) and the home button (shown on the start screen); under CountingJump the systems, the
+        /// game entity, the players (ground at y -5) and the platforms, copied from the prefabs by the installer's
+        /// factories.</summary>
+        private static void CountingJump(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            var root = new GameObject("CountingJump").transform;
+            var players = new GameObject("Players").transform;
+            players.SetParent(root);
+            players.position = new Vector3(0, -5, 0);
+            var platforms = new GameObject("Platforms").transform;
+            platforms.SetParent(root);
+            var pads = new GameObject("Pads", typeof(RectTransform)).transform;
+            pads.SetParent(canvas);
+
+            GameObject prefabs = Prefabs();
+            var player = new GameObject("Player").AddComponent<Entity>().gameObject.AddComponent<TalreLin.School.Activities.CountingJump_MiniGame.Entities.Player>();
+            player.gameObject.AddComponent<Score>();
+            player.transform.SetParent(prefabs.transform);
+            Sprite("Sprite", player.transform);
+            var platform = new GameObject("Platform").AddComponent<Entity>().gameObject.AddComponent<Platform>();
+            platform.transform.SetParent(prefabs.transform);
+            Sprite("Sprite", platform.transform);
+            platform.Pivot = new GameObject("Pivot").transform;
+            platform.Pivot.SetParent(platform.transform);
+            var number = new GameObject("Number").AddComponent<TextMesh>();
+            number.transform.SetParent(platform.transform);
+            Set(platform, "numberText", number);
+            Button numberButton = Button("NumberButton", prefabs.transform);
+            Label("Text", numberButton.transform);
+            var pad = new GameObject("NumericPad", typeof(RectTransform)).AddComponent<GridLayoutGroup>().gameObject.AddComponent<NumericPad>();
+            pad.transform.SetParent(prefabs.transform);
+            Set(pad, "buttonPrefab", numberButton);
+            var negativePad = Object.Instantiate(pad, prefabs.transform);
+            negativePad.name = "NumericPadNegative";
+
+            var installer = context.AddComponent<CountingJumpInstaller>();
+            installer.numericPadPrefab = pad;
+            installer.numericPadNegativePrefab = negativePad;
+            installer.numericPadContainer = pads;
+            installer.playerPrefab = player;
+            installer.playerContainer = players;
+            installer.platformPrefab = platform;
+            installer.platformContainer = platforms;
+            context.AddComponent<EntitySystemInstaller>();
+
+            var game = new GameObject("Game").AddComponent<Entity>().gameObject.AddComponent<Game>();
+            game.transform.SetParent(root);
+            T System<T>() where T : Component
+            {
+                var system = new GameObject(typeof(T).Name).AddComponent<T>();
+                system.transform.SetParent(root);
+                return system;
+            }
+            var playerSystem = System<PlayerSystem>();
+            Set(playerSystem, "colors", new List<Color> { Color.red, Color.green, Color.blue });
+            Set(playerSystem, "colorTags", new List<string> { "red", "green", "blue" });
+            Set(playerSystem, "playerContainer", players);
+            System<PlayerMovementSystem>();
+            var generation = System<PlatformGenerationSystem>();
+            Set(generation, "platformContainer", platforms);
+            System<PlatformBusySystem>();
+            System<PlatformExplosionSystem>();
+            System<ScoreSystem>();
+            var scoreView = new GameObject("Score").AddComponent<ScoreView>();
+            scoreView.transform.SetParent(canvas);
+            Set(scoreView, "scoreText", Label("Text", scoreView.transform));
+            Set(System<ScoreViewSystem>(), "scoreView", scoreView);
+            System<NumericPadViewSystem>().numericPadContainer = pads;
+            System<ResetSystem>();
+            Set(System<MusicSystem>(), "music", root.gameObject.AddComponent<AudioSource>());
+            Transform gameOver = Panel("GameOver", canvas);
+            Set(System<GameOverSystem>(), "gameOverScreen", gameOver.gameObject);
+
+            var startScreen = new GameObject("StartScreen").AddComponent<Image>().gameObject.AddComponent<StartScreen>();
+            startScreen.transform.SetParent(canvas);
+            Set(startScreen, "playerCountButtons", new List<Button> { Button("Button1", startScreen.transform), Button("Button2", startScreen.transform), Button("Button3", startScreen.transform) });
+            var start = System<StartSystem>();
+            Set(start, "startScreen", startScreen);
+            Set(start, "game", game);
+            Set(start, "goToStart", Button("ButtonStart", gameOver));
+            Set(start, "playerSystem", playerSystem);
+            Set(start, "platformgenerationSystem", generation);
+            Set(start, "homeButton", canvas.Find("ButtonHome").gameObject.AddComponent<TimedButton>());
         }
     }
 }

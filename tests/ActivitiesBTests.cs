@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using TalreLin.Analytics;
 using TalreLin.School.Demo;
 using TalreLin.Treatments;
 using TreatmentsService;
 using UnityEngine;
+using TalreLin.School.Activities.CountingJump_MiniGame.Entities;
 using TalreLin.School.Core.Activities.Quiz;
 using TalreLin.School.Core.Progression;
 using UnityEngine.SceneManagement;
@@ -29,6 +31,48 @@ namespace Tests
             player.Run("click Canvas/Hub/SessionBasic/Basic/Content/" + activity);
             player.Run("frames 3");
             return player;
+        }
+
+        /// <summary>Signs in a teacher on a new profile, moves the hub on by some sessions and opens a card there.</summary>
+        private static Player.Session OpenAsTeacher(string folder, int session, string card)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in new[] { "frames 2", "click Canvas/Login/NameField", "type Mia", "click Canvas/Login/TeacherToggle",
+                "click Canvas/Login/ButtonSignIn", "frames 2", "click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)", "wait 2" })
+                player.Run(line);
+            for (int i = 0; i < session; i++) player.Run("click Canvas/Hub/SessionBasic/ButtonRight");
+            player.Run("click Canvas/Hub/SessionBasic/" + card);
+            player.Run("frames 3");
+            return player;
+        }
+
+        [Fact]
+        public void CountingJumpLandsAPlayerOnThePlatformOfItsJumpScoresItAndAJumpToNoPlatformEndsTheGame()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
+            var player = OpenAsTeacher(folder, 1, "Intermediate/Content/Gym_CountingJump_MiniGame");
+            Assert.True(SceneManager.GetSceneByName("ScCountingJump").isLoaded);
+            player.Run("click Canvas/StartScreen/Button1");
+            player.Run("wait 1");
+            Assert.False(Player.Session.Find("Canvas/StartScreen").activeSelf);
+            var numbers = UnityEngine.Object.FindObjectsOfType<Platform>().Select(p => p.number).ToList();
+            int first = numbers.Min();
+
+            player.Run("click Canvas/Pads/NumericPad/Button" + first);
+            player.Run("wait 2");
+            var jumper = Player.Session.Find("CountingJump/Players/Player1").GetComponent<TalreLin.School.Activities.CountingJump_MiniGame.Entities.Player>();
+            Assert.Equal(first, jumper.number);
+            Assert.Equal(first.ToString(), Text("Canvas/Score/Text"));
+            Assert.False(Player.Session.Find("Canvas/GameOver").activeSelf);
+
+            int gap = Enumerable.Range(1, 10).First(k => !numbers.Contains(first + k));
+            player.Run("click Canvas/Pads/NumericPad/Button" + gap);
+            player.Run("wait 4");
+            Assert.True(jumper.dead);
+            Assert.True(Player.Session.Find("Canvas/GameOver").activeSelf);
+            player.Quit();
+            Directory.Delete(folder, true);
         }
 
         [Fact]
