@@ -4,6 +4,7 @@ namespace VALROVIA.Achievements
     {
         Equatable,
         Comparable,
-        Value
+        Value,
+        Equals
     }
 }

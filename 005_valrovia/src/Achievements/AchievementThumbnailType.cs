@@ -3,7 +3,7 @@ namespace VALROVIA.Achievements
     /// <summary>
     /// How a task shows in the menu: the views switch on Text, Image and Audio; the loaders also
     /// use Speaker (a spoken task) and StarAndExclamation (a written task), and Number marks a
-    /// task written in numbers.
+    /// task written in numbers; ExclusiveString, a task only its own text describes (a quiz question's).
     /// </summary>
     public enum AchievementThumbnailType
     {
@@ -12,6 +12,7 @@ namespace VALROVIA.Achievements
         Audio,
         Number,
         Speaker,
-        StarAndExclamation
+        StarAndExclamation,
+        ExclusiveString
     }
 }

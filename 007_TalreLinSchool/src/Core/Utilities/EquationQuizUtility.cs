@@ -26,6 +26,25 @@ namespace TalreLin.School.Core.Utilities
             return (float)(-f0 / (f1 - f0));
         }
 
+        /// <summary>The two factors of a product "a*b" (reversed: b then a).</summary>
+        public static void DecodeStringMultiplication(string equation, bool reversed, ref float factor1, ref float factor2)
+        {
+            DecodeOperands(equation, '*', reversed, ref factor1, ref factor2);
+        }
+
+        /// <summary>The dividend and the divisor of a division "a/b" (reversed: b then a).</summary>
+        public static void DecodeStringDivision(string equation, bool reversed, ref float dividend, ref float divisor)
+        {
+            DecodeOperands(equation, '/', reversed, ref dividend, ref divisor);
+        }
+
+        private static void DecodeOperands(string equation, char operation, bool reversed, ref float first, ref float second)
+        {
+            var operands = equation.Split('=')[0].Split(operation);
+            first = SolveEquation(operands[reversed ? 1 : 0]);
+            second = SolveEquation(operands[reversed ? 0 : 1]);
+        }
+
         private static double Evaluate(string side, double x)
         {
             var context = new EvaluationContext();
