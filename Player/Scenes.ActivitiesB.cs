@@ -7,6 +7,11 @@ using TalreLin.School.Activities.CountingJump_MiniGame.Installer;
 using TalreLin.School.Activities.CountingJump_MiniGame.Systems;
 using TalreLin.School.Activities.CountingJump_MiniGame.View;
 using TalreLin.School.Activities.GreaterThan_Quiz.Scripts;
+using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Controllers;
+using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Entity;
+using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Models;
+using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.View;
+using TalreLin.School.Core.Valuables.Scripts;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
 using TalreLin.Zenject.SceneContextHierarchy;
@@ -24,6 +29,7 @@ namespace Player
         {
             SceneTable.Register("ScGreaterThan", GreaterThan);
             SceneTable.Register("ScCountingJump", CountingJump);
+            SceneTable.Register("ScGroupingMachine_Sandbox", GroupingMachineSandbox);
         }
 
         /// <summary>A quiz's frame, as the quiz prefabs hold it: the star bar (bound with the home button for the quiz view),
@@ -180,6 +186,65 @@ namespace Player
             Set(start, "playerSystem", playerSystem);
             Set(start, "platformgenerationSystem", generation);
             Set(start, "homeButton", canvas.Find("ButtonHome").gameObject.AddComponent<TimedButton>());
+        }
+    
+        /// <summary>The GroupingMachine sandbox: a machine of one platform (Machine/RootPlatform: its value and the chain's
+        /// total, its blinds, its add button chaining a platform on its right, "platform1"..., and its cut button splitting
+        /// the chain there) and six apples (Apples/Apple1..6) dragged onto the platforms or off them; the scene's state
+        /// manager reads the machines and the loose apples.</summary>
+        private static void GroupingMachineSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            HomeButton(Canvas());
+            var machine = new GameObject("Machine").transform;
+            var manager = machine.gameObject.AddComponent<GroupingPlatformManager>();
+            Set(Set(manager, "platformPrefab", GroupingPlatform(Prefabs().transform)), "container", machine);
+            var slicer = machine.gameObject.AddComponent<GroupingPlatformSlicer>();
+            var state = machine.gameObject.AddComponent<GroupingMachineStateManager>();
+            context.AddComponent<ZenjectBinding>().Components = new Component[] { manager, slicer };
+            var stateBinding = context.AddComponent<ZenjectBinding>();
+            stateBinding.Components = new Component[] { state };
+            stateBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            GroupingPlatform(machine).transform.position = new Vector3(-3, -2, 0);
+
+            var apples = new GameObject("Apples").transform;
+            for (int i = 1; i <= 6; i++)
+            {
+                var apple = new GameObject("Apple" + i).AddComponent<Valuable>();
+                apple.transform.SetParent(apples);
+                apple.transform.position = new Vector3(i - 4, 2, 0);
+                Set(apple, "m_Value", 1f);
+                apple.gameObject.AddComponent<GroupableValuable>();
+                Sprite("Sprite", apple.transform);
+            }
+        }
+
+        /// <summary>A grouping platform: its base sprite, where entities rest, its value and total, its blinds and its add and
+        /// cut buttons.</summary>
+        private static GroupingPlatform GroupingPlatform(Transform parent)
+        {
+            var model = new GameObject("Platform").AddComponent<GroupingPlatformModel>();
+            model.transform.SetParent(parent);
+            var platform = model.gameObject.AddComponent<GroupingPlatform>();
+            Set(platform, "model", model);
+            Sprite("Base", platform.transform);
+            var hover = new GameObject("HoverLowerLimit").transform;
+            hover.SetParent(platform.transform);
+            hover.localPosition = new Vector3(0, 0.5f, 0);
+            Set(platform, "hoverLowerLimit", hover);
+            var value = new GameObject("Value").AddComponent<TextMesh>();
+            value.transform.SetParent(platform.transform);
+            Set(platform, "valueText", value);
+            var total = new GameObject("Total").AddComponent<TextMesh>();
+            total.transform.SetParent(platform.transform);
+            Set(platform, "totalText", total);
+            Set(platform, "valueBlindButton", Button("ButtonBlind", platform.transform));
+            Set(platform, "totalBlindButton", Button("ButtonBlindTotal", platform.transform));
+            Set(platform, "addButton", Button("ButtonAdd", platform.transform));
+            Set(platform, "cutButton", Button("ButtonCut", platform.transform));
+            return platform;
         }
     }
 }

@@ -9,10 +9,12 @@ using TalreLin.Treatments;
 using TreatmentsService;
 using UnityEngine;
 using TalreLin.School.Activities.CountingJump_MiniGame.Entities;
+using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Models;
 using TalreLin.School.Core.Activities.Quiz;
 using TalreLin.School.Core.Progression;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using VALROVIA.Core;
 using Xunit;
 using Zenject;
 
@@ -71,6 +73,31 @@ namespace Tests
             player.Run("wait 4");
             Assert.True(jumper.dead);
             Assert.True(Player.Session.Find("Canvas/GameOver").activeSelf);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheGroupingMachineSandboxsStateIsItsChainedPlatformsValuesAndItsLooseApples()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
+            var player = OpenAsTeacher(folder, 2, "Basic/Content/Gym_GroupingMachine_Sandbox");
+            var machine = Start.ContainerOf("ScGroupingMachine_Sandbox").Resolve<IStateable<GroupingMachineSandboxStatus>>();
+            var twoTimesTwo = new GroupingMachineSandboxStatus("2*2", 2);
+
+            player.Run("drag Apples/Apple1 to Machine/RootPlatform/HoverLowerLimit");
+            player.Run("drag Apples/Apple2 to Machine/RootPlatform/HoverLowerLimit");
+            player.Run("click Machine/RootPlatform/ButtonAdd");
+            player.Run("drag Apples/Apple3 to Machine/platform1/HoverLowerLimit");
+            player.Run("drag Apples/Apple4 to Machine/platform1/HoverLowerLimit");
+            player.Run("wait 1");
+            Assert.Equal("4", Player.Session.Find("Machine/platform1/Total").GetComponent<UnityEngine.TextMesh>().text);
+            Assert.True(machine.GetState().Equals(twoTimesTwo));
+
+            // An apple taken off the second platform: 2 and 1, three loose apples.
+            player.Run("drag Apples/Apple4 to Apples/Apple6");
+            Assert.Equal("[2+1]|3", machine.GetState().ToString());
+            Assert.False(machine.GetState().Equals(twoTimesTwo));
             player.Quit();
             Directory.Delete(folder, true);
         }

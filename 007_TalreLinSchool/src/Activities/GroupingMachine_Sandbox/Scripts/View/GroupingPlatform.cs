@@ -20,6 +20,8 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.View
         [SerializeField] private float dropAreaHeight = 3f;
         [SerializeField] private TextMesh valueText;
         [SerializeField] private TextMesh totalText;
+        [SerializeField] private Button valueBlindButton;
+        [SerializeField] private Button totalBlindButton;
         [SerializeField] private Button addButton;
         [SerializeField] private Button cutButton;
 
@@ -61,6 +63,8 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.View
             model.TotalAttachedPlatformsValueChanged.AddListener(total => totalText.text = total.ToString());
             model.ValueVisibilityChanged.AddListener(() => valueText.gameObject.SetActive(model.ValueVisible));
             model.TotalValueVisibilityChanged.AddListener(() => totalText.gameObject.SetActive(model.TotalValueVisible));
+            valueBlindButton.onClick.AddListener(model.ToggleValueVisibility);
+            totalBlindButton.onClick.AddListener(model.ToggleTotalValueVisibility);
             addButton.onClick.AddListener(() => model.AttachedPlatformsRoot.RootAttachSinglePlatform(manager.SpawnPlatform()));
             cutButton.onClick.AddListener(() => slicer.Slice(this));
         }
