@@ -28,7 +28,7 @@ namespace Player
         private static void RegisterActivitiesB()
         {
             SceneTable.Register("ScGreaterThan", GreaterThan);
-            SceneTable.Register("ScCountingJump", CountingJump);
+            SceneTable.Register("ScCountingJump_MiniGame", CountingJump);
             SceneTable.Register("ScGroupingMachine_Sandbox", GroupingMachineSandbox);
         }
 

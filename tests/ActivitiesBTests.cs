@@ -54,7 +54,7 @@ namespace Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
             var player = OpenAsTeacher(folder, 1, "Intermediate/Content/Gym_CountingJump_MiniGame");
-            Assert.True(SceneManager.GetSceneByName("ScCountingJump").isLoaded);
+            Assert.True(SceneManager.GetSceneByName("ScCountingJump_MiniGame").isLoaded);
             player.Run("click Canvas/StartScreen/Button1");
             player.Run("wait 1");
             Assert.False(Player.Session.Find("Canvas/StartScreen").activeSelf);
