@@ -22,7 +22,7 @@ using Zenject;
 
 namespace Player
 {
-    /// <summary>The scenes of activities B: the GreaterThan quiz, the GroupingMachine quiz and sandbox, and CountingJump.</summary>
+    /// <summary>The scenes of activities B: the GreaterThan quiz, CountingJump and the GroupingMachine sandbox.</summary>
     public static partial class Scenes
     {
         private static void RegisterActivitiesB()
