@@ -22,6 +22,16 @@ public struct P2i
         return new P2i(Mathf.FloorToInt(v.x), Mathf.FloorToInt(v.y));
     }
 
+    public static P2i operator +(P2i a, P2i b)
+    {
+        return new P2i(a.x + b.x, a.y + b.y);
+    }
+
+    public static P2i operator -(P2i a, P2i b)
+    {
+        return new P2i(a.x - b.x, a.y - b.y);
+    }
+
     public static implicit operator Vector2(P2i p)
     {
         return new Vector2(p.x, p.y);

@@ -72,4 +72,44 @@ public class SgSignal<T>
             }
         }
     }
+
+    /// <summary>
+    /// Sets the values inside the rectangle (x, y from the bottom-left, width x height); the parts outside the grid are skipped.
+    /// </summary>
+    public void SetRect(UnityEngine.Rect rect, T value)
+    {
+        for (int y = Math.Max(0, (int)rect.y); y < Math.Min(height, (int)(rect.y + rect.height)); y++)
+        {
+            for (int x = Math.Max(0, (int)rect.x); x < Math.Min(width, (int)(rect.x + rect.width)); x++)
+            {
+                values[y * width + x] = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sets the values whose pixel centre lies within width/2 of the segment a-b (a stroke with round ends); the parts
+    /// outside the grid are skipped.
+    /// </summary>
+    public void SetCapsule(P2i a, P2i b, float lineWidth, T value)
+    {
+        float radius = lineWidth / 2;
+        int r = (int)Math.Ceiling(radius);
+        float abx = b.x - a.x;
+        float aby = b.y - a.y;
+        float length2 = abx * abx + aby * aby;
+        for (int y = Math.Max(0, Math.Min(a.y, b.y) - r); y <= Math.Min(height - 1, Math.Max(a.y, b.y) + r); y++)
+        {
+            for (int x = Math.Max(0, Math.Min(a.x, b.x) - r); x <= Math.Min(width - 1, Math.Max(a.x, b.x) + r); x++)
+            {
+                float t = length2 == 0 ? 0 : Math.Clamp(((x - a.x) * abx + (y - a.y) * aby) / length2, 0, 1);
+                float dx = x - (a.x + t * abx);
+                float dy = y - (a.y + t * aby);
+                if (dx * dx + dy * dy <= radius * radius)
+                {
+                    values[y * width + x] = value;
+                }
+            }
+        }
+    }
 }
