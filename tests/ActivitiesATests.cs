@@ -1,5 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using TalreLin.School.Activities.CardLine.Card.View;
+using TalreLin.School.Activities.CardLine.CardLine;
+using TalreLin.School.Core.Activities.Quiz;
+using TalreLin.School.Core.Progression;
+using UnityEngine.EventSystems;
 using TalreLin.School.Activities.GeometryTransformation_Sandbox;
 using TalreLin.School.Core.Achievements.Components;
 using UnityEngine;
@@ -11,6 +18,72 @@ namespace Tests
     public class ActivitiesATests
     {
         private static string Folder() => Path.Combine(Path.GetTempPath(), "acta-" + Guid.NewGuid());
+
+        /// <summary>A new Player session on the folder, booted, with the Player script's lines run up to the first one starting
+        /// with <paramref name="stop"/>.</summary>
+        private static Player.Session RunUntil(string folder, string script, string stop)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)).TakeWhile(l => !l.StartsWith(stop)))
+                player.Run(line);
+            return player;
+        }
+
+        private static float Value(CardView card) => float.Parse(card.ContentVerification);
+
+        /// <summary>Drags a hand card into the line, dropped between the line's cards so that it lands at this index.</summary>
+        private static void Drop(CardLineViewManager board, CardView card, int index)
+        {
+            var line = board.GameDeck.Cards.Select(c => c.transform.position.x).ToList();
+            float x = index == 0 ? line[0] - 1 : index == line.Count ? line[line.Count - 1] + 1 : (line[index - 1] + line[index]) / 2;
+            Vector2 to = Camera.main.WorldToScreenPoint(new Vector3(x, board.GameDeck.transform.position.y, 0));
+            PointerDevice.Drag(card.gameObject, to - PointerDevice.ScreenPointOf(card.gameObject));
+        }
+
+        /// <summary>The index where the hand card keeps the line in order.</summary>
+        private static int RightIndex(CardLineViewManager board, CardView card) => board.GameDeck.Cards.Count(c => Value(c) < Value(card));
+
+        [Fact]
+        public void TheCardLineQuizOpenedFromItsCardRefusesACardOutOfOrderKeepsOneInOrderAndSavesItsStarsOnceBothLinesAreDone()
+        {
+            string folder = Folder();
+            var player = RunUntil(folder, "cardline.txt", "tree");
+            var board = UnityEngine.Object.FindObjectOfType<CardLineViewManager>();
+            var quiz = UnityEngine.Object.FindObjectOfType<TalreLin.School.Activities.CardLine.Quiz.CardLineQuiz>();
+            Assert.Equal(1, board.GameDeck.CardCount);
+            Assert.Equal(3, board.PlayerDeck.CardCount);
+
+            // A card dropped where the line would be out of order goes back to the hand, counted as an error.
+            CardView card = board.PlayerDeck.Cards.First();
+            Drop(board, card, RightIndex(board, card) == 0 ? 1 : 0);
+            player.Run("frames 2");
+            Assert.Equal(1, board.GameDeck.CardCount);
+            Assert.True(board.PlayerDeck.ContainsCard(card));
+            Assert.Equal(1, quiz.GetState().errors[0]);
+
+            // Dropped in order, it stays in the line; the rest of the hand too, and the next line is dealt.
+            for (int question = 0; question < 2; question++)
+            {
+                while (board.PlayerDeck.CardCount > 0)
+                {
+                    card = board.PlayerDeck.Cards.First();
+                    Drop(board, card, RightIndex(board, card));
+                    player.Run("frames 2");
+                    Assert.True(board.GameDeck.ContainsCard(card));
+                }
+                Assert.Equal(new List<float>(board.GameDeck.Cards.Select(Value).OrderBy(v => v)), board.GameDeck.Cards.Select(Value));
+                player.Run("wait 8");
+            }
+
+            var progressions = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>();
+            progressions.Load();
+            var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_CardLine_Quiz_Default");
+            Assert.Equal(new List<int> { 1, 0 }, saved.errors);
+            Assert.Equal(1, saved.stars);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
 
         [Fact]
         public void TheSymmetrySandboxMirrorsAStrokeAndItsCheckMatchesTheDrawingItPulled()

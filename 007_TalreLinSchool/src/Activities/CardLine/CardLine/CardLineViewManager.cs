@@ -184,7 +184,7 @@ namespace TalreLin.School.Activities.CardLine.CardLine
             cardViewManager.PopulateCardView(chosen, chosenView);
             gameDeck.ShowBack = false;
             // Verification is shown only for Automatic and any mode ordered after it.
-            gameDeck.ShowVerification = chosen.verificationMode >= VerificationMode.Automatic;
+            gameDeck.ShowVerification = chosen.verificationMode >= CardVerificationMode.Automatic;
         }
 
 

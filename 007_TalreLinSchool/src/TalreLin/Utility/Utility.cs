@@ -1,0 +1,4 @@
+// The namespace CardLineQuiz imports. It uses none of its members, so the namespace stays empty.
+namespace TalreLin.Utility
+{
+}
