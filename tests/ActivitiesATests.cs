@@ -4,6 +4,11 @@ using System.IO;
 using System.Linq;
 using TalreLin.School.Activities.CardLine.Card.View;
 using TalreLin.School.Activities.CardLine.CardLine;
+using TalreLin.School.Activities.CardLine.Game;
+using TalreLin.School.Activities.CardLine.View.Heart;
+using TalreLin.Zenject.SceneContextHierarchy;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using TalreLin.School.Core.Activities.Quiz;
 using TalreLin.School.Core.Progression;
 using UnityEngine.EventSystems;
@@ -43,6 +48,52 @@ namespace Tests
 
         /// <summary>The index where the hand card keeps the line in order.</summary>
         private static int RightIndex(CardLineViewManager board, CardView card) => board.GameDeck.Cards.Count(c => Value(c) < Value(card));
+
+        /// <summary>Loads the scene from the hub as the hub's cards do (the level game has no card).</summary>
+        private static void Open(Player.Session player, string scene)
+        {
+            var loading = Start.ContainerOf("ScHubProgression").Resolve<ISceneContextLoader>()
+                .LoadSceneAsync(scene, LoadSceneMode.Single, Zenject.LoadSceneRelationship.Sibling).GetAwaiter();
+            for (int frame = 0; frame < 300 && !loading.IsCompleted; frame++) player.Run("frames 1");
+        }
+
+        [Fact]
+        public void TheCardLineLevelGameTakesAHeartPerRefusedCardAndSavesTheNextLevelOnceTheLineIsDone()
+        {
+            string folder = Folder();
+            var player = Start.SignIn(folder);
+            Open(player, "ScCardLineGame");
+            player.Run("wait 5");
+            var board = UnityEngine.Object.FindObjectOfType<CardLineViewManager>();
+            var hearts = UnityEngine.Object.FindObjectOfType<HeartCounterView>();
+            Assert.Equal("1", Player.Session.Find("Canvas/Level").GetComponent<Text>().text);
+            Assert.Equal(3, hearts.GetHeartCount());
+            Assert.Equal(2, board.PlayerDeck.CardCount);
+
+            CardView card = board.PlayerDeck.Cards.First();
+            Drop(board, card, RightIndex(board, card) == 0 ? 1 : 0);
+            player.Run("frames 2");
+            Assert.Equal(2, hearts.GetHeartCount());
+            while (board.PlayerDeck.CardCount > 0)
+            {
+                card = board.PlayerDeck.Cards.First();
+                Drop(board, card, RightIndex(board, card));
+                player.Run("frames 2");
+            }
+            player.Run("wait 8");
+            Assert.Equal(1, UnityEngine.Object.FindObjectOfType<CardLineGame>().CurrentLevel);
+            Assert.Equal("2", Player.Session.Find("Canvas/Level").GetComponent<Text>().text);
+            Assert.Equal(3, hearts.GetHeartCount());
+
+            // Back on the hub and in again: the level reached is the one played.
+            player.Run("click Canvas/ButtonHome");
+            player.Run("wait 2");
+            Open(player, "ScCardLineGame");
+            player.Run("frames 2");
+            Assert.Equal(1, UnityEngine.Object.FindObjectOfType<CardLineGame>().CurrentLevel);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
 
         [Fact]
         public void TheCardLineQuizOpenedFromItsCardRefusesACardOutOfOrderKeepsOneInOrderAndSavesItsStarsOnceBothLinesAreDone()
