@@ -11,6 +11,7 @@ using TalreLin.School.Activities.CardLine.Quiz;
 using TalreLin.School.Activities.CardLine.Settings;
 using TalreLin.School.Activities.CardLine.View.Heart;
 using TalreLin.School.Activities.CardLine.View.Timer;
+using TalreLin.School.Activities.CardBlitz_Quiz;
 using TalreLin.School.Activities.GeometryTransformation_Sandbox;
 using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Core.Activities;
@@ -33,6 +34,7 @@ namespace Player
         {
             SceneTable.Register("ScGeometryTransformation_Sandbox", SymmetrySandbox);
             SceneTable.Register("ScCardLine", CardLineQuiz);
+            SceneTable.Register("ScCardBlitz_Quiz", CardBlitzQuiz);
             SceneTable.Register("ScCardLineGame", CardLineLevelGame);
         }
 
@@ -80,6 +82,24 @@ namespace Player
             context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
         }
     
+        /// <summary>The card blitz quiz's curtain step, in the profile's context: the activity's object (CardBlitz) runs in its
+        /// action queue the curtain's wait for a click (one released at least half a second after the start), then lifts the
+        /// curtain (Canvas/Curtain).</summary>
+        private static void CardBlitzQuiz(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            var curtain = Image("Curtain", canvas).gameObject;
+            var blitz = new GameObject("CardBlitz").AddComponent<ActivityController>();
+            Set(Set(blitz, "activityName", "Gym_CardBlitz_Quiz"), "activityType", ActivityType.Quiz);
+            var steps = new ActionSerie();
+            steps.AddAction(new ActionCurtainWaitClick());
+            steps.AddAction(() => curtain.SetActive(false));
+            ((ActionMgr)typeof(ActivityController).GetField("actionManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(blitz)).Add(steps);
+        }
+
         /// <summary>The card line quiz, in the profile's context: the card line (CardLineBoard) run by the quiz with its default
         /// config (Configs/CardLine), its timer, star bar, end feedback and error feedback.</summary>
         private static void CardLineQuiz(Scene scene)

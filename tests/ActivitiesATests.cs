@@ -137,6 +137,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCardBlitzCurtainOpenedFromItsCardStaysDownOnAnEarlyClickAndLiftsOnALaterOne()
+        {
+            string folder = Folder();
+            var player = RunUntil(folder, "cardblitz.txt", "click Canvas/Curtain");
+            player.Run("click Canvas/Curtain");
+            Assert.True(Player.Session.Find("Canvas/Curtain").activeSelf);
+            player.Run("wait 1");
+            player.Run("click Canvas/Curtain");
+            Assert.False(Player.Session.Find("Canvas/Curtain").activeSelf);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void TheSymmetrySandboxMirrorsAStrokeAndItsCheckMatchesTheDrawingItPulled()
         {
             string folder = Folder();
