@@ -12,6 +12,7 @@ using TalreLin.School.Activities.CardLine.Settings;
 using TalreLin.School.Activities.CardLine.View.Heart;
 using TalreLin.School.Activities.CardLine.View.Timer;
 using TalreLin.School.Activities.CardBlitz_Quiz;
+using TalreLin.School.Activities.Calligraphy_Quiz.Scripts;
 using TalreLin.School.Activities.GeometryTransformation_Sandbox;
 using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Core.Activities;
@@ -34,6 +35,7 @@ namespace Player
         {
             SceneTable.Register("ScGeometryTransformation_Sandbox", SymmetrySandbox);
             SceneTable.Register("ScCardLine", CardLineQuiz);
+            SceneTable.Register("ScCalligraphy_Quiz", CalligraphyQuiz);
             SceneTable.Register("ScCardBlitz_Quiz", CardBlitzQuiz);
             SceneTable.Register("ScCardLineGame", CardLineLevelGame);
         }
@@ -82,6 +84,39 @@ namespace Player
             context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
         }
     
+        /// <summary>The calligraphy quiz's card, as its deck would lay it out (the deck and its builder wait for the digit
+        /// recorder): a tracing card (Canvas/Cards/Card) expecting 1, with the full guide of a medium card, its draw area
+        /// (Card/Draw, 400 pixels a unit) showing the tutor trail at the start of the 1 (Draw/TutorTrailBis) and following the
+        /// finger (Draw/FingerTrailBis). The card ends once the 1 is traced from its top down.</summary>
+        private static void CalligraphyQuiz(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+            var cards = new GameObject("Cards", typeof(RectTransform));
+            cards.transform.SetParent(canvas, false);
+            var layout = new LayoutMgr(1);
+            var cardObject = new GameObject("Card");
+            LayoutMgr.AddRectTransform(ref cardObject, layout.GetPlacement()[0], (RectTransform)cards.transform);
+            var card = cardObject.AddComponent<ScCardDraw>();
+            card.m_BGImage = Image("BackGround", card.transform);
+            var draw = new GameObject("Draw", typeof(RectTransform)).AddComponent<NbrDrawMgr>();
+            draw.transform.SetParent(card.transform, false);
+            draw.transform.localScale = Vector3.one * 400;
+            foreach (string trail in new[] { "TutorTrailBis", "FingerTrailBis" })
+            {
+                new GameObject(trail, typeof(RectTransform)).AddComponent<ParticleSystem>().transform.SetParent(draw.transform, false);
+            }
+            card.m_DrawArea = draw;
+            card.m_TutorDist = 0.008f;
+            card.m_FingerDist = 0.008f;
+            card.m_Sensitivity = 0.2f;
+            card.m_NumberTarget = 1;
+            card.AddToReset(card.StartWriting);
+            card.Reset();
+        }
+
         /// <summary>The card blitz quiz's curtain step, in the profile's context: the activity's object (CardBlitz) runs in its
         /// action queue the curtain's wait for a click (one released at least half a second after the start), then lifts the
         /// curtain (Canvas/Curtain).</summary>

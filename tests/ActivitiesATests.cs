@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using TalreLin.School.Activities.Calligraphy_Quiz.Scripts;
 using TalreLin.School.Activities.CardLine.Card.View;
 using TalreLin.School.Activities.CardLine.CardLine;
 using TalreLin.School.Activities.CardLine.Game;
@@ -132,6 +133,28 @@ namespace Tests
             var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_CardLine_Quiz_Default");
             Assert.Equal(new List<int> { 1, 0 }, saved.errors);
             Assert.Equal(1, saved.stars);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheCalligraphyCardOpenedFromItsHubCardEndsOnlyOnceItsNumberIsTracedFromItsStart()
+        {
+            string folder = Folder();
+            var player = RunUntil(folder, "calligraphy.txt", "drag");
+            var card = UnityEngine.Object.FindObjectOfType<ScCardDraw>();
+            int ended = 0;
+            card.EndDrawCardEvent += image => ended++;
+
+            player.Run("drag Canvas/Cards/Card/Draw/FingerTrailBis 300 0");
+            player.Run("frames 2");
+            Assert.False(card.m_DrawArea.IsComplete());
+            Assert.Equal(0, ended);
+
+            player.Run("drag Canvas/Cards/Card/Draw/TutorTrailBis 0 -360");
+            player.Run("frames 2");
+            Assert.True(card.m_DrawArea.IsComplete());
+            Assert.Equal(1, ended);
             player.Quit();
             Directory.Delete(folder, true);
         }

@@ -6,5 +6,12 @@ namespace TalreLin.School.Core.Valuables.Scripts
     /// </summary>
     public class ValueableBk
     {
+        /// <summary>
+        /// The element prefab of that name (a counting object: "pomme", "voiture", "doigts", ...), from Resources/Valuables.
+        /// </summary>
+        public UnityEngine.GameObject GetElement(string name)
+        {
+            return UnityEngine.Resources.Load<UnityEngine.GameObject>("Valuables/" + name);
+        }
     }
 }
