@@ -76,6 +76,9 @@ namespace UnityEngine
 
         public void SetParent(Transform p) => SetParent(p, true);
 
+        /// <summary>Moves by the offset along the object's own axes (Space.Self), in world units.</summary>
+        public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
+
         /// <summary>Re-parents; activation follows the new parent (OnEnable/OnDisable as needed).</summary>
         public void SetParent(Transform p, bool worldPositionStays)
         {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The digit-tracing area (a unit square, -0.5..0.5, scaled by its owner): it shows the guide of a number (points spaced by
 /// the tutor distance, the tutor trail waiting at its start) and follows the finger (the finger trail); the number is traced
-/// once the finger has passed, in order, within m_Sensitivity of every point of its strokes.
+/// once the finger has passed, in order, within m_Sensitivity of every point of its strokes. Its owner updates it.
 /// </summary>
 public class NbrDrawMgr : MonoBehaviour
 {
@@ -77,7 +77,10 @@ public class NbrDrawMgr : MonoBehaviour
         return m_Path.Count > 0 && m_Progress == m_Path.Count;
     }
 
-    private void Update()
+    /// <summary>
+    /// Follows the finger for this frame; its owner calls it every frame.
+    /// </summary>
+    public void ManualUpdate()
     {
         if (!m_Tracing)
         {

@@ -25,7 +25,12 @@ namespace TalreLin.School.Activities.Calligraphy_Quiz.Scripts
 
         private void Update()
         {
-            if (m_Writing && m_DrawArea.IsComplete())
+            if (!m_Writing)
+            {
+                return;
+            }
+            m_DrawArea.ManualUpdate();
+            if (m_DrawArea.IsComplete())
             {
                 m_Writing = false;
                 EndDraw();
