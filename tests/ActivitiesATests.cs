@@ -86,9 +86,11 @@ namespace Tests
             Assert.Equal("2", Player.Session.Find("Canvas/Level").GetComponent<Text>().text);
             Assert.Equal(3, hearts.GetHeartCount());
 
-            // Back on the hub and in again: the level reached is the one played.
+            // Back on the hub, and in again on the next start: the level reached is the one played.
             player.Run("click Canvas/ButtonHome");
             player.Run("wait 2");
+            player.Quit();
+            player = Start.SignIn(folder);
             Open(player, "ScCardLineGame");
             player.Run("frames 2");
             Assert.Equal(1, UnityEngine.Object.FindObjectOfType<CardLineGame>().CurrentLevel);
