@@ -149,6 +149,11 @@ namespace Player
             SceneTable.Register("ScToolLens", ToolLens);
             SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
             SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
+            RegisterExpressionViewer();
+            RegisterNumberLine();
+            RegisterBasket();
+            RegisterActivitiesC();
+            RegisterActivitiesE();
             RegisterActivitiesA();
         }
 
