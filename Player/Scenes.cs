@@ -155,6 +155,7 @@ namespace Player
             RegisterActivitiesC();
             RegisterActivitiesE();
             RegisterActivitiesB();
+            RegisterActivitiesA();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
