@@ -154,6 +154,7 @@ namespace Player
             RegisterBasket();
             RegisterActivitiesC();
             RegisterActivitiesE();
+            RegisterActivitiesF();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of

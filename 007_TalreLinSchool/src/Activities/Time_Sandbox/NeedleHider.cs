@@ -36,7 +36,7 @@ namespace TalreLin.School.Activities.Time_Sandbox
             m_feedback.sprite = (activeBeforeSwitch) ? m_ok : m_ko;
             if (m_digitMapper)
             {
-                m_digitMapper.Show(active: activeBeforeSwitch);
+                m_digitMapper.Show(_show: activeBeforeSwitch);
             }
 
             if (Callback != null)

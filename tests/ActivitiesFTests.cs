@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using TalreLin.School.Activities.Time_Sandbox;
+using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Activities.Sandbox;
+using TalreLin.School.Core.Progression;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ActivitiesFTests
+    {
+        /// <summary>Runs the Player script's lines (up to its quit), calling check after each.</summary>
+        private static void Play(string folder, string script, Action<string, Player.Session> check)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)).Where(l => !l.StartsWith("#")))
+            {
+                if (line == "quit") break;
+                player.Run(line);
+                check(line, player);
+            }
+            player.Quit();
+        }
+
+        /// <summary>The progression saved under the name, as the profile holds it once the app is opened again.</summary>
+        private static ActivityProgression Saved(string folder, string name)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            var saved = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression(name);
+            player.Quit();
+            Directory.Delete(folder, true);
+            return saved;
+        }
+
+        private static string Folder() => Path.Combine(Path.GetTempPath(), "actf-" + Guid.NewGuid());
+
+        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
+
+        [Fact]
+        public void TheTimeCardSetsItsClockByTheButtonsSwitchesTo12HoursOnADoublePressAndSavesOnLeaving()
+        {
+            string folder = Folder();
+            int trees = 0;
+            Play(folder, "time.txt", (line, player) =>
+            {
+                if (!line.StartsWith("tree")) return;
+                trees++;
+                if (trees == 1)
+                    Assert.Equal(("14", "30"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                else if (trees == 2)
+                {
+                    Assert.Equal(("15", "20"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                    Assert.Equal(240f, Player.Session.Find("Canvas/Clock/MinuteNeedle").transform.localEulerAngles.z, 2);
+                    var clock = UnityEngine.Object.FindObjectOfType<TimeSandboxManager>();
+                    Assert.Equal((15, 20, false), (clock.GetRoundedClock().Hour, clock.GetRoundedClock().Minute, clock.DisplayIs12()));
+                }
+                else if (trees == 3)
+                    Assert.Equal(("03", "20"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                else
+                {
+                    Assert.False(Player.Session.Find("Canvas/Clock/HourNeedle").GetComponent<Image>().enabled);
+                    Assert.False(Player.Session.Find("Canvas/Clock/HourDigits").activeSelf);
+                    Assert.Equal("0", Text("Canvas/Clock/HourDigits/Digit_24"));
+                }
+            });
+            Assert.IsType<ActivitySandboxProgression>(Saved(folder, "Gym_Time_Sandbox_Default"));
+        }
+    }
+}
