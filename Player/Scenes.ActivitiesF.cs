@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using TalreLin.School.Activities.StatSandbox;
+using TalreLin.School.Activities.StatSandbox.Storage;
+using TalreLin.School.Activities.StatSandbox.ViewModels;
+using TalreLin.School.Activities.StatSandbox.Views;
 using TalreLin.School.Activities.Time_Sandbox;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,6 +16,7 @@ namespace Player
         private static void RegisterActivitiesF()
         {
             SceneTable.Register("ScTime_Sandbox", TimeSandbox);
+            SceneTable.Register("ScStatSandbox", StatSandbox);
         }
 
         /// <summary>A view of the clock's FRAGMENT (a needle or a digit) named NAME under the parent.</summary>
@@ -40,7 +46,7 @@ namespace Player
         private static void TimeSandbox(Scene scene)
         {
             var sandbox = SandboxE<TimeSandboxManager>("Gym_Time_Sandbox", "Time_Sandbox");
-            Transform canvas = GameObject.Find("Canvas").transform;
+            Transform canvas = System.Array.Find(scene.GetRootGameObjects(), root => root.name == "Canvas").transform;
             var clock = new GameObject("Clock").AddComponent<Image>().transform;
             clock.SetParent(canvas);
             var hourNeedle = ClockView<NeedleView>("HourNeedle", clock, TimeFragmentType.Hour);
@@ -59,6 +65,89 @@ namespace Player
             Set(Set(hider, "m_needleLinked", hourNeedle.GetComponent<Image>()), "m_digitMapper", hourDigits);
             foreach (var (name, minutes) in new[] { ("ButtonHourPlus", 60), ("ButtonHourMinus", -60), ("ButtonMinutePlus", 5), ("ButtonMinuteMinus", -5) })
                 Button(name, canvas).onClick.AddListener(() => sandbox.AddMinutes(minutes));
+        }
+    
+        /// <summary>A stat button (an image with a StatCustomButton) named NAME under the parent.</summary>
+        private static StatCustomButton StatButton(string name, Transform parent)
+        {
+            var button = new GameObject(name).AddComponent<Image>().gameObject.AddComponent<StatCustomButton>();
+            button.transform.SetParent(parent);
+            return button;
+        }
+
+        /// <summary>A chart NAME under the views (its AddCategoButton and its Content, made of copies of the item).</summary>
+        private static StatView StatChart(string name, Transform parent, StatViewModel model, GameObject item, bool percent)
+        {
+            var view = new GameObject(name).AddComponent<StatView>();
+            view.transform.SetParent(parent);
+            StatButton("AddCategoButton", view.transform);
+            var content = new GameObject("Content").AddComponent<RectTransform>();
+            content.SetParent(view.transform);
+            return Set(Set(Set(Set(view, "m_ViewModel", model), "m_Content", content), "m_ItemPrefab", item), "m_ShowPercent", percent);
+        }
+
+        /// <summary>Stat: the saved snapshots (Stat: its save manager, its palette of four colours, its view model) shown first on
+        /// the title panel (Canvas/Title/Snapshots/List: a button per snapshot, then AddNew, which adds one; choosing one opens
+        /// the main panel), the main panel's charts (Canvas/Main/Views/Bars: the counts, and Percents: the shares, one at a
+        /// time, Canvas/Navigation/ArrowLeft and ArrowRight going round them; each chart's AddCategoButton adds a category,
+        /// and each item Content/Item(Clone) has its Value, its Bar and its Plus and Minus), Canvas/Navigation/ButtonBack back
+        /// to the title, and the bin Canvas/Bin, in which a snapshot or a category held down a second is deleted.</summary>
+        private static void StatSandbox(Scene scene)
+        {
+            SandboxE<StatSbx>("Gym_Stat_Sandbox", "StatSandbox");
+            Transform canvas = System.Array.Find(scene.GetRootGameObjects(), root => root.name == "Canvas").transform;
+            var stat = new GameObject("Stat");
+            var saveMgr = stat.AddComponent<StatSaveMgr>();
+            var looks = Set(stat.AddComponent<StatLooks>(), "m_LEdgeColor",
+                new List<Color32> { new Color32(230, 80, 80, 255), new Color32(80, 160, 230, 255), new Color32(250, 200, 60, 255), new Color32(90, 190, 110, 255) });
+            var model = Set(Set(stat.AddComponent<StatViewModel>(), "m_SaveMgr", saveMgr), "m_Looks", looks);
+
+            var prefabs = Prefabs();
+            var item = new GameObject("Item").AddComponent<Image>().gameObject.AddComponent<StatBinnable>().gameObject;
+            item.transform.SetParent(prefabs.transform);
+            Image("Bar", item.transform);
+            Label("Value", item.transform);
+            StatButton("Plus", item.transform);
+            StatButton("Minus", item.transform);
+            var snapshot = Button("Snapshot", prefabs.transform).gameObject;
+            snapshot.AddComponent<StatBinnable>();
+            Label("Label", snapshot.transform);
+
+            var bin = new GameObject("Bin").AddComponent<Image>().gameObject.AddComponent<StatBin>();
+            bin.transform.SetParent(canvas);
+            bin.gameObject.AddComponent<Button>().onClick.AddListener(bin.ToggleBinMode);
+            var title = new GameObject("Title").AddComponent<Image>().transform;
+            title.SetParent(canvas);
+            var snapshots = new GameObject("Snapshots").AddComponent<StatSaveViewMgr>();
+            snapshots.transform.SetParent(title);
+            var list = new GameObject("List").AddComponent<RectTransform>();
+            list.SetParent(snapshots.transform);
+            Button("AddNew", list);
+            Set(Set(Set(snapshots, "m_ViewModel", model), "m_SnapshotsParent", list), "m_SnapshotPrefab", snapshot);
+            var main = new GameObject("Main").AddComponent<Image>().transform;
+            main.SetParent(canvas);
+            var views = new GameObject("Views").AddComponent<RectTransform>();
+            views.SetParent(main);
+            var charts = new[] { StatChart("Bars", views, model, item, false), StatChart("Percents", views, model, item, true) };
+            var selector = Set(views.gameObject.AddComponent<StatViewSelector>(), "m_Views", charts);
+            Set(Set(Set(bin, "viewsParent", views), "snapshotsParent", list), "pulsateCurve", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.9f)));
+            Set(bin, "pulsatePeriod", 1f);
+            var navigation = new GameObject("Navigation").AddComponent<RectTransform>();
+            navigation.SetParent(canvas);
+            Button("ArrowLeft", navigation).onClick.AddListener(selector.Previous);
+            Button("ArrowRight", navigation).onClick.AddListener(selector.Next);
+            var back = Button("ButtonBack", navigation);
+            var titleText = Label("TitleText", canvas);
+
+            var panels = new GameObject("Panels").AddComponent<StatPanelSelector>();
+            Set(Set(Set(panels, "homeButton", canvas.Find("ButtonHome").gameObject), "mainPanel", main.gameObject), "titlePanel", title.gameObject);
+            Set(Set(Set(Set(panels, "navigation", navigation.gameObject), "bin", bin.gameObject), "title", titleText.gameObject), "selector", selector);
+            var chosen = new UnityEngine.Events.UnityEvent();
+            chosen.AddListener(bin.CleanBin);
+            chosen.AddListener(panels.ToMainPanel);
+            Set(snapshots, "m_EvtSnapshotChosen", chosen);
+            back.onClick.AddListener(bin.CleanBin);
+            back.onClick.AddListener(panels.ToTitlePanel);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using TalreLin.School.Activities.StatSandbox.Storage;
 using TalreLin.School.Activities.Time_Sandbox;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Sandbox;
@@ -71,6 +72,38 @@ namespace Tests
                 }
             });
             Assert.IsType<ActivitySandboxProgression>(Saved(folder, "Gym_Time_Sandbox_Default"));
+        }
+    
+        private static string[] Values(string chart) =>
+            Player.Session.Find("Canvas/Main/Views/" + chart + "/Content").GetComponentsInChildren<Text>().Where(t => t.name == "Value").Select(t => t.text).ToArray();
+
+        [Fact]
+        public void TheStatCardCountsCategoriesDeletesAHeldOneInTheBinAndKeepsItsSnapshotsUnderStatSnapshots()
+        {
+            string folder = Folder();
+            int trees = 0;
+            Play(folder, "stat.txt", (line, player) =>
+            {
+                if (line == "up Canvas/Main/Views/Percents/Content/Item(Clone)")
+                    // Held a second in the bin: the first category is gone.
+                    Assert.Equal(new[] { "0%" }, Values("Percents"));
+                if (!line.StartsWith("tree")) return;
+                trees++;
+                if (trees == 2)
+                    Assert.Equal(new[] { "2", "0" }, Values("Bars"));
+                else if (trees == 3)
+                    Assert.Equal(new[] { "100%", "0%" }, Values("Percents"));
+                else if (trees == 5)
+                {
+                    var state = UnityEngine.Object.FindObjectOfType<StatSaveMgr>().State;
+                    Assert.Equal((2, 1, 0), (state.Snapshots.Count(), state.Snapshots.First().Slots.Count(), state.Current.Slots.Count()));
+                }
+                else if (trees == 7)
+                    // Opened again: the saved snapshots, the first with its category counted 2.
+                    Assert.Equal(new[] { "2" }, Values("Bars"));
+            });
+            Assert.Contains(Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains("\"" + StatSaveMgr.StorageKey + "\""));
+            Directory.Delete(folder, true);
         }
     }
 }
