@@ -3,7 +3,20 @@ using TalreLin.School.Activities.StatSandbox;
 using TalreLin.School.Activities.StatSandbox.Storage;
 using TalreLin.School.Activities.StatSandbox.ViewModels;
 using TalreLin.School.Activities.StatSandbox.Views;
+using TalreLin.School.Activities.Time_MiniGame.DateTime;
+using TalreLin.School.Activities.Time_MiniGame.PhotoMemory;
+using TalreLin.School.Activities.Time_MiniGame.StageSet;
+using TalreLin.School.Activities.Time_MiniGame.StageSet.Meteo;
+using TalreLin.School.Activities.Time_MiniGame.Utilities;
+using TalreLin.School.Activities.Time_MiniGame.View.DateTime;
+using TalreLin.School.Activities.Time_MiniGame.View.Photo;
 using TalreLin.School.Activities.Time_Sandbox;
+using TalreLin.SimpleBuild;
+using TMPro;
+using UnityStandardAssets.ImageEffects;
+using Zenject;
+using PickerTimeView = TalreLin.School.Activities.Time_MiniGame.View.DateTime.TimeView;
+using TimeView = TalreLin.School.Activities.Time_Sandbox.TimeView;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,6 +30,7 @@ namespace Player
         {
             SceneTable.Register("ScTime_Sandbox", TimeSandbox);
             SceneTable.Register("ScStatSandbox", StatSandbox);
+            SceneTable.Register("ScTime_MiniGame", TimeMiniGame);
         }
 
         /// <summary>A view of the clock's FRAGMENT (a needle or a digit) named NAME under the parent.</summary>
@@ -148,6 +162,101 @@ namespace Player
             Set(snapshots, "m_EvtSnapshotChosen", chosen);
             back.onClick.AddListener(bin.CleanBin);
             back.onClick.AddListener(panels.ToTitlePanel);
+        }
+    
+        /// <summary>A picker's wheel NAME of so many partitions: its handle (NAME/Handle, turned by a drag), its fills, its
+        /// arrow and, when labelled, a label per partition NAME/Label0...</summary>
+        private static TimeWheelView Wheel(string name, Transform parent, int partitions, bool labelled)
+        {
+            var wheel = new GameObject(name).AddComponent<RectTransform>().gameObject.AddComponent<TimeWheelView>();
+            wheel.transform.SetParent(parent);
+            var handle = new GameObject("Handle").AddComponent<Image>().gameObject.AddComponent<TimeWheelHandle>();
+            handle.transform.SetParent(wheel.transform);
+            for (int i = 0; labelled && i < partitions; i++)
+                new GameObject("Label" + i).AddComponent<TextMeshProUGUI>().transform.SetParent(wheel.transform);
+            Set(Set(Set(wheel, "fillFront", Image("FillFront", wheel.transform)), "fillBack", Image("FillBack", wheel.transform)), "arrow", Image("Arrow", wheel.transform));
+            return Set(Set(wheel, "handle", handle), "partitions", partitions);
+        }
+
+        /// <summary>A picker T (Canvas/NAME: its opening button NAME/Button, its wheels' mask NAME/Mask).</summary>
+        private static T Picker<T>(string name, Transform canvas) where T : MonoBehaviour
+        {
+            var picker = new GameObject(name).AddComponent<RectTransform>().gameObject.AddComponent<T>();
+            picker.transform.SetParent(canvas);
+            Set(picker, "animator", picker.gameObject.AddComponent<Animator>());
+            var mask = new GameObject("Mask").AddComponent<Mask>();
+            mask.gameObject.AddComponent<CanvasGroup>();
+            mask.transform.SetParent(picker.transform);
+            return Set(picker, "button", Button("Button", picker.transform));
+        }
+
+        /// <summary>Time mini-game, held as its prefab holds it (no controller names it): the game clock (Clock, from the
+        /// device's date and time), the stage set (Stage: Hills, House, School, tinted by the sun Stage/Sky/Sun as it goes
+        /// round), the date picker (Canvas/Date: day and month wheels, its calendar Canvas/Date/Calendar/Day1...Day31 and the
+        /// texts DayOfWeekText, DayText, MonthText, YearText), the time picker (Canvas/Time: hour, minute and second wheels,
+        /// values Hours, Minutes, Seconds), the photo camera (Canvas/ButtonCamera opens and closes Canvas/PhotoCamera, whose
+        /// Shutter takes a picture through the recorder camera, with its Flash), the stage's scrolling panel (Canvas/Scroll)
+        /// and the album of memories (Memories).</summary>
+        private static void TimeMiniGame(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            var camera = UnityEngine.Camera.main;
+            camera.orthographicSize = 10;
+            var chromatic = camera.gameObject.AddComponent<VignetteAndChromaticAberration>();
+            chromatic.enabled = false;
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+
+            var clock = new GameObject("Clock").AddComponent<DateTimeManager>();
+            var stage = new GameObject("Stage").AddComponent<StageSetManager>();
+            SpriteRenderer Plan(string name) => Sprite(name, stage.transform).GetComponent<SpriteRenderer>();
+            Set(Set(Set(stage, "plan1", new List<SpriteRenderer> { Plan("Hills") }), "planMaison", new List<SpriteRenderer> { Plan("House") }),
+                "planEcole", new List<SpriteRenderer> { Plan("School") });
+            var sky = new GameObject("Sky").AddComponent<SkySunAndMoon>();
+            sky.transform.SetParent(stage.transform);
+            Set(Set(Set(sky, "m_SpriteSun", Sprite("Sun", sky.transform).GetComponent<SpriteRenderer>()), "m_DateTimeManager", clock), "m_StageSetManager", stage);
+
+            var date = Picker<DateView>("Date", canvas);
+            var calendar = new GameObject("Calendar").AddComponent<RectTransform>().gameObject.AddComponent<CalendarView>();
+            calendar.transform.SetParent(date.transform);
+            var day = Button("Day", Prefabs().transform);
+            Label("Text", day.transform);
+            Set(calendar, "dayPrefab", day);
+            Set(Set(Set(date, "dayOfWeek", Wheel("DayOfWeek", date.transform, 7, true)), "month", Wheel("Month", date.transform, 12, true)), "dayOfMonth", calendar);
+            Set(Set(date, "dayOfWeekText", Label("DayOfWeekText", date.transform)), "dayOfMonthText", Label("DayText", date.transform));
+            Set(Set(date, "monthText", Label("MonthText", date.transform)), "yearText", Label("YearText", date.transform));
+            var time = Picker<PickerTimeView>("Time", canvas);
+            Set(Set(Set(time, "hoursWheel", Wheel("HoursWheel", time.transform, 24, false)), "minutesWheel", Wheel("MinutesWheel", time.transform, 60, false)),
+                "secondsWheel", Wheel("SecondsWheel", time.transform, 60, false));
+            Set(Set(Set(time, "hoursValue", Label("Hours", time.transform)), "minutesValue", Label("Minutes", time.transform)), "secondsValue", Label("Seconds", time.transform));
+            var pickers = new GameObject("Pickers").AddComponent<DateTimeViewManager>();
+            Set(Set(Set(pickers, "dateTimeManager", clock), "dateView", date), "timeView", time);
+
+            var photoCamera = new GameObject("PhotoCamera").AddComponent<RectTransform>().gameObject.AddComponent<PhotoCamera>();
+            photoCamera.transform.SetParent(canvas);
+            var visor = new GameObject("Visor").AddComponent<Image>().rectTransform;
+            visor.SetParent(photoCamera.transform);
+            visor.sizeDelta = new Vector2(300, 300);
+            var flash = new GameObject("Flash").AddComponent<CanvasGroup>().gameObject.AddComponent<PhotoFlash>();
+            flash.transform.SetParent(photoCamera.transform);
+            flash.canvasGroup = flash.GetComponent<CanvasGroup>();
+            flash.canvasGroup.alpha = 0;
+            var recorder = new GameObject("Recorder").AddComponent<UnityEngine.Camera>().gameObject.AddComponent<ScreenRecorder>();
+            recorder.transform.SetParent(photoCamera.transform);
+            recorder.gameObject.SetActive(false);
+            Set(Set(Set(Set(photoCamera, "visor", visor), "pictureButton", Button("Shutter", photoCamera.transform)), "flash", flash), "recorder", recorder);
+            var scrolling = new GameObject("Scroll").AddComponent<Image>().gameObject.AddComponent<Scrolling>();
+            scrolling.transform.SetParent(canvas);
+            scrolling.transform.SetAsFirstSibling();
+            Set(scrolling, "stage", stage.transform);
+            var effects = Set(new GameObject("ImageEffects").AddComponent<ImageEffectManager>(), "chromatic", chromatic);
+            var cameraView = new GameObject("PhotoCameraView").AddComponent<PhotoCameraViewManager>();
+            var memories = new GameObject("Memories").AddComponent<PhotoMemoryManager>();
+            Set(Set(Set(memories, "dateTimeManager", clock), "photoCameraManager", cameraView), "photoMemoryAlbum", Resources.Load<PhotoMemoryAlbum>("TimeMiniGame/PhotoMemoryAlbum"));
+            Set(Set(Set(Set(cameraView, "dateTimeManager", clock), "dateTimeViewManager", pickers), "photoMemoryManager", memories), "photoCamera", photoCamera);
+            Set(Set(Set(Set(cameraView, "photoCameraButton", Button("ButtonCamera", canvas)), "objectiveCamera", camera), "scrolling", scrolling), "imageEffectManager", effects);
+            Set(Set(cameraView, "pauseTimeInPhotoCameraMode", true), "disableScrollingInPhotoCameraMode", true);
         }
     }
 }

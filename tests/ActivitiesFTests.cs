@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using TalreLin.School.Activities.StatSandbox.Storage;
+using TalreLin.School.Activities.Time_MiniGame.DateTime;
 using TalreLin.School.Activities.Time_Sandbox;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Sandbox;
@@ -103,6 +104,41 @@ namespace Tests
                     Assert.Equal(new[] { "2" }, Values("Bars"));
             });
             Assert.Contains(Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains("\"" + StatSaveMgr.StorageKey + "\""));
+            Directory.Delete(folder, true);
+        }
+    
+        [Fact]
+        public void TheTimeMiniGameCardShowsTheRunningClockSetsTheDayFromTheCalendarAndStopsItWhileThePhotoCameraIsOpen()
+        {
+            string folder = Folder();
+            System.DateTime Clock() => DateTimeManager.GetInstance().GetDateTime();
+            string Shown() => Text("Canvas/Time/Hours") + ":" + Text("Canvas/Time/Minutes") + ":" + Text("Canvas/Time/Seconds");
+            string Of(System.DateTime t) => t.Hour + ":" + t.Minute + ":" + t.Second;
+            System.DateTime stopped = default;
+            int trees = 0;
+            Play(folder, "timegame.txt", (line, player) =>
+            {
+                if (line == "click Canvas/ButtonCamera" && trees == 2)
+                {
+                    Assert.False(Player.Session.Find("Canvas/Time").activeSelf);
+                    Assert.True(DateTimeManager.GetInstance().Paused);
+                    stopped = Clock();
+                }
+                if (!line.StartsWith("tree")) return;
+                trees++;
+                if (trees == 1)
+                    Assert.Equal(Of(Clock()), Shown());
+                else if (trees == 2)
+                    Assert.Equal((15, "15"), (Clock().Day, Text("Canvas/Date/DayText")));
+                else if (trees == 3)
+                    Assert.Equal(Of(stopped), Of(Clock()));
+                else if (trees == 5)
+                {
+                    Assert.True(Player.Session.Find("Canvas/Time").activeSelf);
+                    Assert.InRange((Clock() - stopped).TotalSeconds, 2, 2.1);
+                    Assert.Equal(Of(Clock()), Shown());
+                }
+            });
             Directory.Delete(folder, true);
         }
     }

@@ -112,6 +112,9 @@ namespace UnityEngine
         /// <summary>Pixels are kept CPU-side only, so there is nothing to upload.</summary>
         public void Apply() { }
 
+        /// <summary>Nothing is rendered, so the screen read back is blank: the texture is left as it is.</summary>
+        public void ReadPixels(Rect source, int destX, int destY) { }
+
         /// <summary>
         /// Keeps the bytes and takes the size from a PNG or JPEG header; the pixels are NOT decoded (they become clear).
         /// False for data that is neither.
