@@ -156,6 +156,7 @@ namespace Player
             RegisterActivitiesE();
             RegisterActivitiesB();
             RegisterActivitiesA();
+            RegisterActivitiesF();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
