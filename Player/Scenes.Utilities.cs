@@ -12,6 +12,7 @@ namespace Player
         private static void RegisterUtilities()
         {
             SceneTable.Register("ScDice", Dice);
+            SceneTable.Register("ScWordProblem", WordProblem);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -73,6 +74,84 @@ namespace Player
             Set(Set(main, "diceUI", ui), "scaler", scaler);
             Set(main.gameObject.AddComponent<VALROVIA.Dice.DiceController>(), "diceUI", ui);
             main.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { main };
+        }
+
+        /// <summary>The word-problem board: a canvas of the camera (Board, one unit a screen pixel) with the tile and bracket
+        /// spawners (Board/TileSpawner, Board/BracketSpawner: a press makes one and drags it), the tiles (Board/Tiles/Tile(Clone),
+        /// Bracket(Clone)), the tile editor (Board/TileEditor: Value, Name, Parts, ButtonOk) and the solver button
+        /// (Board/ButtonSolver); the board's main, controller and sound on one object (WordProblem), the prefabs bound by the
+        /// board's installer.</summary>
+        private static void WordProblem(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            Camera();
+            var board = new GameObject("Board", typeof(RectTransform)).AddComponent<Canvas>();
+            board.renderMode = RenderMode.ScreenSpaceCamera;
+            board.worldCamera = UnityEngine.Camera.main;
+            board.planeDistance = 10;
+            board.gameObject.AddComponent<GraphicRaycaster>();
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            RectTransform Rect(string name, Transform parent, Vector2 position, Vector2 size)
+            {
+                var rect = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+                rect.SetParent(parent, false);
+                rect.anchoredPosition = position;
+                rect.sizeDelta = size;
+                return rect;
+            }
+            T Control<T>(string name, Transform parent, Vector2 position) where T : Component
+            {
+                return Rect(name, parent, position, new Vector2(160, 50)).gameObject.AddComponent<Image>().gameObject.AddComponent<T>();
+            }
+            BoxCollider2D Pad2D(string name, Transform parent, Vector2 position, Vector2 size)
+            {
+                var pad = Rect(name, parent, position, size).gameObject.AddComponent<Image>().gameObject.AddComponent<BoxCollider2D>();
+                pad.size = size;
+                return pad;
+            }
+
+            var prefabs = Prefabs();
+            T Tile<T>(string name, Vector2 size) where T : VALROVIA.WordProblem.ValueTileBase
+            {
+                var collider = Pad2D(name, prefabs.transform, Vector2.zero, size);
+                var label = Rect("Label", collider.transform, Vector2.zero, size).gameObject.AddComponent<Text>().gameObject.AddComponent<Animator>().gameObject.AddComponent<VALROVIA.WordProblem.ShakeText>();
+                var tile = collider.gameObject.AddComponent<T>();
+                return Set(Set(Set(tile, "label", label), "image", collider.GetComponent<Image>()), "hitBox", collider);
+            }
+            var settings = new VALROVIA.WordProblem.WorldProblemMain.Settings
+            {
+                tilePrefab = Tile<VALROVIA.WordProblem.ValueTile>("Tile", new Vector2(200, 60)),
+                bracketPrefab = Tile<VALROVIA.WordProblem.ValueBracket>("Bracket", new Vector2(400, 40)),
+                tileGroupPrefab = Rect("Group", prefabs.transform, Vector2.zero, Vector2.zero).gameObject.AddComponent<VALROVIA.WordProblem.ValueTileGroup>()
+            };
+            Set(context.gameObject.AddComponent<VALROVIA.WordProblem.WordProblemInstaller>(), "settings", settings);
+
+            var ui = board.gameObject.AddComponent<VALROVIA.WordProblem.WorldProblemUI>();
+            Set(ui, "solverButton", Control<Button>("ButtonSolver", board.transform, new Vector2(700, 450)));
+            var tiles = Rect("Tiles", board.transform, Vector2.zero, Vector2.zero);
+            var groups = Rect("Groups", board.transform, Vector2.zero, Vector2.zero);
+            var ghosts = new VALROVIA.WordProblem.LinkTileGhost[2];
+            for (int i = 0; i < ghosts.Length; i++)
+            {
+                ghosts[i] = Rect("Ghost" + i, board.transform, Vector2.zero, new Vector2(0, 60)).gameObject.AddComponent<Image>().gameObject.AddComponent<VALROVIA.WordProblem.LinkTileGhost>();
+                Set(Set(ghosts[i], "colorDefault", new Color(1, 1, 1, 0.5f)), "colorDisable", Color.red);
+                Set(ghosts[i], "errorSign", Rect("ErrorSign", ghosts[i].transform, Vector2.zero, new Vector2(40, 40)).gameObject.AddComponent<Image>());
+            }
+            var editor = Pad2D("TileEditor", board.transform, new Vector2(600, -350), new Vector2(500, 300)).gameObject.AddComponent<VALROVIA.WordProblem.TileValueEditor>();
+            Set(Set(editor, "valueField", Control<InputField>("Value", editor.transform, new Vector2(0, 90))), "nameField", Control<InputField>("Name", editor.transform, new Vector2(0, 30)));
+            Set(Set(editor, "partsField", Control<InputField>("Parts", editor.transform, new Vector2(0, -30))), "okButton", Control<Button>("ButtonOk", editor.transform, new Vector2(0, -90)));
+            var groupEditor = Rect("GroupEditor", board.transform, new Vector2(600, 350), new Vector2(300, 100)).gameObject.AddComponent<VALROVIA.WordProblem.TileGroupEditor>();
+
+            var trail = new GameObject("SliceTrail").AddComponent<TrailRenderer>().gameObject.AddComponent<AudioSource>().gameObject.AddComponent<VALROVIA.WordProblem.SliceTrail>();
+            new GameObject("Spark").AddComponent<ParticleSystem>().transform.SetParent(trail.transform);
+
+            var main = new GameObject("WordProblem").AddComponent<AudioSource>().gameObject.AddComponent<VALROVIA.WordProblem.WorldProblemMain>();
+            Set(Set(main, "linkTileGhosts", ghosts), "tileEditor", editor);
+            Set(Set(Set(main, "groupEditor", groupEditor), "tileParent", tiles), "tileGroupParent", groups);
+            main.gameObject.AddComponent<VALROVIA.WordProblem.SoundMain>();
+            var controller = main.gameObject.AddComponent<VALROVIA.WordProblem.WordProblemController>();
+            Set(Set(controller, "tileSpawner", Pad2D("TileSpawner", board.transform, new Vector2(-700, 400), new Vector2(200, 60)).transform), "sliceTrail", trail);
+            Set(controller, "bracketSpawner", Pad2D("BracketSpawner", board.transform, new Vector2(-700, 300), new Vector2(200, 40)).transform);
         }
     }
 }

@@ -2,17 +2,22 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
     public class UtilitiesTests
     {
-        /// <summary>Starts a scene of the utilities alone on a fresh data folder.</summary>
-        private static Player.Session Play(string scene)
+        /// <summary>Starts a scene of the utilities alone on a fresh data folder, then plays its Player script (if any).</summary>
+        private static Player.Session Play(string scene, string script = null)
         {
             var player = new Player.Session(Path.Combine(Path.GetTempPath(), "utilities-" + Guid.NewGuid()));
             player.Start(scene);
+            foreach (string line in script == null ? new string[0] : File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)))
+            {
+                player.Run(line);
+            }
             return player;
         }
 
@@ -46,6 +51,25 @@ namespace Tests
             player.Run("click D6(Clone)");
             player.Run("frames 1");
             Assert.Single(UnityEngine.Object.FindObjectsOfType<VALROVIA.Dice.Dice>());
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheWordProblemBarModelLinksTheTilesAndTheSolverGivesTheUnknownPartOfTheBracketsTotal()
+        {
+            var player = Play("ScWordProblem", "wordproblem.txt");
+            // The second tile sits against the first one's right edge, the bracket over both, in one group of two lines.
+            var tiles = UnityEngine.Object.FindObjectsOfType<VALROVIA.WordProblem.ValueTile>().OrderBy(t => t.AnchorPos.x).ToArray();
+            var bracket = UnityEngine.Object.FindObjectOfType<VALROVIA.WordProblem.ValueBracket>();
+            Assert.Equal(tiles[0].RightPoint.x, tiles[1].LeftPoint.x, 2);
+            Assert.Same(tiles[0].CurrentGroup, bracket.CurrentGroup);
+            Assert.Equal(2, bracket.CurrentGroup.TileLines.Count);
+            Assert.Equal(400f, bracket.SizeDelta.x, 2);
+            Assert.Equal("7", tiles[1].GetComponentInChildren<Text>().text);
+
+            // Hiding the results shows the unknown again.
+            player.Run("click Board/ButtonSolver");
+            Assert.Equal("?", tiles[1].GetComponentInChildren<Text>().text);
             player.Quit();
         }
     }
