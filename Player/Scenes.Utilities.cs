@@ -13,6 +13,7 @@ namespace Player
         {
             SceneTable.Register("ScDice", Dice);
             SceneTable.Register("ScWordProblem", WordProblem);
+            SceneTable.Register("ScMultWarioHud", MultWarioHud);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -152,6 +153,61 @@ namespace Player
             var controller = main.gameObject.AddComponent<VALROVIA.WordProblem.WordProblemController>();
             Set(Set(controller, "tileSpawner", Pad2D("TileSpawner", board.transform, new Vector2(-700, 400), new Vector2(200, 60)).transform), "sliceTrail", trail);
             Set(controller, "bracketSpawner", Pad2D("BracketSpawner", board.transform, new Vector2(-700, 300), new Vector2(200, 40)).transform);
+        }
+
+        /// <summary>The police-chase HUD of MultWario (Canvas/SuperPolice: Table, Cars, Score, NumberLine, WantedNumbers, GameComplete)
+        /// with the round buttons its game would press (its game manager is not in the repo): Canvas/ButtonRound starts a round of the
+        /// 3 times table with 3 cars and the twelve multiples shown in the centre then hidden on the line, ButtonMiss takes a car
+        /// and marks 9 missed, ButtonHit scores and marks 6 found, ButtonWin ends the game.</summary>
+        private static void MultWarioHud(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var hud = new GameObject("SuperPolice", typeof(RectTransform)).AddComponent<VALROVIA.MultWario.SuperPolice.SuperPolice_UI>();
+            hud.transform.SetParent(canvas);
+            RectTransform Group(string name)
+            {
+                var group = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+                group.SetParent(hud.transform, false);
+                return group;
+            }
+            var prefabs = Prefabs();
+            var car = new GameObject("Car", typeof(RectTransform)).AddComponent<Image>();
+            car.transform.SetParent(prefabs.transform);
+            new GameObject("Smoke").AddComponent<ParticleSystem>().transform.SetParent(car.transform);
+            var number = new GameObject("Number", typeof(RectTransform)).AddComponent<Animator>().gameObject.AddComponent<VALROVIA.MultWario.SuperPolice.SuperPolice_NumberLineNum>();
+            number.transform.SetParent(prefabs.transform);
+            Set(Set(number, "numberText", Label("Text", number.transform)), "animator", number.GetComponent<Animator>());
+
+            var complete = Group("GameComplete");
+            Label("Text", complete);
+            Set(Set(hud, "myAnimator", Group("DayNight").gameObject.AddComponent<Animator>()), "remindAnimator", Group("Remind").gameObject.AddComponent<Animator>());
+            Set(Set(hud, "p_GameComplete", complete.gameObject), "text_TableNumber", Label("Table", hud.transform));
+            Set(Set(hud, "playerUI", Group("PlayerUI").gameObject), "p_carCountCar", car.gameObject);
+            Set(Set(hud, "carCountGroup", Group("Cars")), "numberLineGroup", Group("NumberLine"));
+            Set(Set(hud, "wantedNumbersGroup", Group("WantedNumbers")), "p_numberLineNumber", number.gameObject);
+            Set(hud, "textScore", Label("Score", hud.transform));
+
+            Button("ButtonRound", canvas).onClick.AddListener(() =>
+            {
+                hud.InitUI();
+                hud.SetTableNumber(3);
+                hud.SetCarCount(3);
+                hud.CreateNumberLineNumbers(3);
+                hud.SetupNumberLine(1, 12, true, true);
+            });
+            Button("ButtonMiss", canvas).onClick.AddListener(() =>
+            {
+                hud.ReducePoliceCarCount();
+                hud.PlayMissNumberFeedback(9);
+            });
+            Button("ButtonHit", canvas).onClick.AddListener(() =>
+            {
+                hud.AddScore(1);
+                hud.PlayCorrectNumberFeedback(6);
+            });
+            Button("ButtonWin", canvas).onClick.AddListener(hud.GameComplete);
         }
     }
 }

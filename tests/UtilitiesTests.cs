@@ -72,5 +72,20 @@ namespace Tests
             Assert.Equal("?", tiles[1].GetComponentInChildren<Text>().text);
             player.Quit();
         }
+
+        [Fact]
+        public void TheMultWarioHudLinesUpTheHiddenMultiplesAndMarksAMissAndAHitOnThem()
+        {
+            var player = Play("ScMultWarioHud", "multwario.txt");
+            var numbers = Player.Session.Find("Canvas/SuperPolice/NumberLine").GetComponentsInChildren<VALROVIA.MultWario.SuperPolice.SuperPolice_NumberLineNum>();
+            // The twelve multiples of 3, their texts blanked once on the line.
+            Assert.Equal(Enumerable.Range(1, 12).Select(i => 3 * i), numbers.Select(n => n.GetNumber()));
+            Assert.All(numbers, n => Assert.Equal("", n.GetComponentInChildren<Text>().text));
+            Assert.Equal(2, Player.Session.Find("Canvas/SuperPolice/Cars").transform.childCount);
+            Assert.Equal("1x", Player.Session.Find("Canvas/SuperPolice/Score").GetComponent<Text>().text);
+            Assert.True(numbers[2].GetComponent<Animator>().GetBool("miss"));
+            Assert.True(numbers[1].GetComponent<Animator>().GetBool("complete"));
+            player.Quit();
+        }
     }
 }
