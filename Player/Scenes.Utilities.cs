@@ -14,6 +14,7 @@ namespace Player
             SceneTable.Register("ScDice", Dice);
             SceneTable.Register("ScWordProblem", WordProblem);
             SceneTable.Register("ScMultWarioHud", MultWarioHud);
+            SceneTable.Register("ScQuickTimeButtons", QuickTimeButtons);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -208,6 +209,26 @@ namespace Player
                 hud.PlayCorrectNumberFeedback(6);
             });
             Button("ButtonWin", canvas).onClick.AddListener(hud.GameComplete);
+        }
+
+        /// <summary>Two timed confirm buttons launched on start as their prefab sets them (Canvas/Confirm: 4 s, a click confirms it;
+        /// Canvas/Ignored: 1 s after a 0.5 s delay, left to fade out and time out).</summary>
+        private static void QuickTimeButtons(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            TalreLin.School.Utilities.QuickTimeButton.QuickTimeButtonCanvas Timed(string name, float duration, float delay)
+            {
+                Button button = Button(name, canvas);
+                var timed = button.gameObject.AddComponent<TalreLin.School.Utilities.QuickTimeButton.QuickTimeButtonCanvas>();
+                Set(Set(Set(timed, "duration", duration), "delayBeforeFadingOut", delay), "launchOnStart", true);
+                Set(Set(timed, "animator", button.gameObject.AddComponent<Animator>()), "canvasGroup", button.gameObject.AddComponent<CanvasGroup>());
+                button.onClick.AddListener(timed.Success);
+                return timed;
+            }
+            Timed("Confirm", 4f, 0f);
+            Timed("Ignored", 1f, 0.5f);
         }
     }
 }

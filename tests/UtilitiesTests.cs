@@ -87,5 +87,24 @@ namespace Tests
             Assert.True(numbers[1].GetComponent<Animator>().GetBool("complete"));
             player.Quit();
         }
+
+        [Fact]
+        public void AQuickTimeButtonSucceedsWhenPressedAndOneLeftAloneFadesOutAndTimesOut()
+        {
+            var player = Play("ScQuickTimeButtons");
+            var confirm = Player.Session.Find("Canvas/Confirm").GetComponent<TalreLin.School.Utilities.QuickTimeButton.QuickTimeButtonCanvas>();
+            var ignored = Player.Session.Find("Canvas/Ignored").GetComponent<TalreLin.School.Utilities.QuickTimeButton.QuickTimeButtonCanvas>();
+            player.Run("click Canvas/Confirm");
+            Assert.Equal(TalreLin.School.Utilities.QuickTimeButton.QuickTimeState.Success, confirm.State);
+            Assert.True(confirm.GetComponent<Animator>().GetBool("success"));
+
+            // Opaque through its delay, half faded half-way through its duration, gone at its end.
+            player.Run("wait 1");
+            Assert.Equal(0.5f, ignored.GetComponent<CanvasGroup>().alpha, 1);
+            player.Run("wait 0.6");
+            Assert.True(ignored == null);
+            Assert.True(confirm != null);
+            player.Quit();
+        }
     }
 }
