@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -15,6 +16,7 @@ namespace Player
             SceneTable.Register("ScWordProblem", WordProblem);
             SceneTable.Register("ScMultWarioHud", MultWarioHud);
             SceneTable.Register("ScQuickTimeButtons", QuickTimeButtons);
+            SceneTable.Register("ScZoomPan", ZoomPan);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -229,6 +231,36 @@ namespace Player
             }
             Timed("Confirm", 4f, 0f);
             Timed("Ignored", 1f, 0.5f);
+        }
+
+        /// <summary>A map under a camera that zooms with the keypad's plus and minus and the mouse wheel (view half-height 2 to 8) and
+        /// a map that the arrow keys scroll (Map, within -3..3), with a picture the zoom slider scales (Canvas/Zoom: Slider,
+        /// ButtonZoomIn, ButtonZoomOut, Picture; 1 to 3 times), as an activity's camera and canvas hold them.</summary>
+        private static void ZoomPan(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var camera = UnityEngine.Camera.main.gameObject;
+            Set(Set(camera.AddComponent<TalreLin.School.Utilities.Zoom.KeyBoardZoom>(), "m_ZoomMax", 2f), "m_ZooMin", 8f);
+            Set(camera.GetComponent<TalreLin.School.Utilities.Zoom.KeyBoardZoom>(), "m_LKeyIn", new List<KeyCode> { KeyCode.KeypadPlus });
+            Set(camera.GetComponent<TalreLin.School.Utilities.Zoom.KeyBoardZoom>(), "m_LKeyOut", new List<KeyCode> { KeyCode.KeypadMinus });
+            camera.GetComponent<TalreLin.School.Utilities.Zoom.KeyBoardZoom>().m_Step = 0.5f;
+            Set(Set(camera.AddComponent<TalreLin.School.Utilities.Zoom.MouseWheelZoom>(), "m_ZoomMax", 2f), "m_ZooMin", 8f);
+
+            var map = Sprite("Map", null);
+            var scroll = camera.AddComponent<TalreLin.School.Utilities.Scroll.ScrollKeyBoard>();
+            Set(Set(scroll, "m_GoToScroll", map), "m_Born", new Vector3(1, 1, 0));
+            Set(Set(scroll, "m_BornMin", new Vector3(-3, -3, 0)), "m_BornMax", new Vector3(3, 3, 0));
+            Set(Set(scroll, "m_LKeyXP", new List<KeyCode> { KeyCode.RightArrow }), "m_LKeyXN", new List<KeyCode> { KeyCode.LeftArrow });
+            Set(Set(scroll, "m_LKeyYP", new List<KeyCode> { KeyCode.UpArrow }), "m_LKeyYN", new List<KeyCode> { KeyCode.DownArrow });
+
+            Transform canvas = Canvas();
+            var zoom = new GameObject("Zoom", typeof(RectTransform)).AddComponent<TalreLin.School.Utilities.ZoomSlider>();
+            zoom.transform.SetParent(canvas);
+            var slider = new GameObject("Slider").AddComponent<Image>().gameObject.AddComponent<Slider>();
+            slider.transform.SetParent(zoom.transform);
+            Set(Set(zoom, "slider", slider), "zoomedContent", Image("Picture", zoom.transform).transform);
+            Set(Set(zoom, "zoomInButton", Button("ButtonZoomIn", zoom.transform)), "zoomOutButton", Button("ButtonZoomOut", zoom.transform));
         }
     }
 }

@@ -106,5 +106,19 @@ namespace Tests
             Assert.True(confirm != null);
             player.Quit();
         }
+
+        [Fact]
+        public void TheKeysZoomTheCameraAndScrollTheMapWithinTheirBoundsAndTheSliderFollowsTheZoomButtons()
+        {
+            var player = Play("ScZoomPan", "zoompan.txt");
+            Assert.Equal(4.5f, UnityEngine.Camera.main.orthographicSize, 3);
+            Assert.Equal(3f, Player.Session.Find("Map").transform.position.x, 3);
+            // One step of 0.25 on a range of 1 to 3 times.
+            Assert.Equal(0.125f, Player.Session.Find("Canvas/Zoom/Slider").GetComponent<Slider>().value, 3);
+            Assert.Equal(1.25f, Player.Session.Find("Canvas/Zoom/Picture").transform.localScale.x, 2);
+            for (int i = 0; i < 8; i++) player.Run("key KeypadMinus");
+            Assert.Equal(8f, UnityEngine.Camera.main.orthographicSize, 3);
+            player.Quit();
+        }
     }
 }
