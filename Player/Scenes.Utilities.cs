@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,6 +18,7 @@ namespace Player
             SceneTable.Register("ScMultWarioHud", MultWarioHud);
             SceneTable.Register("ScQuickTimeButtons", QuickTimeButtons);
             SceneTable.Register("ScZoomPan", ZoomPan);
+            SceneTable.Register("ScValueSelectors", ValueSelectors);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -261,6 +263,44 @@ namespace Player
             slider.transform.SetParent(zoom.transform);
             Set(Set(zoom, "slider", slider), "zoomedContent", Image("Picture", zoom.transform).transform);
             Set(Set(zoom, "zoomInButton", Button("ButtonZoomIn", zoom.transform)), "zoomOutButton", Button("ButtonZoomOut", zoom.transform));
+        }
+
+        /// <summary>Four tiles a tap cycles through their values and pictures (Lamp: off/on, Digit: 1/2/3, Word: cat/dog, Paint:
+        /// red/green/blue), each writing its new value on its label (Canvas/LampValue, DigitValue, WordValue, PaintValue) as their
+        /// prefabs' events are wired.</summary>
+        private static void ValueSelectors(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            float x = -3;
+            T Selector<T, V>(string name, params V[] values) where T : TalreLin.School.Utilities.Touchables.TouchableValueSelector<V>
+            {
+                var tile = new GameObject(name).AddComponent<MeshRenderer>().gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<T>();
+                tile.transform.position = new Vector3(x, 0, 0);
+                x += 2;
+                tile.m_LValue = new List<V>(values);
+                tile.m_LTexture = values.Select(v => Resources.Load<Texture2D>(name + "/" + v)).ToList();
+                return Set(tile, "m_Rnd", tile.GetComponent<MeshRenderer>());
+            }
+            Text Shown(string name) => Label(name + "Value", canvas);
+            var lamp = Selector<TalreLin.School.Utilities.Touchables.TouchableBoolSelector, bool>("Lamp", false, true);
+            lamp.m_EvtBool = new Eventbool();
+            lamp.m_EvtBool.AddListener(Shown("Lamp").SetText);
+            var digit = Selector<TalreLin.School.Utilities.Touchables.TouchableIntSelector, int>("Digit", 1, 2, 3);
+            digit.m_EvtInt = new EventInt();
+            digit.m_EvtInt.AddListener(Shown("Digit").SetText);
+            var word = Selector<TalreLin.School.Utilities.Touchables.TouchableStringSelector, string>("Word", "cat", "dog");
+            word.m_EvtSz = new EventString();
+            word.m_EvtSz.AddListener(Shown("Word").SetText);
+            var paint = Selector<TalreLin.School.Utilities.Touchables.TouchableColorSelector, Color>("Paint", Color.red, Color.green, Color.blue);
+            paint.m_EvtColor = new EventColor();
+            paint.m_EvtColor.AddListener(Shown("Paint").SetText);
+        }
+
+        private static void SetText<V>(this Text text, V value)
+        {
+            text.text = value.ToString();
         }
     }
 }

@@ -120,5 +120,17 @@ namespace Tests
             Assert.Equal(8f, UnityEngine.Camera.main.orthographicSize, 3);
             player.Quit();
         }
+
+        [Fact]
+        public void ATapMovesAValueSelectorToItsNextValueAndPictureAndTheLastComesBackToTheFirst()
+        {
+            var player = Play("ScValueSelectors", "selectors.txt");
+            Assert.Equal("3", Player.Session.Find("Canvas/DigitValue").GetComponent<Text>().text);
+            Assert.Equal("3", Player.Session.Find("Digit").GetComponent<MeshRenderer>().material.mainTexture.name);
+            Assert.Equal("True", Player.Session.Find("Canvas/LampValue").GetComponent<Text>().text);
+            player.Run("click Digit");
+            Assert.Equal("1", Player.Session.Find("Canvas/DigitValue").GetComponent<Text>().text);
+            player.Quit();
+        }
     }
 }
