@@ -1,3 +1,4 @@
+using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,6 +20,7 @@ namespace Player
             SceneTable.Register("ScQuickTimeButtons", QuickTimeButtons);
             SceneTable.Register("ScZoomPan", ZoomPan);
             SceneTable.Register("ScValueSelectors", ValueSelectors);
+            SceneTable.Register("ScDigitRecognition", DigitRecognition);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -301,6 +303,31 @@ namespace Player
         private static void SetText<V>(this Text text, V value)
         {
             text.text = value.ToString();
+        }
+
+        /// <summary>A box to write a digit in (Drawing, 8 units square) and its recognizer, given the digit model by the scene's model
+        /// installer: Canvas/ButtonRecognize hands the drawing to it and writes the digit read in Canvas/Digit.</summary>
+        private static void DigitRecognition(Scene scene)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            var model = ScriptableObject.CreateInstance<Unity.Barracuda.NNModel>();
+            model.name = "DigitRecognition";
+            Set(context.gameObject.AddComponent<TalreLin.School.Utilities.NumberRecognitionBoxModelInjector.BarracudaModelInstaller>(), "model", model);
+            Camera();
+            Transform canvas = Canvas();
+            var area = new GameObject("Drawing").AddComponent<MeshRenderer>();
+            area.transform.localScale = new Vector3(8, 8, 1);
+            area.gameObject.AddComponent<BoxCollider>();
+            var drawingArea = Set(area.gameObject.AddComponent<BitmapDrawingAreaMeshRenderer>(), "areaRenderer", area);
+            var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
+            engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
+            engine.brushSize = 40;
+            Set(Set(engine, "dragClickDetector", area.gameObject.AddComponent<DragClickDetector>()), "drawingArea", drawingArea);
+
+            var recognizer = new GameObject("Recognizer").AddComponent<TalreLin.NumberRecognitionBox.NumberRecognizer.NumberRecognizerBarracuda>();
+            Set(recognizer.gameObject.AddComponent<TalreLin.School.Utilities.NumberRecognitionBoxModelInjector.BarracudaModelSetter>(), "recognizerBarracuda", recognizer);
+            Text digit = Label("Digit", canvas);
+            Button("ButtonRecognize", canvas).onClick.AddListener(() => digit.text = recognizer.Recognize(engine.TextureImageToDraw).ToString());
         }
     }
 }

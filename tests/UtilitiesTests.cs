@@ -132,5 +132,21 @@ namespace Tests
             Assert.Equal("1", Player.Session.Find("Canvas/DigitValue").GetComponent<Text>().text);
             player.Quit();
         }
+
+        [Fact]
+        public void TheDigitBoxHandsItsDrawingShrunkToTheModelsInputToTheModelItWasGivenAndShowsTheDigitRead()
+        {
+            var player = Play("ScDigitRecognition", "digits.txt");
+            // A stroke from the middle downward: ink in the middle columns of the lower rows only (top row first).
+            Unity.Barracuda.Tensor input = Unity.Barracuda.WorkerFactory.LastInput;
+            Assert.Equal(new[] { 1, 28, 28, 1 }, new[] { input.batch, input.height, input.width, input.channels });
+            var inked = Enumerable.Range(0, input.length).Where(i => input[i] > 0.1f).ToList();
+            Assert.NotEmpty(inked);
+            Assert.All(inked, i => Assert.InRange(i % 28, 12, 15));
+            Assert.All(inked, i => Assert.InRange(i / 28, 13, 27));
+            // The stand-in scores every digit 0, so the first one wins.
+            Assert.Equal("0", Player.Session.Find("Canvas/Digit").GetComponent<Text>().text);
+            player.Quit();
+        }
     }
 }
