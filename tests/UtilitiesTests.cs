@@ -148,5 +148,34 @@ namespace Tests
             Assert.Equal("0", Player.Session.Find("Canvas/Digit").GetComponent<Text>().text);
             player.Quit();
         }
+
+        [Fact]
+        public void TheResourceCacheKeepsWhatTheContentServerGivesAndDropsWhatItRefuses()
+        {
+            var server = new ContentService.ContentServer(TreatmentsService.TreatmentsServer.FreePort());
+            var player = Play("ScDice");
+            var cache = Zenject.ProjectContext.Instance.Container.Resolve<VALROVIA.WebCache.ICachedResourceHandler>();
+            var resources = Zenject.ProjectContext.Instance.Container.Resolve<VALROVIA.WebCache.IResourceHandler>();
+            string found = server.RootUrl + "books/BookInfoBundle.json", missing = server.RootUrl + "books/none.json";
+            VALROVIA.WebCache.RegisterOperation operation = cache.Register(new System.Collections.Generic.List<string> { found, missing });
+            for (int i = 0; i < 100 && !operation.IsDone; i++) System.Threading.Thread.Sleep(50);
+
+            Assert.Equal(2, operation.Progression);
+            Assert.Equal(1, operation.Failure);
+            Assert.Equal(VALROVIA.WebCache.ResourceStatus.Cached, resources.GetResourceStatus(found));
+            Assert.Equal(VALROVIA.WebCache.ResourceStatus.NotRequested, resources.GetResourceStatus(missing));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "BookInfoBundle.json")), resources.GetResource(found).Bytes);
+            player.Quit();
+            server.Dispose();
+        }
+
+        [Fact]
+        public void TheGameClockBoundForTheGameGivesTheLocalTimeInSeconds()
+        {
+            var player = Play("ScDice");
+            long now = Zenject.ProjectContext.Instance.Container.Resolve<VALROVIA.Util.ITimeService>().NowInSeconds();
+            Assert.InRange(DateTime.Now.Ticks / TimeSpan.TicksPerSecond - now, 0, 2);
+            player.Quit();
+        }
     }
 }

@@ -77,6 +77,10 @@ namespace TalreLin.School.App.Installers
 
             Container.BindInstance(achievementAdapterSettings);
 
+            // The game's clock, and the cache of web resources (downloaded into the data folder's WebCache, one worker thread).
+            Container.Bind<VALROVIA.Util.ITimeService>().To<VALROVIA.Util.DefaultTimeService>().AsSingle();
+            Container.BindInterfacesTo<VALROVIA.WebCache.Cache>().FromInstance(new VALROVIA.WebCache.Cache(Path.Combine(Application.persistentDataPath, "WebCache")));
+
             // Analytics events go to the log.
             Container.Bind<IAnalytics>().To<LogAnalytics>().AsSingle();
 
