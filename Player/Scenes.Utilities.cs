@@ -329,5 +329,9 @@ namespace Player
             Text digit = Label("Digit", canvas);
             Button("ButtonRecognize", canvas).onClick.AddListener(() => digit.text = recognizer.Recognize(engine.TextureImageToDraw).ToString());
         }
+
+        /// <summary>The product context's resource bundles (the product's data by product-templated paths), each bound by its name.</summary>
+        private static TalreLin.School.Utilities.ResourceAsset.ResourceBundleInstaller ResourceBundles() =>
+            Resources.Load<TalreLin.School.Utilities.ResourceAsset.ResourceBundleInstaller>("ResourceBundles/ResourceBundleInstaller");
     }
 }

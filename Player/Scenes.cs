@@ -125,7 +125,7 @@ namespace Player
             {
                 var context = new GameObject("SceneContext").AddComponent<SceneContext>();
                 context.ContractNames = new List<string> { "Profile" };
-                context.gameObject.AddComponent<ProductContextMonoInstaller>();
+                Set(context.gameObject.AddComponent<ProductContextMonoInstaller>(), "resourceBundleInstaller", ResourceBundles());
                 context.gameObject.AddComponent<ProfileContextMonoInstaller>();
                 context.gameObject.AddComponent<TextToSpeechInstaller>();
                 DemoButton();

@@ -177,5 +177,22 @@ namespace Tests
             Assert.InRange(DateTime.Now.Ticks / TimeSpan.TicksPerSecond - now, 0, 2);
             player.Quit();
         }
+
+        private class BundleUser
+        {
+            [Zenject.Inject(Id = "ProductData")] public TalreLin.School.Utilities.ResourceAsset.ResourceBundle bundle;
+        }
+
+        [Fact]
+        public void TheProductsResourceBundleLoadsItsDataByTheProductsNameAndRefusesAnUnknownName()
+        {
+            var player = Start.SignIn(Path.Combine(Path.GetTempPath(), "utilities-" + Guid.NewGuid()));
+            var user = new BundleUser();
+            Start.ContainerOf("ProfileContext").Inject(user);
+            // "{0}/Curriculum" in the Year3 product.
+            Assert.Equal(Resources.Load<TextAsset>("Year3/Curriculum").text, user.bundle.Load<TextAsset>("Curriculum").text);
+            Assert.Throws<ArgumentException>(() => user.bundle.Load("Stickers"));
+            player.Quit();
+        }
     }
 }
