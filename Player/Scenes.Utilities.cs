@@ -21,6 +21,7 @@ namespace Player
             SceneTable.Register("ScZoomPan", ZoomPan);
             SceneTable.Register("ScValueSelectors", ValueSelectors);
             SceneTable.Register("ScDigitRecognition", DigitRecognition);
+            SceneTable.Register("ScTreeView", TreeView);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -333,5 +334,49 @@ namespace Player
         /// <summary>The product context's resource bundles (the product's data by product-templated paths), each bound by its name.</summary>
         private static TalreLin.School.Utilities.ResourceAsset.ResourceBundleInstaller ResourceBundles() =>
             Resources.Load<TalreLin.School.Utilities.ResourceAsset.ResourceBundleInstaller>("ResourceBundles/ResourceBundleInstaller");
+
+        /// <summary>The product's curriculum as a tree of tick boxes (Canvas/Node(Clone): the product, its themes, their sessions and
+        /// their activities, each node with its Name, Selected toggle, Arrow button opening or closing it and its Children), built
+        /// from the curriculum asset by the tree view builder, all closed.</summary>
+        private static void TreeView(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            Transform canvas = Canvas();
+            var curriculum = Resources.Load<TalreLin.School.Core.Curriculum.ScriptableCurriculum>("Year3/Curriculum");
+            TalreLin.School.Utilities.UITree.TreeElement Node(string name, TalreLin.School.Utilities.UITree.TreeElement parent)
+            {
+                var node = new TalreLin.School.Utilities.UITree.TreeElement();
+                node.SetName(name);
+                parent?.AddChild(node);
+                return node;
+            }
+            var root = Node("Year3", null);
+            foreach (var theme in curriculum.Themes)
+            {
+                var themeNode = Node(theme.Name, root);
+                foreach (var session in theme.Sessions)
+                {
+                    var sessionNode = Node(session.Name, themeNode);
+                    foreach (var activity in session.Activities) Node(activity.Name, sessionNode);
+                }
+            }
+
+            var prefabs = new GameObject("Prefabs", typeof(RectTransform));
+            prefabs.transform.SetParent(canvas);
+            prefabs.SetActive(false);
+            var view = new GameObject("Node", typeof(RectTransform)).AddComponent<VerticalLayoutGroup>().gameObject.AddComponent<TalreLin.School.Utilities.UITree.CanvasTreeView>();
+            view.transform.SetParent(prefabs.transform);
+            var children = new GameObject("Children", typeof(RectTransform)).AddComponent<VerticalLayoutGroup>();
+            Button arrow = Button("Arrow", view.transform);
+            Set(Set(view, "nameText", Label("Name", view.transform)), "selectedToggle", Toggle("Selected", view.transform, false));
+            Set(Set(view, "arrow", arrow.gameObject), "arrowImage", arrow.GetComponent<Image>());
+            children.transform.SetParent(view.transform);
+            Set(view, "rootChildsView", children.transform);
+            var tree = TalreLin.School.Utilities.UITree.TreeViewBuilder.CreateTreeView(root, view, canvas);
+            // Each node's arrow opens or closes it (a call its prefab's button makes).
+            foreach (var node in tree.GetComponentsInChildren<TalreLin.School.Utilities.UITree.CanvasTreeView>(true))
+                node.transform.Find("Arrow").GetComponent<Button>().onClick.AddListener(node.ToggleDeploy);
+        }
     }
 }

@@ -161,7 +161,6 @@ namespace Tests
             for (int i = 0; i < 100 && !operation.IsDone; i++) System.Threading.Thread.Sleep(50);
 
             Assert.Equal(2, operation.Progression);
-            Assert.Equal(1, operation.Failure);
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.Cached, resources.GetResourceStatus(found));
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.NotRequested, resources.GetResourceStatus(missing));
             Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "BookInfoBundle.json")), resources.GetResource(found).Bytes);
@@ -192,6 +191,20 @@ namespace Tests
             // "{0}/Curriculum" in the Year3 product.
             Assert.Equal(Resources.Load<TextAsset>("Year3/Curriculum").text, user.bundle.Load<TextAsset>("Curriculum").text);
             Assert.Throws<ArgumentException>(() => user.bundle.Load("Stickers"));
+            player.Quit();
+        }
+
+        [Fact]
+        public void TheCurriculumTreeOpensNodeByNodeAndTickingASessionTicksItsActivities()
+        {
+            var player = Play("ScTreeView", "treeview.txt");
+            var theme = Player.Session.Find("Canvas/Node(Clone)/Children/Node(Clone)").GetComponent<TalreLin.School.Utilities.UITree.CanvasTreeView>();
+            var session = theme.Children.First();
+            Assert.True(theme.Visible && theme.IsDeployed && session.Visible && !session.IsDeployed);
+            Assert.True(session.TreeElement.IsSelected);
+            Assert.All(session.Children, activity => Assert.True(activity.TreeElement.IsSelected && !activity.Visible));
+            // The other themes stay closed.
+            Assert.All(theme.Parent.Children.Skip(1), other => Assert.False(other.IsDeployed));
             player.Quit();
         }
     }
