@@ -22,6 +22,7 @@ namespace Player
             SceneTable.Register("ScValueSelectors", ValueSelectors);
             SceneTable.Register("ScDigitRecognition", DigitRecognition);
             SceneTable.Register("ScTreeView", TreeView);
+            SceneTable.Register("ScWindow", Window);
         }
 
         /// <summary>The dice table seen from above: the table (Table) inside its walls, the dice's main and controller (Dice),
@@ -377,6 +378,28 @@ namespace Player
             // Each node's arrow opens or closes it (a call its prefab's button makes).
             foreach (var node in tree.GetComponentsInChildren<TalreLin.School.Utilities.UITree.CanvasTreeView>(true))
                 node.transform.Find("Arrow").GetComponent<Button>().onClick.AddListener(node.ToggleDeploy);
+        }
+
+        /// <summary>The app's window and polish components as its start scene holds them: the desktop window resizer (90% of the screen,
+        /// windowed) and the unhandled-exception logger (App), a title whose text outlines its controller sets (Title, Title/Subtitle),
+        /// a button that grows under the pointer (Canvas/ButtonPlay, beside Canvas/Background) and a hint shown on tablets only
+        /// (Canvas/TabletHint).</summary>
+        private static void Window(Scene scene)
+        {
+            SceneContext();
+            Camera();
+            var app = new GameObject("App").AddComponent<TalreLin.School.Utilities.DesktopScreenResizer>();
+            app.gameObject.AddComponent<TalreLin.School.Utilities.ExceptionHandler>();
+            var title = new GameObject("Title").AddComponent<MeshRenderer>().gameObject.AddComponent<TMPro.TextMeshPro>();
+            title.text = "Maths";
+            var subtitle = new GameObject("Subtitle").AddComponent<MeshRenderer>().gameObject.AddComponent<TMPro.TextMeshPro>();
+            subtitle.text = "Year 3";
+            subtitle.transform.SetParent(title.transform);
+            Set(title.gameObject.AddComponent<TalreLin.School.Utilities.TextMeshProOutlineController>(), "outlineWidth", 0.2f);
+            Transform canvas = Canvas();
+            Image("Background", canvas);
+            Button("ButtonPlay", canvas).gameObject.AddComponent<TalreLin.School.Utilities.HoverScaleEffect>();
+            Label("TabletHint", canvas).gameObject.AddComponent<TalreLin.School.Utilities.TabletModeComponent>();
         }
     }
 }

@@ -207,5 +207,26 @@ namespace Tests
             Assert.All(theme.Parent.Children.Skip(1), other => Assert.False(other.IsDeployed));
             player.Quit();
         }
+
+        [Fact]
+        public void TheDesktopWindowLeavesFullScreenTheTabletHintHidesAndTheButtonGrowsUnderThePointer()
+        {
+            try
+            {
+                var player = Play("ScWindow", "window.txt");
+                Assert.Equal(1728, Screen.width);
+                Assert.False(Screen.fullScreen);
+                Assert.False(Player.Session.Find("Canvas/TabletHint").activeSelf);
+                // Grown while the pointer is over it.
+                player.Run("down Canvas/ButtonPlay");
+                player.Run("wait 0.3");
+                Assert.Equal(1.2f, Player.Session.Find("Canvas/ButtonPlay").transform.localScale.x, 3);
+                player.Quit();
+            }
+            finally
+            {
+                Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
+            }
+        }
     }
 }
