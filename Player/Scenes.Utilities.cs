@@ -324,6 +324,7 @@ namespace Player
             var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
             engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
             engine.brushSize = 40;
+            engine.brushColor = Color.black;
             Set(Set(engine, "dragClickDetector", area.gameObject.AddComponent<DragClickDetector>()), "drawingArea", drawingArea);
 
             var recognizer = new GameObject("Recognizer").AddComponent<TalreLin.NumberRecognitionBox.NumberRecognizer.NumberRecognizerBarracuda>();

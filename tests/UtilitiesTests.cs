@@ -228,5 +228,20 @@ namespace Tests
                 Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
             }
         }
+
+        [Fact]
+        public void ADrawingTurnedIntoBitsAndBackKeepsItsInkAndBitsOfAnotherSizeAreRefused()
+        {
+            var player = Play("ScDigitRecognition", "digits.txt");
+            Texture2D drawing = Player.Session.Find("Drawing").GetComponent<TalreLin.School.Core.Tools.BitmapDrawing.Scripts.BitmapDrawingToolSignal>().TextureImageToDraw;
+            System.Collections.BitArray bits = TalreLin.School.Utilities.Texture2DExtensions.ToBitArray(drawing);
+            var copy = new Texture2D(drawing.width, drawing.height);
+            TalreLin.School.Utilities.Texture2DExtensions.LoadImage(copy, bits);
+            // Paper stays white, the stroke down from the middle comes back black.
+            Assert.Equal(Color.white, copy.GetPixel(10, 10));
+            Assert.Equal(Color.black, copy.GetPixel(drawing.width / 2, drawing.height / 2 - 20));
+            Assert.Throws<ArgumentException>(() => TalreLin.School.Utilities.Texture2DExtensions.LoadImage(new Texture2D(10, 10), bits));
+            player.Quit();
+        }
     }
 }
