@@ -1,6 +1,6 @@
-using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
-using System.Linq;
 using System.Collections.Generic;
+using System.Linq;
+using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -9,7 +9,8 @@ using Zenject;
 namespace Player
 {
     /// <summary>The utilities' scenes: the dice table, the word problem, the MultWario HUD and the small tools that only a prefab
-    /// or an activity holds, each with the data it reads.</summary>
+    /// or an activity holds (quick-time buttons, zoom and pan, value selectors, digit box, tree view, window components), each
+    /// with the data it reads.</summary>
     public static partial class Scenes
     {
         private static void RegisterUtilities()
