@@ -92,11 +92,13 @@ namespace VALROVIA.WebCache
       // Later calls while the thread runs add to the same queue and widen the same operation's
       // Total instead of starting a new one.
       IsDoneRegistering = false;
+      RegisterOperation operation;
       lock(m_lock)
       {
         _urls.ForEach((url) => m_urls.Enqueue(url));
         if (m_registerOp == null) { m_registerOp = new EditableRegisterOperation(_urls.Count); }
         else { m_registerOp.AmmendList(_urls.Count); }
+        operation = m_registerOp;
       }
       if (m_thread == null)
       {
@@ -109,7 +111,7 @@ namespace VALROVIA.WebCache
       {
         m_thread.Start();
       }
-      return m_registerOp;
+      return operation;
     }
 
     private RegisterOperation RegisterSequentiel(List<string> _urls)

@@ -86,8 +86,7 @@ namespace VALROVIA.WebCache
       // A new handler is added on every request this client makes, so reuse stacks handlers.
       this.DownloadProgressChanged += (sender, args) =>
       {
-        stopwatch.Reset();
-        stopwatch.Start();
+        stopwatch.Restart();
       };
       this.wr = base.GetWebRequest(uri);
       this.wr.Timeout = this.timeout;
