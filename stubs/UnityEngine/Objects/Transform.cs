@@ -59,6 +59,7 @@ namespace UnityEngine
         public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : Siblings().IndexOf(gameObject);
         public void SetAsLastSibling() => MoveSibling(int.MaxValue);
         public void SetAsFirstSibling() => MoveSibling(0);
+        public void SetSiblingIndex(int index) => MoveSibling(index);
 
         List<GameObject> Siblings() => gameObject.sceneData?.roots ?? new List<GameObject>();
 
@@ -75,6 +76,9 @@ namespace UnityEngine
         }
 
         public void SetParent(Transform p) => SetParent(p, true);
+
+        /// <summary>Moves by the offset along the object's own axes (Space.Self), in world units.</summary>
+        public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
 
         /// <summary>Re-parents; activation follows the new parent (OnEnable/OnDisable as needed).</summary>
         public void SetParent(Transform p, bool worldPositionStays)
