@@ -127,7 +127,7 @@ namespace Player
         /// shows the next) and the bank-note ones (Notes, Canvas/ButtonNextNote), made from the dispenser Prefabs/Dispenser; the
         /// machine (Machine: its slot Machine/Slot takes the money let go over it, its tray Machine/Tray, Canvas/ButtonChange
         /// gives the money back), and on its shelves the items ITEM (name, price) whose price coin shows under ITEM/Price/Root.</summary>
-        private static void Vending(ActivityController sandbox, VendingMachine machine, params (string shelf, string item, int price)[] items)
+        private static void Vending(Scene scene, ActivityController sandbox, VendingMachine machine, params (string shelf, string item, int price)[] items)
         {
             var prefabs = Prefabs();
             var dispenser = new GameObject("Dispenser").AddComponent<PipeVlb>();
@@ -140,7 +140,7 @@ namespace Player
             var notes = new GameObject("Notes").AddComponent<MultiPipeBase>();
             notes.transform.position = new Vector3(-14, 1, 0);
             Set(Set(sandbox, "m_PipePiece", coins), "m_PipeBillet", notes);
-            Transform canvas = GameObject.Find("Canvas").transform;
+            Transform canvas = System.Array.Find(scene.GetRootGameObjects(), root => root.name == "Canvas").transform;
             Button("ButtonNextCoin", canvas).onClick.AddListener(coins.NextPipe);
             Button("ButtonNextNote", canvas).onClick.AddListener(notes.NextPipe);
 
@@ -198,7 +198,7 @@ namespace Player
         private static void VendingMoneySandbox(Scene scene)
         {
             var sandbox = SandboxE<ScVendingMachine>("Gym_VendingMoney_Sandbox", "VendingMoney_Sandbox");
-            Vending(sandbox, new GameObject("Machine").AddComponent<VendingMachine>(), ("Shelf", "Item0", 3), ("Shelf", "Item1", 12));
+            Vending(scene, sandbox, new GameObject("Machine").AddComponent<VendingMachine>(), ("Shelf", "Item0", 3), ("Shelf", "Item1", 12));
         }
 
         /// <summary>Vending 2: the machine and its money text, its items on the shelf whose prices the config adjusts
@@ -210,7 +210,7 @@ namespace Player
             var output = new GameObject("Output").AddComponent<VendingOutput2>();
             output.transform.SetParent(machine.transform, false);
             sandbox.m_VendingOutput = output;
-            Vending(sandbox, machine, ("Output", "Item0", 3), ("Output", "Item1", 5));
+            Vending(scene, sandbox, machine, ("Output", "Item0", 3), ("Output", "Item1", 5));
             Info(machine);
         }
 
@@ -224,7 +224,7 @@ namespace Player
                 new GameObject(name).AddComponent<VendingOutput2>().transform.SetParent(machine.transform, false);
             sandbox.m_VendingOutput = machine.transform.Find("Output").GetComponent<VendingOutput2>();
             sandbox.m_VendingOutput2 = machine.transform.Find("Output2").GetComponent<VendingOutput2>();
-            Vending(sandbox, machine, ("Output", "Item0", 3), ("Output", "Item1", 5), ("Output2", "Item2", 4), ("Output2", "Item3", 8));
+            Vending(scene, sandbox, machine, ("Output", "Item0", 3), ("Output", "Item1", 5), ("Output2", "Item2", 4), ("Output2", "Item3", 8));
             Info(machine);
         }
     }
