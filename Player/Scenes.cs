@@ -157,6 +157,7 @@ namespace Player
             RegisterActivitiesB();
             RegisterActivitiesA();
             RegisterActivitiesF();
+            RegisterGroupingMachineQuiz();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of

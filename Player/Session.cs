@@ -84,9 +84,13 @@ namespace Player
             EngineLoop.Quit();
         }
 
-        /// <summary>A GameObject by its scene path of names (Canvas/Menu/ButtonOk), inactive ones too.</summary>
+        /// <summary>A GameObject by its scene path of names (Canvas/Menu/ButtonOk), inactive ones too; PATH#N is the Nth root
+        /// of that path's first name (from 1) holding the rest, where copies of a prefab share a name (Apple(Clone)#2).</summary>
         public static GameObject Find(string path)
         {
+            int nth = 1, hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+            else nth = 1;
             string[] names = path.Split(new[] { '/' }, 2);
             for (int i = 0; i < SceneManager.sceneCount; i++)
             {
@@ -95,7 +99,7 @@ namespace Player
                     if (root.name == names[0])
                     {
                         Transform found = names.Length == 1 ? root.transform : root.transform.Find(names[1]);
-                        if (found != null)
+                        if (found != null && --nth == 0)
                         {
                             return found.gameObject;
                         }

@@ -16,11 +16,26 @@ namespace UnityEngine
             return so;
         }
 
+        [ThreadStatic] static bool creating;
+
+        /// <summary>Made with new (not CreateInstance): its Awake and OnEnable run at once, as Unity does (with a warning).</summary>
+        protected ScriptableObject()
+        {
+            if (creating) return;
+            name = "";
+            Enable(this);
+        }
+
         internal static ScriptableObject Create(Type type)
         {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
-            return so;
+            creating = true;
+            try
+            {
+                var so = (ScriptableObject)Activator.CreateInstance(type, true);
+                so.name = "";
+                return so;
+            }
+            finally { creating = false; }
         }
 
         internal static void Enable(ScriptableObject so)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 namespace TalreLin.School.Core.Menus.SuccessfulFeedback
@@ -15,8 +16,18 @@ namespace TalreLin.School.Core.Menus.SuccessfulFeedback
 
         public event Action End;
 
+        /// <summary>
+        /// The feedback's animation is not drawn here, so it is over on the next frame: End is told then, after the
+        /// caller of Play has listened to it.
+        /// </summary>
         public void Play()
         {
+            StartCoroutine(EndNextFrame());
+        }
+
+        private IEnumerator EndNextFrame()
+        {
+            yield return null;
             End?.Invoke();
         }
     }

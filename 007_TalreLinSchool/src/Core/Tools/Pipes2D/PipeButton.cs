@@ -35,6 +35,10 @@ namespace TalreLin.School.Core.Tools.Pipes2D
         [SerializeField]
         private int place;
 
+        /// <summary>The kind of valuable this pipe makes (apples, nooms...) in a scene with a spawner of each kind.</summary>
+        [SerializeField]
+        private EntitySystem.EntityType.EntityType valuableType;
+
         public event Action<IPipe> onClick;
 
         public event Action<IPipeButton> onCreateByClick;
@@ -70,9 +74,13 @@ namespace TalreLin.School.Core.Tools.Pipes2D
 
         private void Start()
         {
-            // In a place-value scene the pipe makes cubes for the cubes' controller, otherwise valuables.
+            // A pipe of a kind of valuables makes them for that kind's controller; otherwise, in a place-value scene, the
+            // pipe makes cubes for the cubes' controller, or else valuables.
+            var kind = controllerManager.GetCurrentController<ValuableBase>(valuableType);
             var cubes = controllerManager.GetCurrentController<PlaceValueCube.Entity.PlaceValueCube>();
-            if (cubes != null)
+            if (valuableType != null && kind != null)
+                kind.RegisterPipeButton(this);
+            else if (cubes != null)
             {
                 type = typeof(PlaceValueCube.Entity.PlaceValueCube);
                 cubes.RegisterPipeButton(this);
