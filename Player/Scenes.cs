@@ -158,6 +158,7 @@ namespace Player
             RegisterActivitiesA();
             RegisterActivitiesF();
             RegisterUtilities();
+            RegisterGroupingMachineQuiz();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
