@@ -149,6 +149,7 @@ namespace Player
             SceneTable.Register("ScToolLens", ToolLens);
             SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
             SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
+            RegisterActivitiesD();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of

@@ -58,6 +58,14 @@ namespace TalreLin.School.Core.Tools.Pipes2D
             get { return value; }
         }
 
+        /// <summary>
+        /// The value of the pieces a click makes from now on.
+        /// </summary>
+        public void SetValue(int _value)
+        {
+            value = _value;
+        }
+
         public int Place
         {
             get { return place; }

@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using TalreLin.AccountServices.UserDialog;
+using TalreLin.AccountServices.UserDialog.Choice;
+using TalreLin.School.Activities.Mega_Sandbox;
+using TalreLin.School.Activities.Sign_Sandbox;
+using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Menus.ControlPanel;
+using TalreLin.School.Core.Menus.ControlPanel.View;
+using TalreLin.School.Core.Tools.EntitySystem;
+using TalreLin.School.Core.Tools.EntitySystem.Spawner;
+using TalreLin.School.Core.Tools.EntitySystem.ViewController;
+using TalreLin.School.Core.Tools.Nums.Scripts;
+using TalreLin.School.Core.Tools.Pipes2D;
+using TalreLin.School.Core.Tools.PlaceValueCube.Entity;
+using TalreLin.School.Core.Tools.PlaceValueCube.Installers;
+using TalreLin.School.Demo;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Player
+{
+    /// <summary>The activities of issue 19, group D: their scenes, as their prefabs hold them.</summary>
+    public static partial class Scenes
+    {
+        private static void RegisterActivitiesD()
+        {
+            SceneTable.Register("ScMegaSandBox", MegaSandbox);
+            SceneTable.Register("ScSignSbx", SignSandbox);
+        }
+
+        /// <summary>The noom sandbox: the pipe (Pipes/PipeNums, a click makes a noom of the number in Pipes/PipeNums/Input)
+        /// over the nooms' manager, spawner, slicer and the sandbox itself (MegaSbx), the control panel, the home button,
+        /// the achievements menu, and the demo's overlay (Canvas/Demo: its panels, the quiz button, the lab button on
+        /// the final panel), which runs only in demo mode.</summary>
+        private static void MegaSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            var (canvas, pipes, noom) = NoomBoard(context);
+            PipeButton pipe = Pipe("PipeNums", pipes, new Vector3(-6, -4, 0));
+            MegaSbx sandbox = Nooms<MegaSbx>("MegaSbx", "Gym_Mega_Sandbox", "Mega_Sandbox", noom);
+            Set(sandbox, "m_PipeNums", pipe);
+            Button wheel = Wheel("Wheel", pipe);
+            Set(Set(sandbox, "m_Wheel", wheel), "m_WheelValue", wheel.GetComponentInChildren<Text>());
+
+            var demo = new GameObject("Demo", typeof(RectTransform)).AddComponent<MegaSandboxDemo>();
+            demo.transform.SetParent(canvas);
+            Set(demo, "TheMainScene", sandbox);
+            var hand = new GameObject("HandAnimator").AddComponent<DemoHandAnimator>();
+            Set(Set(hand, "m_HandAnim", Sprite("Hand", hand.transform)), "m_LDotedLine", new List<SpriteRenderer>());
+            Set(demo, "m_HandAnimator", hand);
+            foreach (string panel in new[] { "PanelIntro", "PanelClickOnTube", "PanelClickSeveralTimes", "PanelSlice", "PanelEat", "PanelFinal", "PanelInfo" })
+                Set(demo, panel, Panel(panel, demo.transform).gameObject);
+            var info = new GameObject("Text").AddComponent<TextMesh>();
+            info.transform.SetParent(demo.transform.Find("PanelInfo"));
+            Set(demo, "PanelInfoText", info);
+            Set(demo, "PanelClickOnTube_LeftArrow", Sprite("LeftArrow", hand.transform));
+            Set(demo, "PanelClickOnTube_RightArrow", Sprite("RightArrow", hand.transform));
+            Transform final = demo.transform.Find("PanelFinal");
+            Set(Button("ButtonGoToLab", final).gameObject.AddComponent<BT_GoToDemoLab>(), "m_Demo", demo);
+            Set(Button("ButtonContinue", final).gameObject.AddComponent<BT_ContinueDemoNoom>(), "m_Demo", demo);
+            Set(demo, "ButtonGoToQuiz", final.Find("ButtonGoToLab").gameObject);
+            Set(demo, "ButtonTopLeftGoToQuiz", EndDemoButton(canvas));
+            Set(demo, "ButtonTopLeftToHide", canvas.Find("ButtonHome").gameObject);
+        }
+
+        /// <summary>The inequality sandbox: a pipe on each side (Pipes/PipeLeft, Pipes/PipeRight, their wheels beside
+        /// them) over the nooms' tool and the sandbox (SandBoxGLE), the sign between the sides (Canvas/Sign), the central
+        /// button (Canvas/ButtonEquation) and the equation (Canvas/Equation), the control panel, the home button, the
+        /// achievements menu, and the demo's overlay (Canvas/Demo), which runs only in demo mode; its final panel's
+        /// button opens the GreaterThan quiz.</summary>
+        private static void SignSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            var (canvas, pipes, noom) = NoomBoard(context);
+            PipeButton left = Pipe("PipeLeft", pipes, new Vector3(-6, -4, 0));
+            PipeButton right = Pipe("PipeRight", pipes, new Vector3(6, -4, 0));
+            SandBoxGLE sandbox = Nooms<SandBoxGLE>("SandBoxGLE", "Gym_Sign_Sandbox", "Sign_Sandbox", noom);
+            Set(Set(sandbox, "m_PipeLeft", left), "m_PipeRight", right);
+            Set(sandbox, "m_Entities", sandbox.GetComponent<ValuableEntityManager>());
+            Button wheelLeft = Wheel("Wheel", left);
+            Button wheelRight = Wheel("Wheel", right);
+            Set(Set(sandbox, "m_WheelLeft", wheelLeft), "m_WheelRight", wheelRight);
+            Set(Set(sandbox, "m_WheelLeftValue", wheelLeft.GetComponentInChildren<Text>()), "m_WheelRightValue", wheelRight.GetComponentInChildren<Text>());
+            Set(sandbox, "m_ButtonEquation", Button("ButtonEquation", canvas));
+            Set(Set(sandbox, "m_TextSign", Label("Sign", canvas)), "m_TextEquation", Label("Equation", canvas));
+
+            var demo = new GameObject("Demo", typeof(RectTransform)).AddComponent<SignSandboxDemo>();
+            demo.transform.SetParent(canvas);
+            Set(demo, "TheMainScene", sandbox);
+            foreach (string panel in new[] { "PanelIntro", "PanelClickOnTube", "PanelClickBothTubes", "PanelClickSeveralTimes", "PanelLookSign",
+                "PanelExplain1", "PanelExplain2", "PanelExplain3", "PanelUseWheel", "PanelShowEquation", "PanelFinal" })
+                Set(demo, panel, Panel(panel, demo.transform).gameObject);
+            Set(demo, "PanelClickOnTube_LeftArrow", Sprite("LeftArrow", pipes));
+            Set(demo, "PanelClickOnTube_RightArrow", Sprite("RightArrow", pipes));
+            Set(Set(demo, "LeftWheel", wheelLeft.gameObject), "RightWheel", wheelRight.gameObject);
+            Set(Set(demo, "LeftWhiteWheel", Sprite("LeftWhiteWheel", pipes)), "RightWhiteWheel", Sprite("RightWhiteWheel", pipes));
+            Transform final = demo.transform.Find("PanelFinal");
+            Button quiz = Button("ButtonGoToQuiz", final);
+            quiz.onClick.AddListener(demo.StartQuiz);
+            Button("ButtonContinue", final).onClick.AddListener(demo.ButtonContinue);
+            Set(demo, "ButtonGoToQuiz", quiz.gameObject);
+            Set(demo, "ButtonTopLeftGoToQuiz", EndDemoButton(canvas));
+            Set(demo, "ButtonTopLeftToHide", canvas.Find("ButtonHome").gameObject);
+        }
+
+        /// <summary>What the noom activities' prefabs share: the scene context (under the profile's) with the cube
+        /// settings the spawner reads, the camera, the canvas with the home button, the achievements menu, the control
+        /// panel (its Tools and Options panels and their items), the choice dialog, the world-space canvas the pipes
+        /// stand on (Pipes), and the noom prefab (a column one unit wide per unit, dragged and eating what it is dropped
+        /// on). Gives the canvas, the pipes' canvas and the noom prefab.</summary>
+        private static (Transform, Transform, Nums) NoomBoard(GameObject context)
+        {
+            var settings = new PlaceValueEntityManager.Settings();
+            Set(settings, "settings", new List<PlaceValueEntityManager.Settings.Cube> { new PlaceValueEntityManager.Settings.Cube { place = 0, scale = Vector3.one } });
+            var pools = new PlaceValueEntityPoolManager.Settings();
+            Set(pools, "pools", new List<PlaceValueEntityPoolManager.Settings.Pool>());
+            Set(Set(context.AddComponent<PlaceValueCubeInstaller>(), "cubeSettings", settings), "poolSettings", pools);
+            Camera();
+            Transform canvas = Canvas();
+            HomeButton(canvas);
+
+            var panels = new GameObject("ControlPanel", typeof(RectTransform)).AddComponent<ControlPanelManager>();
+            panels.transform.SetParent(canvas);
+            var input = panels.gameObject.AddComponent<ControlPanelInputController>();
+            var pipeStyle = panels.gameObject.AddComponent<ControlPanelInputPipeController>();
+            foreach (string name in new[] { "Tools", "Options" })
+            {
+                var panel = new GameObject(name).AddComponent<ControlPanelView>();
+                panel.transform.SetParent(panels.transform);
+                Set(panel, "toggleButton", Button("Toggle", panel.transform));
+                var container = new GameObject("Container", typeof(RectTransform));
+                container.transform.SetParent(panel.transform);
+                Set(panel, "container", container.transform);
+            }
+            Transform options = panels.transform.Find("Options/Container");
+            var inputItem = new GameObject("Input").AddComponent<ToggleGroup>().gameObject.AddComponent<ControlPanelToggleGroupItemView>();
+            inputItem.transform.SetParent(options);
+            Set(inputItem, "toggleGroup", inputItem.GetComponent<ToggleGroup>());
+            foreach (string style in new[] { "Pipe", "Write" })
+                Toggle(style, inputItem.transform, style == "Pipe").group = inputItem.GetComponent<ToggleGroup>();
+            foreach (string item in new[] { "Rubber", "Help", "HelpTools" })
+                new GameObject(item).AddComponent<ControlPanelItemView>().transform.SetParent(options);
+
+            var dialogs = new GameObject("Dialogs").AddComponent<UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            var dialogBinding = context.AddComponent<ZenjectBinding>();
+            dialogBinding.Components = new Component[] { dialogs };
+            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            context.AddComponent<ZenjectBinding>().Components = new Component[] { panels, input, pipeStyle };
+
+            var pipes = new GameObject("Pipes", typeof(RectTransform)).AddComponent<Canvas>();
+            pipes.renderMode = RenderMode.WorldSpace;
+            pipes.worldCamera = UnityEngine.Camera.main;
+
+            var noom = new GameObject("Nums").AddComponent<Nums>();
+            noom.transform.SetParent(Prefabs().transform);
+            noom.gameObject.AddComponent<BoxCollider>();
+            noom.gameObject.AddComponent<Dragable>();
+            noom.gameObject.AddComponent<NumsEater>();
+            new GameObject("Value").AddComponent<TextMesh>().transform.SetParent(noom.transform);
+
+            AchievementMenu(context, canvas);
+            return (canvas, pipes.transform, noom);
+        }
+
+        /// <summary>A pipe on the world-space canvas: a click makes a noom of its value.</summary>
+        private static PipeButton Pipe(string name, Transform pipes, Vector3 position)
+        {
+            Button button = Button(name, pipes);
+            button.transform.position = position;
+            var pipe = button.gameObject.AddComponent<PipeButton>();
+            return Set(Set(pipe, "button", button), "input", Field("Input", button.transform));
+        }
+
+        /// <summary>A pipe's wheel (PIPE/Wheel), beside it, showing the pipe's value (PIPE/Wheel/Value).</summary>
+        private static Button Wheel(string name, PipeButton pipe)
+        {
+            Button wheel = Button(name, pipe.transform);
+            wheel.transform.position = pipe.transform.position + new Vector3(pipe.transform.position.x < 0 ? 2.5f : -2.5f, 1, 0);
+            Label("Value", wheel.transform).text = "1";
+            return wheel;
+        }
+
+        /// <summary>The nooms' tool with the activity beside it (one GameObject, so the entity manager tells the
+        /// activity of each noom in play): the manager, its slicer, the spawner (cap 20) and the controller making one
+        /// noom of the pipe's number; the activity with its name and default config (Configs/FOLDER).</summary>
+        private static T Nooms<T>(string name, string activity, string folder, Nums noom) where T : ActivityController
+        {
+            var tool = new GameObject(name);
+            var manager = Set(tool.AddComponent<ValuableEntityManager>(), "numsSlicer", tool.AddComponent<NumsSlicer>());
+            var spawner = Set(tool.AddComponent<EntitySpawner>(), "entityManager", manager);
+            Set(Set(Set(spawner, "settings", new EntitySpawnerBase.Settings { max = 20 }), "scaleDuration", 0.05f), "scaleSmoothTime", 0.2f);
+            var controller = tool.AddComponent<NoomsSpawnerController>();
+            Set(Set(Set(controller, "camera", UnityEngine.Camera.main), "spawner", spawner), "outputPrefab", noom);
+            T sandbox = tool.AddComponent<T>();
+            Set(Set(sandbox, "activityName", activity), "activityType", ActivityType.Sandbox);
+            return Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + folder));
+        }
+
+        /// <summary>The demo's top-left quiz button: its fill and arrow, shown in place of the home button.</summary>
+        private static BT_EndDemo EndDemoButton(Transform canvas)
+        {
+            Button button = Button("ButtonEndDemo", canvas);
+            var end = button.gameObject.AddComponent<BT_EndDemo>();
+            Set(end, "ButtonGoTo", button);
+            Set(end, "SliderFill", Image("Fill", button.transform));
+            return Set(end, "Arrow", Image("Arrow", button.transform));
+        }
+    }
+}
