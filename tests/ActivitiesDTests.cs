@@ -1,12 +1,17 @@
 using System;
 using System.IO;
 using System.Linq;
+using TalreLin.Analytics;
 using TalreLin.School.Core.Activities.Sandbox;
 using TalreLin.School.Core.Progression;
 using TalreLin.School.Core.Tools.Nums.Scripts;
+using TalreLin.Treatments;
+using TreatmentsService;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -68,6 +73,75 @@ namespace Tests
             Assert.True(saved.time > 0);
             player.Quit();
             Directory.Delete(folder, true);
+        }
+    
+        private static bool Active(string path) => Player.Session.Find(path).activeInHierarchy;
+
+        [Fact]
+        public void TheDemoWalksFromScDemoThroughTheMegaAndSignSandboxesToTheGreaterThanQuiz()
+        {
+            using var server = new TreatmentsServer(TreatmentsServer.FreePort());
+            Player.Scenes.TreatmentsRootUrl = server.RootUrl;
+            var player = Start.SignIn(Folder("walk"));
+            ProjectContext.Instance.Container.Resolve<TreatmentsManager>().ReportTreatment($"Teachers.Demo{AppInfoUtility.GetVersionMajor()}.Register");
+            player.Run("frames 2");
+            player.Quit();
+            player = Start.SignIn(Folder("walk"));
+            player.Run("click Canvas/ButtonDemo");
+            player.Run("wait 2");
+            for (int i = 0; i < 6 && !Active("Canvas/Demo/Page2"); i++)
+                player.Run(Active("Canvas/Demo/Page0") || Active("Canvas/Demo/Page1") ? "click Canvas/Demo/ButtonNext" : "click Canvas/Demo/ButtonPrevious");
+
+            // The noom demo: its intro, then a step at a time as the child makes a noom, one over 1, slices, eats.
+            player.Run("click Canvas/Demo/Page2/ButtonMegaSandbox");
+            player.Run("wait 1");
+            Assert.True(SceneManager.GetSceneByName("ScMegaSandBox").isLoaded);
+            Assert.True(Active("Canvas/Demo/PanelIntro"));
+            player.Run("click Canvas/Demo/PanelIntro");
+            Assert.True(Active("Canvas/Demo/PanelClickOnTube"));
+            player.Run("click Pipes/PipeNums");
+            player.Run("wait 15");
+            Assert.True(Active("Canvas/Demo/PanelClickSeveralTimes"));
+            player.Run("click Pipes/PipeNums/Wheel");
+            player.Run("click Pipes/PipeNums");
+            player.Run("wait 15");
+            Assert.True(Active("Canvas/Demo/PanelSlice"));
+            Vector3 from = Noom(2).transform.position + new Vector3(-2f, 1f, 0f);
+            Camera cam = Camera.main;
+            Swipe(from, cam.WorldToScreenPoint(from + new Vector3(4f, 0f, 0f)) - cam.WorldToScreenPoint(from));
+            player.Run("wait 15");
+            Assert.True(Active("Canvas/Demo/PanelEat"));
+            Nums[] ones = UnityEngine.Object.FindObjectsOfType<Nums>().Where(n => n.transform.parent == null).ToArray();
+            PointerDevice.DragTo(ones[0].gameObject, ones[1].gameObject);
+            player.Run("wait 15");
+            player.Run("click Canvas/ButtonEndDemo");
+            Assert.True(Active("Canvas/Demo/PanelFinal"));
+            player.Run("click Canvas/Demo/PanelFinal/ButtonGoToLab");
+            player.Run("wait 1");
+
+            // The inequality demo: both pipes, three explanations, a wheel, the equation, then the quiz.
+            Assert.True(SceneManager.GetSceneByName("ScSignSbx").isLoaded);
+            player.Run("click Canvas/Demo/PanelIntro");
+            Assert.True(Active("Canvas/Demo/PanelClickOnTube"));
+            player.Run("click Pipes/PipeLeft");
+            player.Run("wait 15");
+            Assert.True(Active("Canvas/Demo/PanelClickBothTubes"));
+            player.Run("click Pipes/PipeRight");
+            player.Run("wait 30");
+            Assert.True(Active("Canvas/Demo/PanelUseWheel"));
+            player.Run("click Pipes/PipeLeft/Wheel");
+            player.Run("wait 15");
+            Assert.True(Active("Canvas/Demo/PanelShowEquation"));
+            player.Run("click Canvas/ButtonEquation");
+            Assert.Equal("1 = 1", Player.Session.Find("Canvas/Equation").GetComponent<UnityEngine.UI.Text>().text);
+            player.Run("wait 15");
+            player.Run("click Canvas/ButtonEndDemo");
+            if (!SceneTable.Contains("ScGreaterThan"))
+                SceneTable.Register("ScGreaterThan", scene => new GameObject("GreaterThan"));
+            player.Run("click Canvas/Demo/PanelFinal/ButtonGoToQuiz");
+            player.Run("wait 1");
+            Assert.True(SceneManager.GetSceneByName("ScGreaterThan").isLoaded);
+            player.Quit();
         }
     }
 }
