@@ -1,9 +1,13 @@
 using System.Collections.Generic;
 using TalreLin.AccountServices.UserDialog;
 using TalreLin.AccountServices.UserDialog.Choice;
+using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Activities.Mega_Sandbox;
+using TalreLin.School.Activities.Mission_Quiz;
 using TalreLin.School.Activities.Sign_Sandbox;
 using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Activities.Quiz.Views;
+using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.ControlPanel;
 using TalreLin.School.Core.Menus.ControlPanel.View;
 using TalreLin.School.Core.Tools.EntitySystem;
@@ -28,6 +32,79 @@ namespace Player
         {
             SceneTable.Register("ScMegaSandBox", MegaSandbox);
             SceneTable.Register("ScSignSbx", SignSandbox);
+            SceneTable.Register("ScMission_Quiz", MissionQuiz);
+        }
+
+        /// <summary>What the quiz prefabs share: the scene context under the profile's, the camera, the canvas with the
+        /// home button (its loader bound: the quiz's result popup goes home through it), the star bar (StarBar, its three marks), the backdrop with its config navigation, and the error
+        /// feedback; the quiz itself (named after its type) with its name, default config (Configs/FOLDER), star bar,
+        /// backdrop and popup canvas.</summary>
+        private static T QuizFrame<T>(string activity, string folder, out Transform canvas) where T : ActivityController
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context.ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            canvas = Canvas();
+            HomeButton(canvas);
+            var starBar = new GameObject("StarBar").AddComponent<ActivityQuizStarBarView>();
+            var marks = new List<GameObject>();
+            for (int i = 1; i <= 3; i++) marks.Add(Sprite("Mark" + i, starBar.transform));
+            Set(starBar, "m_MarkSpot", marks);
+            var backdrop = new GameObject("AppGameBase").AddComponent<AppGameBase>();
+            backdrop.m_ConfNav = new GameObject("ConfigNavigation", typeof(RectTransform)).AddComponent<ActivityQuizConfigNavigationView>();
+            backdrop.m_ConfNav.transform.SetParent(canvas);
+            var error = new GameObject("ErrorNotifier").AddComponent<ErrorNotifier>();
+            Set(error, "errorClip", Resources.Load<AudioClip>("Sounds/Error"));
+            var home = canvas.Find("ButtonHome").GetComponent<TalreLin.Zenject.SceneContextHierarchy.SceneContextMonoLoader>();
+            context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { starBar, error, home };
+            T quiz = new GameObject(typeof(T).Name).AddComponent<T>();
+            Set(Set(quiz, "activityName", activity), "activityType", ActivityType.Quiz);
+            Set(quiz, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + folder));
+            Set(Set(quiz, "m_StarBar", starBar), "m_AppGB", backdrop);
+            return Set(quiz, "canvasQuizPopup", canvas.GetComponent<Canvas>());
+        }
+
+        /// <summary>The mission quiz: the step title, the questions (Canvas/Mission/Questions/Question(Clone)/Buttons/
+        /// ButtonLine0/Answer(Clone), each toggled by a click), the validate and previous buttons (Canvas/Mission/
+        /// ButtonValidate, ButtonPrevious) and the end panel (Canvas/End, its button wins the quiz's star).</summary>
+        private static void MissionQuiz(Scene scene)
+        {
+            Mission_Quiz quiz = QuizFrame<Mission_Quiz>("Gym_Mission_Quiz", "Mission_Quiz", out Transform canvas);
+            var prefabs = new GameObject("Prefabs", typeof(RectTransform));
+            prefabs.transform.SetParent(canvas);
+            prefabs.SetActive(false);
+            var answer = new GameObject("Answer", typeof(RectTransform)).AddComponent<MissionAnswerButton>();
+            answer.transform.SetParent(prefabs.transform);
+            Button answerButton = answer.gameObject.AddComponent<Image>().gameObject.AddComponent<Button>();
+            Set(Set(answer, "button", answerButton), "text", Label("Text", answer.transform));
+            Set(Set(answer, "image", Image("Image", answer.transform)), "selectedMark", Panel("Selected", answer.transform).gameObject);
+            var question = new GameObject("Question", typeof(RectTransform)).AddComponent<MissionStepQuestion>();
+            question.transform.SetParent(prefabs.transform);
+            var view = question.gameObject.AddComponent<MissionStepQuestionView>();
+            Set(question, "view", view);
+            Set(Set(view, "rootTransform", question.transform), "questionTitle", Label("Title", question.transform));
+            var buttons = new GameObject("Buttons", typeof(RectTransform));
+            buttons.transform.SetParent(question.transform);
+            Set(Set(view, "answerButtonPrefab", answer), "rootButtons", buttons.transform);
+
+            var mission = new GameObject("Mission", typeof(RectTransform)).AddComponent<MissionController>();
+            mission.transform.SetParent(canvas);
+            var questions = new GameObject("Questions", typeof(RectTransform));
+            questions.transform.SetParent(mission.transform);
+            Set(Set(mission, "questionRoot", questions.transform), "questionPrefab", question);
+            Set(mission, "stepTitle", Label("StepTitle", mission.transform));
+            Button validate = Button("ButtonValidate", mission.transform);
+            validate.onClick.AddListener(mission.ValidateStep);
+            Set(Set(mission, "validateButton", validate.GetComponent<Image>()), "validateText", Label("Text", validate.transform));
+            Button previous = Button("ButtonPrevious", mission.transform);
+            previous.onClick.AddListener(mission.PreviousStep);
+            Set(Set(mission, "precButton", previous.gameObject), "precText", Label("Text", previous.transform));
+            Set(Set(mission, "validateEnable", Color.green), "validateDisable", Color.gray);
+
+            Transform end = Panel("End", canvas);
+            Button("ButtonEnd", end).onClick.AddListener(quiz.LaunchStarBBarWin);
+            Set(Set(quiz, "missionController", mission), "endGO", end.gameObject);
+            Set(quiz, "endImage", Image("Image", end));
         }
 
         /// <summary>The noom sandbox: the pipe (Pipes/PipeNums, a click makes a noom of the number in Pipes/PipeNums/Input)

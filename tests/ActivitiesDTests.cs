@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TalreLin.Analytics;
 using TalreLin.School.Core.Activities.Sandbox;
 using TalreLin.School.Core.Progression;
@@ -142,6 +143,8 @@ namespace Tests
             player.Run("wait 1");
             Assert.True(SceneManager.GetSceneByName("ScGreaterThan").isLoaded);
             player.Quit();
+            // The demo keeps its page in a static across loads: back to the first page for the next run.
+            typeof(TalreLin.School.Demo.ScDemo).GetField("CurrentPage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         }
     }
 }
