@@ -146,5 +146,53 @@ namespace Tests
             // The demo keeps its page in a static across loads: back to the first page for the next run.
             typeof(TalreLin.School.Demo.ScDemo).GetField("CurrentPage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         }
+    
+        /// <summary>Keeps the clips played while it is in the scene.</summary>
+        private class Ear : MonoBehaviour
+        {
+            public readonly System.Collections.Generic.List<AudioClip> Heard = new System.Collections.Generic.List<AudioClip>();
+
+            private void LateUpdate()
+            {
+                foreach (var source in FindObjectsOfType<AudioSource>())
+                    if (source.isPlaying) Heard.Add(source.clip);
+            }
+        }
+
+        private static string Text(string path) => Player.Session.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
+        /// <summary>The Player script's lines (comments and quit left out).</summary>
+        private static string[] Script(string name) =>
+            File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, name)).Where(l => !l.StartsWith("#") && l != "quit" && l.Trim() != "").ToArray();
+
+        [Fact]
+        public void TheMissionQuizCardChecksEachStepAndTheWonMissionIsSaved()
+        {
+            string folder = Folder("mission");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            int validations = 0;
+            Ear ear = null;
+            foreach (string line in Script("mission.txt"))
+            {
+                player.Run(line);
+                if (line == "tree Canvas/Mission")
+                    ear = new GameObject("Ear").AddComponent<Ear>();
+                if (line == "click Canvas/Mission/ButtonValidate" && ++validations == 1)
+                {
+                    // 4 is wrong: the first step stays, with the error heard.
+                    Assert.StartsWith("Step 1", Text("Canvas/Mission/StepTitle"));
+                    Assert.Contains(Resources.Load<AudioClip>("Sounds/Error"), ear.Heard);
+                }
+                else if (line == "click Canvas/Mission/ButtonValidate" && validations == 2)
+                    Assert.EndsWith("Share them", Text("Canvas/Mission/StepTitle"));
+            }
+            Assert.True(Player.Session.Find("Canvas/End").activeSelf);
+            var saved = (TalreLin.School.Core.Activities.Quiz.ActivityQuizProgression)Start.ContainerOf("ProfileContext")
+                .Resolve<ProgressionStatusManager>().GetProgression("Gym_Mission_Quiz_Default");
+            Assert.Equal(3, saved.stars);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
