@@ -4,6 +4,7 @@ using TalreLin.AccountServices.UserDialog.Choice;
 using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Activities.Mega_Sandbox;
 using TalreLin.School.Activities.Mission_Quiz;
+using TalreLin.School.Activities.NumberBond2_Quiz;
 using TalreLin.School.Activities.Sign_Sandbox;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
@@ -33,6 +34,29 @@ namespace Player
             SceneTable.Register("ScMegaSandBox", MegaSandbox);
             SceneTable.Register("ScSignSbx", SignSandbox);
             SceneTable.Register("ScMission_Quiz", MissionQuiz);
+            SceneTable.Register("ScNumberBond2_Quiz", NumberBond2Quiz);
+        }
+
+        /// <summary>The number-bond quiz: the bond (Canvas/Bond/Whole, Left, Right), its four equations on the board (Eqt0..Eqt3,
+        /// a touch hides one), the answer field (Canvas/Answer) and its button (Canvas/ButtonValidate).</summary>
+        private static void NumberBond2Quiz(Scene scene)
+        {
+            NbrBondQuiz2 quiz = QuizFrame<NbrBondQuiz2>("Gym_NumberBond2_Quiz", "NumberBond2_Quiz", out Transform canvas);
+            var bond = new GameObject("Bond", typeof(RectTransform));
+            bond.transform.SetParent(canvas);
+            Set(Set(quiz, "m_Whole", Label("Whole", bond.transform)), "m_Left", Label("Left", bond.transform));
+            Set(quiz, "m_Right", Label("Right", bond.transform));
+            var equations = new List<TextMesh>();
+            for (int i = 0; i < 4; i++)
+            {
+                var equation = new GameObject("Eqt" + i).AddComponent<TextMesh>();
+                equation.transform.position = new Vector3(4, 3 - 2 * i, 0);
+                equation.gameObject.AddComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+                Set(equation.gameObject.AddComponent<NbrBondQuiz2_HideEqt>(), "m_NbrBondQuiz2", quiz).m_WhichEqt = i;
+                equations.Add(equation);
+            }
+            Set(quiz, "m_Equations", equations);
+            Set(Set(quiz, "m_Answer", Field("Answer", canvas)), "m_Validate", Button("ButtonValidate", canvas));
         }
 
         /// <summary>What the quiz prefabs share: the scene context under the profile's, the camera, the canvas with the

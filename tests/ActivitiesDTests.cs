@@ -194,5 +194,33 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        [Fact]
+        public void TheNumberBondQuizCardTakesTheMissingPartAndSavesTheErrorsAndStars()
+        {
+            string folder = Folder("bond");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("numberbond2.txt"))
+                player.Run(line);
+            // The touched equation is hidden; 99 was wrong: the same bond stays.
+            Assert.False(Player.Session.Find("Eqt0").activeSelf);
+            Assert.Equal("?", Text("Canvas/Bond/Right"));
+            // After a wrong answer the right one asks the step again (Back 0), then the three steps.
+            for (int question = 0; question < 4; question++)
+            {
+                player.Run("click Canvas/Answer");
+                player.Run("type " + (int.Parse(Text("Canvas/Bond/Whole")) - int.Parse(Text("Canvas/Bond/Left"))));
+                player.Run("click Canvas/ButtonValidate");
+                player.Run("wait 1");
+            }
+            player.Run("wait 3");
+            var saved = (TalreLin.School.Core.Activities.Quiz.ActivityQuizProgression)Start.ContainerOf("ProfileContext")
+                .Resolve<ProgressionStatusManager>().GetProgression("Gym_NumberBond2_Quiz_Default");
+            Assert.Equal(new[] { 1, 0, 0 }, saved.errors.ToArray());
+            Assert.Equal(1, saved.stars);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
