@@ -5,6 +5,10 @@ using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Activities.Mega_Sandbox;
 using TalreLin.School.Activities.Mission_Quiz;
 using TalreLin.School.Activities.NumberBond2_Quiz;
+using TalreLin.School.Activities.SliceNumbers_Quiz.Layout;
+using TalreLin.School.Activities.SliceNumbers_Quiz.Quiz;
+using TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem;
+using TalreLin.School.Activities.SliceNumbers_Quiz.SliceSystem;
 using TalreLin.School.Activities.Sign_Sandbox;
 using TalreLin.School.Core.Activities;
 using TalreLin.School.Core.Activities.Quiz.Views;
@@ -35,6 +39,44 @@ namespace Player
             SceneTable.Register("ScSignSbx", SignSandbox);
             SceneTable.Register("ScMission_Quiz", MissionQuiz);
             SceneTable.Register("ScNumberBond2_Quiz", NumberBond2Quiz);
+            SceneTable.Register("ScSliceNumbers_Quiz", SliceNumbersQuiz);
+        }
+
+        /// <summary>The slice quiz: the wave system (bound as IWaveSystem) and its entities' container (Rods), the layout
+        /// and slice systems, the waves' container, and the rod wave prefab with its rods (Rod1..Rod5 and their Trait
+        /// twins: a collider one unit wide and 1.5 units long per size, standing on its position); the entity managers'
+        /// installer on the context.</summary>
+        private static void SliceNumbersQuiz(Scene scene)
+        {
+            SliceGameAppQuiz quiz = QuizFrame<SliceGameAppQuiz>("Gym_SliceNumbers_Quiz", "SliceNumbers_Quiz", out Transform canvas, out SceneContext context);
+            context.gameObject.AddComponent<TalreLin.School.Activities.CountingJump_MiniGame.Installer.EntitySystemInstaller>();
+            var waves = new GameObject("WaveSystem").AddComponent<TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem.WaveSystem>();
+            Set(waves, "waveEntityContainer", new GameObject("Rods").transform);
+            var binding = waves.gameObject.AddComponent<ZenjectBinding>();
+            binding.Components = new Component[] { waves };
+            binding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            Set(quiz, "layoutSystem", new GameObject("LayoutSystem").AddComponent<LayoutSystem>());
+            Set(quiz, "rodSliceSystem", new GameObject("RodSliceSystem").AddComponent<RodSliceSystem>());
+            Set(quiz, "waveContainer", new GameObject("Waves").transform);
+            Set(quiz, "unitSystems", new TalreLin.UnitSystem.UnitSystem[0]);
+
+            var prefabs = Prefabs();
+            var rods = new List<Transform>();
+            foreach (RodPrefabNames name in System.Enum.GetValues(typeof(RodPrefabNames)))
+            {
+                var rod = new GameObject(name.ToString()).AddComponent<Sliceable>();
+                rod.transform.SetParent(prefabs.transform);
+                float length = 1.5f * int.Parse(name.ToString().Substring(3, 1));
+                var box = rod.gameObject.AddComponent<BoxCollider>();
+                box.size = new Vector3(1, length, 1);
+                box.center = new Vector3(0, length * 0.5f, 0);
+                rod.gameObject.AddComponent<SpriteRenderer>();
+                rods.Add(rod.transform);
+            }
+            var wave = new GameObject("RodWave").AddComponent<TalreLin.Entities.Entity>().gameObject.AddComponent<RodWave>();
+            wave.transform.SetParent(prefabs.transform);
+            Set(wave, "entityPrefabs", rods);
+            Set(quiz, "rodWavePrefab", wave);
         }
 
         /// <summary>The number-bond quiz: the bond (Canvas/Bond/Whole, Left, Right), its four equations on the board (Eqt0..Eqt3,
@@ -63,9 +105,12 @@ namespace Player
         /// home button (its loader bound: the quiz's result popup goes home through it), the star bar (StarBar, its three marks), the backdrop with its config navigation, and the error
         /// feedback; the quiz itself (named after its type) with its name, default config (Configs/FOLDER), star bar,
         /// backdrop and popup canvas.</summary>
-        private static T QuizFrame<T>(string activity, string folder, out Transform canvas) where T : ActivityController
+        private static T QuizFrame<T>(string activity, string folder, out Transform canvas) where T : ActivityController =>
+            QuizFrame<T>(activity, folder, out canvas, out _);
+
+        private static T QuizFrame<T>(string activity, string folder, out Transform canvas, out SceneContext context) where T : ActivityController
         {
-            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            context = new GameObject("SceneContext").AddComponent<SceneContext>();
             context.ParentContractNames = new List<string> { "Profile" };
             Camera();
             canvas = Canvas();

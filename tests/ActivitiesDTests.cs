@@ -222,5 +222,43 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        /// <summary>A swipe across the rod from side to side, at a height along it.</summary>
+        private static void SwipeAcross(Transform rod, float height)
+        {
+            Camera cam = Camera.main;
+            Vector3 from = rod.TransformPoint(new Vector3(-2f, height, 0f));
+            Swipe(from, cam.WorldToScreenPoint(rod.TransformPoint(new Vector3(2f, height, 0f))) - cam.WorldToScreenPoint(from));
+        }
+
+        [Fact]
+        public void TheSliceQuizCardTakesACutAtTheTargetAndSavesTheWrongCut()
+        {
+            string folder = Folder("slice");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("slicenumbers.txt"))
+                player.Run(line);
+            // The rod runs 0..10 over 6 units: a cut 2 units off its target is wrong and leaves it.
+            Transform rod = Player.Session.Find("Rods").transform.GetChild(0);
+            float target = int.Parse(rod.Find("Target").GetComponent<TextMesh>().text) * 0.6f;
+            SwipeAcross(rod, target > 3f ? target - 2f : target + 2f);
+            player.Run("frames 2");
+            Assert.NotNull(rod);
+            for (int question = 0; question < 3; question++)
+            {
+                rod = Player.Session.Find("Rods").transform.GetChild(0);
+                SwipeAcross(rod, int.Parse(rod.Find("Target").GetComponent<TextMesh>().text) * 0.6f);
+                player.Run("wait 1");
+            }
+            player.Run("wait 3");
+            var saved = (TalreLin.School.Core.Activities.Quiz.ActivityQuizProgression)Start.ContainerOf("ProfileContext")
+                .Resolve<ProgressionStatusManager>().GetProgression("Gym_SliceNumbers_Quiz_Default");
+            Assert.Equal(new[] { 1, 0, 0 }, saved.errors.ToArray());
+            Assert.Equal(1, saved.stars);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<TalreLin.School.Core.Activities.Quiz.Views.ActivityQuizResultView>());
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }

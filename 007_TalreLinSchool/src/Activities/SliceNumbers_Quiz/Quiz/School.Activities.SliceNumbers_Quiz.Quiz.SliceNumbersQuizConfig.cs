@@ -45,7 +45,7 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.Quiz
             Expression expr = new Expression(expression);
 
             // Evaluated with no parameters, so the expression may contain only literal numbers.
-            double value = expr.Evaluate(null);
+            double value = Convert.ToDouble(expr.Evaluate(null), CultureInfo.InvariantCulture);
 
             float floatValue = Convert.ToSingle(value, CultureInfo.InvariantCulture);
 
