@@ -4,6 +4,8 @@ using TalreLin.AccountServices.UserDialog.Choice;
 using TalreLin.School.Activities._Quarantine.Template;
 using TalreLin.School.Activities.Mega_Sandbox;
 using TalreLin.School.Activities.Mission_Quiz;
+using TalreLin.School.Activities.NoomH_Sandbox;
+using TalreLin.School.Activities.NoomV_Sandbox.HelpMenu;
 using TalreLin.School.Activities.NumberBond2_Quiz;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Layout;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Quiz;
@@ -40,6 +42,27 @@ namespace Player
             SceneTable.Register("ScMission_Quiz", MissionQuiz);
             SceneTable.Register("ScNumberBond2_Quiz", NumberBond2Quiz);
             SceneTable.Register("ScSliceNumbers_Quiz", SliceNumbersQuiz);
+            SceneTable.Register("ScNoomV_Sandbox", NoomVSandbox);
+        }
+
+        /// <summary>The vertical noom sandbox: the noom board and its pipe (Pipes/PipeNums) over the nooms' tool and the
+        /// sandbox (NoomSbx), and the help windows (Canvas/Help: Horizontal, Vertical, ToolHorizontal, ToolVertical),
+        /// of which the orientation selector keeps the vertical pair and hands it to the control panel.</summary>
+        private static void NoomVSandbox(Scene scene)
+        {
+            var context = new GameObject("SceneContext");
+            var (canvas, pipes, noom) = NoomBoard(context);
+            Nooms<NoomSbx>("NoomSbx", "Gym_NoomV_Sandbox", "NoomV_Sandbox", noom);
+            Pipe("PipeNums", pipes, new Vector3(0, -4, 0));
+            var help = new GameObject("Help", typeof(RectTransform)).AddComponent<HelpWindowOrientationSelector>();
+            help.transform.SetParent(canvas);
+            foreach (string window in new[] { "Horizontal", "Vertical", "ToolHorizontal", "ToolVertical" })
+            {
+                var displayer = new GameObject(window, typeof(RectTransform)).AddComponent<TalreLin.School.Helps.HelpDisplayer>();
+                displayer.transform.SetParent(help.transform);
+                Set(help, "helpWindow" + window, displayer.gameObject);
+            }
+            Set(Set(help, "vertical", true), "forceHorizontalPlatforms", new List<RuntimePlatform>());
         }
 
         /// <summary>The slice quiz: the wave system (bound as IWaveSystem) and its entities' container (Rods), the layout
@@ -253,7 +276,8 @@ namespace Player
 
         /// <summary>What the noom activities' prefabs share: the scene context (under the profile's) with the cube
         /// settings the spawner reads, the camera, the canvas with the home button, the achievements menu, the control
-        /// panel (its Tools and Options panels and their items), the choice dialog, the world-space canvas the pipes
+        /// panel (its Tools and Options panels and their items: Tools/Container/Hand, Rubber; Options/Container/Help,
+        /// HelpTools, Input; the eraser), the choice dialog, the world-space canvas the pipes
         /// stand on (Pipes), and the noom prefab (a column one unit wide per unit, dragged and eating what it is dropped
         /// on). Gives the canvas, the pipes' canvas and the noom prefab.</summary>
         private static (Transform, Transform, Nums) NoomBoard(GameObject context)
@@ -280,14 +304,19 @@ namespace Player
                 container.transform.SetParent(panel.transform);
                 Set(panel, "container", container.transform);
             }
+            Set(panels.gameObject.AddComponent<ControlPanelOptionController>(), "rubber", new GameObject("Rubber").AddComponent<TalreLin.School.Core.Tools.Rubber>());
             Transform options = panels.transform.Find("Options/Container");
             var inputItem = new GameObject("Input").AddComponent<ToggleGroup>().gameObject.AddComponent<ControlPanelToggleGroupItemView>();
             inputItem.transform.SetParent(options);
             Set(inputItem, "toggleGroup", inputItem.GetComponent<ToggleGroup>());
             foreach (string style in new[] { "Pipe", "Write" })
                 Toggle(style, inputItem.transform, style == "Pipe").group = inputItem.GetComponent<ToggleGroup>();
-            foreach (string item in new[] { "Rubber", "Help", "HelpTools" })
-                new GameObject(item).AddComponent<ControlPanelItemView>().transform.SetParent(options);
+            foreach (var (item, panel) in new[] { ("Hand", "Tools"), ("Rubber", "Tools"), ("Help", "Options"), ("HelpTools", "Options") })
+            {
+                var toggleItem = new GameObject(item).AddComponent<ControlPanelToggleItemView>();
+                toggleItem.transform.SetParent(panels.transform.Find(panel + "/Container"));
+                Set(toggleItem, "toggle", Toggle("Toggle", toggleItem.transform, false));
+            }
 
             var dialogs = new GameObject("Dialogs").AddComponent<UserDialogManager>();
             dialogs.transform.SetParent(canvas);

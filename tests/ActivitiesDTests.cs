@@ -260,5 +260,29 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        [Fact]
+        public void TheNoomVSandboxCardKeepsTheVerticalHelpForTheControlPanelAndTheVisitIsSaved()
+        {
+            string folder = Folder("noomv");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("noomv.txt"))
+            {
+                if (line == "click Canvas/ButtonHome")
+                {
+                    // The vertical pair kept, the control panel's Help toggle shows then hides the vertical window.
+                    Assert.False(Player.Session.Find("Canvas/Help/Horizontal").activeSelf);
+                    Assert.False(Player.Session.Find("Canvas/Help/Vertical").activeSelf);
+                    Assert.True(Player.Session.Find("Canvas/Help/ToolVertical").activeSelf);
+                    Assert.Same(Player.Session.Find("Canvas/Help/Vertical").GetComponent<TalreLin.School.Helps.HelpDisplayer>(),
+                        Player.Session.Find("Canvas/ControlPanel").GetComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelOptionController>().HelpDisplayer);
+                }
+                player.Run(line);
+            }
+            Assert.NotNull(Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_NoomV_Sandbox_Default"));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
