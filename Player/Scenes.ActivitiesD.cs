@@ -8,6 +8,7 @@ using TalreLin.School.Activities.NoomH_Sandbox;
 using TalreLin.School.Activities.NoomV_Sandbox.HelpMenu;
 using TalreLin.School.Activities.NumberBond2_Quiz;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Layout;
+using TalreLin.School.Activities.Square100Blitz_Quiz.Scripts;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Quiz;
 using TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem;
 using TalreLin.School.Activities.SliceNumbers_Quiz.SliceSystem;
@@ -43,6 +44,28 @@ namespace Player
             SceneTable.Register("ScNumberBond2_Quiz", NumberBond2Quiz);
             SceneTable.Register("ScSliceNumbers_Quiz", SliceNumbersQuiz);
             SceneTable.Register("ScNoomV_Sandbox", NoomVSandbox);
+            SceneTable.Register("ScSquare100Blitz_Quiz", Square100BlitzQuiz);
+        }
+
+        /// <summary>The hundred-square flash cards (no quiz names a controller for them): three cartons (Cartons/Carton1..3),
+        /// each making its flash card from the card prefab when given a value (the old one cleared) and fitting its collider
+        /// to it; the home button.</summary>
+        private static void Square100BlitzQuiz(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            HomeButton(Canvas());
+            var card = new GameObject("CartonEclair").AddComponent<VlbCartonEclair>();
+            card.transform.SetParent(Prefabs().transform);
+            var cartons = new GameObject("Cartons");
+            for (int i = 1; i <= 3; i++)
+            {
+                var carton = new GameObject("Carton" + i).AddComponent<Carton>();
+                carton.transform.SetParent(cartons.transform);
+                carton.transform.position = new Vector3(-6 + 4 * i, 0, 0);
+                Set(Set(carton, "m_VlbC", card), "m_BxCol", carton.gameObject.AddComponent<BoxCollider>());
+                Set(carton, "m_ClearOnChange", true);
+            }
         }
 
         /// <summary>The vertical noom sandbox: the noom board and its pipe (Pipes/PipeNums) over the nooms' tool and the

@@ -284,5 +284,25 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        [Fact]
+        public void TheSquare100BlitzCardHoldsCartonsWhoseFlashCardShowsTheTensAndUnitsOfTheirValue()
+        {
+            string folder = Folder("blitz");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("square100blitz.txt"))
+                player.Run(line);
+            // The value a quiz would give: 37 is three strips of ten and seven squares; a new value replaces the card.
+            var carton = Player.Session.Find("Cartons/Carton1").GetComponent<TalreLin.School.Activities.Square100Blitz_Quiz.Scripts.Carton>();
+            carton.SetValue(37);
+            player.Run("frames 2");
+            carton.SetValue(12);
+            player.Run("frames 2");
+            Transform card = Assert.Single(carton.transform.Cast<Transform>());
+            Assert.Equal(new[] { "Ten", "One", "One" }, card.Cast<Transform>().Select(c => c.name).ToArray());
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }

@@ -8,9 +8,16 @@ namespace TalreLin.School.Core.Valuables.Scripts
         [UnityEngine.SerializeField]
         protected bool m_ClearOnChange;
 
+        /// <summary>
+        /// Back to no value: the pieces showing it (its children) go.
+        /// </summary>
         public virtual void Clear()
         {
             m_Value = 0f;
+            foreach (UnityEngine.Transform piece in transform)
+            {
+                Destroy(piece.gameObject);
+            }
         }
     }
 }
