@@ -45,6 +45,17 @@ namespace Player
             SceneTable.Register("ScSliceNumbers_Quiz", SliceNumbersQuiz);
             SceneTable.Register("ScNoomV_Sandbox", NoomVSandbox);
             SceneTable.Register("ScSquare100Blitz_Quiz", Square100BlitzQuiz);
+            SceneTable.Register("ScNoomModel2_Sandbox", NoomModel2Sandbox);
+        }
+
+        /// <summary>The second modelisation sandbox as the repo has it: its component (whose settings come from the
+        /// product; its model tool is not in the repo) and the home button.</summary>
+        private static void NoomModel2Sandbox(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            HomeButton(Canvas());
+            new GameObject("ModelisationSbx2").AddComponent<TalreLin.School.Activities.NoomModel2_Sandbox.ModelisationSbx2>();
         }
 
         /// <summary>The hundred-square flash cards (no quiz names a controller for them): three cartons (Cartons/Carton1..3),
