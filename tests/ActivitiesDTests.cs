@@ -304,5 +304,27 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        [Fact]
+        public void TheSignSandboxCardComparesItsTwoSidesAndTheVisitIsSaved()
+        {
+            string folder = Folder("sign");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("sign.txt"))
+            {
+                if (line == "click Canvas/ButtonHome")
+                {
+                    // A noom of 1 on the left, of 3 on the right: less than, in the sign and the shown equation.
+                    Assert.Equal("<", Text("Canvas/Sign"));
+                    Assert.True(Player.Session.Find("Canvas/Equation").activeSelf);
+                    Assert.Equal("1 < 3", Text("Canvas/Equation"));
+                }
+                player.Run(line);
+            }
+            Assert.NotNull(Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_Sign_Sandbox_Default"));
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
