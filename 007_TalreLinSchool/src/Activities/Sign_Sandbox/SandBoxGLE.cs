@@ -18,7 +18,7 @@ namespace TalreLin.School.Activities.Sign_Sandbox
     /// central button shows or hides the equation (3 &lt; 5). It sits beside the nooms' entity manager, and tells each
     /// pipe's listener of what that pipe made.
     /// </summary>
-    public class SandBoxGLE : ActivitySandboxController<SignSandboxConfig>, IEntityAdditionHandler<ValuableBase>, IEntityRemovalHandler<ValuableBase>
+    public class SandBoxGLE : ActivitySandboxController<SignSandboxConfig>, IEntityAdditionHandler<ValuableBase>
     {
         [Inject]
         ControlPanelInputPipeController pipeController;
@@ -100,10 +100,6 @@ namespace TalreLin.School.Activities.Sign_Sandbox
                 m_EvtCreatedLeft.Invoke(_entity);
             else
                 m_EvtCreatedRight.Invoke(_entity);
-        }
-
-        public void OnEntityRemoved(ValuableBase _entity)
-        {
         }
 
         void Switch(PipeButton _pipe, Text _value)
