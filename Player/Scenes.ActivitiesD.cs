@@ -233,7 +233,7 @@ namespace Player
             Set(quiz, "endImage", Image("Image", end));
         }
 
-        /// <summary>The noom sandbox: the pipe (Pipes/PipeNums, a click makes a noom of the number in Pipes/PipeNums/Input)
+        /// <summary>The noom sandbox: the pipe (Pipes/PipeNums, a click makes a noom of the value its wheel Pipes/PipeNums/Wheel shows)
         /// over the nooms' manager, spawner, slicer and the sandbox itself (MegaSbx), the control panel, the home button,
         /// the achievements menu, and the demo's overlay (Canvas/Demo: its panels, the quiz button, the lab button on
         /// the final panel), which runs only in demo mode.</summary>
