@@ -149,6 +149,14 @@ namespace Player
             SceneTable.Register("ScToolLens", ToolLens);
             SceneTable.Register("ScToolShapeCharacters", ToolShapeCharacters);
             SceneTable.Register("ScToolTeacherHand", ToolTeacherHand);
+            RegisterExpressionViewer();
+            RegisterNumberLine();
+            RegisterBasket();
+            RegisterActivitiesC();
+            RegisterActivitiesE();
+            RegisterActivitiesB();
+            RegisterActivitiesA();
+            RegisterActivitiesF();
             RegisterActivitiesD();
         }
 
