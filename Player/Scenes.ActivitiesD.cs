@@ -7,6 +7,7 @@ using TalreLin.School.Activities.Mission_Quiz;
 using TalreLin.School.Activities.NoomH_Sandbox;
 using TalreLin.School.Activities.NoomV_Sandbox.HelpMenu;
 using TalreLin.School.Activities.NumberBond2_Quiz;
+using TalreLin.School.Activities.Sequence_Quiz;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Layout;
 using TalreLin.School.Activities.SliceNumbers_Quiz.Quiz;
 using TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem;
@@ -46,6 +47,34 @@ namespace Player
             SceneTable.Register("ScNoomV_Sandbox", NoomVSandbox);
             SceneTable.Register("ScSquare100Blitz_Quiz", Square100BlitzQuiz);
             SceneTable.Register("ScNoomModel2_Sandbox", NoomModel2Sandbox);
+            SceneTable.Register("ScSequence_Quiz", SequenceQuiz);
+        }
+
+        /// <summary>The sequence tiles (no quiz names a controller for them): five spots in a row (Tiles/Spot1..5), each with
+        /// its hexagon tile (Spot/Hexa: the valuable it shows under Root, fitted in its collider; its hexagon and circle
+        /// backdrops); the home button.</summary>
+        private static void SequenceQuiz(Scene scene)
+        {
+            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
+            Camera();
+            HomeButton(Canvas());
+            var tiles = new GameObject("Tiles");
+            for (int i = 1; i <= 5; i++)
+            {
+                var spot = new GameObject("Spot" + i).AddComponent<HexaSpot>();
+                spot.transform.SetParent(tiles.transform);
+                spot.transform.position = new Vector3(-9 + 3 * i, 0, 0);
+                var hexa = new GameObject("Hexa").AddComponent<Hexa>();
+                hexa.transform.SetParent(spot.transform, false);
+                var root = new GameObject("Root");
+                root.transform.SetParent(hexa.transform, false);
+                var box = hexa.gameObject.AddComponent<BoxCollider>();
+                box.size = new Vector3(2, 2, 1);
+                GameObject hexagon = Sprite("HexaSprite", hexa.transform);
+                Set(Set(Set(hexa, "m_Root", root), "m_BxCol", box), "m_SpriteRnd", hexagon.GetComponent<SpriteRenderer>());
+                Set(Set(hexa, "m_HexaSprite", hexagon.GetComponent<SpriteRenderer>()), "m_CircleSprite", Sprite("CircleSprite", hexa.transform).GetComponent<SpriteRenderer>());
+                spot.m_Hexa = hexa;
+            }
         }
 
         /// <summary>The second modelisation sandbox as the repo has it: its component (whose settings come from the

@@ -326,5 +326,32 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+    
+        [Fact]
+        public void TheSequenceCardHoldsTilesShowingTheirValuesAPlaceholderAndAValuableDroppedInASpot()
+        {
+            string folder = Folder("sequence");
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("sequence.txt"))
+                player.Run(line);
+            // What a quiz would do: 2, 4, 6 and the placeholder in circles; then a valuable of 8 set in the last spot.
+            var spots = Enumerable.Range(1, 5).Select(i => Player.Session.Find("Tiles/Spot" + i).GetComponent<TalreLin.School.Activities.Sequence_Quiz.HexaSpot>()).ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                spots[i].m_Hexa.SetCircleMode();
+                spots[i].m_Hexa.SetValue(2 * (i + 1));
+            }
+            spots[3].m_Hexa.SetValueToPlaceHolder();
+            var eight = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Valuables/Chiffres2")).GetComponent<Nums>();
+            eight.SetValue(8);
+            spots[4].SetVlb(eight);
+            player.Run("frames 2");
+            string Shown(int i) => spots[i].m_Hexa.transform.Find("Root").GetComponentInChildren<TextMesh>().text;
+            Assert.Equal(new[] { "2", "4", "6", "…", "8" }, Enumerable.Range(0, 5).Select(Shown).ToArray());
+            Assert.False(spots[0].transform.Find("Hexa/HexaSprite").gameObject.activeSelf);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
