@@ -159,6 +159,7 @@ namespace Player
             RegisterActivitiesF();
             RegisterUtilities();
             RegisterGroupingMachineQuiz();
+            RegisterActivitiesD();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
