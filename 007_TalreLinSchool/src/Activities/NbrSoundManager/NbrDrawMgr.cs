@@ -14,7 +14,7 @@ public class NbrDrawMgr : MonoBehaviour
     /// <summary>
     /// Each digit's strokes, written as one line in the unit square, from where the pen starts.
     /// </summary>
-    private static readonly Vector2[][] s_Digits =
+    internal static readonly Vector2[][] s_Digits =
     {
         new[] { new Vector2(0, 0.45f), new Vector2(-0.3f, 0.25f), new Vector2(-0.3f, -0.25f), new Vector2(0, -0.45f), new Vector2(0.3f, -0.25f), new Vector2(0.3f, 0.25f), new Vector2(0, 0.45f) },
         new[] { new Vector2(0, 0.45f), new Vector2(0, -0.45f) },
@@ -60,6 +60,40 @@ public class NbrDrawMgr : MonoBehaviour
         }
         Sample(strokes, _fingerDist, m_Path);
         Sample(strokes, _tutorDist, m_Guide);
+    }
+
+    /// <summary>
+    /// The letter to trace, drawn in the colour, moved by the offset (in the area's units); the value is the number it
+    /// stands for (e.g. 400 for a 4 in the hundreds), not shown by the area.
+    /// </summary>
+    public void SetLetter(NbrDrawLetter _letter, Color _color, int _value, float _offsetX, float _offsetY)
+    {
+        var strokes = _letter.m_Strokes.ConvertAll(p => p + new Vector2(_offsetX, _offsetY));
+        Sample(strokes, _letter.m_FingerDist, m_Path);
+        Sample(strokes, _letter.m_TutorDist, m_Guide);
+        m_Progress = 0;
+        m_Tracing = false;
+        foreach (var trail in GetComponentsInChildren<ParticleSystem>(true))
+        {
+            var main = trail.main;
+            main.startColor = _color;
+        }
+    }
+
+    /// <summary>
+    /// Shows the area before the tutor starts: the finger is not followed yet, and the tutor trail waits at the start of
+    /// the letter, once there is one.
+    /// </summary>
+    public void StartPreTutor()
+    {
+        m_TutorTrail = transform.Find("TutorTrailBis");
+        m_FingerTrail = transform.Find("FingerTrailBis");
+        if (m_Path.Count > 0)
+        {
+            m_TutorTrail.localPosition = m_Path[0];
+        }
+        m_Progress = 0;
+        m_Tracing = false;
     }
 
     public void StartTutor()
