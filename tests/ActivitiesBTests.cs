@@ -24,8 +24,6 @@ namespace Tests
     {
         private static DiContainer Profile => Start.ContainerOf("ProfileContext");
 
-        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
-
         /// <summary>Signs in a student on a new profile and opens a card of the hub's current session.</summary>
         private static Player.Session Open(string folder, string activity)
         {
@@ -65,7 +63,7 @@ namespace Tests
             player.Run("wait 2");
             var jumper = Player.Session.Find("CountingJump/Players/Player1").GetComponent<TalreLin.School.Activities.CountingJump_MiniGame.Entities.Player>();
             Assert.Equal(first, jumper.number);
-            Assert.Equal(first.ToString(), Text("Canvas/Score/Text"));
+            Assert.Equal(first.ToString(), Start.Text("Canvas/Score/Text"));
             Assert.False(Player.Session.Find("Canvas/GameOver").activeSelf);
 
             int gap = Enumerable.Range(1, 10).First(k => !numbers.Contains(first + k));
@@ -108,11 +106,11 @@ namespace Tests
             string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());
             var player = Open(folder, "Gym_GreaterThan_Quiz");
             Assert.True(SceneManager.GetSceneByName("ScGreaterThan").isLoaded);
-            int left = int.Parse(Text("Canvas/Game/Left")), right = int.Parse(Text("Canvas/Game/Right"));
+            int left = int.Parse(Start.Text("Canvas/Game/Left")), right = int.Parse(Start.Text("Canvas/Game/Right"));
             string[] signs = { "ButtonLess", "ButtonEqual", "ButtonGreater" };
 
             player.Run("click Canvas/Game/" + signs[(left.CompareTo(right) + 2) % 3]);
-            Assert.Equal(left.ToString(), Text("Canvas/Game/Left"));
+            Assert.Equal(left.ToString(), Start.Text("Canvas/Game/Left"));
             player.Run("click Canvas/Game/" + signs[left.CompareTo(right) + 1]);
 
             var progressions = Profile.Resolve<ProgressionStatusManager>();
@@ -153,7 +151,7 @@ namespace Tests
             // The demo config asks three questions; the quiz's own end popup is off, the final panel comes 4.5 s after.
             for (int i = 0; i < 3; i++)
             {
-                int left = int.Parse(Text("Canvas/Game/Left")), right = int.Parse(Text("Canvas/Game/Right"));
+                int left = int.Parse(Start.Text("Canvas/Game/Left")), right = int.Parse(Start.Text("Canvas/Game/Right"));
                 player.Run("click Canvas/Game/" + new[] { "ButtonLess", "ButtonEqual", "ButtonGreater" }[left.CompareTo(right) + 1]);
             }
             player.Run("wait 4");

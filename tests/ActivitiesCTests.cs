@@ -32,8 +32,6 @@ namespace Tests
             foreach (string line in lines) if (!player.Run(line)) break;
         }
 
-        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
-
         private static int Count<T>(string root) where T : Component => Player.Session.Find(root).GetComponentsInChildren<T>().Length;
 
         [Fact]
@@ -43,8 +41,8 @@ namespace Tests
             var player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
             string[] rest = RunUntil(player, "activity-fractionkeyboard.txt", "tree");
-            Assert.Equal("3", Text("Canvas/FractionKeyboard/Numerator"));
-            Assert.Equal("4", Text("Canvas/FractionKeyboard/Denominator"));
+            Assert.Equal("3", Start.Text("Canvas/FractionKeyboard/Numerator"));
+            Assert.Equal("4", Start.Text("Canvas/FractionKeyboard/Denominator"));
             RunAll(player, rest);
             player.Quit();
             Directory.Delete(folder, true);

@@ -159,8 +159,6 @@ namespace Tests
             }
         }
 
-        private static string Text(string path) => Player.Session.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-
         /// <summary>The Player script's lines (comments and quit left out).</summary>
         private static string[] Script(string name) =>
             File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, name)).Where(l => !l.StartsWith("#") && l != "quit" && l.Trim() != "").ToArray();
@@ -181,11 +179,11 @@ namespace Tests
                 if (line == "click Canvas/Mission/ButtonValidate" && ++validations == 1)
                 {
                     // 4 is wrong: the first step stays, with the error heard.
-                    Assert.StartsWith("Step 1", Text("Canvas/Mission/StepTitle"));
+                    Assert.StartsWith("Step 1", Start.Text("Canvas/Mission/StepTitle"));
                     Assert.Contains(Resources.Load<AudioClip>("Sounds/Error"), ear.Heard);
                 }
                 else if (line == "click Canvas/Mission/ButtonValidate" && validations == 2)
-                    Assert.EndsWith("Share them", Text("Canvas/Mission/StepTitle"));
+                    Assert.EndsWith("Share them", Start.Text("Canvas/Mission/StepTitle"));
             }
             Assert.True(Player.Session.Find("Canvas/End").activeSelf);
             var saved = (TalreLin.School.Core.Activities.Quiz.ActivityQuizProgression)Start.ContainerOf("ProfileContext")
@@ -205,12 +203,12 @@ namespace Tests
                 player.Run(line);
             // The touched equation is hidden; 99 was wrong: the same bond stays.
             Assert.False(Player.Session.Find("Eqt0").activeSelf);
-            Assert.Equal("?", Text("Canvas/Bond/Right"));
+            Assert.Equal("?", Start.Text("Canvas/Bond/Right"));
             // After a wrong answer the right one asks the step again (Back 0), then the three steps.
             for (int question = 0; question < 4; question++)
             {
                 player.Run("click Canvas/Answer");
-                player.Run("type " + (int.Parse(Text("Canvas/Bond/Whole")) - int.Parse(Text("Canvas/Bond/Left"))));
+                player.Run("type " + (int.Parse(Start.Text("Canvas/Bond/Whole")) - int.Parse(Start.Text("Canvas/Bond/Left"))));
                 player.Run("click Canvas/ButtonValidate");
                 player.Run("wait 1");
             }
@@ -316,9 +314,9 @@ namespace Tests
                 if (line == "click Canvas/ButtonHome")
                 {
                     // A noom of 1 on the left, of 3 on the right: less than, in the sign and the shown equation.
-                    Assert.Equal("<", Text("Canvas/Sign"));
+                    Assert.Equal("<", Start.Text("Canvas/Sign"));
                     Assert.True(Player.Session.Find("Canvas/Equation").activeSelf);
-                    Assert.Equal("1 < 3", Text("Canvas/Equation"));
+                    Assert.Equal("1 < 3", Start.Text("Canvas/Equation"));
                 }
                 player.Run(line);
             }

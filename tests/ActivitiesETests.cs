@@ -19,44 +19,14 @@ namespace Tests
 {
     public class ActivitiesETests
     {
-        /// <summary>Runs the Player script's lines (up to its quit), calling check after each.</summary>
-        private static void Play(string folder, string script, Action<string, Player.Session> check)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)).Where(l => !l.StartsWith("#")))
-            {
-                if (line == "quit") break;
-                player.Run(line);
-                check(line, player);
-            }
-            player.Quit();
-        }
-
-        /// <summary>The sandbox progression saved under the name, as the profile holds it once the app is opened again.</summary>
-        private static ActivitySandboxProgression Saved(string folder, string name)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            player.Run("wait 2");
-            var saved = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression(name) as ActivitySandboxProgression;
-            player.Quit();
-            Directory.Delete(folder, true);
-            return saved;
-        }
-
-        private static string Folder() => Path.Combine(Path.GetTempPath(), "acte-" + Guid.NewGuid());
-
-        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
-
         private static int Loose<T>(string name) where T : Component =>
             UnityEngine.Object.FindObjectsOfType<T>().Count(c => c.name == name && c.transform.parent == null);
 
         [Fact]
         public void TheSquare100CardKeepsItsConfigsPipesWhoseNoomsTheHundredBoxCountsUpToTheCapAndSavesOnLeaving()
         {
-            string folder = Folder();
-            Play(folder, "square100.txt", (line, player) =>
+            string folder = Start.Folder();
+            Start.Play(folder, "square100.txt", (line, player) =>
             {
                 if (line == "frames 3")
                 {
@@ -65,39 +35,39 @@ namespace Tests
                 }
                 else if (line == "tree Box/Counter")
                 {
-                    Assert.Equal("21", Text("Box/Counter/Text"));
+                    Assert.Equal("21", Start.Text("Box/Counter/Text"));
                     // 79 more may be made: seven tens, and the eighth is refused.
                     for (int i = 0; i < 8; i++) PointerDevice.Click(Player.Session.Find("Pipes/Pipe_Nums10"));
                     Assert.Equal(7, Loose<Valuable>("Noom(Clone)"));
                 }
             });
-            Assert.NotNull(Saved(folder, "Gym_Square100_Sandbox_Default"));
+            Assert.NotNull(Start.Saved(folder, "Gym_Square100_Sandbox_Default"));
         }
 
         [Fact]
         public void TheSquare100_2CardChainsTwoBoxesTheFullFirstPassingATenOnWithTheSharedCounter()
         {
-            string folder = Folder();
-            Play(folder, "square100-2.txt", (line, player) =>
+            string folder = Start.Folder();
+            Start.Play(folder, "square100-2.txt", (line, player) =>
             {
                 if (line == "tree Counter")
                 {
                     Assert.Equal(16, UnityEngine.Camera.main.orthographicSize);
-                    Assert.Equal("110", Text("Counter/Text"));
+                    Assert.Equal("110", Start.Text("Counter/Text"));
                     Assert.Equal(100, Player.Session.Find("Box").GetComponent<NumBox100>().Value);
                     Assert.Equal(10, Player.Session.Find("Box(Clone)").GetComponent<NumBox100>().Value);
                     Assert.False(Player.Session.Find("Box/Counter").activeSelf);
                 }
             });
-            Assert.NotNull(Saved(folder, "Gym_Square100-2_Sandbox_Default"));
+            Assert.NotNull(Start.Saved(folder, "Gym_Square100-2_Sandbox_Default"));
         }
 
         [Fact]
         public void TheStoryCardMakesOnePipePerValuableNamedSharingTheCapOfTen()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             int frames = 0;
-            Play(folder, "story.txt", (line, player) =>
+            Start.Play(folder, "story.txt", (line, player) =>
             {
                 if (line == "frames 2" && ++frames == 3)
                 {
@@ -109,16 +79,16 @@ namespace Tests
                     Assert.Equal(0, Loose<Valuable>("voiture(Clone)"));
                 }
             });
-            Assert.NotNull(Saved(folder, "Gym_Story_Sandbox_Default"));
+            Assert.NotNull(Start.Saved(folder, "Gym_Story_Sandbox_Default"));
         }
 
         [Fact]
         public void TheVendingCardSellsAnItemOnlyForEnoughMoneyInTheMachineAndGivesTheRestBack()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             VendingMachine machine = null;
             int changes = 0;
-            Play(folder, "vending.txt", (line, player) =>
+            Start.Play(folder, "vending.txt", (line, player) =>
             {
                 if (line == "frames 3") machine = UnityEngine.Object.FindObjectOfType<VendingMachine>();
                 else if (line == "click Machine/Shelf/Item1") Assert.Equal(0, Loose<VendingItem>("Item1(Clone)"));
@@ -136,15 +106,15 @@ namespace Tests
                     Assert.Equal(0, machine.Money);
                 }
             });
-            Assert.NotNull(Saved(folder, "Gym_VendingMoney_Sandbox_Default"));
+            Assert.NotNull(Start.Saved(folder, "Gym_VendingMoney_Sandbox_Default"));
         }
 
         [Fact]
         public void TheVending2CardAdjustsItsPricesAndSellsForEnoughMoneyAndVending3AdjustsBothShelves()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             int infos = 0, touches = 0;
-            Play(folder, "vending2.txt", (line, player) =>
+            Start.Play(folder, "vending2.txt", (line, player) =>
             {
                 if (line == "frames 3")
                 {

@@ -15,64 +15,34 @@ namespace Tests
 {
     public class ActivitiesFTests
     {
-        /// <summary>Runs the Player script's lines (up to its quit), calling check after each.</summary>
-        private static void Play(string folder, string script, Action<string, Player.Session> check)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)).Where(l => !l.StartsWith("#")))
-            {
-                if (line == "quit") break;
-                player.Run(line);
-                check(line, player);
-            }
-            player.Quit();
-        }
-
-        /// <summary>The progression saved under the name, as the profile holds it once the app is opened again.</summary>
-        private static ActivityProgression Saved(string folder, string name)
-        {
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            player.Run("wait 2");
-            var saved = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression(name);
-            player.Quit();
-            Directory.Delete(folder, true);
-            return saved;
-        }
-
-        private static string Folder() => Path.Combine(Path.GetTempPath(), "actf-" + Guid.NewGuid());
-
-        private static string Text(string path) => Player.Session.Find(path).GetComponent<Text>().text;
-
         [Fact]
         public void TheTimeCardSetsItsClockByTheButtonsSwitchesTo12HoursOnADoublePressAndSavesOnLeaving()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             int trees = 0;
-            Play(folder, "time.txt", (line, player) =>
+            Start.Play(folder, "time.txt", (line, player) =>
             {
                 if (!line.StartsWith("tree")) return;
                 trees++;
                 if (trees == 1)
-                    Assert.Equal(("14", "30"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                    Assert.Equal(("14", "30"), (Start.Text("Canvas/Digital/Hour"), Start.Text("Canvas/Digital/Minute")));
                 else if (trees == 2)
                 {
-                    Assert.Equal(("15", "20"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                    Assert.Equal(("15", "20"), (Start.Text("Canvas/Digital/Hour"), Start.Text("Canvas/Digital/Minute")));
                     Assert.Equal(240f, Player.Session.Find("Canvas/Clock/MinuteNeedle").transform.localEulerAngles.z, 2);
                     var clock = UnityEngine.Object.FindObjectOfType<TimeSandboxManager>();
                     Assert.Equal((15, 20, false), (clock.GetRoundedClock().Hour, clock.GetRoundedClock().Minute, clock.DisplayIs12()));
                 }
                 else if (trees == 3)
-                    Assert.Equal(("03", "20"), (Text("Canvas/Digital/Hour"), Text("Canvas/Digital/Minute")));
+                    Assert.Equal(("03", "20"), (Start.Text("Canvas/Digital/Hour"), Start.Text("Canvas/Digital/Minute")));
                 else
                 {
                     Assert.False(Player.Session.Find("Canvas/Clock/HourNeedle").GetComponent<Image>().enabled);
                     Assert.False(Player.Session.Find("Canvas/Clock/HourDigits").activeSelf);
-                    Assert.Equal("0", Text("Canvas/Clock/HourDigits/Digit_24"));
+                    Assert.Equal("0", Start.Text("Canvas/Clock/HourDigits/Digit_24"));
                 }
             });
-            Assert.IsType<ActivitySandboxProgression>(Saved(folder, "Gym_Time_Sandbox_Default"));
+            Assert.IsType<ActivitySandboxProgression>(Start.Saved(folder, "Gym_Time_Sandbox_Default"));
         }
     
         private static string[] Values(string chart) =>
@@ -81,9 +51,9 @@ namespace Tests
         [Fact]
         public void TheStatCardCountsCategoriesDeletesAHeldOneInTheBinAndKeepsItsSnapshotsUnderStatSnapshots()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             int trees = 0;
-            Play(folder, "stat.txt", (line, player) =>
+            Start.Play(folder, "stat.txt", (line, player) =>
             {
                 if (line == "up Canvas/Main/Views/Percents/Content/Item(Clone)")
                     // Held a second in the bin: the first category is gone.
@@ -110,13 +80,13 @@ namespace Tests
         [Fact]
         public void TheTimeMiniGameCardShowsTheRunningClockSetsTheDayFromTheCalendarAndStopsItWhileThePhotoCameraIsOpen()
         {
-            string folder = Folder();
+            string folder = Start.Folder();
             System.DateTime Clock() => DateTimeManager.GetInstance().GetDateTime();
-            string Shown() => Text("Canvas/Time/Hours") + ":" + Text("Canvas/Time/Minutes") + ":" + Text("Canvas/Time/Seconds");
+            string Shown() => Start.Text("Canvas/Time/Hours") + ":" + Start.Text("Canvas/Time/Minutes") + ":" + Start.Text("Canvas/Time/Seconds");
             string Of(System.DateTime t) => t.Hour + ":" + t.Minute + ":" + t.Second;
             System.DateTime stopped = default;
             int trees = 0;
-            Play(folder, "timegame.txt", (line, player) =>
+            Start.Play(folder, "timegame.txt", (line, player) =>
             {
                 if (line == "click Canvas/ButtonCamera" && trees == 2)
                 {
@@ -129,7 +99,7 @@ namespace Tests
                 if (trees == 1)
                     Assert.Equal(Of(Clock()), Shown());
                 else if (trees == 2)
-                    Assert.Equal((15, "15"), (Clock().Day, Text("Canvas/Date/DayText")));
+                    Assert.Equal((15, "15"), (Clock().Day, Start.Text("Canvas/Date/DayText")));
                 else if (trees == 3)
                     Assert.Equal(Of(stopped), Of(Clock()));
                 else if (trees == 5)

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using TalreLin.School.Core.Activities;
+using TalreLin.School.Core.Progression;
 using TalreLin.Zenject.SceneContextHierarchy;
 using UnityEngine.SceneManagement;
 using Zenject;
@@ -26,6 +29,39 @@ namespace Tests
 
         /// <summary>The Player's sign-in script: a student types a name, chooses the product and reaches the hub.</summary>
         public static Player.Session SignIn(string folder) => Run(folder, "signin.txt");
+
+        /// <summary>Runs the Player script's lines from the boot scene (up to its quit), calling check after each.</summary>
+        public static void Play(string folder, string script, Action<string, Player.Session> check)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, script)).Where(l => !l.StartsWith("#")))
+            {
+                if (line == "quit") break;
+                player.Run(line);
+                check(line, player);
+            }
+            player.Quit();
+        }
+
+        /// <summary>The progression saved under the name, as the profile holds it once the app is opened again (the data
+        /// folder is deleted then).</summary>
+        public static ActivityProgression Saved(string folder, string name)
+        {
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            player.Run("wait 2");
+            var saved = ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression(name);
+            player.Quit();
+            Directory.Delete(folder, true);
+            return saved;
+        }
+
+        /// <summary>A new data folder.</summary>
+        public static string Folder() => Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid());
+
+        /// <summary>The text of the UI Text at the scene path.</summary>
+        public static string Text(string path) => Player.Session.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
         public static DiContainer ContainerOf(string scene) =>
             ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName(scene));
