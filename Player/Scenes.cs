@@ -160,6 +160,7 @@ namespace Player
             RegisterUtilities();
             RegisterGroupingMachineQuiz();
             RegisterActivitiesD();
+            RegisterSlate();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
