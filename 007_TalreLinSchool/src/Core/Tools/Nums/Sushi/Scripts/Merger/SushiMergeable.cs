@@ -10,6 +10,13 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts.Merger
     {
         [SerializeField] private Sushi sushi;
 
+        private void Awake()
+        {
+            // Follows the sushi's values, whatever changes them.
+            base.SetValues(sushi.Multiplier, sushi.Multiplicand);
+            sushi.OnValueChange += (multiplicand, multiplier) => base.SetValues(multiplier, multiplicand);
+        }
+
         public override IEnumerator Merge(SushiMergeableBase _mergeable, MergerOrientation _mergerOrientation)
         {
             // A piece such as the belt does the merging onto this sushi.
