@@ -12,7 +12,7 @@ namespace Tests
         [Fact]
         public void ADragOnTheSlateDrawsAStrokeThatUndoAndClearTakeOffAndTheLeverTurnsTheWritingOff()
         {
-            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-slate-" + Guid.NewGuid()));
+            var player = new Player.Session(Start.Folder());
             player.Start("ScToolSlate");
             var steps = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "tool-slate.txt"))
                 .Where(line => line != "" && !line.StartsWith("#")).ToList();

@@ -56,6 +56,7 @@ namespace Tests
             Assert.Equal(new UnityEngine.Vector2(4, 3), cover.GetComponent<UnityEngine.BoxCollider2D>().size);
             Assert.Equal(new UnityEngine.Vector2(4, 3), cover.GetComponentInChildren<TMPro.TextMeshPro>().rectTransform.sizeDelta);
             Assert.Equal(2.25f, Player.Session.Find("BeltSushi/Cover/Label").transform.localScale.x, 3);
+            player.Quit();
         }
     }
 }
