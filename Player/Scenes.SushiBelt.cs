@@ -12,10 +12,11 @@ namespace Player
     public static partial class Scenes
     {
         /// <summary>The sushi tool's belt multiplier, as an activity places it: a 3 x 1 sushi (BeltSushi, at 3,-2; its
-        /// expression on the board after the first sushi's) with its mergeable side and its cover sized to the array (BeltSushi/Cover: sprite, 2D collider and label rect, zero while a
-        /// side is 1; BeltSushi/Cover/Label scaled by the smaller side), and a belt carrying 4 (Belt, at 6,3, dragged by its
-        /// collider). Let go over a sushi whose multiplicand is 1, the belt snaps on its spot and merges: the sushi becomes
-        /// 3 x 4 and the belt is gone (the merger that does this in the game is not in the repo: the belt's drop does it here).</summary>
+        /// expression on the board after the first sushi's) with its mergeable side and its cover sized to the array
+        /// (BeltSushi/Cover: sprite, colliders and label rect, zero while a side is 1; BeltSushi/Cover/Label scaled by the
+        /// smaller side), and a belt carrying 4 (Belt, at 6,3, dragged by its collider). Let go over a sushi whose
+        /// multiplicand is 1, the belt snaps on its spot and merges: the sushi becomes 3 x 4 and the belt is gone (the
+        /// merger that does this in the game is not in the repo: the belt's drop does it here).</summary>
         private static void SushiBelt()
         {
             var sushi = new GameObject("BeltSushi").AddComponent<Sushi>();
@@ -38,6 +39,7 @@ namespace Player
             Set(Set(cover.AddComponent<ArrayDimensionInfo>(), "sushi", sushi), "text", label);
             Set(Set(cover.AddComponent<SushiDimensionSpriteSizeAdapter>(), "spriteRenderer", cover.AddComponent<SpriteRenderer>()), "border", new Vector2(0.2f, 0.2f));
             Set(cover.AddComponent<SushiDimensionBox2DSizeAdapter>(), "boxCollider", cover.AddComponent<BoxCollider2D>());
+            Set(cover.AddComponent<SushiDimensionBoxSizeAdapter>(), "boxCollider", cover.AddComponent<BoxCollider>());
             Set(cover.AddComponent<SushiDimensionTextMeshProSizeAdapter>(), "text", label);
             Set(label.gameObject.AddComponent<SushiDimensionScaleSizeAdapter>(), "sushi", sushi);
 

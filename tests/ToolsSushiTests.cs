@@ -50,10 +50,11 @@ namespace Tests
             Assert.Equal((3, 4), (sushi.Multiplier, sushi.Multiplicand));
             Assert.Contains("3 * 4\n= 12", Player.Session.Find("Canvas/Board").GetComponentsInChildren<Text>().Select(text => text.text));
             Assert.Null(UnityEngine.GameObject.Find("Belt"));
-            // Now 4 x 3: the sprite takes the size and its border, the collider and label rect the size, the label the
+            // Now 4 x 3: the sprite takes the size and its border, the colliders and label rect the size, the label the
             // smaller side times 0.75.
             Assert.Equal(new UnityEngine.Vector2(4.2f, 3.2f), cover.GetComponent<UnityEngine.SpriteRenderer>().size);
             Assert.Equal(new UnityEngine.Vector2(4, 3), cover.GetComponent<UnityEngine.BoxCollider2D>().size);
+            Assert.Equal(new UnityEngine.Vector3(4, 3, 1), cover.GetComponent<UnityEngine.BoxCollider>().size);
             Assert.Equal(new UnityEngine.Vector2(4, 3), cover.GetComponentInChildren<TMPro.TextMeshPro>().rectTransform.sizeDelta);
             Assert.Equal(2.25f, Player.Session.Find("BeltSushi/Cover/Label").transform.localScale.x, 3);
             player.Quit();
