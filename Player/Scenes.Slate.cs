@@ -14,7 +14,7 @@ namespace Player
         /// <summary>The slate as an activity places it: its bottom-left corner at -4,-3 (Slate), an 8 x 6 board (Slate/Board,
         /// touched through its collider: a drag draws a stroke under Slate/Strokes, seen through the board's mask texture
         /// that the slate's own camera renders), its clear and undo buttons (Slate/Clear, Slate/Undo), its lever (Slate/Lever,
-        /// clicked, it turns the slate's writing off and on) and its top bar (Slate/Bar, dragged, it moves the slate).</summary>
+        /// clicked, it turns the slate's writing off and on).</summary>
         private static void ToolSlate(Scene scene)
         {
             SceneContext();
@@ -50,12 +50,6 @@ namespace Player
             lever.SetTo(true);
             lever.OnSwitch += slate.SetArdoise;
 
-            var bar = Child("Bar", 4, 6.5f).AddComponent<BoxCollider2D>().gameObject.AddComponent<InteractableDragAreaEventLinker>();
-            bar.OnDrag += drag =>
-            {
-                var main = UnityEngine.Camera.main;
-                holder.transform.position += main.ScreenToWorldPoint(drag.position) - main.ScreenToWorldPoint(drag.position - drag.delta);
-            };
             holder.SetActive(true);
         }
     }

@@ -437,7 +437,6 @@ namespace Player
             slicer.transform.SetParent(actions.transform);
             var tool = new GameObject("Scissors").AddComponent<TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiScissorDraggingTool>();
             Set(Set(Set(slicer, "contextualButtonPrefab", scissors), "contextualButtonContainer", buttons), "sushiScissorDraggingTool", tool);
-            SushiBelt();
         }
 
         /// <summary>The look and sounds of the activities' achievements: the default font, the celebration effect and sound of

@@ -39,10 +39,6 @@ namespace Tests
             Assert.Equal(-0.5f, end.z, 3);
             Assert.True(Player.Session.Find("Slate/Undo").activeSelf);
             Assert.True(Player.Session.Find("Slate/Lever").GetComponent<InteractableStick>().IsOn);
-            // The bar moved the slate two units right: its mask crops the picture from its new corner at -2,-3.
-            Assert.Equal(-2f, Player.Session.Find("Slate").transform.position.x, 2);
-            float width = 10f * Screen.width / Screen.height;
-            Assert.Equal((width / 2 - 2) / width, Player.Session.Find("Slate/Board").GetComponent<Renderer>().material.mainTextureOffset.x, 3);
             player.Quit();
         }
     }
