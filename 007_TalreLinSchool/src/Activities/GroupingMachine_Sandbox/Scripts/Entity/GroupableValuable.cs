@@ -1,10 +1,6 @@
-using System.Collections;
-using TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.View;
 using TalreLin.School.Core.Valuables.Scripts;
-using TalreLin.School.Utilities;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using VALROVIA.Core.Math;
 
 namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Entity
 {
@@ -13,7 +9,7 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Entity
     /// go over, or leaves its platform when let go elsewhere.
     /// </summary>
     [RequireComponent(typeof(ValuableBase))]
-    public class GroupableValuable : GroupableEntity, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class GroupableValuable : GroupableBody, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [SerializeField] private Vector2 size = new Vector2(0.5f, 0.5f);
 
@@ -21,50 +17,16 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Entity
 
         public override int Value => valuable.IntValue;
 
-        private void Awake()
-        {
-            Init();
-        }
+        protected override Vector2 Size => size;
 
         public override void Init()
         {
             valuable = GetComponent<ValuableBase>();
         }
 
-        public override void OnAddedToScene()
-        {
-            gameObject.SetActive(true);
-        }
-
-        public override void OnRemovedFromScene()
-        {
-            RemoveFromPlatform();
-        }
-
-        public override bool Overlaps(Rect bounds)
-        {
-            return new Rect((Vector2)transform.position - size / 2, size).Overlaps(bounds);
-        }
-
-        public override void TravelToPlatform(GroupingPlatform platform)
-        {
-            Rect area = platform.DropAreaRect;
-            Vector3 target = new Vector3(Mathf.Clamp(transform.position.x, area.xMin + size.x / 2, area.xMax - size.x / 2),
-                platform.HoverLowerLimit.position.y, transform.position.z) + bottomAnchorOffset;
-            StartCoroutine(Travel(target));
-        }
-
-        private IEnumerator Travel(Vector3 target)
-        {
-            isTravelingTowardsPlaform = true;
-            yield return AnimationUtils.Move(transform, transform.position, target, 0.2f, Ease.OutCubic, true);
-            isTravelingTowardsPlaform = false;
-        }
-
         public void OnBeginDrag(PointerEventData eventData)
         {
-            IsDragged = true;
-            DragStart.Invoke(this);
+            BeginDragging();
         }
 
         public void OnDrag(PointerEventData eventData)
@@ -76,18 +38,7 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Entity
 
         public void OnEndDrag(PointerEventData eventData)
         {
-            IsDragged = false;
-            GroupingPlatform platform = GroupingPlatform.Under(this);
-            if (platform != null)
-            {
-                AddToPlatform(platform);
-                TravelToPlatform(platform);
-            }
-            else
-            {
-                RemoveFromPlatform();
-            }
-            DragEnd.Invoke(this);
+            Land();
         }
     }
 }
