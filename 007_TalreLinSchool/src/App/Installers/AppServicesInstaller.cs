@@ -82,7 +82,7 @@ namespace TalreLin.School.App.Installers
 
             // The game's clock, and the cache of web resources (downloaded into the data folder's WebCache, one worker thread).
             Container.Bind<VALROVIA.Util.ITimeService>().To<VALROVIA.Util.DefaultTimeService>().AsSingle();
-            Container.BindInterfacesTo<VALROVIA.WebCache.Cache>().FromInstance(new VALROVIA.WebCache.Cache(Path.Combine(Application.persistentDataPath, "WebCache")));
+            Container.BindInterfacesTo<VALROVIA.WebCache.Cache>().AsSingle().WithArguments(Path.Combine(Application.persistentDataPath, "WebCache"));
 
             // Analytics events go to the log.
             Container.Bind<IAnalytics>().To<LogAnalytics>().AsSingle();
