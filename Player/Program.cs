@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace Player
@@ -11,7 +12,7 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            string scene = Scenes.Boot, script = null, data = null;
+            string scene = Scenes.Boot, script = null, data = null, language = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -19,12 +20,19 @@ namespace Player
                     case "--scene": scene = args[i + 1]; break;
                     case "--script": script = args[i + 1]; break;
                     case "--data": data = args[i + 1]; break;
-                    default: Console.Error.WriteLine("usage: Player [--scene NAME] [--script FILE] [--data DIR]"); return 2;
+                    case "--language": language = args[i + 1]; break;
+                    default: Console.Error.WriteLine("usage: Player [--scene NAME] [--script FILE] [--data DIR] [--language CODE]"); return 2;
                 }
             }
             using var treatments = new TreatmentsService.TreatmentsServer(TreatmentsService.TreatmentsServer.FreePort());
             Scenes.TreatmentsRootUrl = treatments.RootUrl;
             var player = new Session(data);
+            if (language != null)
+            {
+                // The device's language, by its culture code (fr, fr-FR): Unity names it in English (French).
+                string name = CultureInfo.GetCultureInfo(CultureInfo.GetCultureInfo(language).TwoLetterISOLanguageName).EnglishName;
+                UnityEngine.EngineLoop.SystemLanguage = Enum.TryParse(name, out UnityEngine.SystemLanguage device) ? device : UnityEngine.SystemLanguage.Unknown;
+            }
             using var cloudStorage = new CloudStorage.CloudStorageServer(
                 Path.Combine(UnityEngine.Application.persistentDataPath, "CloudStorage"), TreatmentsService.TreatmentsServer.FreePort());
             Scenes.CloudStorageRootUrl = cloudStorage.RootUrl;

@@ -659,7 +659,7 @@ namespace Player
         }
 
         /// <summary>The launcher's menu: the launch button (then the product choice), the sign-in modes (the app's one), the
-        /// stub backend and stub exploration toggles on, and the launch's cover.</summary>
+        /// stub backend and stub exploration toggles on, the resume-sync debug toggle off, and the launch's cover.</summary>
         private static void ProductMenuScene(Scene scene)
         {
             Camera();
@@ -671,6 +671,7 @@ namespace Player
             Set(menu, "launchButton", Button("ButtonLaunch", menu.transform));
             Set(menu, "accountServices", new List<AccountServicesScriptableInstaller> { AccountServices });
             Set(menu, "stubBackendToggle", Toggle("StubBackendToggle", menu.transform, true));
+            Set(menu, "debugResumeSynchronizationToggle", Toggle("DebugResumeSyncToggle", menu.transform, false));
             Set(menu, "useStubExplorationModeToggle", Toggle("StubExplorationToggle", menu.transform, true));
             Set(menu, "transitioner", Resources.Load<ScriptableSceneTransitioner>("Transitions/ScriptableSceneTransitioner"));
         }

@@ -11,7 +11,7 @@ namespace Player
 {
     /// <summary>
     /// One run of the game on the stand-in engine: the scene table registered, the first scene loaded, and the commands
-    /// (wait, frames, click, down, up, drag, key, scroll, type, tree, quit) turned into frames and device input.
+    /// (wait, frames, click, down, up, drag, key, scroll, type, pause, resume, tree, quit) turned into frames and device input.
     /// </summary>
     public class Session
     {
@@ -70,6 +70,12 @@ namespace Player
                     break;
                 case "type":
                     Input.AddText(line.Trim().Substring(4).TrimStart());
+                    EngineLoop.Frame();
+                    break;
+                // The app goes to the background (no frames run there) and comes back, as the engine tells every behaviour.
+                case "pause": EngineLoop.SendApplicationMessage("OnApplicationPause", true); break;
+                case "resume":
+                    EngineLoop.SendApplicationMessage("OnApplicationPause", false);
                     EngineLoop.Frame();
                     break;
                 case "tree": Console.Write(Tree(words.Length > 1 ? words[1] : null)); break;

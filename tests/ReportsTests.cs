@@ -33,28 +33,27 @@ namespace Tests
         }
 
         [Fact]
-        public void TheProductsBookBundleIsFetchedFromTheContentServerStoredAndReadBackWithoutIt()
+        public void TheProductsBookBundleIsFetchedWhenTheProfileStartsStoredAndReadBackWithoutIt()
         {
             string folder = Path.Combine(Path.GetTempPath(), "rep-" + Guid.NewGuid());
             var server = new ContentServer(TreatmentsServer.FreePort());
             ContentServer.Route(BookInfoFetcher.root, server.RootUrl);
             var player = Start.SignIn(folder);
 
-            var fetcher = Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
-            fetcher.Initialize();
-            var work = Assert.Single(fetcher.GetAllBookInfo());
+            var work = Assert.Single(Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>().GetAllBookInfo());
             Assert.Equal(BookName.Work, work.BookName);
             Assert.Equal(new[] { "1", "2", "3" }, work.Pages.Select(p => p.index));
+            Assert.True(File.Exists(Path.Combine(folder, "Year3", "bookInfoBundle.json")));
             player.Quit();
             server.Dispose();
 
-            // The next launch has no content server: the bundle comes from the product's book location file.
+            // The next launch has no content server: the bundle comes from the product's book location file (which is no
+            // lost profile's file).
             player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
             player.Run("wait 2");
-            fetcher = Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>();
-            fetcher.Initialize();
-            Assert.Equal(work, Assert.Single(fetcher.GetAllBookInfo()));
+            Assert.Equal(work, Assert.Single(Start.ContainerOf("ProfileContext").Resolve<BookInfoFetcher>().GetAllBookInfo()));
+            Assert.Single(ProjectContext.Instance.Container.Resolve<Ralvania.Profiles.IProfileManager>());
             player.Quit();
             Directory.Delete(folder, true);
         }

@@ -175,6 +175,7 @@ namespace Tests
             var player = new Player.Session();
             player.Start(Player.Scenes.ProductMenu);
             player.Run("frames 2");
+            player.Run("click Canvas/ProductMenu/DebugResumeSyncToggle");
             player.Run("click Canvas/ProductMenu/ButtonLaunch");
             player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
             player.Run("wait 2");
@@ -182,6 +183,7 @@ namespace Tests
             Assert.True(Loaded("ScLoginAccess"));
             Assert.Equal("Year3", StaticContext.Container.Resolve<Product>().Name);
             Assert.True(StaticContext.Container.Resolve<BackendScriptableInstaller.Settings>().useStubs);
+            Assert.True(StaticContext.Container.Resolve<ProfileOnlineManagerInstaller.DebugSettings>().debug);
             Assert.Same(Player.Scenes.AccountServices, StaticContext.Container.Resolve<AccountServicesScriptableInstaller>());
 
             // Back in the launcher, the launch's choices are dropped.
@@ -192,11 +194,11 @@ namespace Tests
             player.Quit();
         }
 
-        /// <summary>The app goes to the background and comes back.</summary>
+        /// <summary>The app goes to the background and comes back (the Player's commands).</summary>
         private static void PauseAndResume(Player.Session player)
         {
-            EngineLoop.SendApplicationMessage("OnApplicationPause", true);
-            EngineLoop.SendApplicationMessage("OnApplicationPause", false);
+            player.Run("pause");
+            player.Run("resume");
             player.Run("wait 2");
         }
 

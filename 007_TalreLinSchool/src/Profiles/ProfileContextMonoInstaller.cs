@@ -38,10 +38,19 @@ namespace TalreLin.School.Profiles
             Container.BindInterfacesAndSelfTo<ResetProgressionCommand>().AsSingle();
             // The activities' reports waiting to be sent, and their sending to the user backend.
             ActivityReportInstaller.Install(Container);
-            // Where the product's books and their pages are: fetched from the content server, kept in the product's own file.
+            // Where the product's books and their pages are: fetched from the content server when the context starts, kept in
+            // the product's own file.
             var product = Container.Resolve<TalreLin.School.Products.IProductManager>().Current;
             Container.BindInstance(new TalreLin.School.Books.BookInfoFetcher(product.Name,
                 Container.Resolve<TalreLin.School.Books.BookInfoBundleStorer>().GetOrCreateStorage(product), Container.Resolve<VALROVIA.Glocalization.LocaleManager>()));
+            Container.BindInterfacesTo<BookInfoStart>().AsSingle();
+        }
+
+        private class BookInfoStart : IInitializable
+        {
+            [Inject] private TalreLin.School.Books.BookInfoFetcher fetcher;
+
+            public void Initialize() => fetcher.Initialize();
         }
     }
 }

@@ -31,7 +31,8 @@ namespace TalreLin.School.Profiles
                 return;
             }
 
-            foreach (var file in Directory.GetFiles(folder, "*.json"))
+            // A profile's file is named by its id (a Guid); the product's other files (its book locations) are none.
+            foreach (var file in Directory.GetFiles(folder, "*.json").Where(f => System.Guid.TryParse(Path.GetFileNameWithoutExtension(f), out _)))
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 var id = Path.GetFileNameWithoutExtension(file);

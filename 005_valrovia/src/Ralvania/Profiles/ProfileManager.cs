@@ -47,13 +47,13 @@ namespace Ralvania.Profiles
         }
 
         /// <summary>
-        /// Makes the profile current; null chooses none.
+        /// Makes the profile current; null chooses none. Saved once told, so what the listeners set on it (its language) is kept.
         /// </summary>
         public void Select(IProfile profile)
         {
             state.currentId = profile?.Id;
-            storer.Save(state);
             onSelected?.Invoke(profile);
+            storer.Save(state);
         }
 
         public void Update(IProfile profile)

@@ -60,6 +60,8 @@ namespace TalreLin.School.App.Installers
             Container.BindInstance(new LegacyLocalizationManager(Container.Resolve<LocalizationManager>()));
             Container.Bind<ILocaleHandler>().To<ThreadLocaleHandler>().AsSingle();
             Container.Bind<ILocaleHandler>().To<SoundLocaleHandler>().AsSingle();
+            // The current profile carries its language: selecting it applies its language, a new UI locale is saved in it.
+            Container.BindInterfacesTo<SchoolProfileLocaleManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<LocaleHandlerAdderAndRemover>().AsSingle();
             Container.Bind<LocalizerManager>().AsSingle();
 
