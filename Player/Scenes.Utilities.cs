@@ -80,6 +80,19 @@ namespace Player
             Set(Set(spawners, "content", content.transform), "spawnerBundles", new[] { Bundle("Six", Die("D6", 1)), Bundle("Big six", Die("BigD6", 1.5f)) });
             Set(Set(ui, "addDiceMenuRect", menu.transform), "removeDiceToggle", Toggle("ToggleRemove", canvas, false));
             Button("ButtonMenu", canvas).onClick.AddListener(ui.OnClickShowDiceMenu);
+            // At the screen's edges, off the table: the toggle top left, the button top right, the menu a strip just past the
+            // right edge (DiceUI slides it 100 in).
+            foreach (var (name, anchor, position) in new[] { ("ToggleRemove", new Vector2(0, 1), new Vector2(20, -20)), ("ButtonMenu", Vector2.one, new Vector2(-20, -20)) })
+            {
+                var rect = (RectTransform)canvas.Find(name);
+                rect.anchorMin = rect.anchorMax = rect.pivot = anchor;
+                rect.anchoredPosition = position;
+            }
+            var strip = (RectTransform)menu.transform;
+            strip.anchorMin = Vector2.right;
+            strip.anchorMax = Vector2.one;
+            strip.pivot = new Vector2(0, 0.5f);
+            strip.sizeDelta = new Vector2(100, 0);
 
             var main = new GameObject("Dice").AddComponent<VALROVIA.Dice.DiceMain>();
             Set(Set(main, "diceUI", ui), "scaler", scaler);

@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DiceLandOnTheirDrawnFaceALoneRollFreezesTheOthersAndRemoveModeTakesADieOff()
+        public void DiceLandOnTheirDrawnFaceATableTapRollsAllALoneRollFreezesTheOthersAndRemoveModeTakesADieOff()
         {
             var player = Play("ScDice");
             player.Run("click Canvas/Menu/Content/DiceSpawner(Clone)");
@@ -38,6 +38,11 @@ namespace Tests
                 Assert.Equal(0.5f, die.transform.position.y, 3);
                 Assert.Equal(1f, (die.transform.rotation * normals[die.Face - 1]).y, 3);
             }
+
+            // A tap on the table (the menu, its button and the toggle are at the screen's edges) rolls them all.
+            player.Run("click Table");
+            Assert.All(dice, d => Assert.False(d.CheckRollFinished()));
+            player.Run("wait 3");
 
             var tapped = Player.Session.Find("D6(Clone)").GetComponent<VALROVIA.Dice.Dice>();
             var other = dice.Single(d => d != tapped);
