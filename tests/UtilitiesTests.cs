@@ -169,6 +169,9 @@ namespace Tests
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.Cached, resources.GetResourceStatus(found));
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.NotRequested, resources.GetResourceStatus(missing));
             Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "BookInfoBundle.json")), resources.GetResource(found).Bytes);
+            // A file an earlier run cached is found: its name is the URL's hash, the same in every run.
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "WebCache", "M1244629176"), "kept");
+            Assert.Equal("kept", System.Text.Encoding.UTF8.GetString(resources.GetResource("http://127.0.0.1:1/books/Kept.json").Bytes));
             player.Quit();
             server.Dispose();
         }

@@ -70,9 +70,9 @@ namespace VALROVIA.WebCache
 
     private string URLToFilePath(string _url)
     {
-      // File name is the URL's string hash with '-' swapped for 'M', so a negative hash still
-      // gives a valid name; two URLs with equal hashes share one file.
-      return Path.Combine(m_baseCacheFolder, _url.GetHashCode().ToString().Replace('-', 'M'));
+      // File name is a hash of the URL that is the same in every run (MD5's first four bytes), with '-' swapped for 'M', so a
+      // negative hash still gives a valid name; two URLs with equal hashes share one file.
+      return Path.Combine(m_baseCacheFolder, BitConverter.ToInt32(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(_url)), 0).ToString().Replace('-', 'M'));
     }
 
     RegisterOperation ICachedResourceHandler.Register(List<string> _urls)
