@@ -10,9 +10,6 @@ namespace Player
 {
     public static partial class Scenes
     {
-        /// <summary>The basket's exercise: "47+35" or "52-17" (the two operands and the operation).</summary>
-        public static string BasketExercise = "47+35";
-
         private static void RegisterBasket()
         {
             SceneTable.Register("ScBasket", Basket);
@@ -58,10 +55,12 @@ namespace Player
             var basket = new GameObject("Basket");
             basket.SetActive(false);
             var controller = basket.AddComponent<BkBasket2>();
-            string[] operands = BasketExercise.Split('+', '-');
+            // The exercise, as the level asset holds it: "47+35" or "52-17" (the two operands and the operation).
+            string exercise = Resources.Load<TextAsset>("Basket/Exercise").text.Trim();
+            string[] operands = exercise.Split('+', '-');
             controller.m_Operand1 = int.Parse(operands[0]);
             controller.m_Operand2 = int.Parse(operands[1]);
-            controller.m_IsAddition = BasketExercise.Contains("+");
+            controller.m_IsAddition = exercise.Contains("+");
             controller.m_ModelName = "PlaceValue";
             controller.m_Guided = false;
             controller.m_ErrorPossible = true;

@@ -10,13 +10,14 @@ namespace Tests
     {
         private const string Level = "Basket/Created/Level/";
 
-        /// <summary>Plays the basket scene alone on an exercise ("47+35", "52-17").</summary>
+        /// <summary>Plays the basket scene alone on an exercise ("47+35", "52-17") written into its data, as a user does.</summary>
         private static Player.Session Play(string exercise)
         {
-            Player.Scenes.BasketExercise = exercise;
+            string data = Path.Combine(AppContext.BaseDirectory, "Resources", "Basket", "Exercise.txt");
+            File.WriteAllText(data, exercise);
             var player = new Player.Session(Path.Combine(Path.GetTempPath(), "basket-" + Guid.NewGuid()));
             player.Start("ScBasket");
-            Player.Scenes.BasketExercise = "47+35";
+            File.WriteAllText(data, "47+35\n");
             return player;
         }
 
