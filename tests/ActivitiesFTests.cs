@@ -16,7 +16,7 @@ namespace Tests
     public class ActivitiesFTests
     {
         [Fact]
-        public void TheTimeCardSetsItsClockByTheButtonsSwitchesTo12HoursOnADoublePressAndSavesOnLeaving()
+        public void TheTimeCardSetsItsClockByTheButtonsSwitchesTo12HoursOnATriplePressAndSavesOnLeaving()
         {
             string folder = Start.Folder();
             int trees = 0;
