@@ -57,7 +57,9 @@ namespace Tests
                 player.Run(line);
             }
             Assert.Equal(1, clicks);
-            Assert.InRange(Player.Session.Find("Token").transform.position.x, 2.5f, 3f);
+            // Dragged onto the switch, 3 units (324 px) away, it ends under the pointer: short only by where the drag began,
+            // a pixel past the event system's threshold (11 px, 0.1 unit).
+            Assert.InRange(Player.Session.Find("Token").transform.position.x, 2.85f, 3f);
         }
     }
 }

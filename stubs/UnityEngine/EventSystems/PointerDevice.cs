@@ -40,13 +40,17 @@ namespace UnityEngine.EventSystems
         public static void DragTo(GameObject target, GameObject destination) =>
             DragBy(target, ScreenPointOf(destination) - ScreenPointOf(target), destination);
 
-        // Press on target, move in steps (the last one over `end`), release there.
+        // Press on target, move a pixel past the event system's drag threshold (where a device's drag begins), then on in
+        // steps (the last one over `end`), release there.
         static void DragBy(GameObject target, Vector2 delta, GameObject end)
         {
             var start = ScreenPointOf(target);
             Frame(target, start, true, false);
+            float threshold = EventSystem.current != null ? EventSystem.current.pixelDragThreshold : 10;
+            var begin = start + delta * Mathf.Min(1f, (threshold + 1) / delta.magnitude);
+            Frame(target, begin, false, false);
             for (int i = 1; i <= DragSteps; i++)
-                Frame(i == DragSteps ? end : target, start + delta * ((float)i / DragSteps), false, false);
+                Frame(i == DragSteps ? end : target, begin + (start + delta - begin) * ((float)i / DragSteps), false, false);
             Frame(end, start + delta, false, true);
         }
 
