@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DiceLandOnTheirDrawnFaceALoneRollFreezesTheOthersAndRemoveModeTakesADieOff()
+        public void DiceLandOnTheirDrawnFaceATableTapRollsAllALoneRollFreezesTheOthersAndRemoveModeTakesADieOff()
         {
             var player = Play("ScDice");
             player.Run("click Canvas/Menu/Content/DiceSpawner(Clone)");
@@ -38,6 +38,11 @@ namespace Tests
                 Assert.Equal(0.5f, die.transform.position.y, 3);
                 Assert.Equal(1f, (die.transform.rotation * normals[die.Face - 1]).y, 3);
             }
+
+            // A tap on the table (the menu, its button and the toggle are at the screen's edges) rolls them all.
+            player.Run("click Table");
+            Assert.All(dice, d => Assert.False(d.CheckRollFinished()));
+            player.Run("wait 3");
 
             var tapped = Player.Session.Find("D6(Clone)").GetComponent<VALROVIA.Dice.Dice>();
             var other = dice.Single(d => d != tapped);
@@ -164,6 +169,9 @@ namespace Tests
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.Cached, resources.GetResourceStatus(found));
             Assert.Equal(VALROVIA.WebCache.ResourceStatus.NotRequested, resources.GetResourceStatus(missing));
             Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "BookInfoBundle.json")), resources.GetResource(found).Bytes);
+            // A file an earlier run cached is found: its name is the URL's hash, the same in every run.
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "WebCache", "M1244629176"), "kept");
+            Assert.Equal("kept", System.Text.Encoding.UTF8.GetString(resources.GetResource("http://127.0.0.1:1/books/Kept.json").Bytes));
             player.Quit();
             server.Dispose();
         }
