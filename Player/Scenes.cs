@@ -174,6 +174,7 @@ namespace Player
             prefabs.transform.SetParent(canvas);
             prefabs.SetActive(false);
             GameObject header = TitleBar("SessionListHeader", prefabs.transform).gameObject;
+            Image("Shadow", header.transform).transform.SetAsFirstSibling();
 
             var hubObject = new GameObject("Hub", typeof(RectTransform));
             hubObject.transform.SetParent(canvas);
@@ -209,6 +210,7 @@ namespace Player
             Set(sessions, "navigator", navigator);
             Set(sessions, "hubManager", hub);
             Set(sessions, "activityManager", activities);
+            Set(sessions, "settings", HubPreset(prefabs.transform));
             Set(sessions, "intermediateAccess", access);
             Set(sessions, "sessionListTrigger", Trigger("SessionListTrigger", basic));
             Set(sessions, "themeListTrigger", Trigger("ThemeListTrigger", basic));
@@ -225,6 +227,51 @@ namespace Player
             Set(Set(sessions, "startedSessionListScrollRect", scroll), "startedSessionListContainer", scroll.content);
             scroll = List("List", all);
             Set(Set(sessions, "themesListScrollRect", scroll), "themesListContainer", scroll.content);
+            scroll.content.gameObject.AddComponent<ContentSizeFitter>();
+        }
+
+        /// <summary>The hub's preset, as its asset holds it: the theme container (Title: its shadow with the icon, its header
+        /// with name, toggler and index; Content, the column of its sessions), the theme list's session (background, title,
+        /// its cards in a grid), the session list's session and hidden session (a background holding name, stars and number),
+        /// the hidden small card and the card separator.</summary>
+        private static HubPresset HubPreset(Transform prefabs)
+        {
+            var preset = ScriptableObject.CreateInstance<HubPresset>();
+            Transform theme = Node("ThemeContainer", prefabs, typeof(ContentSizeFitter));
+            Transform title = Node("Title", theme, typeof(Image), typeof(EventTrigger));
+            Node("Icon", Node("Shadow", title, typeof(Image)));
+            Transform header = Node("Header", title);
+            Node("Name", header, typeof(Text));
+            Node("Toggler", header, typeof(Image));
+            Node("Index", header, typeof(Text));
+            Node("Content", theme, typeof(VerticalLayoutGroup), typeof(ContentSizeFitter));
+            preset.mainContainerPrefabForSession = theme.gameObject;
+            Transform session = Node("Session", prefabs, typeof(Image), typeof(EventTrigger), typeof(GridLayoutGroup), typeof(ContentSizeFitter));
+            Node("Background", session, typeof(Image));
+            Node("Title", session, typeof(Text));
+            preset.sessionWithTitlePrefab = session.gameObject;
+            foreach (string name in new[] { "SessionStars", "HiddenSession" })
+            {
+                Transform background = Node("Background", Node(name, prefabs, typeof(Image), typeof(EventTrigger)), typeof(Image));
+                Node("Name", background, typeof(Text));
+                Node("Stars", background);
+                Node("Number", background, typeof(Text));
+            }
+            preset.sessionStarPrefabForSession = prefabs.Find("SessionStars").gameObject;
+            preset.hiddenSession = prefabs.Find("HiddenSession").gameObject;
+            preset.smallCardHiddenPrefab = Node("SmallCardHidden", prefabs, typeof(Image)).gameObject;
+            preset.cardSeparator = Node("CardSeparator", prefabs).gameObject;
+            Node("Line", preset.cardSeparator.transform, typeof(Image));
+            return preset;
+        }
+
+        /// <summary>A UI object with these components under the parent.</summary>
+        private static Transform Node(string name, Transform parent, params Type[] components)
+        {
+            Transform node = new GameObject(name, typeof(RectTransform)).transform;
+            foreach (Type component in components) node.gameObject.AddComponent(component);
+            node.SetParent(parent);
+            return node;
         }
 
         /// <summary>The demo's button (Canvas/ButtonDemo) over the profile's scenes: shown only in demo mode, it opens the demo in

@@ -46,13 +46,14 @@ namespace Player
             {
                 return true;
             }
+            string path = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : null;   // names may hold spaces
             switch (words[0])
             {
                 case "wait": EngineLoop.Frames(Mathf.CeilToInt(float.Parse(words[1], CultureInfo.InvariantCulture) / EngineLoop.FrameStep)); break;
                 case "frames": EngineLoop.Frames(int.Parse(words[1])); break;
-                case "click": PointerDevice.Click(Find(words[1])); break;
-                case "down": PointerDevice.Down(Find(words[1])); break;
-                case "up": PointerDevice.Up(Find(words[1])); break;
+                case "click": PointerDevice.Click(Find(path)); break;
+                case "down": PointerDevice.Down(Find(path)); break;
+                case "up": PointerDevice.Up(Find(path)); break;
                 case "drag" when words.Length == 4 && words[2] == "to": PointerDevice.DragTo(Find(words[1]), Find(words[3])); break;
                 case "drag":
                     PointerDevice.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
@@ -72,7 +73,7 @@ namespace Player
                     Input.AddText(line.Trim().Substring(4).TrimStart());
                     EngineLoop.Frame();
                     break;
-                case "tree": Console.Write(Tree(words.Length > 1 ? words[1] : null)); break;
+                case "tree": Console.Write(Tree(path)); break;
                 case "quit": return false;
                 default: Console.WriteLine("unknown command: " + line); break;
             }

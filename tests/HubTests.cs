@@ -67,6 +67,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheTeachersThemeListAndTheSessionListOpenAndASessionPickedInThemMovesTheHubToIt()
+        {
+            string folder = Start.Folder();
+            var shown = new System.Collections.Generic.List<string>();
+            Start.Play(folder, "hublists.txt", (line, player) =>
+            {
+                if (line == "tree Canvas/Hub/SessionBasic/CurrentSession")
+                    shown.Add(Profile.Resolve<StatusManager>().Status.LaunchedSession.Name + " "
+                        + Player.Session.Find("Canvas/Hub/SessionBasic/Basic/Content").transform.GetChild(0).name);
+            });
+            Assert.Equal(new[] { "Numbers2 Gym_NoomV_Sandbox", "Numbers1 Gym_NoomTetris_MiniGame" }, shown);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void TheHubScriptPlaysALineOfNoomTetrisFromItsCardAndLeavesBackToTheHubWithTheStatusSaved()
         {
             string folder = Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid());
