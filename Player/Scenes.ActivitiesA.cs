@@ -136,7 +136,7 @@ namespace Player
         }
 
         /// <summary>The card line quiz, in the profile's context: the card line (CardLineBoard) run by the quiz with its default
-        /// config (Configs/CardLine), its timer, star bar, end feedback and error feedback.</summary>
+        /// config (its stored one), its timer, star bar, end feedback and error feedback.</summary>
         private static void CardLineQuiz(Scene scene)
         {
             var context = new GameObject("SceneContext");
@@ -156,7 +156,7 @@ namespace Player
             var quiz = new GameObject("CardLineQuiz").AddComponent<CardLineQuiz>();
             Set(quiz, "activityName", "Gym_CardLine_Quiz");
             Set(quiz, "activityType", ActivityType.Quiz);
-            Set(quiz, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/CardLine"));
+            Set(quiz, "m_DefaultConfig", StoredConfig("Gym_CardLine_Quiz"));
             Set(quiz, "m_StarBar", starBar);
             Set(quiz, "m_AppGB", appGameBase);
             Set(quiz, "canvasQuizPopup", canvas.GetComponent<UnityEngine.Canvas>());

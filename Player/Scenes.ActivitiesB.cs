@@ -34,7 +34,7 @@ namespace Player
 
         /// <summary>A quiz's frame, as the quiz prefabs hold it: the star bar (bound with the home button for the quiz view),
         /// the config navigation (Canvas/ConfigNavigation, teachers only), the home button and the end popup's canvas.</summary>
-        private static void QuizFrame(GameObject context, Transform canvas, ActivityController quiz, string activityName, string config)
+        private static void QuizFrame(GameObject context, Transform canvas, ActivityController quiz, string activityName)
         {
             var starBar = new GameObject("StarBar").AddComponent<ActivityQuizStarBarView>();
             var marks = new List<GameObject>();
@@ -48,7 +48,7 @@ namespace Player
             appGameBase.m_ConfNav.transform.SetParent(canvas);
             Set(quiz, "activityName", activityName);
             Set(quiz, "activityType", ActivityType.Quiz);
-            Set(quiz, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + config));
+            Set(quiz, "m_DefaultConfig", StoredConfig(activityName));
             Set(quiz, "m_StarBar", starBar);
             Set(quiz, "m_AppGB", appGameBase);
             Set(quiz, "canvasQuizPopup", canvas.GetComponent<Canvas>());
@@ -64,7 +64,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
             var gle = new GameObject("PPXGameGLE").AddComponent<PPXGameGLE>();
-            QuizFrame(context, canvas, gle, "Gym_GreaterThan_Quiz", "GreaterThan_Quiz");
+            QuizFrame(context, canvas, gle, "Gym_GreaterThan_Quiz");
 
             var board = new GameObject("Game", typeof(RectTransform));
             board.transform.SetParent(canvas);

@@ -145,7 +145,7 @@ namespace Player
             var sandbox = new GameObject("FractionShape_Sandbox").AddComponent<FractionShape_Sandbox>();
             Set(sandbox, "activityName", "Gym_FractionShape_Sandbox");
             Set(sandbox, "activityType", ActivityType.Sandbox);
-            Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/FractionShape_Sandbox"));
+            Set(sandbox, "m_DefaultConfig", StoredConfig("Gym_FractionShape_Sandbox"));
             Set(sandbox, "trash", trash);
             Set(sandbox, "inputHandlerCircleScissor", scissor);
             Set(sandbox, "spawners", new List<SpawnerButton> { controllerSpawner });
@@ -188,7 +188,7 @@ namespace Player
             var sandbox = new GameObject("GeometryBoard_Sandbox").AddComponent<GeometryBoard_Sandbox>();
             Set(sandbox, "activityName", "Gym_GeometryBoard_Sandbox");
             Set(sandbox, "activityType", ActivityType.Sandbox);
-            Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/GeometryBoard_Sandbox"));
+            Set(sandbox, "m_DefaultConfig", StoredConfig("Gym_GeometryBoard_Sandbox"));
         }
 
         /// <summary>A shape's pointer handling as its prefab holds it: the trigger handler passing its events to the selected

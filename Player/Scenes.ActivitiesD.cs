@@ -115,7 +115,7 @@ namespace Player
         {
             var context = new GameObject("SceneContext");
             var (canvas, pipes, noom) = NoomBoard(context);
-            Nooms<NoomSbx>("NoomSbx", "Gym_NoomV_Sandbox", "NoomV_Sandbox", noom);
+            Nooms<NoomSbx>("NoomSbx", "Gym_NoomV_Sandbox", noom);
             Pipe("PipeNums", pipes, new Vector3(0, -4, 0));
             var help = new GameObject("Help", typeof(RectTransform)).AddComponent<HelpWindowOrientationSelector>();
             help.transform.SetParent(canvas);
@@ -134,7 +134,7 @@ namespace Player
         /// installer on the context.</summary>
         private static void SliceNumbersQuiz(Scene scene)
         {
-            SliceGameAppQuiz quiz = QuizFrame<SliceGameAppQuiz>("Gym_SliceNumbers_Quiz", "SliceNumbers_Quiz", out Transform canvas, out SceneContext context);
+            SliceGameAppQuiz quiz = QuizFrame<SliceGameAppQuiz>("Gym_SliceNumbers_Quiz", out Transform canvas, out SceneContext context);
             context.gameObject.AddComponent<TalreLin.School.Activities.CountingJump_MiniGame.Installer.EntitySystemInstaller>();
             var waves = new GameObject("WaveSystem").AddComponent<TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem.WaveSystem>();
             Set(waves, "waveEntityContainer", new GameObject("Rods").transform);
@@ -169,7 +169,7 @@ namespace Player
         /// a touch hides one), the answer field (Canvas/Answer) and its button (Canvas/ButtonValidate).</summary>
         private static void NumberBond2Quiz(Scene scene)
         {
-            NbrBondQuiz2 quiz = QuizFrame<NbrBondQuiz2>("Gym_NumberBond2_Quiz", "NumberBond2_Quiz", out Transform canvas);
+            NbrBondQuiz2 quiz = QuizFrame<NbrBondQuiz2>("Gym_NumberBond2_Quiz", out Transform canvas);
             var bond = new GameObject("Bond", typeof(RectTransform));
             bond.transform.SetParent(canvas);
             Set(Set(quiz, "m_Whole", Label("Whole", bond.transform)), "m_Left", Label("Left", bond.transform));
@@ -189,12 +189,12 @@ namespace Player
 
         /// <summary>What the quiz prefabs share: the scene context under the profile's, the camera, the canvas with the
         /// home button (its loader bound: the quiz's result popup goes home through it), the star bar (StarBar, its three marks), the backdrop with its config navigation, and the error
-        /// feedback; the quiz itself (named after its type) with its name, default config (Configs/FOLDER), star bar,
+        /// feedback; the quiz itself (named after its type) with its name, stored config, star bar,
         /// backdrop and popup canvas.</summary>
-        private static T QuizFrame<T>(string activity, string folder, out Transform canvas) where T : ActivityController =>
-            QuizFrame<T>(activity, folder, out canvas, out _);
+        private static T QuizFrame<T>(string activity, out Transform canvas) where T : ActivityController =>
+            QuizFrame<T>(activity, out canvas, out _);
 
-        private static T QuizFrame<T>(string activity, string folder, out Transform canvas, out SceneContext context) where T : ActivityController
+        private static T QuizFrame<T>(string activity, out Transform canvas, out SceneContext context) where T : ActivityController
         {
             context = new GameObject("SceneContext").AddComponent<SceneContext>();
             context.ParentContractNames = new List<string> { "Profile" };
@@ -214,7 +214,7 @@ namespace Player
             context.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { starBar, error, home };
             T quiz = new GameObject(typeof(T).Name).AddComponent<T>();
             Set(Set(quiz, "activityName", activity), "activityType", ActivityType.Quiz);
-            Set(quiz, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + folder));
+            Set(quiz, "m_DefaultConfig", StoredConfig(activity));
             Set(Set(quiz, "m_StarBar", starBar), "m_AppGB", backdrop);
             return Set(quiz, "canvasQuizPopup", canvas.GetComponent<Canvas>());
         }
@@ -224,7 +224,7 @@ namespace Player
         /// ButtonValidate, ButtonPrevious) and the end panel (Canvas/End, its button wins the quiz's star).</summary>
         private static void MissionQuiz(Scene scene)
         {
-            Mission_Quiz quiz = QuizFrame<Mission_Quiz>("Gym_Mission_Quiz", "Mission_Quiz", out Transform canvas);
+            Mission_Quiz quiz = QuizFrame<Mission_Quiz>("Gym_Mission_Quiz", out Transform canvas);
             var prefabs = new GameObject("Prefabs", typeof(RectTransform));
             prefabs.transform.SetParent(canvas);
             prefabs.SetActive(false);
@@ -271,7 +271,7 @@ namespace Player
             var context = new GameObject("SceneContext");
             var (canvas, pipes, noom) = NoomBoard(context);
             PipeButton pipe = Pipe("PipeNums", pipes, new Vector3(-6, -4, 0));
-            MegaSbx sandbox = Nooms<MegaSbx>("MegaSbx", "Gym_Mega_Sandbox", "Mega_Sandbox", noom);
+            MegaSbx sandbox = Nooms<MegaSbx>("MegaSbx", "Gym_Mega_Sandbox", noom);
             Set(sandbox, "m_PipeNums", pipe);
             Button wheel = Wheel("Wheel", pipe);
             Set(Set(sandbox, "m_Wheel", wheel), "m_WheelValue", wheel.GetComponentInChildren<Text>());
@@ -308,7 +308,7 @@ namespace Player
             var (canvas, pipes, noom) = NoomBoard(context);
             PipeButton left = Pipe("PipeLeft", pipes, new Vector3(-6, -4, 0));
             PipeButton right = Pipe("PipeRight", pipes, new Vector3(6, -4, 0));
-            SandBoxGLE sandbox = Nooms<SandBoxGLE>("SandBoxGLE", "Gym_Sign_Sandbox", "Sign_Sandbox", noom);
+            SandBoxGLE sandbox = Nooms<SandBoxGLE>("SandBoxGLE", "Gym_Sign_Sandbox", noom);
             Set(Set(sandbox, "m_PipeLeft", left), "m_PipeRight", right);
             Set(sandbox, "m_Entities", sandbox.GetComponent<ValuableEntityManager>());
             Button wheelLeft = Wheel("Wheel", left);
@@ -426,8 +426,8 @@ namespace Player
 
         /// <summary>The nooms' tool with the activity beside it (one GameObject, so the entity manager tells the
         /// activity of each noom in play): the manager, its slicer, the spawner (cap 20) and the controller making one
-        /// noom of the pipe's number; the activity with its name and default config (Configs/FOLDER).</summary>
-        private static T Nooms<T>(string name, string activity, string folder, Nums noom) where T : ActivityController
+        /// noom of the pipe's number; the activity with its name and stored config.</summary>
+        private static T Nooms<T>(string name, string activity, Nums noom) where T : ActivityController
         {
             var tool = new GameObject(name);
             var manager = Set(tool.AddComponent<ValuableEntityManager>(), "numsSlicer", tool.AddComponent<NumsSlicer>());
@@ -437,7 +437,7 @@ namespace Player
             Set(Set(Set(controller, "camera", UnityEngine.Camera.main), "spawner", spawner), "outputPrefab", noom);
             T sandbox = tool.AddComponent<T>();
             Set(Set(sandbox, "activityName", activity), "activityType", ActivityType.Sandbox);
-            return Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + folder));
+            return Set(sandbox, "m_DefaultConfig", StoredConfig(activity));
         }
 
         /// <summary>The demo's top-left quiz button: its fill and arrow, shown in place of the home button.</summary>

@@ -29,8 +29,8 @@ namespace Player
         }
 
         /// <summary>A sandbox of this group as its prefab holds it: the achievements' context and menu, the camera (ortho 10),
-        /// the home button, and the controller T named after its activity with its default config (Configs/FOLDER).</summary>
-        private static T SandboxE<T>(string activity, string folder) where T : ActivityController
+        /// the home button, and the controller T named after its activity with its stored config.</summary>
+        private static T SandboxE<T>(string activity) where T : ActivityController
         {
             var context = new GameObject("SceneContext");
             Camera();
@@ -41,7 +41,7 @@ namespace Player
             var sandbox = new GameObject(typeof(T).Name).AddComponent<T>();
             Set(sandbox, "activityName", activity);
             Set(sandbox, "activityType", ActivityType.Sandbox);
-            return Set(sandbox, "m_DefaultConfig", Resources.Load<TextAsset>("Configs/" + folder));
+            return Set(sandbox, "m_DefaultConfig", StoredConfig(activity));
         }
 
         /// <summary>A noom of the hundred square: a valuable dragged by its collider.</summary>
@@ -92,7 +92,7 @@ namespace Player
         /// <summary>Square100: the noom pipes over a hundred box (Box) the nooms are dragged into.</summary>
         private static void Square100Sandbox(Scene scene)
         {
-            var sandbox = SandboxE<Square100Sbx>("Gym_Square100_Sandbox", "Square100_Sandbox");
+            var sandbox = SandboxE<Square100Sbx>("Gym_Square100_Sandbox");
             var prefabs = Prefabs();
             Set(sandbox, "m_MPipe", NoomPipes(Noom(prefabs.transform)));
             Set(HundredBox(new Vector3(3, -8, 1)), "m_SmartMode", true);
@@ -102,7 +102,7 @@ namespace Player
         /// the nooms) that the sandbox copies for each more box, and the shared counter Counter/Text.</summary>
         private static void Square100_2Sandbox(Scene scene)
         {
-            var sandbox = SandboxE<Square100Sbx2>("Gym_Square100-2_Sandbox", "Square100_2_Sandbox");
+            var sandbox = SandboxE<Square100Sbx2>("Gym_Square100-2_Sandbox");
             var prefabs = Prefabs();
             Set(sandbox, "m_MPipe", NoomPipes(Noom(prefabs.transform)));
             NumBox100 box = HundredBox(Vector3.zero);
@@ -117,7 +117,7 @@ namespace Player
         /// <summary>Story: the row of pipes (Pipes: one "Std" pipe of the bank per valuable its config names, Pipes/Std(Clone)).</summary>
         private static void StorySandbox(Scene scene)
         {
-            var sandbox = SandboxE<ScStorySbx>("Gym_Story_Sandbox", "Story_Sandbox");
+            var sandbox = SandboxE<ScStorySbx>("Gym_Story_Sandbox");
             var pipes = new GameObject("Pipes").AddComponent<MultiPipeBase>();
             pipes.transform.position = new Vector3(-12, 6, 0);
             Set(sandbox, "m_MultiPipe", pipes);
@@ -197,7 +197,7 @@ namespace Player
         /// <summary>Vending 1: the machine with its items Machine/Shelf/Item0 (3) and Item1 (12).</summary>
         private static void VendingMoneySandbox(Scene scene)
         {
-            var sandbox = SandboxE<ScVendingMachine>("Gym_VendingMoney_Sandbox", "VendingMoney_Sandbox");
+            var sandbox = SandboxE<ScVendingMachine>("Gym_VendingMoney_Sandbox");
             Vending(scene, sandbox, new GameObject("Machine").AddComponent<VendingMachine>(), ("Shelf", "Item0", 3), ("Shelf", "Item1", 12));
         }
 
@@ -205,7 +205,7 @@ namespace Player
         /// (Machine/Output/Item0, base price 3, and Item1, 5).</summary>
         private static void VendingMoney2Sandbox(Scene scene)
         {
-            var sandbox = SandboxE<ScVendingMachine2>("Gym_VendingMoney2_Sandbox", "VendingMoney2_Sandbox");
+            var sandbox = SandboxE<ScVendingMachine2>("Gym_VendingMoney2_Sandbox");
             var machine = new GameObject("Machine").AddComponent<VendingMachine>();
             var output = new GameObject("Output").AddComponent<VendingOutput2>();
             output.transform.SetParent(machine.transform, false);
@@ -218,7 +218,7 @@ namespace Player
         /// the config (Machine/Output/Item0 3, Item1 5; Machine/Output2/Item2 4, Item3 8).</summary>
         private static void VendingMoney3Sandbox(Scene scene)
         {
-            var sandbox = SandboxE<ScVendingMachine3>("Gym_VendingMoney3_Sandbox", "VendingMoney3_Sandbox");
+            var sandbox = SandboxE<ScVendingMachine3>("Gym_VendingMoney3_Sandbox");
             var machine = new GameObject("Machine").AddComponent<VendingMachine2>();
             foreach (string name in new[] { "Output", "Output2" })
                 new GameObject(name).AddComponent<VendingOutput2>().transform.SetParent(machine.transform, false);

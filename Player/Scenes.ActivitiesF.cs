@@ -59,7 +59,7 @@ namespace Player
         /// Canvas/ButtonHourPlus, ButtonHourMinus (an hour) and ButtonMinutePlus, ButtonMinuteMinus (five minutes).</summary>
         private static void TimeSandbox(Scene scene)
         {
-            var sandbox = SandboxE<TimeSandboxManager>("Gym_Time_Sandbox", "Time_Sandbox");
+            var sandbox = SandboxE<TimeSandboxManager>("Gym_Time_Sandbox");
             Transform canvas = System.Array.Find(scene.GetRootGameObjects(), root => root.name == "Canvas").transform;
             var clock = new GameObject("Clock").AddComponent<Image>().transform;
             clock.SetParent(canvas);
@@ -108,7 +108,7 @@ namespace Player
         /// to the title, and the bin Canvas/Bin, in which a snapshot or a category held down a second is deleted.</summary>
         private static void StatSandbox(Scene scene)
         {
-            SandboxE<StatSbx>("Gym_Stat_Sandbox", "StatSandbox");
+            SandboxE<StatSbx>("Gym_Stat_Sandbox");
             Transform canvas = System.Array.Find(scene.GetRootGameObjects(), root => root.name == "Canvas").transform;
             var stat = new GameObject("Stat");
             var saveMgr = stat.AddComponent<StatSaveMgr>();

@@ -53,7 +53,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
             var quiz = new GameObject("GroupingMachine_Quiz").AddComponent<GroupingMachine_Quiz>();
-            QuizFrame(context, canvas, quiz, "Gym_GroupingMachine_Quiz", "GroupingMachine_Quiz");
+            QuizFrame(context, canvas, quiz, "Gym_GroupingMachine_Quiz");
 
             var textBox = new GameObject("QuizTextBox", typeof(RectTransform)).AddComponent<ActivityQuizTextBoxView>();
             textBox.transform.SetParent(canvas);

@@ -521,7 +521,7 @@ namespace Player
             var sandbox = new GameObject("CategoSbx").AddComponent<CategoSbx>();
             Set(sandbox, "activityName", "Gym_Catego_Sandbox");
             Set(sandbox, "activityType", ActivityType.Sandbox);
-            Set(sandbox, "m_DefaultConfig", new TextAsset("Name,Shape,Face,Color,Bras,Jambe,Ruban\nDefault,true,true,true,true,false,true\n"));
+            Set(sandbox, "m_DefaultConfig", StoredConfig("Gym_Catego_Sandbox"));
             var lab = new GameObject("Lab").AddComponent<PersoLab>();
             lab.transform.position = new Vector3(-6, 0, 0);
             lab.m_ShapeEditor = Sprite("ShapeEditor", lab.transform);
@@ -1330,6 +1330,10 @@ namespace Player
             prefabs.SetActive(false);
             return prefabs;
         }
+
+        /// <summary>The product's stored config of an activity's curriculum entry (its "Default" configuration), which the
+        /// activity's config manager finds; its default asset is the same file.</summary>
+        private static TextAsset StoredConfig(string activity) => Resources.Load<TextAsset>("Year3/LD/" + activity + "_Default");
 
         private static void SceneContext()
         {

@@ -94,13 +94,20 @@ namespace Tests
                     Assert.Contains(Resources.Load<AudioClip>("Sounds/Error"), ear.Heard);
                     Assert.False(Achievement("Ach_Catego_1").Accomplished);
                 }
-                else if (checks == 2 && line.StartsWith("click Canvas/GymRoot"))
+                else if (line.EndsWith("Ach_Catego_1/ButtonCheck"))
                 {
                     // Two squares popped into one column: accomplished, celebrated, counted.
                     Assert.True(Achievement("Ach_Catego_1").Accomplished);
                     Assert.False(Achievement("Ach_Catego_2").Accomplished);
                     Assert.NotNull(GameObject.Find("Accomplished(Clone)"));
                     Assert.Equal("1/2", Counter);
+                }
+                else if (line.StartsWith("tree Canvas/Hub"))
+                {
+                    // Opened from its card, the sandbox ran on its stored config: back home, its star is on the card and
+                    // it is one completed activity, the next sticker pack's threshold.
+                    Assert.True(Player.Session.Find(Card.Substring(6) + "/Stars/Star1").activeSelf);
+                    Assert.Equal(1, ContainerOf("ProfileContext").Resolve<StatusManager>().Status.ActivityCompleteCount);
                 }
             }
             Assert.Equal(2, checks);
@@ -112,6 +119,23 @@ namespace Tests
             var saved = (ActivitySandboxProgression)ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_Catego_Sandbox_Default");
             Assert.Equal(new Dictionary<string, bool> { ["Ach_Catego_1"] = true, ["Ach_Catego_2"] = false }, saved.ToReducedMap());
             player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void WhatTheSandboxMadeGoesWithItSoOpenedAgainItsBoardIsEmptyAndAnUnmetTaskStaysUnmet()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ach-" + Guid.NewGuid());
+            bool checkedAgain = false;
+            Start.Play(folder, "sandbox-again.txt", (line, player) =>
+            {
+                if (!line.EndsWith("ButtonCheck")) return;
+                checkedAgain = true;
+                Assert.Null(GameObject.Find("Carre(Clone)"));
+                Assert.False(Achievement("Ach_Catego_1").Accomplished);
+                Assert.Equal("0/2", Counter);
+            });
+            Assert.True(checkedAgain);
             Directory.Delete(folder, true);
         }
 

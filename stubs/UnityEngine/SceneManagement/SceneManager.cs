@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.SceneManagement): SceneManager, loading scenes built by SceneTable.
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): SceneManager, loading scenes built by SceneTable, the active scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +37,15 @@ namespace UnityEngine.SceneManagement
                 finally { op.Complete(); }
             });
             return op;
+        }
+
+        /// <summary>Makes a loaded scene the active one, where new objects go (a scene not loaded is refused, as in Unity).</summary>
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.isLoaded || !loaded.Contains(scene.data))
+                throw new ArgumentException("SceneManager.SetActiveScene failed; scene '" + scene.name + "' is not loaded and therefore cannot be set active");
+            active = scene.data;
+            return true;
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));

@@ -61,6 +61,8 @@ namespace TalreLin.Zenject.SceneContextHierarchy
                 },
                 relationship == LoadSceneRelationship.None ? LoadSceneRelationship.None : LoadSceneRelationship.Child,
                 extraBindingsLate);
+            // The scene loaded last is the active one while it is open: what it makes goes with it.
+            SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
             return loader;
         }
 
