@@ -109,7 +109,8 @@ namespace Player
         }
 
         /// <summary>The vertical noom sandbox: the noom board and its pipe (Pipes/PipeNums) over the nooms' tool and the
-        /// sandbox (NoomSbx), and the help windows (Canvas/Help: Horizontal, Vertical, ToolHorizontal, ToolVertical),
+        /// sandbox (NoomSbx), and the help windows (Canvas/Help: Horizontal, Vertical, ToolHorizontal, ToolVertical, each
+        /// showing its Window),
         /// of which the orientation selector keeps the vertical pair and hands it to the control panel.</summary>
         private static void NoomVSandbox(Scene scene)
         {
@@ -123,6 +124,7 @@ namespace Player
             {
                 var displayer = new GameObject(window, typeof(RectTransform)).AddComponent<TalreLin.School.Helps.HelpDisplayer>();
                 displayer.transform.SetParent(help.transform);
+                Image("Window", displayer.transform);
                 Set(help, "helpWindow" + window, displayer.gameObject);
             }
             Set(Set(help, "vertical", true), "forceHorizontalPlatforms", new List<RuntimePlatform>());
@@ -340,7 +342,7 @@ namespace Player
         /// <summary>What the noom activities' prefabs share: the scene context (under the profile's) with the cube
         /// settings the spawner reads, the camera, the canvas with the home button, the achievements menu, the control
         /// panel (its Tools and Options panels and their items: Tools/Container/Hand, Rubber; Options/Container/Help,
-        /// HelpTools, Input; the eraser), the choice dialog, the world-space canvas the pipes
+        /// HelpTools, Input; the eraser, hidden), the choice dialog, the world-space canvas the pipes
         /// stand on (Pipes), and the noom prefab (a column one unit wide per unit, dragged and eating what it is dropped
         /// on). Gives the canvas, the pipes' canvas and the noom prefab.</summary>
         private static (Transform, Transform, Nums) NoomBoard(GameObject context)
@@ -367,7 +369,9 @@ namespace Player
                 container.transform.SetParent(panel.transform);
                 Set(panel, "container", container.transform);
             }
-            Set(panels.gameObject.AddComponent<ControlPanelOptionController>(), "rubber", new GameObject("Rubber").AddComponent<TalreLin.School.Core.Tools.Rubber>());
+            var rubber = new GameObject("Rubber").AddComponent<TalreLin.School.Core.Tools.Rubber>();
+            rubber.gameObject.SetActive(false);
+            Set(panels.gameObject.AddComponent<ControlPanelOptionController>(), "rubber", rubber);
             Transform options = panels.transform.Find("Options/Container");
             var inputItem = new GameObject("Input").AddComponent<ToggleGroup>().gameObject.AddComponent<ControlPanelToggleGroupItemView>();
             inputItem.transform.SetParent(options);

@@ -265,13 +265,22 @@ namespace Tests
             string folder = Folder("noomv");
             var player = new Player.Session(folder);
             player.Start(Player.Scenes.Boot);
+            var shown = new System.Collections.Generic.List<bool>();
             foreach (string line in Script("noomv.txt"))
             {
+                if (line == "tree Canvas/Help")
+                    shown.Add(Player.Session.Find("Canvas/Help/Vertical/Window").activeSelf);
+                if (line == "tree Rubber")
+                {
+                    // The help windows and the rubber start hidden, their toggles off.
+                    Assert.False(Player.Session.Find("Canvas/Help/ToolVertical/Window").activeSelf);
+                    Assert.False(Player.Session.Find("Rubber").activeSelf);
+                }
                 if (line == "click Canvas/ButtonHome")
                 {
                     // The vertical pair kept, the control panel's Help toggle shows then hides the vertical window.
+                    Assert.Equal(new[] { false, true, false }, shown);
                     Assert.False(Player.Session.Find("Canvas/Help/Horizontal").activeSelf);
-                    Assert.False(Player.Session.Find("Canvas/Help/Vertical").activeSelf);
                     Assert.True(Player.Session.Find("Canvas/Help/ToolVertical").activeSelf);
                     Assert.Same(Player.Session.Find("Canvas/Help/Vertical").GetComponent<TalreLin.School.Helps.HelpDisplayer>(),
                         Player.Session.Find("Canvas/ControlPanel").GetComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelOptionController>().HelpDisplayer);

@@ -4,26 +4,43 @@ using UnityEngine;
 namespace TalreLin.School.Helps
 {
     /// <summary>
-    /// A help panel of the activity (its GameObject), shown and hidden from the control panel;
-    /// OnHide tells when it closes.
+    /// A help window of the activity: its GameObject stays as the window's owner sets it (the orientation selector
+    /// activates the chosen one), and the window's content, its children, shows and hides from the control panel,
+    /// hidden at first; OnHide tells when it closes.
     /// </summary>
     public class HelpDisplayer : MonoBehaviour
     {
         public event Action OnHide;
 
+        private bool shown;
+
+        private void Awake()
+        {
+            Show(false);
+        }
+
         public void ShowHelp()
         {
-            gameObject.SetActive(true);
+            Show(true);
         }
 
         public void HideHelp()
         {
-            if (!gameObject.activeSelf)
+            if (!shown)
             {
                 return;
             }
-            gameObject.SetActive(false);
+            Show(false);
             OnHide?.Invoke();
+        }
+
+        private void Show(bool visible)
+        {
+            shown = visible;
+            foreach (Transform child in transform)
+            {
+                child.gameObject.SetActive(visible);
+            }
         }
     }
 }
