@@ -35,14 +35,17 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(folder, "data"));
             var saved = AppStorage(folder);
             saved.Set(DataPersistenceCleaner.storageKey, new DataPersistenceCleaner.VersionState { Major = 0 });
-            saved.SetString("LoginAccess.Save", "ada");
+            saved.Set("LoginAccess.Save", new TalreLin.AccountServices.Backend.UserInfo("student-ada", "Ada", TalreLin.AccountServices.Login.UserType.Student));
+            var profile = new Profile { Nickname = "Ada" };
+            new Ralvania.Profiles.Storage.ProfileManagerStorer(saved).Save(new Ralvania.Profiles.Storage.ProfileManagerState { profiles = { profile }, currentId = profile.Id });
 
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            player.Run("frames 2");
+            var player = Start.SignIn(folder);
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.NotEqual(profile.Id, Project.Resolve<IProfileManager>().Single().Id);
+            player.Quit();
 
             var after = AppStorage(folder);
-            Assert.False(after.HasKey("LoginAccess.Save"));
+            Assert.Equal("student-ada", after.Get<TalreLin.AccountServices.Backend.UserInfo>("LoginAccess.Save").Id);
             Assert.Equal(new Version(BuildEnv.instance.GetBuildVersion()).Major,
                 after.Get<DataPersistenceCleaner.VersionState>(DataPersistenceCleaner.storageKey).Major);
             Assert.False(Directory.Exists(Path.Combine(folder, "data")));
@@ -107,6 +110,10 @@ namespace Tests
             player.Run("frames 2");
             Assert.True(Player.Session.Find("Canvas/ProductViewer").GetComponent<CanvasGroup>().interactable);
             Assert.False(Loaded("ScHubProgression"));
+            // The profile saved before has its session made for the product chosen now.
+            player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
+            player.Run("wait 2");
+            Assert.True(Loaded("ScHubProgression"));
             player.Quit();
             Directory.Delete(folder, true);
         }

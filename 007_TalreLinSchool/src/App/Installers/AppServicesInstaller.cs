@@ -48,8 +48,9 @@ namespace TalreLin.School.App.Installers
             // The app's own storage (app.json), apart from the per-profile ones.
             Container.BindInterfacesTo<FileBaseDataStorage>().FromInstance(new FileBaseDataStorage(
                 new ObjectFileStorer(new JsonSerializor(), Path.Combine(Application.persistentDataPath, "app.json"))));
-            // Saved data of an older major version is wiped at start (launch settings may come from the StaticContext).
-            Container.BindInterfacesTo<DataStorageInitializer>().AsSingle();
+            // Saved data of an older major version is wiped at start, before anything reads the app storage (launch
+            // settings may come from the StaticContext).
+            Container.Instantiate<DataStorageInitializer>(new object[0]).Initialize();
 
             // The app's locales and texts, the default locale current until the app language is applied; the thread's
             // UI culture and the number sounds follow the UI locale.

@@ -34,10 +34,12 @@ namespace TalreLin.School.Profiles.Sessions {
             this.profileManager.onRemoved += OnProfileRemoved;
             this.productManager.onCurrentProductSelected += OnProductSelected;
 
-            // Every existing profile gets a session for the current product up front; Create
-            // throws if one already exists.
-            foreach (var profile in profileManager) {
-                Create(profile, productManager.Current);
+            // Every existing profile gets a session for the current product up front, when there is one
+            // (OnProductSelected makes them later otherwise); Create throws if one already exists.
+            if (productManager.Current != null) {
+                foreach (var profile in profileManager) {
+                    Create(profile, productManager.Current);
+                }
             }
         }
 
