@@ -659,7 +659,7 @@ namespace Player
         }
 
         /// <summary>The launcher's menu: the launch button (then the product choice), the sign-in modes (the app's one), the
-        /// stub backend and stub exploration toggles on, and the launch's cover.</summary>
+        /// stub backend and stub exploration toggles on, the launch's cover, and the choice dialog its clean buttons ask.</summary>
         private static void ProductMenuScene(Scene scene)
         {
             Camera();
@@ -673,6 +673,7 @@ namespace Player
             Set(menu, "stubBackendToggle", Toggle("StubBackendToggle", menu.transform, true));
             Set(menu, "useStubExplorationModeToggle", Toggle("StubExplorationToggle", menu.transform, true));
             Set(menu, "transitioner", Resources.Load<ScriptableSceneTransitioner>("Transitions/ScriptableSceneTransitioner"));
+            Set(menu, "userDialog", ChoiceDialogs(canvas));
         }
 
         private static Toggle Toggle(string name, Transform parent, bool isOn)
@@ -1242,11 +1243,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
 
-            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
-            dialogs.transform.SetParent(canvas);
-            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
-            Set(choice, "invisibleOnStart", true);
-            choice.transform.SetParent(dialogs.transform);
+            var dialogs = ChoiceDialogs(canvas);
             var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
             dialogBinding.Components = new Component[] { dialogs };
             dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
@@ -1266,6 +1263,18 @@ namespace Player
             InputField input = Field("Input", pipe.transform);
             var pipeButton = pipe.gameObject.AddComponent<TalreLin.School.Core.Tools.Pipes2D.PipeButton>();
             Set(Set(Set(pipeButton, "button", pipe), "input", input), "useNumericalInput", true);
+        }
+
+        /// <summary>The user dialogs' manager (Canvas/Dialogs) with its choice dialog (Dialogs/Choice: title, message, okButton,
+        /// cancelButton), hidden until asked.</summary>
+        private static TalreLin.AccountServices.UserDialog.UserDialogManager ChoiceDialogs(Transform canvas)
+        {
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            return dialogs;
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>

@@ -179,14 +179,28 @@ namespace Tests
         [Fact]
         public void TheLauncherBindsItsChoicesAndOpensTheSignInModesStartScene()
         {
-            var player = new Player.Session();
+            string folder = TempFolder();
+            Start.SignIn(folder).Quit();
+            var player = new Player.Session(folder);
             player.Start(Player.Scenes.ProductMenu);
             player.Run("frames 2");
+            player.Run("click Canvas/ProductMenu/cleanAllButton");
+            var choice = Player.Session.Find("Canvas/Dialogs/Choice").GetComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Assert.True(choice.IsWaitingForUser);
+            player.Run("click Canvas/Dialogs/Choice/cancelButton");
+            Assert.False(choice.IsWaitingForUser);
+            // A fresh launch: the saved user is gone, so the sign-in form stays; the launched product is not asked for.
+            player.Run("click Canvas/ProductMenu/freshLaunch");
             player.Run("click Canvas/ProductMenu/ButtonLaunch");
             player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
             player.Run("wait 2");
 
             Assert.True(Loaded("ScLoginAccess"));
+            player.Run("click Canvas/Login/NameField");
+            player.Run("type Bo");
+            player.Run("click Canvas/Login/ButtonSignIn");
+            player.Run("wait 2");
+            Assert.True(Loaded("ScHubProgression"));
             Assert.Equal("Year3", StaticContext.Container.Resolve<Product>().Name);
             Assert.True(StaticContext.Container.Resolve<BackendScriptableInstaller.Settings>().useStubs);
             Assert.Same(Player.Scenes.AccountServices, StaticContext.Container.Resolve<AccountServicesScriptableInstaller>());
@@ -197,6 +211,7 @@ namespace Tests
             Assert.False(StaticContext.Container.HasBinding<Product>());
             TalreLin.AccountServices.UserDialog.UserDialogSystemInstaller.Uninstall(StaticContext.Container);
             player.Quit();
+            Directory.Delete(folder, true);
         }
 
         /// <summary>The app goes to the background and comes back.</summary>

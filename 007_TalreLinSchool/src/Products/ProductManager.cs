@@ -58,12 +58,16 @@ namespace TalreLin.School.Products
         }
 
         /// <summary>
-        /// When nothing was saved before, there is no current product after start-up.
+        /// When nothing was saved before, there is no current product after start-up, unless a launcher bound the one it
+        /// launched (ProductMenuController, in the StaticContext): that one is current.
         /// </summary>
         public void Initialize()
         {
+            var launched = container.HasBinding<Product>() ? container.Resolve<Product>() : null;
             if (TryLoadState(out var state))
                 SetState(state);
+            if (launched != null)
+                Current = launched;
         }
 
         /// <summary>

@@ -42,11 +42,10 @@ namespace TalreLin.School.App.Installers
         public void Initialize()
         {
             var dataPersistence = new DataPersistenceCleaner(dataStorage, BuildEnv.instance.GetBuildVersion());
-            // With cleanSave set, only a log line is written; neither CleanData nor
-            // CleanObsoleteData is called on this path.
             if (settings.cleanSave)
             {
                 UnityEngine.Debug.LogFormat("Clear Save Data Folder");
+                dataPersistence.CleanData();
             }
             else
             {
