@@ -103,6 +103,7 @@ namespace Player
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
                 go.AddComponent<DemoController>();
+                go.AddComponent<ProductSettingsLocalizer>();
                 Set(go.AddComponent<ActivityQuizViewInstaller>(), "settings", new ActivityQuizViewController.Settings { activityQuizResultPrefab = QuizResult(go.transform) });
             };
             SceneTable.Register(Boot, scene =>
@@ -641,6 +642,7 @@ namespace Player
             login.transform.SetParent(canvas);
             Set(login, "nameField", Field("NameField", login.transform));
             Set(login, "teacherToggle", Toggle("TeacherToggle", login.transform, false));
+            Set(login, "homeToggle", Toggle("HomeToggle", login.transform, false));
             Set(login, "signInButton", Button("ButtonSignIn", login.transform));
             Set(login, "errorText", Label("ErrorText", login.transform));
         }

@@ -93,6 +93,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AHomeUserAddsTwoProfilesInTheMainMenuPicksOneAndReachesTheHub()
+        {
+            string folder = TempFolder();
+            var player = Start.Run(folder, "home.txt");
+            Assert.True(Loaded("ScHubProgression"));
+            var profiles = Project.Resolve<IProfileManager>();
+            Assert.Equal(new[] { "Lea", "Tom" }, profiles.Cast<Profile>().Select(p => p.Nickname));
+            Assert.Equal("Tom", ((Profile)profiles.Current).Nickname);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void SigningOutForgetsTheProductSoTheNextSignInAsksForOne()
         {
             string folder = TempFolder();

@@ -10,7 +10,7 @@ using VALROVIA.Backend.UserBackend;
 namespace TalreLin.AccountServices.Backend
 {
     /// <summary>
-    /// The backend of the stub switch: signs in the student or teacher whose name is typed, with an Id made from the
+    /// The backend of the stub switch: signs in the student, teacher or home player whose name is typed, with an Id made from the
     /// type and name (the same name signs in the same account again). The activity reports it is sent are kept. An empty name is refused. Sessions never expire. Each answer comes
     /// a frame later, as a server's would.
     /// </summary>

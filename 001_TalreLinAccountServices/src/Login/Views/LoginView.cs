@@ -17,6 +17,8 @@ namespace TalreLin.AccountServices.Login.Views
 
         [SerializeField] private InputField nameField;
         [SerializeField] private Toggle teacherToggle;
+        /// <summary>On: the home account (a player at home) signs in.</summary>
+        [SerializeField] private Toggle homeToggle;
         [SerializeField] private Button signInButton;
         [SerializeField] private Text errorText;
 
@@ -31,7 +33,7 @@ namespace TalreLin.AccountServices.Login.Views
 
         private void OnSignInClicked()
         {
-            var userType = teacherToggle.isOn ? UserType.Teacher : UserType.Student;
+            var userType = homeToggle.isOn ? UserType.Player : teacherToggle.isOn ? UserType.Teacher : UserType.Student;
             Run(() => loginFlow.SignIn(nameField.text, userType)).Forget();
         }
 
