@@ -103,6 +103,7 @@ namespace Player
                 go.AddComponent<MemoryMonitorMonoInstaller>();
                 Set(go.AddComponent<TreatmentsInstaller>(), "treatmentsRootUrl", TreatmentsRootUrl);
                 go.AddComponent<DemoController>();
+                go.AddComponent<ProductSettingsLocalizer>();
                 Set(go.AddComponent<ActivityQuizViewInstaller>(), "settings", new ActivityQuizViewController.Settings { activityQuizResultPrefab = QuizResult(go.transform) });
             };
             SceneTable.Register(Boot, scene =>
@@ -688,6 +689,7 @@ namespace Player
             login.transform.SetParent(canvas);
             Set(login, "nameField", Field("NameField", login.transform));
             Set(login, "teacherToggle", Toggle("TeacherToggle", login.transform, false));
+            Set(login, "homeToggle", Toggle("HomeToggle", login.transform, false));
             Set(login, "signInButton", Button("ButtonSignIn", login.transform));
             Set(login, "errorText", Label("ErrorText", login.transform));
         }
@@ -706,7 +708,8 @@ namespace Player
         }
 
         /// <summary>The launcher's menu: the launch button (then the product choice), the sign-in modes (the app's one), the
-        /// stub backend and stub exploration toggles on, the resume-sync debug toggle off, and the launch's cover.</summary>
+        /// stub backend and stub exploration toggles on, the resume-sync debug toggle off, the launch's cover, and the choice
+        /// dialog its clean buttons ask.</summary>
         private static void ProductMenuScene(Scene scene)
         {
             Camera();
@@ -721,6 +724,7 @@ namespace Player
             Set(menu, "debugResumeSynchronizationToggle", Toggle("DebugResumeSyncToggle", menu.transform, false));
             Set(menu, "useStubExplorationModeToggle", Toggle("StubExplorationToggle", menu.transform, true));
             Set(menu, "transitioner", Resources.Load<ScriptableSceneTransitioner>("Transitions/ScriptableSceneTransitioner"));
+            Set(menu, "userDialog", ChoiceDialogs(canvas));
         }
 
         private static Toggle Toggle(string name, Transform parent, bool isOn)
@@ -1290,11 +1294,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
 
-            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
-            dialogs.transform.SetParent(canvas);
-            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
-            Set(choice, "invisibleOnStart", true);
-            choice.transform.SetParent(dialogs.transform);
+            var dialogs = ChoiceDialogs(canvas);
             var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
             dialogBinding.Components = new Component[] { dialogs };
             dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
@@ -1314,6 +1314,18 @@ namespace Player
             InputField input = Field("Input", pipe.transform);
             var pipeButton = pipe.gameObject.AddComponent<TalreLin.School.Core.Tools.Pipes2D.PipeButton>();
             Set(Set(Set(pipeButton, "button", pipe), "input", input), "useNumericalInput", true);
+        }
+
+        /// <summary>The user dialogs' manager (Canvas/Dialogs) with its choice dialog (Dialogs/Choice: title, message, okButton,
+        /// cancelButton), hidden until asked.</summary>
+        private static TalreLin.AccountServices.UserDialog.UserDialogManager ChoiceDialogs(Transform canvas)
+        {
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            return dialogs;
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>

@@ -35,14 +35,17 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(folder, "data"));
             var saved = AppStorage(folder);
             saved.Set(DataPersistenceCleaner.storageKey, new DataPersistenceCleaner.VersionState { Major = 0 });
-            saved.SetString("LoginAccess.Save", "ada");
+            saved.Set("LoginAccess.Save", new TalreLin.AccountServices.Backend.UserInfo("student-ada", "Ada", TalreLin.AccountServices.Login.UserType.Student));
+            var profile = new Profile { Nickname = "Ada" };
+            new Ralvania.Profiles.Storage.ProfileManagerStorer(saved).Save(new Ralvania.Profiles.Storage.ProfileManagerState { profiles = { profile }, currentId = profile.Id });
 
-            var player = new Player.Session(folder);
-            player.Start(Player.Scenes.Boot);
-            player.Run("frames 2");
+            var player = Start.SignIn(folder);
+            Assert.True(Loaded("ScHubProgression"));
+            Assert.NotEqual(profile.Id, Project.Resolve<IProfileManager>().Single().Id);
+            player.Quit();
 
             var after = AppStorage(folder);
-            Assert.False(after.HasKey("LoginAccess.Save"));
+            Assert.Equal("student-ada", after.Get<TalreLin.AccountServices.Backend.UserInfo>("LoginAccess.Save").Id);
             Assert.Equal(new Version(BuildEnv.instance.GetBuildVersion()).Major,
                 after.Get<DataPersistenceCleaner.VersionState>(DataPersistenceCleaner.storageKey).Major);
             Assert.False(Directory.Exists(Path.Combine(folder, "data")));
@@ -90,6 +93,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AHomeUserAddsTwoProfilesInTheMainMenuPicksOneAndReachesTheHub()
+        {
+            string folder = TempFolder();
+            var player = Start.Run(folder, "home.txt");
+            Assert.True(Loaded("ScHubProgression"));
+            var profiles = Project.Resolve<IProfileManager>();
+            Assert.Equal(new[] { "Lea", "Tom" }, profiles.Cast<Profile>().Select(p => p.Nickname));
+            Assert.Equal("Tom", ((Profile)profiles.Current).Nickname);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void SigningOutForgetsTheProductSoTheNextSignInAsksForOne()
         {
             string folder = TempFolder();
@@ -107,6 +123,10 @@ namespace Tests
             player.Run("frames 2");
             Assert.True(Player.Session.Find("Canvas/ProductViewer").GetComponent<CanvasGroup>().interactable);
             Assert.False(Loaded("ScHubProgression"));
+            // The profile saved before has its session made for the product chosen now.
+            player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
+            player.Run("wait 2");
+            Assert.True(Loaded("ScHubProgression"));
             player.Quit();
             Directory.Delete(folder, true);
         }
@@ -172,15 +192,29 @@ namespace Tests
         [Fact]
         public void TheLauncherBindsItsChoicesAndOpensTheSignInModesStartScene()
         {
-            var player = new Player.Session();
+            string folder = TempFolder();
+            Start.SignIn(folder).Quit();
+            var player = new Player.Session(folder);
             player.Start(Player.Scenes.ProductMenu);
             player.Run("frames 2");
             player.Run("click Canvas/ProductMenu/DebugResumeSyncToggle");
+            player.Run("click Canvas/ProductMenu/cleanAllButton");
+            var choice = Player.Session.Find("Canvas/Dialogs/Choice").GetComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Assert.True(choice.IsWaitingForUser);
+            player.Run("click Canvas/Dialogs/Choice/cancelButton");
+            Assert.False(choice.IsWaitingForUser);
+            // A fresh launch: the saved user is gone, so the sign-in form stays; the launched product is not asked for.
+            player.Run("click Canvas/ProductMenu/freshLaunch");
             player.Run("click Canvas/ProductMenu/ButtonLaunch");
             player.Run("click Canvas/ProductViewer/Buttons/ProductChoiceButton(Clone)");
             player.Run("wait 2");
 
             Assert.True(Loaded("ScLoginAccess"));
+            player.Run("click Canvas/Login/NameField");
+            player.Run("type Bo");
+            player.Run("click Canvas/Login/ButtonSignIn");
+            player.Run("wait 2");
+            Assert.True(Loaded("ScHubProgression"));
             Assert.Equal("Year3", StaticContext.Container.Resolve<Product>().Name);
             Assert.True(StaticContext.Container.Resolve<BackendScriptableInstaller.Settings>().useStubs);
             Assert.True(StaticContext.Container.Resolve<ProfileOnlineManagerInstaller.DebugSettings>().debug);
@@ -192,6 +226,7 @@ namespace Tests
             Assert.False(StaticContext.Container.HasBinding<Product>());
             TalreLin.AccountServices.UserDialog.UserDialogSystemInstaller.Uninstall(StaticContext.Container);
             player.Quit();
+            Directory.Delete(folder, true);
         }
 
         /// <summary>The app goes to the background and comes back (the Player's commands).</summary>
