@@ -117,7 +117,7 @@ namespace Player
             card.Reset();
         }
 
-        /// <summary>The card blitz quiz's curtain step, in the profile's context: the activity's object (CardBlitz) runs in its
+        /// <summary>The card blitz quiz's curtain step, in the profile's context: the quiz (CardBlitz) runs in its
         /// action queue the curtain's wait for a click (one released at least half a second after the start), then lifts the
         /// curtain (Canvas/Curtain).</summary>
         private static void CardBlitzQuiz(Scene scene)
@@ -127,12 +127,8 @@ namespace Player
             Transform canvas = Canvas();
             HomeButton(canvas);
             var curtain = Image("Curtain", canvas).gameObject;
-            var blitz = new GameObject("CardBlitz").AddComponent<ActivityController>();
-            Set(Set(blitz, "activityName", "Gym_CardBlitz_Quiz"), "activityType", ActivityType.Quiz);
-            var steps = new ActionSerie();
-            steps.AddAction(new ActionCurtainWaitClick());
-            steps.AddAction(() => curtain.SetActive(false));
-            ((ActionMgr)typeof(ActivityController).GetField("actionManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(blitz)).Add(steps);
+            var blitz = new GameObject("CardBlitz").AddComponent<CardBlitzQuiz>();
+            Set(Set(Set(blitz, "activityName", "Gym_CardBlitz_Quiz"), "activityType", ActivityType.Quiz), "m_Curtain", curtain);
         }
 
         /// <summary>The card line quiz, in the profile's context: the card line (CardLineBoard) run by the quiz with its default
