@@ -50,21 +50,11 @@ namespace Tests
         /// <summary>The index where the hand card keeps the line in order.</summary>
         private static int RightIndex(CardLineViewManager board, CardView card) => board.GameDeck.Cards.Count(c => Value(c) < Value(card));
 
-        /// <summary>Loads the scene from the hub as the hub's cards do (the level game has no card).</summary>
-        private static void Open(Player.Session player, string scene)
-        {
-            var loading = Start.ContainerOf("ScHubProgression").Resolve<ISceneContextLoader>()
-                .LoadSceneAsync(scene, LoadSceneMode.Single, Zenject.LoadSceneRelationship.Sibling).GetAwaiter();
-            for (int frame = 0; frame < 300 && !loading.IsCompleted; frame++) player.Run("frames 1");
-        }
-
         [Fact]
-        public void TheCardLineLevelGameTakesAHeartPerRefusedCardAndSavesTheNextLevelOnceTheLineIsDone()
+        public void TheCardLineLevelGameOpenedFromItsCardTakesAHeartPerRefusedCardAndSavesTheNextLevelOnceTheLineIsDone()
         {
             string folder = Folder();
-            var player = Start.SignIn(folder);
-            Open(player, "ScCardLineGame");
-            player.Run("wait 5");
+            var player = RunUntil(folder, "cardlinegame.txt", "tree");
             var board = UnityEngine.Object.FindObjectOfType<CardLineViewManager>();
             var hearts = UnityEngine.Object.FindObjectOfType<HeartCounterView>();
             Assert.Equal("1", Player.Session.Find("Canvas/Level").GetComponent<Text>().text);
@@ -86,13 +76,14 @@ namespace Tests
             Assert.Equal("2", Player.Session.Find("Canvas/Level").GetComponent<Text>().text);
             Assert.Equal(3, hearts.GetHeartCount());
 
-            // Back on the hub, and in again on the next start: the level reached is the one played.
+            // Back on the hub, and in again from the card on the next start (the hub shows the session left): the level reached is the one played.
             player.Run("click Canvas/ButtonHome");
             player.Run("wait 2");
             player.Quit();
-            player = Start.SignIn(folder);
-            Open(player, "ScCardLineGame");
-            player.Run("frames 2");
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in new[] { "wait 2", "click Canvas/Hub/SessionBasic/Basic/Content/Gym_CardLineGame_MiniGame", "frames 2" })
+                player.Run(line);
             Assert.Equal(1, UnityEngine.Object.FindObjectOfType<CardLineGame>().CurrentLevel);
             player.Quit();
             Directory.Delete(folder, true);

@@ -133,17 +133,19 @@ namespace Tests
                 }
             });
 
-            // Vending 3 (no hub card), opened from the hub as the hub opens an activity: its config adds 2 to both shelves.
-            var again = new Player.Session(folder);
-            again.Start(Player.Scenes.Boot);
-            again.Run("wait 2");
-            Assert.NotNull(Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>().GetProgression("Gym_VendingMoney2_Sandbox_Default"));
-            _ = Start.ContainerOf("ScHubProgression").Resolve<ISceneContextLoader>().LoadSceneAsync("ScVendingMoney3_Sandbox", LoadSceneMode.Single, LoadSceneRelationship.Sibling);
-            again.Run("frames 3");
-            Assert.Equal(5, Player.Session.Find("Machine/Output/Item0").GetComponent<VendingItem>().Price);
-            Assert.Equal(10, Player.Session.Find("Machine/Output2/Item3").GetComponent<VendingItem>().Price);
-            again.Quit();
-            Directory.Delete(folder, true);
+            Assert.NotNull(Start.Saved(folder, "Gym_VendingMoney2_Sandbox_Default"));
+
+            // Vending 3 from its hub card: its config adds 2 to both shelves; home saves it.
+            folder = Start.Folder();
+            Start.Play(folder, "vending3.txt", (line, player) =>
+            {
+                if (line == "tree Machine/Output/Item0")
+                {
+                    Assert.Equal(5, Player.Session.Find("Machine/Output/Item0").GetComponent<VendingItem>().Price);
+                    Assert.Equal(10, Player.Session.Find("Machine/Output2/Item3").GetComponent<VendingItem>().Price);
+                }
+            });
+            Assert.NotNull(Start.Saved(folder, "Gym_VendingMoney3_Sandbox_Default"));
         }
     }
 }
