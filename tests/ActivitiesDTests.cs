@@ -24,11 +24,11 @@ namespace Tests
         private static int[] Nooms() =>
             UnityEngine.Object.FindObjectsOfType<Nums>().Where(n => n.transform.parent == null).Select(n => n.IntValue).OrderBy(v => v).ToArray();
 
-        private static Nums Noom(int value) =>
+        internal static Nums Noom(int value) =>
             UnityEngine.Object.FindObjectsOfType<Nums>().First(n => n.transform.parent == null && n.IntValue == value);
 
         /// <summary>A swipe over the board from a world point, by a screen delta.</summary>
-        private static void Swipe(Vector3 from, Vector2 delta)
+        internal static void Swipe(Vector3 from, Vector2 delta)
         {
             var start = new GameObject("SwipeStart");
             start.transform.position = from;
@@ -76,77 +76,8 @@ namespace Tests
             Directory.Delete(folder, true);
         }
     
-        private static bool Active(string path) => Player.Session.Find(path).activeInHierarchy;
+        internal static bool Active(string path) => Player.Session.Find(path).activeInHierarchy;
 
-        [Fact]
-        public void TheDemoWalksFromScDemoThroughTheMegaAndSignSandboxesToTheGreaterThanQuiz()
-        {
-            using var server = new TreatmentsServer(TreatmentsServer.FreePort());
-            Player.Scenes.TreatmentsRootUrl = server.RootUrl;
-            var player = Start.SignIn(Folder("walk"));
-            ProjectContext.Instance.Container.Resolve<TreatmentsManager>().ReportTreatment($"Teachers.Demo{AppInfoUtility.GetVersionMajor()}.Register");
-            player.Run("frames 2");
-            player.Quit();
-            player = Start.SignIn(Folder("walk"));
-            player.Run("click Canvas/ButtonDemo");
-            player.Run("wait 2");
-            for (int i = 0; i < 6 && !Active("Canvas/Demo/Page2"); i++)
-                player.Run(Active("Canvas/Demo/Page0") || Active("Canvas/Demo/Page1") ? "click Canvas/Demo/ButtonNext" : "click Canvas/Demo/ButtonPrevious");
-
-            // The noom demo: its intro, then a step at a time as the child makes a noom, one over 1, slices, eats.
-            player.Run("click Canvas/Demo/Page2/ButtonMegaSandbox");
-            player.Run("wait 1");
-            Assert.True(SceneManager.GetSceneByName("ScMegaSandBox").isLoaded);
-            Assert.True(Active("Canvas/Demo/PanelIntro"));
-            player.Run("click Canvas/Demo/PanelIntro");
-            Assert.True(Active("Canvas/Demo/PanelClickOnTube"));
-            player.Run("click Pipes/PipeNums");
-            player.Run("wait 15");
-            Assert.True(Active("Canvas/Demo/PanelClickSeveralTimes"));
-            player.Run("click Pipes/PipeNums/Wheel");
-            player.Run("click Pipes/PipeNums");
-            player.Run("wait 15");
-            Assert.True(Active("Canvas/Demo/PanelSlice"));
-            Vector3 from = Noom(2).transform.position + new Vector3(-2f, 1f, 0f);
-            Camera cam = Camera.main;
-            Swipe(from, cam.WorldToScreenPoint(from + new Vector3(4f, 0f, 0f)) - cam.WorldToScreenPoint(from));
-            player.Run("wait 15");
-            Assert.True(Active("Canvas/Demo/PanelEat"));
-            Nums[] ones = UnityEngine.Object.FindObjectsOfType<Nums>().Where(n => n.transform.parent == null).ToArray();
-            PointerDevice.DragTo(ones[0].gameObject, ones[1].gameObject);
-            player.Run("wait 15");
-            player.Run("click Canvas/ButtonEndDemo");
-            Assert.True(Active("Canvas/Demo/PanelFinal"));
-            player.Run("click Canvas/Demo/PanelFinal/ButtonGoToLab");
-            player.Run("wait 1");
-
-            // The inequality demo: both pipes, three explanations, a wheel, the equation, then the quiz.
-            Assert.True(SceneManager.GetSceneByName("ScSignSbx").isLoaded);
-            player.Run("click Canvas/Demo/PanelIntro");
-            Assert.True(Active("Canvas/Demo/PanelClickOnTube"));
-            player.Run("click Pipes/PipeLeft");
-            player.Run("wait 15");
-            Assert.True(Active("Canvas/Demo/PanelClickBothTubes"));
-            player.Run("click Pipes/PipeRight");
-            player.Run("wait 30");
-            Assert.True(Active("Canvas/Demo/PanelUseWheel"));
-            player.Run("click Pipes/PipeLeft/Wheel");
-            player.Run("wait 15");
-            Assert.True(Active("Canvas/Demo/PanelShowEquation"));
-            player.Run("click Canvas/ButtonEquation");
-            Assert.Equal("1 = 1", Player.Session.Find("Canvas/Equation").GetComponent<UnityEngine.UI.Text>().text);
-            player.Run("wait 15");
-            player.Run("click Canvas/ButtonEndDemo");
-            if (!SceneTable.Contains("ScGreaterThan"))
-                SceneTable.Register("ScGreaterThan", scene => new GameObject("GreaterThan"));
-            player.Run("click Canvas/Demo/PanelFinal/ButtonGoToQuiz");
-            player.Run("wait 1");
-            Assert.True(SceneManager.GetSceneByName("ScGreaterThan").isLoaded);
-            player.Quit();
-            // The demo keeps its page in a static across loads: back to the first page for the next run.
-            typeof(TalreLin.School.Demo.ScDemo).GetField("CurrentPage", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-        }
-    
         /// <summary>Keeps the clips played while it is in the scene.</summary>
         private class Ear : MonoBehaviour
         {

@@ -550,7 +550,7 @@ namespace TalreLin.School.Activities.Sign_Sandbox
             // The config must be set before the scene loads so the quiz scene picks up the demo
             // config.
             configBypasser.SetConfigFile("Demo/Gym_GreaterThan_Quiz_Demo");
-            sceneManager.LoadSceneAsync("ScGreaterThan", LoadSceneMode.Single);
+            sceneManager.LoadSceneAsync("ScGreaterThan", LoadSceneMode.Single, global::Zenject.LoadSceneRelationship.Sibling);
         }
 
         public void OpenPanelGoToQuiz()
