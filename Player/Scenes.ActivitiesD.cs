@@ -129,7 +129,8 @@ namespace Player
         }
 
         /// <summary>The slice quiz: the wave system (bound as IWaveSystem) and its entities' container (Rods), the layout
-        /// and slice systems, the waves' container, and the rod wave prefab with its rods (Rod1..Rod5 and their Trait
+        /// and slice systems, the waves' container, the unit systems (SliceNumbers/Length: m, dm, cm), and the rod wave
+        /// prefab with its rods (Rod1..Rod5 and their Trait
         /// twins: a collider one unit wide and 1.5 units long per size, standing on its position); the entity managers'
         /// installer on the context.</summary>
         private static void SliceNumbersQuiz(Scene scene)
@@ -144,7 +145,7 @@ namespace Player
             Set(quiz, "layoutSystem", new GameObject("LayoutSystem").AddComponent<LayoutSystem>());
             Set(quiz, "rodSliceSystem", new GameObject("RodSliceSystem").AddComponent<RodSliceSystem>());
             Set(quiz, "waveContainer", new GameObject("Waves").transform);
-            Set(quiz, "unitSystems", new TalreLin.UnitSystem.UnitSystem[0]);
+            Set(quiz, "unitSystems", new[] { Resources.Load<TalreLin.UnitSystem.UnitSystem>("SliceNumbers/Length") });
 
             var prefabs = Prefabs();
             var rods = new List<Transform>();

@@ -161,7 +161,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheSliceQuizCardTakesACutAtTheTargetAndSavesTheWrongCut()
+        public void TheSliceQuizCardsTakeACutAtTheTargetTheSecondInItsUnitAndSaveTheWrongCut()
         {
             string folder = Folder("slice");
             var player = new Player.Session(folder);
@@ -186,6 +186,25 @@ namespace Tests
             Assert.Equal(new[] { 1, 0, 0 }, saved.errors.ToArray());
             Assert.Equal(1, saved.stars);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<TalreLin.School.Core.Activities.Quiz.Views.ActivityQuizResultView>());
+            player.Quit();
+            Directory.Delete(folder, true);
+
+            // The second configuration: 2*3 dm on a rod of 0..100 cm over 6 units. A cut at 6 is wrong, one at 60 is right.
+            folder = Folder("slice");
+            player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            foreach (string line in Script("slicenumbers-units.txt"))
+                player.Run(line);
+            rod = Player.Session.Find("Rods").transform.GetChild(0);
+            Assert.Equal("2*3 dm", rod.Find("Target").GetComponent<TextMesh>().text);
+            SwipeAcross(rod, 0.36f);
+            player.Run("frames 2");
+            Assert.NotNull(rod);
+            SwipeAcross(rod, 3.6f);
+            player.Run("wait 3");
+            saved = (TalreLin.School.Core.Activities.Quiz.ActivityQuizProgression)Start.ContainerOf("ProfileContext")
+                .Resolve<ProgressionStatusManager>().GetProgression("Gym_SliceNumbers_Quiz_Units");
+            Assert.Equal(new[] { 1 }, saved.errors.ToArray());
             player.Quit();
             Directory.Delete(folder, true);
         }

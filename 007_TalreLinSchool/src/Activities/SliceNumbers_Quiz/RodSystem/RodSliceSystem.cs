@@ -6,7 +6,8 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem
 {
     /// <summary>
     /// Slices rods: a swipe that crosses a rod from side to side cuts it where it crosses. Near enough to the rod's
-    /// target (a quarter of a unit of length), the rod is cut off; elsewhere the slice is wrong, which it tells.
+    /// target (a quarter of a unit of length; a target in another unit than the marks is converted to theirs), the rod
+    /// is cut off; elsewhere the slice is wrong, which it tells.
     /// </summary>
     public class RodSliceSystem : MonoBehaviour
     {
@@ -64,7 +65,8 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem
             {
                 return;
             }
-            float error = y - length * (data.value - data.min) / (data.max - data.min);
+            float value = data.unitSystem != null ? data.unitSystem.ConvertValue(data.unitSystem.GetBaseValue(data.value, data.targetUnit), data.gradationUnit) : data.value;
+            float error = y - length * (value - data.min) / (data.max - data.min);
             var slice = new Slice(_rod, _from, _to);
             slice.Begin(Mathf.Abs(error) <= Tolerance);
             if (slice.GoodSlice)

@@ -45,7 +45,7 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.RodSystem
                 Sliceable rod = rodInstantiator.InstantiatePrefabForComponent<Sliceable>(prefab);
                 float length = rod.GetComponent<BoxCollider>().size.y;
                 string unit = data.unitSystem != null ? " " + data.targetUnit : "";
-                Label(rod.transform, "Target", string.IsNullOrEmpty(data.valueExpression) ? data.value + unit : data.valueExpression, length + 0.5f);
+                Label(rod.transform, "Target", (string.IsNullOrEmpty(data.valueExpression) ? data.value.ToString() : data.valueExpression) + unit, length + 0.5f);
                 foreach (int mark in data.gradation)
                 {
                     Label(rod.transform, "Mark" + mark, mark.ToString(), length * (mark - data.min) / (data.max - data.min));
