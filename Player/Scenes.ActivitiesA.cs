@@ -21,6 +21,8 @@ using TalreLin.School.Core.Menus.ErrorFeedback;
 using TalreLin.School.Core.Menus.SuccessfulFeedback;
 using TalreLin.School.Stickers.Views.Movable;
 using TalreLin.School.Core.Tools.BitmapDrawing.Scripts;
+using TalreLin.School.Core.Valuables.Scripts;
+using TalreLin.School.Utilities.Touchables;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -84,37 +86,34 @@ namespace Player
             context.AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
         }
     
-        /// <summary>The calligraphy quiz's card, as its deck would lay it out (the deck and its builder wait for the digit
-        /// recorder): a tracing card (Canvas/Cards/Card) expecting 1, with the full guide of a medium card, its draw area
-        /// (Card/Draw, 400 pixels a unit) showing the tutor trail at the start of the 1 (Draw/TutorTrailBis) and following the
-        /// finger (Draw/FingerTrailBis). The card ends once the 1 is traced from its top down.</summary>
+        /// <summary>The calligraphy quiz (CalligraphyQuiz) on its default config (Configs/Calligraphy_Quiz), as its prefab holds
+        /// it: the cards' container (Canvas/Cards, over the canvas), where each level's deck is dealt (a tracing card
+        /// Cards/Card, its draw area Card/Draw(Clone) with the tutor trail TutorTrailBis at the start of the number and the
+        /// finger trail FingerTrailBis), the walls' container (Canvas/Walls) and the prefabs of the draw area and of the
+        /// walls' counting box.</summary>
         private static void CalligraphyQuiz(Scene scene)
         {
-            new GameObject("SceneContext").AddComponent<SceneContext>().ParentContractNames = new List<string> { "Profile" };
-            Camera();
-            Transform canvas = Canvas();
-            HomeButton(canvas);
-            var cards = new GameObject("Cards", typeof(RectTransform));
-            cards.transform.SetParent(canvas, false);
-            var layout = new LayoutMgr(1);
-            var cardObject = new GameObject("Card");
-            LayoutMgr.AddRectTransform(ref cardObject, layout.GetPlacement()[0], (RectTransform)cards.transform);
-            var card = cardObject.AddComponent<ScCardDraw>();
-            card.m_BGImage = Image("BackGround", card.transform);
+            CalligraphyQuiz quiz = QuizFrame<CalligraphyQuiz>("Gym_Calligraphy_Quiz", "Calligraphy_Quiz", out Transform canvas);
+            foreach (string name in new[] { "Cards", "Walls" })
+            {
+                var area = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+                area.SetParent(canvas, false);
+                area.anchorMin = Vector2.zero;
+                area.anchorMax = Vector2.one;
+                Set(quiz, "m_" + name, area);
+            }
+            GameObject prefabs = Prefabs();
             var draw = new GameObject("Draw", typeof(RectTransform)).AddComponent<NbrDrawMgr>();
-            draw.transform.SetParent(card.transform, false);
-            draw.transform.localScale = Vector3.one * 400;
+            draw.transform.SetParent(prefabs.transform, false);
             foreach (string trail in new[] { "TutorTrailBis", "FingerTrailBis" })
             {
                 new GameObject(trail, typeof(RectTransform)).AddComponent<ParticleSystem>().transform.SetParent(draw.transform, false);
             }
-            card.m_DrawArea = draw;
-            card.m_TutorDist = 0.008f;
-            card.m_FingerDist = 0.008f;
-            card.m_Sensitivity = 0.2f;
-            card.m_NumberTarget = 1;
-            card.AddToReset(card.StartWriting);
-            card.Reset();
+            var box = new GameObject("ValuableContainer").AddComponent<ValuableContainer>();
+            box.gameObject.AddComponent<BoxCollider>();
+            box.gameObject.AddComponent<Dragable>();
+            box.transform.SetParent(prefabs.transform);
+            Set(Set(quiz, "m_DrawPrefab", draw.gameObject), "m_ValuableContainerPrefab", box.gameObject);
         }
 
         /// <summary>The card blitz quiz's curtain step, in the profile's context: the quiz (CardBlitz) runs in its

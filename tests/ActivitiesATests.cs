@@ -131,23 +131,26 @@ namespace Tests
         }
 
         [Fact]
-        public void TheCalligraphyCardOpenedFromItsHubCardEndsOnlyOnceItsNumberIsTracedFromItsStart()
+        public void TheCalligraphyCardDealtByItsDeckEndsOnlyOnceItsNumberIsTracedFromItsStartAndTheDeckDealsTheNextLevel()
         {
             string folder = Folder();
             var player = RunUntil(folder, "calligraphy.txt", "drag");
             var card = UnityEngine.Object.FindObjectOfType<ScCardDraw>();
+            Assert.Equal(1, card.m_NumberTarget);
             int ended = 0;
             card.EndDrawCardEvent += image => ended++;
 
-            player.Run("drag Canvas/Cards/Card/Draw/FingerTrailBis 300 0");
+            player.Run("drag Canvas/Cards/Card/Draw(Clone)/FingerTrailBis 300 0");
             player.Run("frames 2");
             Assert.False(card.m_DrawArea.IsComplete());
             Assert.Equal(0, ended);
 
-            player.Run("drag Canvas/Cards/Card/Draw/TutorTrailBis 0 -360");
+            // Traced: the deck's end is the quiz's right answer, and the deck deals the config's next level, a 2.
+            player.Run("drag Canvas/Cards/Card/Draw(Clone)/TutorTrailBis 0 -894");
             player.Run("frames 2");
-            Assert.True(card.m_DrawArea.IsComplete());
             Assert.Equal(1, ended);
+            Assert.Equal(0.5f, UnityEngine.Object.FindObjectOfType<CalligraphyQuiz>().GetState().progression);
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ScCardDraw>().Single().m_NumberTarget);
             player.Quit();
             Directory.Delete(folder, true);
         }
