@@ -214,7 +214,7 @@ namespace Player
             Info(machine);
         }
 
-        /// <summary>Vending 3 (no curriculum entry): the two-shelf machine and its money text, each shelf's prices adjusted by
+        /// <summary>Vending 3: the two-shelf machine and its money text, each shelf's prices adjusted by
         /// the config (Machine/Output/Item0 3, Item1 5; Machine/Output2/Item2 4, Item3 8).</summary>
         private static void VendingMoney3Sandbox(Scene scene)
         {
