@@ -31,12 +31,14 @@ namespace valrovia.ExpressionViewer
     }
 
     /// <summary>
-    /// The left operand goes before the sign, the right one before the closing bracket.
+    /// The left operand goes before the sign, the right one before the closing bracket; the sign and brackets are this
+    /// operator's own children.
     /// </summary>
     public override ExpressionNodeView AddChild(ExpressionNodeView child)
     {
       var next = base.GetChildren(false).Count() == 0 ? operation : parenthesisRight;
       child.transform.SetSiblingIndex(next.transform.GetSiblingIndex());
+      operation.Parent = parenthesisLeft.Parent = parenthesisRight.Parent = this;
       return base.AddChild(child);
     }
 

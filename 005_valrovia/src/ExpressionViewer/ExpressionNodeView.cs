@@ -15,7 +15,7 @@ namespace valrovia.ExpressionViewer
 
     protected readonly List<ExpressionNodeView> children = new List<ExpressionNodeView>();
 
-    public ExpressionNodeView Parent { get; private set; }
+    public ExpressionNodeView Parent { get; internal set; }
 
     public ExpressionView Root { get { return this as ExpressionView ?? Parent.Root; } }
 
