@@ -1147,7 +1147,7 @@ namespace Player
             }
             var colors = new[] { Color.yellow, Color.blue, Color.red, Color.green };
             var scales = new[] { new Vector3(1, 1, 1), new Vector3(1, 10, 1), new Vector3(10, 10, 1), new Vector3(10, 10, 10) };
-            var sizes = new[] { 20, 5, 2, 1 };
+            var sizes = new[] { 1000, 100, 10, 1 }; // what the spawner's cap (1000) allows of each place
             for (int place = 0; place <= 3; place++)
             {
                 cubeSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube { place = place, color = colors[place], scale = scales[place], hitDistance = 1.5f });
@@ -1201,14 +1201,11 @@ namespace Player
             Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewLocalizer>("NumberViewLocalizer", tool.transform), "views", views);
 
 
-            // The pipes (Canvas/Pipes/Units..Thousands) spawn cubes through the cubes' spawner controller (cap 1000).
+            // The pipes (Canvas/Pipes/Units..Thousands) spawn cubes through the cubes' spawner controller (cap 1000); over
+            // the cap the choice dialog tells what is left.
             var pipeStyle = new GameObject("InputPipe").AddComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
             pipeStyle.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { pipeStyle };
-            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
-            dialogs.transform.SetParent(canvas);
-            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
-            dialogBinding.Components = new Component[] { dialogs };
-            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            Dialogs(canvas);
             var spawner = Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntitySpawner>("Spawner", tool.transform), "entityManager", manager);
             Set(Set(spawner, "settings", new TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawnerBase.Settings { max = 1000 }), "scaleSmoothTime", 0.05f);
             var spawnerController = Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueEntitySpawnerController>("SpawnerController", tool.transform);
@@ -1242,14 +1239,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
 
-            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
-            dialogs.transform.SetParent(canvas);
-            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
-            Set(choice, "invisibleOnStart", true);
-            choice.transform.SetParent(dialogs.transform);
-            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
-            dialogBinding.Components = new Component[] { dialogs };
-            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            Dialogs(canvas);
 
             var prefabs = Prefabs();
             var valuable = new GameObject("Valuable").AddComponent<TalreLin.School.Core.Valuables.Scripts.Valuable>();
@@ -1266,6 +1256,19 @@ namespace Player
             InputField input = Field("Input", pipe.transform);
             var pipeButton = pipe.gameObject.AddComponent<TalreLin.School.Core.Tools.Pipes2D.PipeButton>();
             Set(Set(Set(pipeButton, "button", pipe), "input", input), "useNumericalInput", true);
+        }
+
+        /// <summary>The scene's dialogs (Canvas/Dialogs, bound in the scene) with their choice dialog Canvas/Dialogs/Choice.</summary>
+        private static void Dialogs(Transform canvas)
+        {
+            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
+            dialogs.transform.SetParent(canvas);
+            var choice = new GameObject("Choice").AddComponent<CanvasGroup>().gameObject.AddComponent<TalreLin.AccountServices.UserDialog.Choice.ChoiceUserDialog>();
+            Set(choice, "invisibleOnStart", true);
+            choice.transform.SetParent(dialogs.transform);
+            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
+            dialogBinding.Components = new Component[] { dialogs };
+            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>

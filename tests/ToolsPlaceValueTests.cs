@@ -57,6 +57,45 @@ namespace Tests
             player.Quit();
         }
 
+        /// <summary>The tool scene with the number written in the place's pipe and the pipe clicked.</summary>
+        private static void Write(Session player, string place, string number)
+        {
+            player.Run("click Canvas/Pipes/" + place + "/Input");
+            player.Run("type " + number);
+            player.Run("click Canvas/Pipes/" + place);
+            player.Run("wait 1");
+        }
+
+        [Fact]
+        public void NumbersWrittenInThePipesAndABrokenHundredKeepTheirWholeValue()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValue");
+            player.Run("frames 2");
+            Write(player, "Units", "25");
+            Write(player, "Hundreds", "112");
+            player.Run("click PlaceValue/Cube_2_0");
+            player.Run("frames 2");
+            player.Run("click Canvas/Buttons/ButtonBreak(Clone)");
+            player.Run("wait 1");
+
+            Assert.Equal(("27", "11", "0"), (Readout("Units"), Readout("Tens"), Readout("Hundreds")));
+            player.Quit();
+        }
+
+        [Fact]
+        public void ANumberOverTheCapOpensTheChoiceDialogWithWhatIsLeft()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValue");
+            player.Run("frames 2");
+            Write(player, "Hundreds", "200");
+            Write(player, "Units", "900");
+
+            Assert.Equal("You can use at most 1000 pipes.\n800 pipes left", Session.Find("Canvas/Dialogs/Choice/message").GetComponent<Text>().text);
+            player.Quit();
+        }
+
         [Fact]
         public void InNegativeModeTheKeypadValueTypedForACubePipeShowsInThousandths()
         {
