@@ -30,5 +30,18 @@ namespace Tests
             Assert.Equal("2 * 3 + 2 * 3\n=6 + 6", board().text);
             Assert.Equal(2, Player.Session.Find("Sushis").transform.childCount);
         }
+
+        [Fact]
+        public void ScissorsDroppedOffTheArrayCutNothing()
+        {
+            var player = new Player.Session();
+            player.Start("ScToolSushi");
+            foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "tool-sushi-off.txt")).Where(l => !l.StartsWith("#") && l != "quit"))
+            {
+                player.Run(line);
+            }
+            Assert.Equal("3 * 4\n= 12", Player.Session.Find("Canvas/Board").GetComponentInChildren<Text>().text);
+            Assert.Equal(1, Player.Session.Find("Sushis").transform.childCount);
+        }
     }
 }

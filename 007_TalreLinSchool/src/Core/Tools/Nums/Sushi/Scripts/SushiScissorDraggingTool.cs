@@ -6,7 +6,7 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts
 {
     /// <summary>
     /// Scissors over one sushi: Cut splits it along the row or column line nearest the cursor, the cut-off part
-    /// becoming a new sushi set a little apart.
+    /// becoming a new sushi set a little apart; a cursor off the array cuts nothing.
     /// </summary>
     public class SushiScissorDraggingTool : MonoBehaviour
     {
@@ -34,6 +34,10 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts
             }
             // Cursor in cells from the array's lower-left corner.
             Vector3 local = cursor - sushi.transform.position + new Vector3(0.5f, 0);
+            if (local.x < 0 || local.x > sushi.Multiplicand || local.y < 0 || local.y > sushi.Multiplier)
+            {
+                yield break; // dropped off the array: nothing is cut
+            }
             int column = Mathf.Clamp(Mathf.RoundToInt(local.x), 1, sushi.Multiplicand - 1);
             int row = Mathf.Clamp(Mathf.RoundToInt(local.y), 1, sushi.Multiplier - 1);
             bool columnCut = sushi.Multiplicand > 1 && (sushi.Multiplier == 1 || Mathf.Abs(local.x - column) < Mathf.Abs(local.y - row));
