@@ -728,12 +728,14 @@ namespace Player
         }
 
         /// <summary>The bitmap drawing tool as an activity places it: an 8 x 8 drawing quad (Drawing) whose pointer strokes
-        /// the CPU engine paints into its texture.</summary>
+        /// the CPU engine paints into its texture, and the tool's UI at the screen's left edge (Canvas/DrawingUI: its colour
+        /// menu ButtonColor, opened by a click, with the palette's colours under ButtonColor/Menu/List, black first and red,
+        /// the starting colour, last; ButtonUndo and ButtonTrash).</summary>
         private static void ToolDrawing(Scene scene)
         {
             SceneContext();
             Camera();
-            Canvas();
+            Transform canvas = Canvas();
             var area = new GameObject("Drawing").AddComponent<MeshRenderer>();
             area.transform.localScale = new Vector3(8, 8, 1);
             area.gameObject.AddComponent<BoxCollider>();
@@ -742,6 +744,33 @@ namespace Player
             var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
             engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
             Set(Set(engine, "dragClickDetector", detector), "drawingArea", drawingArea);
+
+            var config = ScriptableObject.CreateInstance<TalreLin.School.Core.Tools.BitmapDrawing.Config.BitmapDrawingToolConfig>();
+            config.palette = new List<Color> { Color.black, Color.blue, new Color(1f, 0.5f, 0f, 1f), Color.green, Color.yellow, Color.magenta, Color.grey, Color.red };
+            config.brushSizes = new List<float> { 10 };
+            config.backgroundColor = Color.white;
+            var ui = new GameObject("DrawingUI", typeof(RectTransform)).AddComponent<TalreLin.School.Core.Tools.BitmapDrawing.Scripts.UI.BitmapDrawingToolUI>();
+            ui.transform.SetParent(canvas);
+            ((RectTransform)ui.transform).anchoredPosition = new Vector2(-860, 0);
+            Button UiButton(string name, float y)
+            {
+                Button button = Button(name, ui.transform);
+                ((RectTransform)button.transform).sizeDelta = new Vector2(60, 60);
+                ((RectTransform)button.transform).anchoredPosition = new Vector2(0, y);
+                return button;
+            }
+            var colors = UiButton("ButtonColor", 300).gameObject.AddComponent<TalreLin.School.Core.Tools.BitmapDrawing.Scripts.UI.BitmapDrawingToolColorDropMenu>();
+            var menu = new GameObject("Menu", typeof(RectTransform)).AddComponent<Mask>().transform;
+            menu.SetParent(colors.transform);
+            var list = new GameObject("List", typeof(RectTransform)).AddComponent<VerticalLayoutGroup>().transform;
+            list.SetParent(menu);
+            Button template = Button("Colour", list);
+            ((RectTransform)template.transform).sizeDelta = new Vector2(60, 60);
+            Image("Swatch", template.transform);
+            Set(Set(Set(colors, "menuRect", menu), "menuListRect", list), "templateButton", template.gameObject);
+            Set(colors, "templateIcon", Image("Icon", colors.transform));
+            Set(Set(Set(ui, "config", config), "colorDropMenu", colors), "drawingToolEngine", engine);
+            Set(Set(ui, "undoButton", UiButton("ButtonUndo", -100)), "trashButton", UiButton("ButtonTrash", -200));
         }
 
         /// <summary>The draw board as an activity places it: a 4 x 4 grid (cell 0,0 at -1.5,-1.5, one unit a cell) with its

@@ -26,19 +26,25 @@ namespace Tests
         }
 
         [Fact]
-        public void ADragOnTheDrawingPaintsTheBrushColourAlongTheStrokeOnly()
+        public void DragsOnTheDrawingPaintInTheColourChosenByPointerAndUndoAndTrashTakeThemOff()
         {
-            var player = Play("ScToolDrawing", "tool-drawing.txt");
+            var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-draw-" + Guid.NewGuid()));
+            player.Start("ScToolDrawing");
             var engine = Player.Session.Find("Drawing").GetComponent<BitmapDrawingToolSignal>();
-            Texture2D texture = engine.TextureImageToDraw;
-            // The stroke runs from the middle (256, 256) about 180 pixels to the right; the brush radius is 32 pixels.
-            Assert.Equal(Color.red, texture.GetPixel(256, 256));
-            Assert.Equal(Color.red, texture.GetPixel(400, 256));
-            Assert.Equal(Color.white, texture.GetPixel(256, 356));
-            Assert.Equal(Color.white, texture.GetPixel(100, 256));
-            Assert.True(engine.CanUndo);
-            engine.Undo();
-            Assert.Equal(Color.white, engine.TextureImageToDraw.GetPixel(400, 256));
+            Color Pixel(int x, int y) => engine.TextureImageToDraw.GetPixel(x, y);
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "tool-drawing.txt")))
+            {
+                player.Run(line);
+                // The strokes run from the middle (256, 256) about 180 pixels right, then up; the brush radius is 32 pixels.
+                if (line == "drag Drawing 300 0")
+                    Assert.Equal((Color.red, Color.red, Color.white, Color.white), (Pixel(256, 256), Pixel(400, 256), Pixel(256, 356), Pixel(100, 256)));
+                if (line == "drag Drawing 0 300")
+                    Assert.Equal((Color.black, Color.red), (Pixel(256, 400), Pixel(400, 256)));
+                if (line.EndsWith("ButtonUndo"))
+                    Assert.Equal((Color.white, Color.red), (Pixel(256, 400), Pixel(400, 256)));
+            }
+            Assert.Equal(Color.white, Pixel(400, 256));
+            Assert.False(engine.CanUndo);
             player.Quit();
         }
 
