@@ -161,6 +161,7 @@ namespace Player
             RegisterGroupingMachineQuiz();
             RegisterActivitiesD();
             RegisterSlate();
+            RegisterGadgets();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of

@@ -20,8 +20,8 @@ namespace Tests
         [Fact]
         public void BumperTappedDipsThenSpringsBackAndAToggleBumperStaysFlipped()
         {
-            var player = NewWorldWithCamera();
-            var (bumper, sprite) = NewBumper("Bumper", 0f);
+            var player = Gadgets();
+            var (bumper, sprite) = NewBumper("Dip", 0f);
             var switches = new List<bool>();
             bumper.m_EvtOnSwitch.AddListener(switches.Add);
             player.Run("frames 1");
@@ -33,38 +33,33 @@ namespace Tests
             player.Run("wait 1");
             Assert.Equal(0f, sprite.transform.localPosition.x, 3);
 
-            var (toggle, toggleSprite) = NewBumper("Toggle", 3f);
-            Set(Set(toggle, "m_IsToggleBumper", true), "m_IsUp", true);
-            player.Run("frames 1");
-            PointerDevice.Click(toggle.gameObject);
+            // The scene's toggle bumper, tapped through the Player's pointer.
+            var toggle = Player.Session.Find("Bumper").GetComponent<Bumper>();
+            player.Run("click Bumper");
             player.Run("wait 2");
             Assert.False(toggle.IsUp());
-            Assert.Equal(-3f, toggleSprite.transform.localPosition.x, 3);
+            Assert.Equal(-1f, toggle.m_SpriteBumper.transform.localPosition.x, 3);
+            Assert.False(Player.Session.Find("Bumper/Up").activeSelf);
         }
 
         [Fact]
         public void LevierTouchedSwingsOnInGreenAndIgnoresTouchesOnceDeactivated()
         {
-            var player = NewWorldWithCamera();
-            var root = new GameObject("Levier");
-            root.SetActive(false);
-            var levier = root.AddComponent<Levier>();
-            var touch = Child(root, "Touch").AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>();
-            var arm = Child(root, "RootLevier");
-            var paint = Child(root, "Levier").AddComponent<SpriteRenderer>();
-            Set(Set(Set(levier, "m_Tch", touch), "m_RootLevier", arm), "m_Levier", paint);
-            root.SetActive(true);
-            player.Run("frames 1");
+            var player = Gadgets();
+            var levier = Player.Session.Find("Levier").GetComponent<Levier>();
+            var arm = Player.Session.Find("Levier/RootLevier");
+            var paint = Player.Session.Find("Levier/Stick").GetComponent<SpriteRenderer>();
             Assert.Equal(Color.red, paint.material.color);
 
-            PointerDevice.Click(touch.gameObject);
+            player.Run("click Levier/Touch");
             Assert.True(levier.IsOn);
             Assert.Equal(Color.green, paint.material.color);
             player.Run("wait 0.5");
             Assert.Equal(45f, arm.transform.localEulerAngles.z, 1);
+            Assert.True(Player.Session.Find("Levier/On").activeSelf);
 
             levier.SetIsActivated(false);
-            PointerDevice.Click(touch.gameObject);
+            player.Run("click Levier/Touch");
             player.Run("wait 0.5");
             Assert.True(levier.IsOn);
             Assert.Equal(Color.black, paint.material.color);
@@ -105,14 +100,18 @@ namespace Tests
         [Fact]
         public void HandRaisesItsFingersOneByOneThenClosesThemAll()
         {
-            new Player.Session();
-            var go = new GameObject("Hand");
-            var hand = go.AddComponent<Hand2>();
-            var on = Enumerable.Range(0, 5).Select(i => Child(go, "On" + i)).ToList();
-            var off = Enumerable.Range(0, 5).Select(i => Child(go, "Off" + i)).ToList();
-            Set(Set(hand, "m_LDgtOn", on), "m_LDgtOff", off).Reset();
+            var player = Gadgets();
+            var hand = Player.Session.Find("Hand").GetComponent<Hand2>();
+            var on = Enumerable.Range(0, 5).Select(i => Player.Session.Find("Hand/On" + i)).ToList();
+            var off = Enumerable.Range(0, 5).Select(i => Player.Session.Find("Hand/Off" + i)).ToList();
             var actions = new ActionMgr();
             int Up() => on.Count(f => f.activeSelf);
+
+            // The scene's buttons set the hand at once.
+            player.Run("click Canvas/HandThree");
+            Assert.Equal((3, 3), (hand.Value, Up()));
+            player.Run("click Canvas/HandClose");
+            Assert.Equal((0, 0), (hand.Value, Up()));
 
             actions.Add(hand.SetValue(3, 0.1f, false));
             Assert.Equal(3, hand.Value);
@@ -227,6 +226,15 @@ namespace Tests
             camera.orthographic = true;
             camera.orthographicSize = 5f;
             camera.transform.position = new Vector3(0, 0, -10);
+            return player;
+        }
+
+        /// <summary>The Player's tool scene holding the hand, the toggle bumper and the lever, started.</summary>
+        private static Player.Session Gadgets()
+        {
+            var player = new Player.Session();
+            player.Start("ScToolGadgets");
+            player.Run("frames 2");
             return player;
         }
 

@@ -23,8 +23,8 @@ namespace TalreLin.School.Core.Tools.Hand
         public void SetValue(int _value)
         {
             // Values outside 0 to 5 are clamped. For example, 7 shows 5 fingers and -2 shows none.
+            Compute(Mathf.Clamp(_value, 0, 5));
             Value = Mathf.Clamp(_value, 0, 5);
-            Compute(Value);
             m_OnNewValue?.Invoke();
             m_OnNewValueHd?.Invoke(this);
         }
