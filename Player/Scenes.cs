@@ -162,6 +162,7 @@ namespace Player
             RegisterGroupingMachineQuiz();
             RegisterActivitiesD();
             RegisterSlate();
+            RegisterGadgets();
         }
 
         /// <summary>The hub, in the profile's context: its controller, session screens, navigator and activity cards (copies of
@@ -780,12 +781,14 @@ namespace Player
         }
 
         /// <summary>The bitmap drawing tool as an activity places it: an 8 x 8 drawing quad (Drawing) whose pointer strokes
-        /// the CPU engine paints into its texture.</summary>
+        /// the CPU engine paints into its texture, and the tool's UI at the screen's left edge (Canvas/DrawingUI: its colour
+        /// menu ButtonColor, opened by a click, with the palette's colours under ButtonColor/Menu/List, black first and red,
+        /// the starting colour, last; ButtonUndo and ButtonTrash).</summary>
         private static void ToolDrawing(Scene scene)
         {
             SceneContext();
             Camera();
-            Canvas();
+            Transform canvas = Canvas();
             var area = new GameObject("Drawing").AddComponent<MeshRenderer>();
             area.transform.localScale = new Vector3(8, 8, 1);
             area.gameObject.AddComponent<BoxCollider>();
@@ -794,6 +797,33 @@ namespace Player
             var engine = area.gameObject.AddComponent<BitmapDrawingToolSignal>();
             engine.UndoStatusChanged = new UnityEngine.Events.UnityEvent();
             Set(Set(engine, "dragClickDetector", detector), "drawingArea", drawingArea);
+
+            var config = ScriptableObject.CreateInstance<TalreLin.School.Core.Tools.BitmapDrawing.Config.BitmapDrawingToolConfig>();
+            config.palette = new List<Color> { Color.black, Color.blue, new Color(1f, 0.5f, 0f, 1f), Color.green, Color.yellow, Color.magenta, Color.grey, Color.red };
+            config.brushSizes = new List<float> { 10 };
+            config.backgroundColor = Color.white;
+            var ui = new GameObject("DrawingUI", typeof(RectTransform)).AddComponent<TalreLin.School.Core.Tools.BitmapDrawing.Scripts.UI.BitmapDrawingToolUI>();
+            ui.transform.SetParent(canvas);
+            ((RectTransform)ui.transform).anchoredPosition = new Vector2(-860, 0);
+            Button UiButton(string name, float y)
+            {
+                Button button = Button(name, ui.transform);
+                ((RectTransform)button.transform).sizeDelta = new Vector2(60, 60);
+                ((RectTransform)button.transform).anchoredPosition = new Vector2(0, y);
+                return button;
+            }
+            var colors = UiButton("ButtonColor", 300).gameObject.AddComponent<TalreLin.School.Core.Tools.BitmapDrawing.Scripts.UI.BitmapDrawingToolColorDropMenu>();
+            var menu = new GameObject("Menu", typeof(RectTransform)).AddComponent<Mask>().transform;
+            menu.SetParent(colors.transform);
+            var list = new GameObject("List", typeof(RectTransform)).AddComponent<VerticalLayoutGroup>().transform;
+            list.SetParent(menu);
+            Button template = Button("Colour", list);
+            ((RectTransform)template.transform).sizeDelta = new Vector2(60, 60);
+            Image("Swatch", template.transform);
+            Set(Set(Set(colors, "menuRect", menu), "menuListRect", list), "templateButton", template.gameObject);
+            Set(colors, "templateIcon", Image("Icon", colors.transform));
+            Set(Set(Set(ui, "config", config), "colorDropMenu", colors), "drawingToolEngine", engine);
+            Set(Set(ui, "undoButton", UiButton("ButtonUndo", -100)), "trashButton", UiButton("ButtonTrash", -200));
         }
 
         /// <summary>The draw board as an activity places it: a 4 x 4 grid (cell 0,0 at -1.5,-1.5, one unit a cell) with its
@@ -1199,7 +1229,7 @@ namespace Player
             }
             var colors = new[] { Color.yellow, Color.blue, Color.red, Color.green };
             var scales = new[] { new Vector3(1, 1, 1), new Vector3(1, 10, 1), new Vector3(10, 10, 1), new Vector3(10, 10, 10) };
-            var sizes = new[] { 20, 5, 2, 1 };
+            var sizes = new[] { 1000, 100, 10, 1 }; // what the spawner's cap (1000) allows of each place
             for (int place = 0; place <= 3; place++)
             {
                 cubeSettings.Add(new TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntityManager.Settings.Cube { place = place, color = colors[place], scale = scales[place], hitDistance = 1.5f });
@@ -1253,14 +1283,11 @@ namespace Player
             Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueNumberViewLocalizer>("NumberViewLocalizer", tool.transform), "views", views);
 
 
-            // The pipes (Canvas/Pipes/Units..Thousands) spawn cubes through the cubes' spawner controller (cap 1000).
+            // The pipes (Canvas/Pipes/Units..Thousands) spawn cubes through the cubes' spawner controller (cap 1000); over
+            // the cap the choice dialog tells what is left.
             var pipeStyle = new GameObject("InputPipe").AddComponent<TalreLin.School.Core.Menus.ControlPanel.ControlPanelInputPipeController>();
             pipeStyle.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { pipeStyle };
-            var dialogs = new GameObject("Dialogs").AddComponent<TalreLin.AccountServices.UserDialog.UserDialogManager>();
-            dialogs.transform.SetParent(canvas);
-            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
-            dialogBinding.Components = new Component[] { dialogs };
-            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            Dialogs(canvas);
             var spawner = Set(Part<TalreLin.School.Core.Tools.PlaceValueCube.Entity.PlaceValueEntitySpawner>("Spawner", tool.transform), "entityManager", manager);
             Set(Set(spawner, "settings", new TalreLin.School.Core.Tools.EntitySystem.Spawner.EntitySpawnerBase.Settings { max = 1000 }), "scaleSmoothTime", 0.05f);
             var spawnerController = Part<TalreLin.School.Core.Tools.PlaceValueCube.View.PlaceValueEntitySpawnerController>("SpawnerController", tool.transform);
@@ -1294,10 +1321,7 @@ namespace Player
             Camera();
             Transform canvas = Canvas();
 
-            var dialogs = ChoiceDialogs(canvas);
-            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
-            dialogBinding.Components = new Component[] { dialogs };
-            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
+            Dialogs(canvas);
 
             var prefabs = Prefabs();
             var valuable = new GameObject("Valuable").AddComponent<TalreLin.School.Core.Valuables.Scripts.Valuable>();
@@ -1326,6 +1350,15 @@ namespace Player
             Set(choice, "invisibleOnStart", true);
             choice.transform.SetParent(dialogs.transform);
             return dialogs;
+        }
+
+        /// <summary>The scene's dialogs (Canvas/Dialogs, bound in the scene) with their choice dialog Canvas/Dialogs/Choice.</summary>
+        private static void Dialogs(Transform canvas)
+        {
+            var dialogs = ChoiceDialogs(canvas);
+            var dialogBinding = dialogs.gameObject.AddComponent<ZenjectBinding>();
+            dialogBinding.Components = new Component[] { dialogs };
+            dialogBinding.BindType = ZenjectBinding.BindTypes.AllInterfaces;
         }
 
         /// <summary>An activity's home button: back to the hub, under the profile's context.</summary>
