@@ -1038,7 +1038,12 @@ namespace Player
             {
                 var container = new GameObject("Page" + page, typeof(RectTransform)).AddComponent<Container>();
                 container.transform.SetParent(pages.transform);
-                Set(container, "background", Panel("Background", container.transform).GetComponent<Image>());
+                // The page's backdrop covers the screen: a touch on an empty spot of the page lands on it, and the swipe
+                // goes up to the strip's Movable (nothing else on the page takes a drag).
+                var backdrop = (RectTransform)Panel("Background", container.transform);
+                backdrop.sizeDelta = new Vector2(Screen.width, Screen.height);
+                backdrop.gameObject.SetActive(true);
+                Set(container, "background", backdrop.GetComponent<Image>());
             }
             var bar = new GameObject("NavigationBar", typeof(RectTransform)).AddComponent<NavigationBar>();
             bar.transform.SetParent(desktop.transform);

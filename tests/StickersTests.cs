@@ -80,6 +80,17 @@ namespace Tests
             player.Run("wait 1.5");
             ExecuteEvents.Execute(sun, pointer, ExecuteEvents.endDragHandler);
             Assert.Equal(new[] { "Background", "Sun" }, Children("Canvas/StickerZone/Desktops/Pages/Page1"));
+
+            // A finger swiped left to right on an empty spot of the page (the input module's own raycast) turns back to page 0.
+            var desktop = UnityEngine.Object.FindObjectOfType<TalreLin.School.Stickers.Views.Desktop.MultiDesktop>();
+            for (int step = 0; step <= 11; step++)
+            {
+                Input.SetTouch(0, new Vector2(500f + 60f * Math.Min(step, 10), 540f), step < 11);
+                EngineLoop.Frame();
+            }
+            player.Run("wait 1");
+            Assert.Equal(0, desktop.GetCurrentDesktopIndex());
+            Assert.Equal(0f, Player.Session.Find("Canvas/StickerZone/Desktops/Pages").transform.position.x, 2);
             player.Quit();
 
             player = new Player.Session(folder);

@@ -5,7 +5,7 @@ namespace TalreLin.School.Stickers.Views.Movable
 {
     /// <summary>
     /// Follows a drag in world space (kept inside moveBounds when enabled) and raises MoveBegin, Move and MoveEnd with
-    /// its position; SetTarget slides it to a position. A disabled Movable (or one with dragEnabled off) ignores drags.
+    /// its position; SetTarget slides it to a position in its plane (its z stays). A disabled Movable (or one with dragEnabled off) ignores drags.
     /// </summary>
     public class Movable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
@@ -26,7 +26,7 @@ namespace TalreLin.School.Stickers.Views.Movable
 
         public void SetTarget(Vector3 position)
         {
-            target = Clamp(position);
+            target = Clamp(new Vector3(position.x, position.y, transform.position.z));
             hasTarget = true;
         }
 
