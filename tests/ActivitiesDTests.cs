@@ -254,6 +254,8 @@ namespace Tests
                 .Resolve<ProgressionStatusManager>().GetProgression("Gym_SliceNumbers_Quiz_Default");
             Assert.Equal(new[] { 1, 0, 0 }, saved.errors.ToArray());
             Assert.Equal(1, saved.stars);
+            // The last wave ends once: the step stays at the end of the three questions (a right answer counted after the finish moved it on).
+            Assert.Equal(3, saved.step);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<TalreLin.School.Core.Activities.Quiz.Views.ActivityQuizResultView>());
             player.Quit();
             Directory.Delete(folder, true);

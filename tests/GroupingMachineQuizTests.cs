@@ -46,6 +46,13 @@ namespace Tests
             Assert.Equal(1f, saved.progression);
             Assert.Equal(1, saved.stars);
             Assert.Equal(new List<int> { 1 }, saved.errors);
+
+            // The popup's buttons come 1.7 s after it shows (0.7 s after the answer), as for every quiz; Continue goes home.
+            player.Run("wait 0.5");
+            player.Run("click Canvas/QuizResult(Clone)/ButtonContinue");
+            player.Run("frames 3");
+            Assert.True(SceneManager.GetSceneByName("ScHubProgression").isLoaded);
+            Assert.False(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
             player.Quit();
             Directory.Delete(folder, true);
         }

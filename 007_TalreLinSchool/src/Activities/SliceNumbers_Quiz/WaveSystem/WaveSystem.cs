@@ -44,6 +44,7 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem
             {
                 if (current.IsOver())
                 {
+                    Wave ended = current;
                     // End runs before the callback, so listeners receive a wave whose entity list
                     // is already cleared.
                     current.End();
@@ -58,12 +59,15 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem
                     {
                         loopCount++;
                         // Setting loops to -1 repeats forever; otherwise a loops value of 3 plays
-                        // the sequence three times. When the loop limit is reached, current stays
-                        // set to the finished wave and IsOver keeps returning true, so it ends
-                        // again every frame.
+                        // the sequence three times. When the loop limit is reached and no listener
+                        // set a new wave, the system stops, so the finished wave is not ended again.
                         if (loopCount < loops || loops == -1)
                         {
                             SetCurrentWave(waves[0]);
+                        }
+                        else if (current == ended)
+                        {
+                            enabled = false;
                         }
                     }
                     
