@@ -56,5 +56,35 @@ namespace Tests
             player.Quit();
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void TheHowMuchConfigurationTakesTheTotalOnTheKeypadRefusingAWrongOneAndAskingAgain()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "groupingmachinequiz-" + Guid.NewGuid());
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            var keypad = (System.Func<TalreLin.NumericalInput.Inputs.UIntNumericalTextInput>)(() =>
+                Player.Session.Find("NumericalInputCanvas/Keypad").GetComponent<TalreLin.NumericalInput.Inputs.UIntNumericalTextInput>());
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "groupingmachinequiz-keypad.txt")))
+            {
+                if (line == "click NumericalInputCanvas/Keypad/Panel/ButtonErase")
+                {
+                    // 5 was refused: one error counted, and the keypad is still asking.
+                    Assert.True(keypad().Visible);
+                    Assert.Null(UnityEngine.GameObject.Find("Canvas/QuizResult(Clone)"));
+                }
+                if (line == "quit") break;
+                player.Run(line);
+            }
+            Assert.False(keypad().Visible);
+            Assert.NotNull(UnityEngine.GameObject.Find("Canvas/QuizResult(Clone)"));
+            var progressions = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>();
+            progressions.Load();
+            var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_GroupingMachine_Quiz_HowMuch");
+            Assert.Equal(1f, saved.progression);
+            Assert.Equal(new List<int> { 1 }, saved.errors);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
     }
 }
