@@ -118,6 +118,7 @@ namespace Player
                 LanguagePicker(canvas);
                 SignIn(canvas);
                 Set(ProductViewer(canvas, true), "initializeOnStart", true);
+                AccessibleSignIn(canvas);
             });
             SceneTable.Register("MainMenu", MainMenu);
             SceneTable.Register(ProductMenu, ProductMenuScene);
@@ -990,7 +991,7 @@ namespace Player
         }
 
         /// <summary>The numeric keypad of an activity scene: digit, erase, OK and cancel buttons and the screen text on a panel
-        /// that drags within the camera's view, hidden until a request, in a canvas of that camera.</summary>
+        /// that drags within the camera's view, hidden until a request, in a canvas of that camera; its accessible group.</summary>
         public static void NumericalInput(Camera camera)
         {
             var canvas = new GameObject("NumericalInputCanvas").AddComponent<Canvas>();
@@ -1011,6 +1012,9 @@ namespace Player
             Button("ButtonErase", panel).onClick.AddListener(input.EraseDigit);
             Button("ButtonOk", panel).onClick.AddListener(input.Validate);
             Button("ButtonCancel", panel).onClick.AddListener(input.Cancel);
+            // The screen reader's group of the keypad's elements (its screen and buttons), on while the keypad shows.
+            foreach (Transform element in panel) element.gameObject.AddComponent<UAP_BaseElement>();
+            Set(Set(input.gameObject.AddComponent<AccessibleUIGroupRootViewAdapter>(), "view", input), "groupRoot", input.gameObject.AddComponent<AccessibleUIGroupRoot>());
         }
 
         /// <summary>The sticker zone, in the profile's context (the code names no scene; the hub's ButtonStickers opens it): the

@@ -23,7 +23,20 @@ namespace Tests
                 "click Canvas/Hub/SessionBasic/Basic/Content/Gym_GroupingMachine_Quiz", "wait 1" })
                 player.Run(line);
             Assert.True(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
-            Assert.Equal("3*2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
+            // The expression shows in maths symbols, and the speaker button reads it through the text-to-speech manager (the log's).
+            Assert.Equal("3×2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
+            var spoken = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(spoken);
+            try
+            {
+                player.Run("click Canvas/QuizTextBox/ButtonSpeak");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal("3×2", spoken.ToString().Trim());
             string[] platforms = { "RootPlatform", "platform1", "platform2" };
 
             // Three apples on the machine, three left loose: wrong, and the question stays.

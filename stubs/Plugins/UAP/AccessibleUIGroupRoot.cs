@@ -1,4 +1,5 @@
-// Stand-in for the UI Accessibility Plugin (UAP): a group of accessible elements, activated when ShouldActivateContainer says so.
+// Stand-in for the UI Accessibility Plugin (UAP): a group of accessible elements, activated when ShouldActivateContainer says so;
+// while accessibility is on, the reader goes through the group's elements (logged, no speech).
 using System;
 using UnityEngine;
 
@@ -26,5 +27,11 @@ public class AccessibleUIGroupRoot : MonoBehaviour
         if (containerActive == active) return;
         containerActive = active;
         Debug.Log($"UAP: group {name} " + (active ? "activated" : "deactivated"));
+        if (!active || !UAP_AccessibilityManager.IsActive() || !UAP_AccessibilityManager.IsReaderEnabled) return;
+        foreach (var element in GetComponentsInChildren<UAP_BaseElement>())
+        {
+            var label = element.GetComponentInChildren<UnityEngine.UI.Text>();
+            Debug.Log("UAP: reads " + (label != null && label.text != "" ? label.text : element.name));
+        }
     }
 }
