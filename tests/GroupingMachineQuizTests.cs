@@ -23,7 +23,20 @@ namespace Tests
                 "click Canvas/Hub/SessionBasic/Basic/Content/Gym_GroupingMachine_Quiz", "wait 1" })
                 player.Run(line);
             Assert.True(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
-            Assert.Equal("3*2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
+            // The expression shows in maths symbols, and the speaker button reads it through the text-to-speech manager (the log's).
+            Assert.Equal("3×2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
+            var spoken = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(spoken);
+            try
+            {
+                player.Run("click Canvas/QuizTextBox/ButtonSpeak");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal("3×2", spoken.ToString().Trim());
             string[] platforms = { "RootPlatform", "platform1", "platform2" };
 
             // Three apples on the machine, three left loose: wrong, and the question stays.
@@ -45,6 +58,43 @@ namespace Tests
             var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_GroupingMachine_Quiz_Default");
             Assert.Equal(1f, saved.progression);
             Assert.Equal(1, saved.stars);
+            Assert.Equal(new List<int> { 1 }, saved.errors);
+
+            // The popup's buttons come 1.7 s after it shows (0.7 s after the answer), as for every quiz; Continue goes home.
+            player.Run("wait 0.5");
+            player.Run("click Canvas/QuizResult(Clone)/ButtonContinue");
+            player.Run("frames 3");
+            Assert.True(SceneManager.GetSceneByName("ScHubProgression").isLoaded);
+            Assert.False(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void TheHowMuchConfigurationTakesTheTotalOnTheKeypadRefusingAWrongOneAndAskingAgain()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "groupingmachinequiz-" + Guid.NewGuid());
+            var player = new Player.Session(folder);
+            player.Start(Player.Scenes.Boot);
+            var keypad = (System.Func<TalreLin.NumericalInput.Inputs.UIntNumericalTextInput>)(() =>
+                Player.Session.Find("NumericalInputCanvas/Keypad").GetComponent<TalreLin.NumericalInput.Inputs.UIntNumericalTextInput>());
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "groupingmachinequiz-keypad.txt")))
+            {
+                if (line == "click NumericalInputCanvas/Keypad/Panel/ButtonErase")
+                {
+                    // 5 was refused: one error counted, and the keypad is still asking.
+                    Assert.True(keypad().Visible);
+                    Assert.Null(UnityEngine.GameObject.Find("Canvas/QuizResult(Clone)"));
+                }
+                if (line == "quit") break;
+                player.Run(line);
+            }
+            Assert.False(keypad().Visible);
+            Assert.NotNull(UnityEngine.GameObject.Find("Canvas/QuizResult(Clone)"));
+            var progressions = Start.ContainerOf("ProfileContext").Resolve<ProgressionStatusManager>();
+            progressions.Load();
+            var saved = (ActivityQuizProgression)progressions.GetProgression("Gym_GroupingMachine_Quiz_HowMuch");
+            Assert.Equal(1f, saved.progression);
             Assert.Equal(new List<int> { 1 }, saved.errors);
             player.Quit();
             Directory.Delete(folder, true);
