@@ -32,16 +32,16 @@ namespace Player
             Camera();
 
             var models = new GameObject("BasketTypeModel");
-            var placeValue = BasketChild("PlaceValue", models.transform);
-            var icon = BasketChild("Icon", placeValue.transform);
+            var placeValue = Child("PlaceValue", models.transform);
+            var icon = Child("Icon", placeValue.transform);
             foreach (string name in new[] { "Icon1", "Icon10", "Icon100", "Plus" })
             {
                 Sprite(name, icon.transform);
             }
-            var items = BasketChild("Items", placeValue.transform);
+            var items = Child("Items", placeValue.transform);
             foreach (int value in new[] { 1, 10, 100 })
             {
-                var column = BasketChild("Item" + value, items.transform);
+                var column = Child("Item" + value, items.transform);
                 foreach (string name in new[] { "Item" + value, "ItemNeg" + value, "ItemZero" + value, "Trace" })
                 {
                     var template = Sprite(name, column.transform);
@@ -64,9 +64,9 @@ namespace Player
             controller.m_ModelName = "PlaceValue";
             controller.m_Guided = false;
             controller.m_ErrorPossible = true;
-            var created = BasketChild("Created", basket.transform);
-            BasketChild("Level", created.transform);
-            BasketChild("Item", created.transform);
+            var created = Child("Created", basket.transform);
+            Child("Level", created.transform);
+            Child("Item", created.transform);
             controller.m_SpriteOK = Sprite("OK", basket.transform);
             controller.m_SpriteNotOK = Sprite("NotOK", basket.transform);
             controller.m_SpriteOK.AddComponent<BkAutoBounce>();
@@ -77,14 +77,14 @@ namespace Player
             lid.transform.position = new Vector3(7f, -3.5f, 0f);
             lid.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1f, 0.2f);
             lid.AddComponent<BkButtonClose>();
-            controller.m_Counter = BasketChild("Counter", basket.transform).AddComponent<BkCounter>();
-            controller.m_SignNegSubstract = BasketChild("SignNeg", basket.transform);
+            controller.m_Counter = Child("Counter", basket.transform).AddComponent<BkCounter>();
+            controller.m_SignNegSubstract = Child("SignNeg", basket.transform);
             controller.m_SignNegSubstract.transform.position = new Vector3(7f, 0.6f, 0f);
             Sprite("Minus", controller.m_SignNegSubstract.transform);
             controller.m_SubstractionBullStartingPos = new Vector3(7f, 0.6f, 0f);
             controller.m_FinalCardDisparition = new Vector3(7f, -3.5f, 0f);
-            var bubble = BasketChild("Bubble", basket.transform);
-            BasketChild("Text", bubble.transform).AddComponent<TextMesh>();
+            var bubble = Child("Bubble", basket.transform);
+            Child("Text", bubble.transform).AddComponent<TextMesh>();
             bubble.SetActive(false);
 
             var prefabs = Prefabs();
@@ -93,8 +93,8 @@ namespace Player
             cards.m_GOCardWhite.AddComponent<BkCard>();
             cards.m_GOCardBlack = Sprite("CardBlack", prefabs.transform);
             cards.m_GOCardBlack.AddComponent<BkCard>();
-            cards.m_InstanceDir = BasketChild("Cards", cards.transform);
-            cards.m_InstanceBasketDir = BasketChild("BasketCards", cards.transform);
+            cards.m_InstanceDir = Child("Cards", cards.transform);
+            cards.m_InstanceBasketDir = Child("BasketCards", cards.transform);
 
             var tuto = new GameObject("Tuto");
             tuto.SetActive(false);
@@ -102,19 +102,12 @@ namespace Player
             tutoMgr.m_Hand = Sprite("Hand", tuto.transform);
             tutoMgr.m_Hand.AddComponent<GUIAnchor>();
             tutoMgr.m_Hand.SetActive(false);
-            BasketChild("ClicPosition", tuto.transform).AddComponent<BkTutoClicPosition>().m_Hand = tutoMgr.m_Hand;
-            tutoMgr.m_TutoClicListPosition_Counting = BasketChild("ClicListCounting", tuto.transform).AddComponent<BkTutoClicListPosition_Counting>();
+            Child("ClicPosition", tuto.transform).AddComponent<BkTutoClicPosition>().m_Hand = tutoMgr.m_Hand;
+            tutoMgr.m_TutoClicListPosition_Counting = Child("ClicListCounting", tuto.transform).AddComponent<BkTutoClicListPosition_Counting>();
             tutoMgr.m_TutoClicListPosition_Counting.m_Hand = tutoMgr.m_Hand;
 
             tuto.SetActive(true);
             basket.SetActive(true);
-        }
-
-        private static GameObject BasketChild(string name, Transform parent)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent, false);
-            return child;
         }
     }
 }

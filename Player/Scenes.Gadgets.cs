@@ -26,13 +26,6 @@ namespace Player
             SceneContext();
             Camera();
             Transform canvas = Canvas();
-            GameObject Child(GameObject parent, string name)
-            {
-                var child = new GameObject(name);
-                child.transform.SetParent(parent.transform, false);
-                return child;
-            }
-
             var hand = new GameObject("Hand").AddComponent<Hand2>();
             var on = new List<GameObject>();
             var off = new List<GameObject>();
@@ -57,14 +50,14 @@ namespace Player
             bumper.m_XUp = 0;
             bumper.m_XDown = -1;
             bumper.m_EvtOnSwitchInvt = new Eventbool();
-            bumper.m_EvtOnSwitchInvt.AddListener(Child(bumper.gameObject, "Up").SetActive);
+            bumper.m_EvtOnSwitchInvt.AddListener(Child("Up", bumper.transform).SetActive);
             bumper.transform.position = new Vector3(-5, 0, 0);
 
             var lever = new GameObject("Levier").AddComponent<Levier>();
-            var touch = Child(lever.gameObject, "Touch").AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>();
-            Set(Set(lever, "m_Tch", touch), "m_RootLevier", Child(lever.gameObject, "RootLevier"));
+            var touch = Child("Touch", lever.transform).AddComponent<BoxCollider>().gameObject.AddComponent<Touchable>();
+            Set(Set(lever, "m_Tch", touch), "m_RootLevier", Child("RootLevier", lever.transform));
             Set(Set(lever, "m_Levier", Sprite("Stick", lever.transform).GetComponent<SpriteRenderer>()), "m_Boule", Sprite("Ball", lever.transform).GetComponent<SpriteRenderer>());
-            var light = Child(lever.gameObject, "On");
+            var light = Child("On", lever.transform);
             light.SetActive(false);
             lever.m_EvtOnSwitch = new Eventbool();
             lever.m_EvtOnSwitch.AddListener(light.SetActive);

@@ -962,12 +962,6 @@ namespace Player
 #pragma warning disable CS0618
             var lens = holder.AddComponent<TalreLin.School.Core.Tools.OldScanner.Scanner>();
 #pragma warning restore CS0618
-            GameObject Child(string name, Transform parent)
-            {
-                var child = new GameObject(name);
-                child.transform.SetParent(parent, false);
-                return child;
-            }
             var lensCamera = Child("LensCamera", holder.transform).AddComponent<Camera>();
             lensCamera.orthographic = true;
             var root = Child("Root", holder.transform);
@@ -1410,6 +1404,14 @@ namespace Player
             canvas.gameObject.AddComponent<GraphicRaycaster>();
             new GameObject("EventSystem").AddComponent<EventSystem>();
             return canvas.transform;
+        }
+
+        /// <summary>A blank object under the parent, at its origin.</summary>
+        private static GameObject Child(string name, Transform parent)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent, false);
+            return child;
         }
 
         private static GameObject Sprite(string name, Transform parent)
