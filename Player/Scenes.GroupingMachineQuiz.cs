@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TalreLin.Accessibility;
 using TalreLin.AccountServices.UserDialog;
 using TalreLin.AccountServices.Utilities;
 using TalreLin.School.Activities.GroupingMachine_Quiz;
@@ -37,9 +36,9 @@ namespace Player
             SceneTable.Register("ScGroupingMachine_Quiz", GroupingMachineQuiz);
         }
 
-        /// <summary>The GroupingMachine quiz: the quiz frame; the question's text box (Canvas/QuizTextBox: its question lines, the
-        /// expression shown in maths symbols and read aloud by ButtonSpeak, ButtonValidate, the held ButtonReset and its screen
-        /// reader's ButtonResetBypass); the machine the quiz lays out per question (Machine/RootPlatform,
+        /// <summary>The GroupingMachine quiz: the quiz frame; the question's text box (Canvas/QuizTextBox: its question line read
+        /// aloud by Question/ButtonSpeak, the expression shown in maths symbols and read aloud by ButtonSpeak, ButtonValidate and
+        /// the held ButtonReset); the machine the quiz lays out per question (Machine/RootPlatform,
         /// platform1...: see GroupingMachineSandbox) with its state manager, slicer, trash controller and zoom; the apple,
         /// noom and cube spawner controllers (Spawn/...), each with its pipe (Canvas/Pipes/Apples, Nooms, Units), the
         /// apples and nooms of the question spawned as Apple(Clone), Noom(Clone) copies; the success feedback, the error
@@ -61,7 +60,9 @@ namespace Player
 
             var textBox = new GameObject("QuizTextBox", typeof(RectTransform)).AddComponent<ActivityQuizTextBoxView>();
             textBox.transform.SetParent(canvas);
-            Set(textBox, "textQuestion", Label("Question", textBox.transform));
+            Text question = Label("Question", textBox.transform);
+            Set(textBox, "textQuestion", question);
+            Set(Set(question.gameObject.AddComponent<ReadableText>(), "ttsButton", Button("ButtonSpeak", question.transform)), "text", question);
             Text expression = Label("NumericalQuestion", textBox.transform);
             Set(textBox, "textNumericalQuestion", expression);
             Set(expression.gameObject.AddComponent<MathExpressionFormatUpdater>(), "isMathExpression", true);
@@ -70,9 +71,6 @@ namespace Player
             Set(Set(textBox, "validateButton", validate), "validateIcon", validate.GetComponent<Image>());
             var reset = Button("ButtonReset", textBox.transform).gameObject.AddComponent<TimedButton>();
             Set(textBox, "resetButton", reset);
-            // The held reset, for the screen reader: a plain button pressing and releasing it.
-            var resetBypass = Button("ButtonResetBypass", textBox.transform).gameObject.AddComponent<AccessibleByPassPointerDownUpHandlerButton>();
-            Set(resetBypass, "component", resetBypass.GetComponent<Button>()).target = reset.gameObject.AddComponent<UAP_BaseElement>();
             Set(Set(textBox, "questionRibbon", textBox.transform), "errorShakeTransform", textBox.transform);
             var feedback = new GameObject("EndFeedback").AddComponent<FeedbackPlayer>();
             var error = new GameObject("ErrorNotifier").AddComponent<ErrorNotifier>();

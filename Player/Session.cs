@@ -91,25 +91,22 @@ namespace Player
             EngineLoop.Quit();
         }
 
-        /// <summary>A GameObject by its scene path of names (Canvas/Menu/ButtonOk), inactive ones too; PATH#N is the Nth root
-        /// of that path's first name (from 1) holding the rest, where copies of a prefab share a name (Apple(Clone)#2).</summary>
+        /// <summary>A GameObject by its scene path of names (Canvas/Menu/ButtonOk), inactive ones too; PATH#N is the Nth object
+        /// (from 1, in hierarchy order) matching the whole path, where copies of a prefab share a name (Apple(Clone)#2).</summary>
         public static GameObject Find(string path)
         {
             int nth = 1, hash = path.LastIndexOf('#');
             if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
             else nth = 1;
-            string[] names = path.Split(new[] { '/' }, 2);
+            string[] names = path.Split('/');
             for (int i = 0; i < SceneManager.sceneCount; i++)
             {
                 foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects())
                 {
-                    if (root.name == names[0])
+                    Transform found = Match(root.transform, names, 0, ref nth);
+                    if (found != null)
                     {
-                        Transform found = names.Length == 1 ? root.transform : root.transform.Find(names[1]);
-                        if (found != null && --nth == 0)
-                        {
-                            return found.gameObject;
-                        }
+                        return found.gameObject;
                     }
                 }
             }
@@ -119,6 +116,28 @@ namespace Player
                 throw new ArgumentException("no GameObject at " + path);
             }
             return active;
+        }
+
+        /// <summary>The nth transform at or under t whose names from t down are names[depth..], counting down nth.</summary>
+        private static Transform Match(Transform t, string[] names, int depth, ref int nth)
+        {
+            if (t.name != names[depth])
+            {
+                return null;
+            }
+            if (depth == names.Length - 1)
+            {
+                return --nth == 0 ? t : null;
+            }
+            foreach (Transform child in t)
+            {
+                Transform found = Match(child, names, depth + 1, ref nth);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         /// <summary>The hierarchy under path (every loaded scene when null), with active flags, texts and values.</summary>

@@ -25,18 +25,7 @@ namespace Tests
             Assert.True(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
             // The expression shows in maths symbols, and the speaker button reads it through the text-to-speech manager (the log's).
             Assert.Equal("3×2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
-            var spoken = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(spoken);
-            try
-            {
-                player.Run("click Canvas/QuizTextBox/ButtonSpeak");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Equal("3×2", spoken.ToString().Trim());
+            Assert.Equal("3×2", Spoken(player, "click Canvas/QuizTextBox/ButtonSpeak"));
             string[] platforms = { "RootPlatform", "platform1", "platform2" };
 
             // Three apples on the machine, three left loose: wrong, and the question stays.
@@ -70,6 +59,23 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
+        /// <summary>What the Player's log says while it runs a line: the text-to-speech manager's speech.</summary>
+        private static string Spoken(Player.Session player, string line)
+        {
+            var spoken = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(spoken);
+            try
+            {
+                player.Run(line);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return spoken.ToString().Trim();
+        }
+
         [Fact]
         public void TheHowMuchConfigurationTakesTheTotalOnTheKeypadRefusingAWrongOneAndAskingAgain()
         {
@@ -88,6 +94,12 @@ namespace Tests
                 }
                 if (line == "quit") break;
                 player.Run(line);
+                if (line == "tree Canvas/QuizTextBox")
+                {
+                    // The expression line is empty here; the question line's own speaker reads it.
+                    Assert.Equal("", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
+                    Assert.Equal("How much is it in total?", Spoken(player, "click Canvas/QuizTextBox/Question/ButtonSpeak"));
+                }
             }
             Assert.False(keypad().Visible);
             Assert.NotNull(UnityEngine.GameObject.Find("Canvas/QuizResult(Clone)"));

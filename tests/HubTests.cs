@@ -77,7 +77,7 @@ namespace Tests
                     shown.Add(Profile.Resolve<StatusManager>().Status.LaunchedSession.Name + " "
                         + Player.Session.Find("Canvas/Hub/SessionBasic/Basic/Content").transform.GetChild(0).name);
             });
-            Assert.Equal(new[] { "Numbers2 Gym_NoomV_Sandbox", "Numbers1 Gym_NoomTetris_MiniGame" }, shown);
+            Assert.Equal(new[] { "Numbers2 Gym_NoomV_Sandbox", "Numbers1 Gym_NoomTetris_MiniGame", "Calculation1 Gym_NumberBond2_Quiz" }, shown);
             Directory.Delete(folder, true);
         }
 

@@ -26,7 +26,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DragsOnTheDrawingPaintInTheColourChosenByPointerAndUndoAndTrashTakeThemOff()
+        public void DragsOnTheDrawingPaintInTheColoursChosenByPointerAndUndoAndTrashTakeThemOff()
         {
             var player = new Player.Session(Path.Combine(Path.GetTempPath(), "tools-draw-" + Guid.NewGuid()));
             player.Start("ScToolDrawing");
@@ -42,6 +42,8 @@ namespace Tests
                     Assert.Equal((Color.black, Color.red), (Pixel(256, 400), Pixel(400, 256)));
                 if (line.EndsWith("ButtonUndo"))
                     Assert.Equal((Color.white, Color.red), (Pixel(256, 400), Pixel(400, 256)));
+                if (line == "drag Drawing 0 -300")
+                    Assert.Equal((new Color(1f, 0.5f, 0f, 1f), Color.white), (Pixel(256, 112), Pixel(256, 400)));
             }
             Assert.Equal(Color.white, Pixel(400, 256));
             Assert.False(engine.CanUndo);

@@ -26,16 +26,17 @@ namespace Tests
         {
             var player = Play("ScDice");
             player.Run("click Canvas/Menu/Content/DiceSpawner(Clone)");
-            player.Run("click Canvas/Menu/Content/DiceSpawner(Clone)");
+            player.Run("click Canvas/Menu/Content/DiceSpawner(Clone)#2");
             player.Run("wait 3");
             var dice = UnityEngine.Object.FindObjectsOfType<VALROVIA.Dice.Dice>();
+            Assert.Equal(1.5f, Player.Session.Find("BigD6(Clone)").transform.localScale.x);
             Assert.Equal(2, dice.Length);
             foreach (var die in dice)
             {
                 // At rest on the table with the drawn face on top (faces 1..6 point up, +z, +x, -x, -z, down in the die).
                 Vector3[] normals = { Vector3.up, Vector3.forward, Vector3.right, -Vector3.right, -Vector3.forward, Vector3.down };
                 Assert.True(die.CheckRollFinished());
-                Assert.Equal(0.5f, die.transform.position.y, 3);
+                Assert.Equal(die.transform.localScale.y / 2, die.transform.position.y, 3);
                 Assert.Equal(1f, (die.transform.rotation * normals[die.Face - 1]).y, 3);
             }
 

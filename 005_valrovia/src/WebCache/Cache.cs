@@ -4,6 +4,8 @@ using System.Net.Cache;
 using System.Collections.Generic;
 using System;
 using System.Threading;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using Zenject;
 
@@ -70,9 +72,14 @@ namespace VALROVIA.WebCache
 
     private string URLToFilePath(string _url)
     {
-      // File name is a hash of the URL that is the same in every run (MD5's first four bytes), with '-' swapped for 'M', so a
-      // negative hash still gives a valid name; two URLs with equal hashes share one file.
-      return Path.Combine(m_baseCacheFolder, BitConverter.ToInt32(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(_url)), 0).ToString().Replace('-', 'M'));
+      // File name is the URL's MD5 hash (its first four bytes, the same in every run) with '-'
+      // swapped for 'M', so a negative hash still gives a valid name; two URLs with equal hashes
+      // share one file.
+      using (MD5 md5 = MD5.Create())
+      {
+        int hash = BitConverter.ToInt32(md5.ComputeHash(Encoding.UTF8.GetBytes(_url)), 0);
+        return Path.Combine(m_baseCacheFolder, hash.ToString().Replace('-', 'M'));
+      }
     }
 
     RegisterOperation ICachedResourceHandler.Register(List<string> _urls)
