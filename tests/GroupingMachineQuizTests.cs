@@ -25,7 +25,7 @@ namespace Tests
             Assert.True(SceneManager.GetSceneByName("ScGroupingMachine_Quiz").isLoaded);
             // The expression shows in maths symbols, and the speaker button reads it through the text-to-speech manager (the log's).
             Assert.Equal("3×2", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
-            Assert.Equal("3×2", Spoken(player, "click Canvas/QuizTextBox/ButtonSpeak"));
+            Assert.Equal("3×2", Start.Output(() => player.Run("click Canvas/QuizTextBox/ButtonSpeak")).Trim());
             string[] platforms = { "RootPlatform", "platform1", "platform2" };
 
             // Three apples on the machine, three left loose: wrong, and the question stays.
@@ -59,23 +59,6 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
-        /// <summary>What the Player's log says while it runs a line: the text-to-speech manager's speech.</summary>
-        private static string Spoken(Player.Session player, string line)
-        {
-            var spoken = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(spoken);
-            try
-            {
-                player.Run(line);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return spoken.ToString().Trim();
-        }
-
         [Fact]
         public void TheHowMuchConfigurationTakesTheTotalOnTheKeypadRefusingAWrongOneAndAskingAgain()
         {
@@ -97,8 +80,8 @@ namespace Tests
                 if (line == "tree Canvas/QuizTextBox")
                 {
                     // The expression line is empty here; the question line's own speaker reads it.
-                    Assert.Equal("", Player.Session.Find("Canvas/QuizTextBox/NumericalQuestion").GetComponent<Text>().text);
-                    Assert.Equal("How much is it in total?", Spoken(player, "click Canvas/QuizTextBox/Question/ButtonSpeak"));
+                    Assert.Equal("", Start.Text("Canvas/QuizTextBox/NumericalQuestion"));
+                    Assert.Equal("How much is it in total?", Start.Output(() => player.Run("click Canvas/QuizTextBox/Question/ButtonSpeak")).Trim());
                 }
             }
             Assert.False(keypad().Visible);

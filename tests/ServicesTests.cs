@@ -60,7 +60,7 @@ namespace Tests
         [Fact]
         public void SceneLoadsAndTheMemoryAtStartAreLogged()
         {
-            string output = Output(() =>
+            string output = Start.Output(() =>
             {
                 var player = new Player.Session();
                 player.Start(Player.Scenes.Boot);
@@ -76,7 +76,7 @@ namespace Tests
         public void ProfilingSessionReportsItsTreeAtTheEndAndASampleOverBudgetAtOnce()
         {
             new Player.Session();
-            string output = Output(() =>
+            string output = Start.Output(() =>
             {
                 Profiler.BeginSession();
                 for (int i = 0; i < 2; i++)
@@ -145,22 +145,6 @@ namespace Tests
             Assert.True(calculator.TryGetMeasurementTermBaseValue("-20cm", length, out float value));
             Assert.Equal(-0.2f, value, 4);
             Assert.False(calculator.TryGetMeasurementTermBaseValue("2.5m", length, out _));
-        }
-
-        private static string Output(Action run)
-        {
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                run();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
         }
     }
 }

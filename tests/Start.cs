@@ -63,6 +63,23 @@ namespace Tests
         /// <summary>The text of the UI Text at the scene path.</summary>
         public static string Text(string path) => Player.Session.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
+        /// <summary>What the Player writes to its log (the console) while run runs.</summary>
+        public static string Output(Action run)
+        {
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
         public static DiContainer ContainerOf(string scene) =>
             ProjectContext.Instance.Container.Resolve<SceneContextLoader>().Registry.GetContainerForScene(SceneManager.GetSceneByName(scene));
     }
