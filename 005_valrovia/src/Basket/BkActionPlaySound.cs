@@ -65,7 +65,7 @@ namespace VALROVIA.Basket
                 m_StartTimeStamp = Time.time;
                 m_Started = true;
             }
-            else if (m_SoundSource != null && Time.time - m_StartTimeStamp >= m_SoundSource.clip.length)            // si le son ou une fin de son est spécifiée
+            else if ((m_Started && m_SoundSource == null) || (m_SoundSource != null && Time.time - m_StartTimeStamp >= m_SoundSource.clip.length))            // si le son ou une fin de son est spécifiée
                 m_DoAction = false;
 
             if (!m_DoAction)
