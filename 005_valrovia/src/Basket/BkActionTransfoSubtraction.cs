@@ -96,15 +96,15 @@ namespace VALROVIA.Basket
 				if(!Update_StepMoveOne(0))
 					m_StepMoveOne++;
 			}
-			else
+			else if(m_StepMoveOne == 1)
 			{
-				// The action ends when the second flight finishes. If the 2 s fade is still
-				// running then, it is cut short.
+				// The second flight lands the "1". The action ends once the 2 s fade has also
+				// finished.
 				if(!Update_StepMoveOne(1))
 				{
 					Object.Destroy(GOTheOne);
 					AddTenToLowCard();
-					return false;
+					m_StepMoveOne++;
 				}
 			}
 
@@ -116,7 +116,7 @@ namespace VALROVIA.Basket
 				}
 			}
 
-			return true;
+			return m_Step == 0 || m_StepMoveOne < 2;
 		}
 
 		void Prepare_StepMoveOne0()
@@ -204,7 +204,7 @@ namespace VALROVIA.Basket
 				
 				ASprite_OldCard[i].color = C;
 				C.a = 1-Col;
-				if (i < ASprite_TheOne.Length)
+				if (i < ASprite_TheOne.Length && m_StepMoveOne < 2)
 				{
 					ASprite_TheOne[i].color = C;
 				}
