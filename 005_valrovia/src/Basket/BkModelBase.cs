@@ -181,8 +181,8 @@ namespace VALROVIA.Basket {
 
 			if (column==1) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon10); }
 			if (column==2) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon100); }
-			if (column==3) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon1000); }
-			if (column==4) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon10000); }
+			if (column==3) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon1000 != null ? m_ModelIcon1000 : m_ModelIcon100); }
+			if (column==4) { return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon10000 != null ? m_ModelIcon10000 : m_ModelIcon100); }
 			return BkBasket2.Inst.instantiator.InstantiatePrefab (m_ModelIcon1); 
 		}
 		protected virtual GameObject InstantiateModel (int _Column, BkItemBase.ModelType _ModelType)
