@@ -71,7 +71,7 @@ namespace VALROVIA.Diagnostics {
             timeCall = 0;
             timeCallMax = 0;
             timeInternal = 0;
-            // callsOutOfBudget is not cleared here.
+            callsOutOfBudget = 0;
             calls = 0;
             report = ProfilingReport.None;
             reportBudget = ProfilingReport.None;
