@@ -27,6 +27,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AGroupedRightSubtractionIsShownInItsBracketsAndARegroupableOneIsNot()
+        {
+            var player = new Player.Session();
+            player.Start("ScToolExpression");
+            player.Run("frames 2");
+            var controller = Player.Session.Find("Canvas/Expression").GetComponent<ExpressionViewController>();
+            bool RightInBrackets(string text)
+            {
+                controller.SetExpression(text);
+                var right = ((ExpressionBinaryOperator)controller.Expression.Root).Right;
+                return ((ExpressionBinaryOperatorView)controller.GetExpressionNodeView(right)).Parenthesis;
+            }
+            Assert.True(RightInBrackets("5 - (3 - 1)"));
+            Assert.True(RightInBrackets("8 / (4 / 2)"));
+            // 2 + (3 - 4) reads the same as 2 + 3 - 4, and its + merges 2 and 3 across the brackets.
+            Assert.False(RightInBrackets("2 + (3 - 4)"));
+        }
+
+        [Fact]
         public void OnlyOperationsThatMayBeRegroupedMergeAcrossTheirNeighbour()
         {
             string Merged(string text, bool keepParenthesis = false)

@@ -85,6 +85,13 @@ namespace valrovia.ExpressionViewer
       // For the top-level operator there is no parent, so it is compared with itself. That
       // comparison is never greater, so the root gets no brackets from precedence.
       Token topToken = stack.Count > 0 ? stack.Peek().Token : token;
+      // A right operand of the same precedence keeps its brackets under - / % (5 - (3 - 1));
+      // under + and * (and the right-grouping ^) the reading is the same without them, and the
+      // merges regroup across them (2 + (3 - 4) merges 2 + 3).
+      var parentBinary = stack.Count > 0 ? stack.Peek() as ExpressionBinaryOperator : null;
+      bool groupedRight = parentBinary != null && parentBinary.Right == binary
+          && parentBinary.Token.Type != Token.Op_Add && parentBinary.Token.Type != Token.Op_Multiply
+          && parentBinary.Token.Type != Token.Op_Power;
 
       // Both pushes must come before the children are visited, so that the children see this
       // operator as their parent token and attach under this view.
@@ -95,7 +102,9 @@ namespace valrovia.ExpressionViewer
       if (onCreate != null) onCreate(binary, nodeView);
 
       // If top token has higher precedence, then we should add parenthesis to the displayed expression.
-      if (topToken.Precedence() > token.Precedence() || (keepNonDiacriticParenthesis && token.Parenthesis))
+      if (topToken.Precedence() > token.Precedence()
+          || (groupedRight && topToken.Precedence() == token.Precedence())
+          || (keepNonDiacriticParenthesis && token.Parenthesis))
       {        
         (viewStack.Peek() as ExpressionBinaryOperatorView).Parenthesis = true;
       }      
