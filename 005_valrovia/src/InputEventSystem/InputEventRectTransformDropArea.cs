@@ -91,9 +91,9 @@ namespace VALROVIA.InputEventSystem
         {
             // Width comes from corners 3 and 0, height from corners 1 and 0.
             Vector2 size = new Vector2(_points[3].x - _points[0].x, _points[1].y - _points[0].y);
-            // Shifts the position by half the size, e.g. corner 0 at (2,4) with size (2,2) gives a
-            // Rect whose position is (3,5).
-            return new Rect(new Vector2((_points[0].x + size.x * 0.5f), (_points[0].y + size.y * 0.5f)), size);
+            // Uses corner 0 as the position, e.g. corner 0 at (2,4) with size (2,2) gives a
+            // Rect whose position is (2,4).
+            return new Rect(new Vector2(_points[0].x, _points[0].y), size);
         }
         protected Vector3[] RectTransformToScreenSpace(RectTransform transform)
         {
