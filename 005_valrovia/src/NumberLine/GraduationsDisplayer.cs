@@ -224,12 +224,12 @@ namespace VALROVIA.NumberLine
                     instance.transform.SetParent(graduationsViewContainer);
                     instance.transform.localScale = Vector3.one;
                     instance.transform.localPosition = Vector3.zero;
-                    // New views take the initial style, not the current one, so setters made
-                    // earlier are not applied to them.
-                    instance.SetHeight(initialParameters.GraduationsHeight);
-                    instance.SetThickness(initialParameters.GraduationsThickness);
-                    instance.SetTextSize(initialParameters.GraduationsTextSize);
-                    instance.SetTextAlpha(initialParameters.GraduationsTextAlpha);
+                    // New views take the current style, so setters made earlier also apply to
+                    // them.
+                    instance.SetHeight(currentParameters.GraduationsHeight);
+                    instance.SetThickness(currentParameters.GraduationsThickness);
+                    instance.SetTextSize(currentParameters.GraduationsTextSize);
+                    instance.SetTextAlpha(currentParameters.GraduationsTextAlpha);
                     instance.SetMaterial(sharedMaterial);
                    
                     instance.ViewActivated = false;
