@@ -72,7 +72,7 @@ namespace VALROVIA.NumberLine{
             }else if (origin < 0){
                 // Starts at the first index right of xMin and walks rightwards. Example: origin
                 // -12, xMin -5, step 2: floor(3.5) + 1 = 4, so index 4 at x -4.
-                graduationPosition = (int)Math.Floor(Math.Abs(origin - xMin) / graduationZoomedStep) + 1;
+                graduationPosition = (int)Math.Floor((xMin - origin) / graduationZoomedStep) + 1;
                 pointPosition = origin + (graduationZoomedStep * graduationPosition);
                 while (AreaContainPointPosition(pointPosition)){
                     _graduationsInfo.Add(new NumberLinePoint(graduationPosition, graduationTenPower));
