@@ -46,6 +46,10 @@ namespace VALROVIA.NumberLine.HeadMarks
 
         public void ClearPointstoHide()
         {
+            foreach (NumberLinePoint point in pointsToHide)
+            {
+                SetValueVisibility(point, false);
+            }
             pointsToHide.Clear();
         }
 
@@ -95,6 +99,9 @@ namespace VALROVIA.NumberLine.HeadMarks
 
             if (hide)
             {
+                // A pooled view may still hold the subscription it got for a point that left the
+                // strategy (undo, clear), so it is taken off first.
+                headMarkView.onSelected -= OnSelectHeadMark;
                 headMarkView.onSelected += OnSelectHeadMark;
             }
             else
@@ -103,8 +110,17 @@ namespace VALROVIA.NumberLine.HeadMarks
             }
         }
 
+        /// <summary>
+        /// Only a hidden point's mark is relayed; a view left subscribed for a point that has gone
+        /// is unsubscribed.
+        /// </summary>
         private void OnSelectHeadMark(HeadMarkView _mark)
         {
+            if (!pointsToHide.Contains(_mark.NumberLinePoint))
+            {
+                _mark.onSelected -= OnSelectHeadMark;
+                return;
+            }
             onSelectHeadMark?.Invoke(_mark);
         }
 
