@@ -40,6 +40,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ThreeWheelNotchesAFewFramesApartAreOneScrollThatChangesTheTenPower()
+        {
+            var player = Start();
+            player.Run("frames 3");
+            var controller = Session.Find("NumberLine").GetComponent<NumberLineController>();
+            Assert.Equal(0, controller.GradutationTenPower);
+            for (int i = 0; i < 3; i++)
+            {
+                player.Run("scroll -1");
+                player.Run("frames 3");
+            }
+            player.Run("wait 1");
+            Assert.Equal(1, controller.GradutationTenPower);
+            player.Quit();
+        }
+
+        [Fact]
         public void AWrongAnswerIsRefusedAndTheLandingValueStaysHiddenUntilItsMarkIsClicked()
         {
             var player = Start();

@@ -40,7 +40,8 @@ namespace VALROVIA.NumberLine
       if(onScroll != null) { onScroll(); }
 
       nextCheckTimer += Time.deltaTime;
-      // The end check runs at most every 0.1 s, so one idle frame between wheel ticks does not end
+      if (Mathf.Abs(scrollDelta) >= 0.1) { nextCheckTimer = 0; }
+      // The gesture ends only after 0.1 s without wheel input, so idle frames between wheel ticks do not end
       // the gesture.
       if (nextCheckTimer > 0.1f)
       {
