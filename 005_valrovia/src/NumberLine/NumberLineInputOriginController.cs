@@ -92,6 +92,7 @@ namespace VALROVIA.NumberLine{
 
         void OnNumberLineCancelDrag(INumberLine _numberline, PointerEventData eventData){
             StopAllCoroutines();
+            dragInitialized = false;
         }
 
         void OnNumberLinePinch(INumberLine _numberline, IPinchController _pinchController){
