@@ -72,7 +72,8 @@ namespace VALROVIA.NumberLine
                 // from 3 to 8 reads 5.
                 var pair = numberLineSplineLiknManager.GetSplinePointsEndOrigin(_point);
                 splinesToHide.Remove(_point);
-                DisplayValue(_point, (pair.Value.FullValue - pair.Key.FullValue).ToString());
+                if (pair.Key != null && pair.Value != null)
+                    DisplayValue(_point, (pair.Value.FullValue - pair.Key.FullValue).ToString());
             }
         }
 
