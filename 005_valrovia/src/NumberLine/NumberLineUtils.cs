@@ -38,9 +38,9 @@ namespace VALROVIA.NumberLine
         {
             var tenPower = _tenpower;
             var value = GetRoundedValueFromScreenPosition(_numberline, _screenPosition, tenPower);
-            // The cast truncates. The rounding above should leave an integer, but a Pow residue
-            // such as 11.999... would still drop a unit.
-            long value2 = (long)(value / Math.Pow(10, tenPower));
+            // The quotient is rounded before the cast, so a Pow residue such as 11.999...
+            // still gives the nearest integer.
+            long value2 = (long)Math.Round(value / Math.Pow(10, tenPower));
             double test = _numberline.NumberLinePositionsCalculator.GetLocalAbscissaPositionFromValue(value);
             return new NumberLinePoint(value2, tenPower);
         }
