@@ -69,6 +69,10 @@ namespace VALROVIA.NumberLine.Strategy
                 yield return new WaitForSeconds(0.1f);
                 creatorManager.SnapEnd();
             }
+            else
+            {
+                yield return null;
+            }
 
             // Cleared on both paths, so a click that fails to add a point does not block later
             // clicks.
