@@ -92,6 +92,7 @@ namespace VALROVIA.NumberLine.Strategy
             }
 
             numberLinePoints.Remove(oldStart);
+            numberLinePoints.Remove(startPoint);
             numberLinePoints.Insert(0, startPoint);
         }
 
