@@ -94,8 +94,21 @@ namespace VALROVIA.NumberLine.Strategy
         {
             // Runs on each strategy update and on cancel, replacing any drag preview with text
             // built from the stored points alone.
-            shortEquation.text = shortEquationGennerator.GenerateEquation(_strategy);
-            fullEquation.text = fullEquationGennerator.GenerateEquation(_strategy);
+            switch (_strategy.mode)
+            {
+                case StrategyMode.Normal:
+                    shortEquation.text = shortEquationGennerator.GenerateEquation(_strategy);
+                    fullEquation.text = fullEquationGennerator.GenerateEquation(_strategy);
+                    break;
+                default:
+                    // The target short equation reads the target end, which is unset until both
+                    // target points are chosen; until then the jump generator writes it.
+                    shortEquation.text = _strategy.HasTargetPoints()
+                        ? shortEquationTargetModeGennerator.GenerateEquation(_strategy)
+                        : shortEquationGennerator.GenerateEquation(_strategy);
+                    fullEquation.text = fullEquationTargetModeGennerator.GenerateEquation(_strategy);
+                    break;
+            }
         }
     }
 }
