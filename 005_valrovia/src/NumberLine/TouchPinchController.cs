@@ -100,9 +100,8 @@ namespace VALROVIA.NumberLine
             }
 
             // Uses the previous frame's spread, because the last update has already happened. If
-            // the pinch ends on the frame it began, pinchTimer is 0 and the division yields
-            // infinity or NaN.
-            pinchForce = ((lastPinchValue.Magnitude - startPinchValue.Magnitude) / pinchTimer) / 10;
+            // the pinch ends before any timed update, pinchTimer is 0 and the force is 0.
+            pinchForce = pinchTimer > 0 ? ((lastPinchValue.Magnitude - startPinchValue.Magnitude) / pinchTimer) / 10 : 0;
 
             pinchStarted = false;
             // Delta is reset so readers after the end see no movement.
