@@ -86,5 +86,31 @@ namespace Tests
             Assert.Equal("7", Session.Find("Strategy/Marks/HeadMark1/Value").GetComponent<UnityEngine.TextMesh>().text);
             player.Quit();
         }
+
+        [Fact]
+        public void ABackwardTargetJumpTakesItsRightAnswerAfterAWrongOne()
+        {
+            var player = Start();
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "numberline.txt")).TakeWhile(l => !l.StartsWith("tree Strategy/Marks")))
+            {
+                player.Run(line);
+            }
+            // A click on the line from 12 targets 0: the keypad asks for the jump, 12 - ? = 0, its sign fixed to minus.
+            player.Run("click NumberLine/Line");
+            player.Run("wait 0.5");
+            player.Run("click Strategy/GoButton");
+            player.Run("wait 0.5");
+            var keypad = Session.Find("Canvas/Keypad").GetComponent<NumericalKeyboard>();
+            player.Run("click Canvas/Keypad/Button8");
+            player.Run("click Canvas/Keypad/Validate");
+            Assert.True(keypad.IsOpen);
+
+            player.Run("click Canvas/Keypad/Button1");
+            player.Run("click Canvas/Keypad/Button2");
+            Assert.Equal(-12d, keypad.CurrentValue);
+            player.Run("click Canvas/Keypad/Validate");
+            Assert.False(keypad.IsOpen);
+            player.Quit();
+        }
     }
 }

@@ -57,11 +57,10 @@ namespace VALROVIA.NumericalInputTemporary
 
         private void Start()
         {
-            // These add the keyboard's current handlers, not the event, so listeners added after
-            // Start are never called.
-            dragControl.onDragBegin += onDragBegin;
-            dragControl.onDrag += onDrag;
-            dragControl.onDragEnd += onDragEnd;
+            // These forward to the keyboard's events, so listeners added after Start are called too.
+            dragControl.onDragBegin += RaiseDragBegin;
+            dragControl.onDrag += RaiseDrag;
+            dragControl.onDragEnd += RaiseDragEnd;
             IsOpen = openByDefault;
             transform.localScale = IsOpen ? Vector3.one : Vector3.zero;
             buttonDot.interactable = activeDot;
@@ -73,9 +72,24 @@ namespace VALROVIA.NumericalInputTemporary
 
         private void OnDestroy()
         {
-            dragControl.onDragBegin -= onDragBegin;
-            dragControl.onDrag -= onDrag;
-            dragControl.onDragEnd -= onDragEnd;
+            dragControl.onDragBegin -= RaiseDragBegin;
+            dragControl.onDrag -= RaiseDrag;
+            dragControl.onDragEnd -= RaiseDragEnd;
+        }
+
+        private void RaiseDragBegin(PointerEventData _data)
+        {
+            if (onDragBegin != null) onDragBegin.Invoke(_data);
+        }
+
+        private void RaiseDrag(PointerEventData _data)
+        {
+            if (onDrag != null) onDrag.Invoke(_data);
+        }
+
+        private void RaiseDragEnd(PointerEventData _data)
+        {
+            if (onDragEnd != null) onDragEnd.Invoke(_data);
         }
         
         public void ActiveCloseButton(bool b)
@@ -108,7 +122,7 @@ namespace VALROVIA.NumericalInputTemporary
         {
             // Invariant culture with NumberStyles.Any accepts both '.' and ',' style input; a
             // failed parse resets to zero.
-            if (Double.TryParse(_value, NumberStyles.Any, CultureInfo.InvariantCulture, out currentValue))
+            if (Double.TryParse(_value?.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out currentValue))
             {
                 // Rewrites the text from the value to drop leading zeros: "07" becomes "7".
                 int digits = GetDigits(currentValue);
@@ -135,7 +149,7 @@ namespace VALROVIA.NumericalInputTemporary
             if (DigitsNumber(currentValue) > maxDigit || _digit < 0 || _digit > 9)
                 return;
             
-            string newValue = currentValueText + _digit.ToString();
+            string newValue = (!isPositive && !currentValueText.Contains("-") ? "-" : "") + currentValueText + _digit.ToString();
             SetValue(newValue);
             if(onDigitChanged != null) onDigitChanged.Invoke();
         }
@@ -299,9 +313,9 @@ namespace VALROVIA.NumericalInputTemporary
         /// </summary>
         private int DigitsNumber(double _value)
         {
-            // Log10 of zero or a negative value is infinite or NaN, and values below 1 give zero
+            // Log10 of zero is infinite, and magnitudes below 1 give zero
             // or less, so these all count as 0.
-            float value = Mathf.FloorToInt (Mathf.Log10((float) _value) + 1);
+            float value = Mathf.FloorToInt (Mathf.Log10((float) Math.Abs(_value)) + 1);
             
             // Prevent error for low numbers
             if (Mathf.Sign(value) < 0 || float.IsNaN(value) || float.IsInfinity(value) || float.IsPositiveInfinity(value) || float.IsNegativeInfinity(value))
