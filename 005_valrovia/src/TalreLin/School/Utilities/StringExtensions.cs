@@ -8,12 +8,12 @@ namespace TalreLin.School.Utilities
     public static class StringExtensions
     {
         /// <summary>
-        /// Shifts only the first character by the fixed 'a'-to-'A' offset and keeps the rest
-        /// unchanged; an empty string throws, since index 0 is read.
+        /// Upper-cases only the first character and keeps the rest unchanged; an empty string
+        /// throws, since index 0 is read.
         /// </summary>
         public static string ToTitleCase(this string str)
         {
-            return $"{(char)((int)str[0] + ('A' - 'a'))}{str.Substring(1)}";
+            return $"{char.ToUpperInvariant(str[0])}{str.Substring(1)}";
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace TalreLin.School.Utilities
                 }
                 else if (category != System.Globalization.UnicodeCategory.NonSpacingMark)
                 {
-                    stringBuilder.Append((char)(c + ('A' - 'a')));
+                    stringBuilder.Append(char.ToUpperInvariant(c));
                 }
             }
 
