@@ -283,7 +283,10 @@ namespace VALROVIA.UIUtils
                         {
                             charStart--;
                         }
-                        charEnd--;
+                        if(i<=_charEndIndex)
+                        {
+                            charEnd--;
+                        }
                     }
                 }
                 // Four vertices per quad; num2 is the exclusive end.
@@ -412,6 +415,7 @@ namespace VALROVIA.UIUtils
                 if (_source.text[i] == '\n')
                 {
                     num2++;
+                    num3 = -1000;
                 }
             }
             uITextAnalyse.meanCharSize.x = uITextAnalyse.meanCharSize.x / num;
