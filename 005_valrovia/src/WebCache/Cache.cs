@@ -127,10 +127,11 @@ namespace VALROVIA.WebCache
       _urls.ForEach((url) => m_urls.Enqueue(url));
       if (m_registerOp == null) { m_registerOp = new EditableRegisterOperation(_urls.Count); }
       else { m_registerOp.AmmendList(_urls.Count); }
+      EditableRegisterOperation op = m_registerOp;
       // Runs on the caller's thread, so this blocks until every queued URL has finished or timed
       // out.
       DownloadQueue();
-      return m_registerOp;
+      return op;
     }
 
     private TimeOutModifiableWebClient DownloadOne(string url, EditableRegisterOperation operation)
