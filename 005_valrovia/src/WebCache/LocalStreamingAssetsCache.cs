@@ -51,6 +51,11 @@ namespace VALROVIA.WebCache
           // caller.
           WWW www = new WWW(path);
           yield return www;
+          if (!string.IsNullOrEmpty(www.error))
+          {
+            yield return null;
+            yield break;
+          }
           data = www.bytes;
         }
         else
