@@ -82,6 +82,8 @@ namespace VALROVIA.WebCache
     {
       // The stopwatch measures time since the last progress event, not total time, so a slow but
       // steady download never times out.
+      this.timeouted = false;
+      stopwatch.Reset();
       stopwatch.Start();
       // A new handler is added on every request this client makes, so reuse stacks handlers.
       this.DownloadProgressChanged += (sender, args) =>
