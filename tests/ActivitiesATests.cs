@@ -131,6 +131,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCardLineQuizDealtAgainFromTheTeachersConfigNavigationCountsARefusedCardOnceAndKeepsACardOnce()
+        {
+            string folder = Folder();
+            var player = RunUntil(folder, "cardline.txt", "tree");
+            var quiz = UnityEngine.Object.FindObjectOfType<TalreLin.School.Activities.CardLine.Quiz.CardLineQuiz>();
+            // The line being played, the teacher's config navigation deals it again.
+            player.Run("click Canvas/ConfigNavigation/nextButton");
+            player.Run("wait 5");
+            var board = UnityEngine.Object.FindObjectOfType<CardLineViewManager>();
+            CardView card = board.PlayerDeck.Cards.First();
+            Drop(board, card, RightIndex(board, card) == 0 ? 1 : 0);
+            player.Run("frames 2");
+            Assert.Equal(1, quiz.GetState().errors[0]);
+            card = board.PlayerDeck.Cards.First();
+            Drop(board, card, RightIndex(board, card));
+            player.Run("frames 2");
+            Assert.Equal(2, board.GameDeck.CardCount);
+            player.Quit();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void TheCalligraphyCardDealtByItsDeckEndsOnlyOnceItsNumberIsTracedFromItsStartAndTheDeckDealsTheNextLevel()
         {
             string folder = Folder();

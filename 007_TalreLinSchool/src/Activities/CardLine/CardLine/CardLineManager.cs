@@ -54,6 +54,8 @@ namespace TalreLin.School.Activities.CardLine.CardLine
             viewManager.CreateGameDeck(deck.Take(1).ToList());
             yield return viewManager.AnimateGameDeckDeal(bundle, deck[0], min, max);
             viewManager.CreatePlayerDeck(deck.Skip(1).ToList());
+            // A session stopped midway (its caller's coroutine stopped) never reached the -= below.
+            viewManager.OnPlayerCandidateOperation -= OnCandidateOperation;
             viewManager.OnPlayerCandidateOperation += OnCandidateOperation;
             yield return viewManager.AnimatePlayerDeckIn();
 

@@ -62,6 +62,8 @@ namespace TalreLin.School.Activities.CardLine.Quiz
 			base.ComputeConfig(config);
 			// Stops any session still starting so two never run at once.
 			StopAllCoroutines();
+			cardLine.OnCardRefused -= OnCardRefused;
+			cardLine.OnPlaySessionWin -= OnPlaySessionWin;
 			StartCoroutine(StartPlaySession(config));
 		}
 
