@@ -40,6 +40,7 @@ namespace TalreLin.School.Activities.CardLine.View.Heart
 		#region Internal Values
 
 			float healthOld;
+			Coroutine healthRoutine;
 
 		#endregion
 
@@ -81,8 +82,9 @@ namespace TalreLin.School.Activities.CardLine.View.Heart
 					mask.fillAmount = health;
 				else
 				{
-					StopAllCoroutines ();
-					StartCoroutine (HealthAnimation (health, healthOld, fullHealthAnimationDuration));
+					if (healthRoutine != null)
+						StopCoroutine (healthRoutine);
+					healthRoutine = StartCoroutine (HealthAnimation (health, healthOld, fullHealthAnimationDuration));
 				}
 
 				healthOld = health;
