@@ -49,10 +49,13 @@ namespace TalreLin.School.Activities.CountingJump_MiniGame.Systems
                 int tempPlatform = platformLevel + random.Next(minJump, maxJump);
                 // Draws again until the level stays within 0..maxPlatform and differs from the
                 // current one. The loop gives up when even the smallest jump would pass
-                // maxPlatform.
+                // maxPlatform, or when no drawable jump reaches a new level within 0..maxPlatform.
+                int lowestLevel = System.Math.Max(0, platformLevel + minJump);
+                int highestLevel = System.Math.Min(maxPlatform, platformLevel + System.Math.Max(minJump, maxJump - 1));
+                bool noValidLevel = highestLevel < lowestLevel || (lowestLevel == highestLevel && lowestLevel == platformLevel);
                 while (tempPlatform < 0 || tempPlatform > maxPlatform || tempPlatform == platformLevel)
                 {
-                    if (platformLevel + minJump >= maxPlatform) throw new InvalidOperationException(string.Format("Unable to generate Platforms - max reached: platformLevel: {0}, nbPlatform {1} maxPlatform {2} minJump {3} maxJump {4} randomSeed {5} ", platformLevel,nbPlatform,maxPlatform,minJump,maxJump,randomSeed));
+                    if (platformLevel + minJump >= maxPlatform || noValidLevel) throw new InvalidOperationException(string.Format("Unable to generate Platforms - max reached: platformLevel: {0}, nbPlatform {1} maxPlatform {2} minJump {3} maxJump {4} randomSeed {5} ", platformLevel,nbPlatform,maxPlatform,minJump,maxJump,randomSeed));
                     tempPlatform = platformLevel + random.Next(minJump, maxJump);
                 }
                 CreateOnePlatform(tempPlatform);
