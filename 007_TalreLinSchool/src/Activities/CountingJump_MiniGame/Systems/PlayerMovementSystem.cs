@@ -91,7 +91,7 @@ namespace TalreLin.School.Activities.CountingJump_MiniGame.Systems
                         if (platform.IsVisible() && !IsPlayerMoving(player))
                             StartMovement(player, platform);
                     }
-                    else
+                    else if (!IsPlayerMoving(player))
                     {
                         StartSuicide(player);
                     }
