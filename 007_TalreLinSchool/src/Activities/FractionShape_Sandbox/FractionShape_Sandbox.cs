@@ -45,7 +45,7 @@ namespace TalreLin.School.Activities.FractionShape_Sandbox
 
             // Names are separated by '|'; empty entries are dropped, so "a||b" gives two spawners
             // and an empty string gives none.
-            var circleConfigNames = config.CircleConfigs.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            var circleConfigNames = (config.CircleConfigs ?? string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
             for (var i = 0; i < circleConfigNames.Count; i++)
             {
