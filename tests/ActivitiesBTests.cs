@@ -101,6 +101,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AGroupingMachineStateWithNoMachineDiffersFromOneWithAMachineEitherWayRound()
+        {
+            var empty = new GroupingMachineSandboxStatus(0, new List<MachineValues>(), 0);
+            var seven = new GroupingMachineSandboxStatus("7");
+            Assert.False(empty.Equals(seven));
+            Assert.False(seven.Equals(empty));
+        }
+
+        [Fact]
         public void TheGreaterThanQuizTakesTheRightSignBetweenItsNumbersCountsAWrongOneAndSavesItsStep()
         {
             string folder = Path.Combine(Path.GetTempPath(), "activitiesb-" + Guid.NewGuid());

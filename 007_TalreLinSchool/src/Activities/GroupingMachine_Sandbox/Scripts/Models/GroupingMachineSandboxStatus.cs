@@ -336,7 +336,7 @@ namespace TalreLin.School.Activities.GroupingMachine_Sandbox.Scripts.Models
                 }
                 else
                 {
-                    if (machineCount > otherMachineCount)
+                    if (otherMachineCount == 1)
                     {
                         return ContainsMachine(other.Machines[0]);
                     }
