@@ -234,7 +234,9 @@ namespace TalreLin.School.Activities.Mega_Sandbox {
            // dismissing it at once.
            if( Input.GetButtonDown("Fire1") && Time.time > m_StateTime + 0.5f) {
                 PanelIntro.SetActive(false);
-                StartStateClickOnTube();
+                if (!StartStateClickOnTube()) {
+                    StartStateWaiting();
+                }
             }
         }
         bool StartStateClickOnTube() {
