@@ -280,7 +280,8 @@ namespace TalreLin.School.Activities.Sign_Sandbox
             if (Input.GetButtonDown("Fire1") && Time.time > m_StateTime + 0.5f)
             {
                 PanelIntro.SetActive(false);
-                StartStateClickOnTube();
+                if (!StartStateClickOnTube())
+                    StartStateWaiting();
             }
         }
 
