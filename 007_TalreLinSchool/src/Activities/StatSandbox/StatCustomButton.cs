@@ -43,6 +43,8 @@ namespace TalreLin.School.Activities.StatSandbox
         }
 
         public void OnPointerUp(PointerEventData eventData) {
+            isHovering = false;
+            hoverTimer = 0;
             if (!interactable)
             {
                 return;
