@@ -77,24 +77,27 @@ namespace TalreLin.School.Activities.Time_MiniGame.DateTime {
             }
 
             // If any time field is set on both ends, all three are compared as one clock time;
-            // unset fields become 1. Inclusion is decided only by the start time's fields, and the
+            // unset fields become 1. Inclusion is decided only by fields set on both ends, and the
             // end is exclusive: 8:00:00 to 9:00:00 accepts 8:59:59 but not 9:00:00.
             if ((this.HoursConstraint(this.startTime) && this.HoursConstraint(this.endTime)) ||
                 (this.MinutesConstraint(this.startTime) && this.MinutesConstraint(this.endTime)) ||
                 (this.SecondsConstraint(this.startTime) && this.SecondsConstraint(this.endTime))) {
+                bool useHours = this.HoursConstraint(this.startTime) && this.HoursConstraint(this.endTime);
+                bool useMinutes = this.MinutesConstraint(this.startTime) && this.MinutesConstraint(this.endTime);
+                bool useSeconds = this.SecondsConstraint(this.startTime) && this.SecondsConstraint(this.endTime);
                 var startHour = new System.DateTime(1, 1, 1,
-                    this.HoursConstraint(this.startTime) ? ((int)this.startTime.x) : 1,
-                    this.MinutesConstraint(this.startTime) ? ((int)this.startTime.y) : 1,
-                    this.SecondsConstraint(this.startTime) ? ((int)this.startTime.z) : 1);
+                    useHours ? ((int)this.startTime.x) : 1,
+                    useMinutes ? ((int)this.startTime.y) : 1,
+                    useSeconds ? ((int)this.startTime.z) : 1);
                 var endHour = new System.DateTime(1, 1, 1,
-                    this.HoursConstraint(this.startTime) ? ((int)this.endTime.x) : 1,
-                    this.MinutesConstraint(this.startTime) ? ((int)this.endTime.y) : 1,
-                    this.SecondsConstraint(this.startTime) ? ((int)this.endTime.z) : 1);
+                    useHours ? ((int)this.endTime.x) : 1,
+                    useMinutes ? ((int)this.endTime.y) : 1,
+                    useSeconds ? ((int)this.endTime.z) : 1);
 
                 var currentHour = new System.DateTime(1, 1, 1,
-                    this.HoursConstraint(this.startTime) ? (int)(hours) : 1,
-                    this.MinutesConstraint(this.startTime) ? (int)(minutes) : 1,
-                    this.SecondsConstraint(this.startTime) ? (int)(seconds) : 1);
+                    useHours ? (int)(hours) : 1,
+                    useMinutes ? (int)(minutes) : 1,
+                    useSeconds ? (int)(seconds) : 1);
 
                 // A window crossing midnight, such as 22h to 2h, never matches because start is
                 // after end.
