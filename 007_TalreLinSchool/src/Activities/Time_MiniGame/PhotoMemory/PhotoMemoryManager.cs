@@ -25,7 +25,7 @@ namespace TalreLin.School.Activities.Time_MiniGame.PhotoMemory {
 
         /// <summary>
         /// Initialize must run before anything reads StartPage. Memories whose named target is not
-        /// found get no map entry, yet Update still indexes targetMap for them and will throw.
+        /// found get no map entry, and Update then treats them as having no target.
         /// </summary>
         public void Start() {
             this.photoMemoryAlbum.Initialize();
@@ -82,8 +82,9 @@ namespace TalreLin.School.Activities.Time_MiniGame.PhotoMemory {
                     }
                 }
 
-                if (currentMemory.TargetDefined) {
-                    this.photoCameraManager.SetTarget(this.targetMap[currentMemory], currentMemory.locationBounds, currentMemory.locationOffset);
+                Transform memoryTarget;
+                if (currentMemory.TargetDefined && this.targetMap.TryGetValue(currentMemory, out memoryTarget)) {
+                    this.photoCameraManager.SetTarget(memoryTarget, currentMemory.locationBounds, currentMemory.locationOffset);
                 } else {
                     // Without a target the manager's own transform is moved to the stored location
                     // and used as the camera target.
