@@ -64,7 +64,7 @@ namespace TalreLin.School.Activities.Time_MiniGame.View.DateTime
         {
             if (DragStart != null)
             {
-                DragStart(this, angle);
+                DragStart(this, Angle);
             }
             
             // The handle jumps to the press point at once rather than waiting for the first
@@ -113,6 +113,7 @@ namespace TalreLin.School.Activities.Time_MiniGame.View.DateTime
             // Comparison uses the previous raw value, so ValueChange fires only on a real change.
             if (this.angle != angle)
             {
+                this.angle = angle;
                 if (ValueChange != null)
                 {
                     ValueChange(this, Angle);
