@@ -21,12 +21,17 @@ namespace TalreLin.School.Commands
             spinnerView.SetVisible(true);
             // The spinner stays up until both the reset and a one millisecond delay finish, so the
             // reset always has at least one frame after the spinner turns on.
-            await UniTask.WhenAll(
-                command.Execute(token),
-                UniTask.Delay(1, cancellationToken:token));
-            // If the reset throws or is cancelled, this line does not run and the spinner stays
-            // visible.
-            spinnerView.SetVisible(false);
+            try
+            {
+                await UniTask.WhenAll(
+                    command.Execute(token),
+                    UniTask.Delay(1, cancellationToken:token));
+            }
+            finally
+            {
+                // The spinner is hidden whether the reset finishes, throws or is cancelled.
+                spinnerView.SetVisible(false);
+            }
         }
     }
 }
