@@ -20,7 +20,7 @@ namespace TalreLin.School.Core.Achievements.Adapter
         {
             // Prefixes are added in this order so "X" becomes "Achievements/Ach_X"; a path already
             // starting with "Achievements/" keeps its name unchanged.
-            if (!resource.StartsWith("Ach_"))
+            if (!resource.StartsWith("Ach_") && !resource.StartsWith("Achievements/"))
             {
                 resource = "Ach_" + resource;
             }
