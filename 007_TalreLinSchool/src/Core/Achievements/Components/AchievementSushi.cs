@@ -93,7 +93,7 @@ namespace TalreLin.School.Core.Achievements.Components
             // still runs is ignored instead of overlapping.
             if(!numberSoundLastSentenceId.IsStillPlayingSentence())
             {
-                var definitions = new Expression(expression).ToSoundSentence();
+                var definitions = new Expression(String.IsNullOrEmpty(expression) ? result.ToString() : expression).ToSoundSentence();
                 numberSoundLastSentenceId = definitions.ToList().PlayNumberSentence();
             }
          }
@@ -103,8 +103,8 @@ namespace TalreLin.School.Core.Achievements.Components
         {
             var value = 0;
             // The target is the solved expression cast to int, so any fractional part is dropped
-            // before comparing.
-            var result = (int)EquationQuizUtility.SolveEquation(expression);
+            // before comparing; with no expression the target number field is used.
+            var result = String.IsNullOrEmpty(expression) ? this.result : (int)EquationQuizUtility.SolveEquation(expression);
             foreach (Sushi s in sushiModel.GetSushis())
             {
                 value += s.Multiplicand * s.Multiplier;
