@@ -83,10 +83,11 @@ namespace TalreLin.School.Core.Achievements.Components
             }
             m_LValue = m_LValue.OrderByDescending(x => x).ToList();
 
-            // With no money machine the coin list is empty and this loop never ends for a nonzero
-            // input; the same happens if no coin value fits the remainder.
+            // With no money machine the coin list is empty; the loop stops as soon as no coin
+            // value fits the remainder, so the split then falls short of the amount.
             while (_input != 0)
             {
+                int countBefore = o.Count;
                 for (int i = 0; i < m_LValue.Count; i++)
                 {
                     if (m_LValue[i] <= _input)
@@ -96,6 +97,8 @@ namespace TalreLin.School.Core.Achievements.Components
                         break;
                     }
                 }
+                if (o.Count == countBefore)
+                    break;
             }
             return o;
         }
@@ -107,6 +110,9 @@ namespace TalreLin.School.Core.Achievements.Components
         public bool CheckForMinCoin(float _value)
         {
             var m_LValue = getSmallerCoinNumbers(_value);
+            // A split short of the amount (no coin value fits the remainder) is met by no coins.
+            if (Mathf.Abs(m_LValue.Sum() - _value) > 0.001f)
+                return false;
             var LPlacedCoins = FindObjectsOfType<ValuableCoins>().ToList();
             LPlacedCoins.RemoveAll((Bx) => Bx.transform.parent != null);
             for (int i = 0; i < m_LValue.Count; i++)
