@@ -51,7 +51,7 @@ namespace TalreLin.School.Core.Achievements.Loaders
                 var expression = match.Groups["expression"].Value;
                 // An expression holding x is solved as an equation; one without x is simply
                 // evaluated. Either result is truncated to int.
-                achievementComponent.Result = expression.ToLower().Contains('x') ? (int)EquationQuizUtility.SolveEquation(expression) : (int)new Expression(expression).Evaluate();
+                achievementComponent.Result = expression.ToLower().Contains('x') ? (int)EquationQuizUtility.SolveEquation(expression) : (int)Convert.ToDouble(new Expression(expression).Evaluate(), CultureInfo.InvariantCulture);
                 achievementComponent.Expression = expression;
 
                 // When DisplayType is absent, the component keeps its default display type.
