@@ -30,5 +30,14 @@ namespace Tests
             player.Run("wait 1");
             Assert.True(achievement.Evaluate());
         }
+
+        [Fact]
+        public void APlaceValueTaskKeepsItsDecimalTargetAndSolvesItsEquation()
+        {
+            var decimalTask = (Achievement)new AchievementPlaceValueLoader().Load("placevalue_text_2.01");
+            Assert.Equal(2010, decimalTask.GetComponent<AchievementPlaceValue>().Target.GetValue());
+            var equation = (Achievement)new AchievementPlaceValueLoader().Load("placevalue_text_x+3=7");
+            Assert.Equal(4, equation.GetComponent<AchievementPlaceValue>().Target.GetValue());
+        }
     }
 }

@@ -44,10 +44,12 @@ namespace TalreLin.School.Core.Achievements.Loaders
                 var achievementComponent = achievement.AddComponent<AchievementPlaceValue>();
                 var expression = match.Groups["expression"].Value;
 
-                var result = new Expression(expression).Evaluate();
+                var result = expression.IndexOf("x", StringComparison.OrdinalIgnoreCase) < 0
+                    ? new Expression(expression).Evaluate()
+                    : null;
                 // A result counts as decimal only when it is a double with a fractional part, so
                 // 6/3 evaluating to 2.0 stays an integer target.
-                bool isDecimalExpression = result.GetType().Equals(typeof(double))
+                bool isDecimalExpression = result != null && result.GetType().Equals(typeof(double))
                     ? ((double)result == (int)(double)result ? false : true) : false;
 
                 if (match.Groups["decimal"].Success || isDecimalExpression)
@@ -62,7 +64,7 @@ namespace TalreLin.School.Core.Achievements.Loaders
 
                     // The value is stored as a count of thousandths: 2.5 becomes 2500, and
                     // anything past three decimals is truncated.
-                    achievementComponent.Target = new PlaceValueNumber((int)((double)result * 1000));
+                    achievementComponent.Target = new PlaceValueNumber((int)((decimal)(double)result * 1000));
                     achievementComponent.IsDecimal = true;
                 }
                 else
