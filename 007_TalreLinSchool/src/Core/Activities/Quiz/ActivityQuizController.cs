@@ -98,6 +98,7 @@ namespace TalreLin.School.Core.Activities.Quiz
         }
 
         private AnalyticsPatch analyticsPatch = new AnalyticsPatch();
+        private bool onStepHandlerAdded = false;
 
         public bool QuizEndAnimationEnabled
         {
@@ -188,24 +189,30 @@ namespace TalreLin.School.Core.Activities.Quiz
             currentProgression = progressionController.GetProgression();
             originalQuizErrors = new List<int>();
             originalQuizErrors.AddRange(progression.errors);
+            currentQuizErrors.Clear();
             currentQuizErrors.AddRange(defaultErrorCounts);
-            // Runs before the onStep handler below is attached, so this first step neither logs
-            // analytics nor saves.
+            // On the first Initialize this runs before the onStep handler below is attached, so
+            // this first step neither logs analytics nor saves; a later Initialize keeps that one
+            // handler.
             progressionController.ComputeStep();
 
             // Every step change logs the answer, then updates progression, which may finish the
             // quiz and save.
-            progressionController.onStep += () =>
+            if (!onStepHandlerAdded)
             {
-                LogAnswerQuizAnalyticEvent();
+                onStepHandlerAdded = true;
+                progressionController.onStep += () =>
+                {
+                    LogAnswerQuizAnalyticEvent();
 
-                SetProgression(progressionController.GetProgression());
+                    SetProgression(progressionController.GetProgression());
 
-                bool isProgressionBasedOnErrors = progressionController.IsFull();
+                    bool isProgressionBasedOnErrors = progressionController.IsFull();
 
-                if (trackInfo)
-                    trackInfo = !isProgressionBasedOnErrors;
-            };
+                    if (trackInfo)
+                        trackInfo = !isProgressionBasedOnErrors;
+                };
+            }
 
             m_StarBar.SetState(new StarBarState() { Pct = currentProgression, Max = currentProgression });
             // Tracking is on only while the quiz is not yet complete.
