@@ -97,13 +97,15 @@ namespace TalreLin.School.Core.Activities.Quiz
     {
       currentStep                                                   ++;
 
-      // Moving past the last step of a config goes to step 0 of the next one.
-      if(currentStep >= configs[currentIndex].Step)
+      // Moving past the last step of a config goes to step 0 of the next one; on the last config
+      // the step stops at Step, which is what IsFull checks for.
+      if(currentStep >= configs[currentIndex].Step && currentIndex < configs.Count - 1)
       {
         NextConfig();
       }
       else
       {
+        currentStep                                                 =   Mathf.Min(currentStep, configs[currentIndex].Step);
         ComputeStep();
         
       }
