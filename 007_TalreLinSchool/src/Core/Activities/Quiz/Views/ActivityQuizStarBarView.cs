@@ -190,6 +190,7 @@ namespace TalreLin.School.Core.Activities.Quiz.Views
             // Restores directly without tweening or marks; restored Mark stops already-passed
             // quarters from re-firing.
             SetPct_LLL(activityProgression.Pct);
+            m_CurrentPctGoal = activityProgression.Pct;
             m_Max = Mathf.Clamp(activityProgression.Max, 0, 1);
             m_MarkSteps = activityProgression.Mark;
             Refresh();
