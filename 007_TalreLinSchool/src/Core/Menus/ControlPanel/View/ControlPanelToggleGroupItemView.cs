@@ -85,9 +85,10 @@ namespace TalreLin.School.Core.Menus.ControlPanel.View
                 newActiveToggle.isOn = true;
             }
 
-            if(notify)
+            if(notify && newActiveToggle)
             {
                 toggleGroup.NotifyToggleOn(newActiveToggle);
+                DoOnChange(newActiveToggle);
             }
 
             toggles.ToList().ForEach(
