@@ -30,7 +30,11 @@ namespace TalreLin.School.Core.Menus.ControlPanel.View
             }
 
             tools.Where(tool => tool != view as valrovia.ViewSystem.View && tool.Visible).ToList().ForEach(
-                tool => tool.OnVisibleChange += OnToolVisibleChange
+                tool =>
+                {
+                    tool.OnVisibleChange -= OnToolVisibleChange;
+                    tool.OnVisibleChange += OnToolVisibleChange;
+                }
             );
 
             // The last sibling renders above the others in Unity UI.
