@@ -20,9 +20,9 @@ namespace TalreLin.School.Core.Tools.DisplaceableTools.Scripts
 			    OnClick?.Invoke(eventData);
 		    if (propagateEvent || !enabled)
 		    {
-			    // GetComponentInParent also searches this GameObject first, so it can return this
+			    // The search starts at the parent transform, so it never returns this
 			    // same component.
-			    var obj = GetComponentInParent<IPointerClickHandler>() as Component;
+			    var obj = transform.parent != null ? transform.parent.GetComponentInParent<IPointerClickHandler>() as Component : null;
 			    if (obj != null)
 			    {
 				    ExecuteEvents.Execute(obj.gameObject, eventData, (h, b) => h.OnPointerClick(ExecuteEvents.ValidateEventData<PointerEventData>(b)));
