@@ -24,7 +24,7 @@ namespace TalreLin.School.Core.Tools.DisplaceableTools.Scripts
 		    {
 			    // The parent lookup is done for each phase separately, so begin, drag and end can
 			    // go to different parents.
-			    var obj = GetComponentInParent<IBeginDragHandler>() as Component;
+			    var obj = transform.parent != null ? transform.parent.GetComponentInParent<IBeginDragHandler>() as Component : null;
 			    if (obj != null)
 			    {
 				    ExecuteEvents.Execute(obj.gameObject, eventData, (h, b) => h.OnBeginDrag(ExecuteEvents.ValidateEventData<PointerEventData>(b)));
@@ -39,7 +39,7 @@ namespace TalreLin.School.Core.Tools.DisplaceableTools.Scripts
 			    OnDrag?.Invoke(eventData);
 		    if (propagateEvent || !enabled)
 		    {
-			    var obj = GetComponentInParent<IDragHandler>() as Component;
+			    var obj = transform.parent != null ? transform.parent.GetComponentInParent<IDragHandler>() as Component : null;
 			    if (obj != null)
 			    {
 				    ExecuteEvents.Execute(obj.gameObject, eventData, (h, b) => h.OnDrag(ExecuteEvents.ValidateEventData<PointerEventData>(b)));
@@ -54,7 +54,7 @@ namespace TalreLin.School.Core.Tools.DisplaceableTools.Scripts
 			    OnEndDrag?.Invoke(eventData);
 		    if (propagateEvent || !enabled)
 		    {
-			    var obj = GetComponentInParent<IEndDragHandler>() as Component;
+			    var obj = transform.parent != null ? transform.parent.GetComponentInParent<IEndDragHandler>() as Component : null;
 			    if (obj != null)
 			    {
 				    ExecuteEvents.Execute(obj.gameObject, eventData, (h, b) => h.OnEndDrag(ExecuteEvents.ValidateEventData<PointerEventData>(b)));
