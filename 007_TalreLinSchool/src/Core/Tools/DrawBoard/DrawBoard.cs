@@ -108,7 +108,13 @@ namespace TalreLin.School.Core.Tools.DrawBoard
 
         public override int GetHashCode()
         {
-            return ((this.size * 397) ^ (this.colors != null ? this.colors.GetHashCode() : 0)) * 397 ^ (this.pencils != null ? this.pencils.GetHashCode() : 0);
+            unchecked
+            {
+                // Colours are hashed in order; pencil hashes are summed so stroke order does not matter.
+                int colorsHash = this.colors != null ? this.colors.Aggregate(17, (h, c) => h * 397 ^ c.GetHashCode()) : 0;
+                int pencilsHash = this.pencils != null ? this.pencils.Aggregate(0, (h, p) => h + (p != null ? p.GetHashCode() : 0)) : 0;
+                return ((this.size * 397) ^ colorsHash) * 397 ^ pencilsHash;
+            }
         }
     }
 
@@ -147,7 +153,11 @@ namespace TalreLin.School.Core.Tools.DrawBoard
 
         public override int GetHashCode()
         {
-            return (this.coordinates.GetHashCode() * 397) ^ (this.points != null ? this.points.GetHashCode() : 0);
+            unchecked
+            {
+                int pointsHash = this.points != null ? this.points.Aggregate(17, (h, v) => h * 397 ^ v.GetHashCode()) : 0;
+                return (this.coordinates.GetHashCode() * 397) ^ pointsHash;
+            }
         }
     }
 
