@@ -72,6 +72,28 @@ namespace Tests
         }
 
         [Fact]
+        public void UndoingMoreStrokesThanTheHistoryKeepsStopsAtItsOldestSnapshot()
+        {
+            var player = Play("ScToolDrawBoard", "tool-drawboard.txt");
+            var board = Player.Session.Find("DrawBoard").GetComponent<DrawBoard>();
+            var pencil = board.Pencils.Single();
+            // 50 more strokes, one cell right then back: 51 in all, one over the history's capacity of 50.
+            for (int i = 0; i < 50; i++)
+            {
+                player.Run(i % 2 == 0 ? "drag DrawBoard/Pencil/Handle -100 0" : "drag DrawBoard/Pencil/Handle 100 0");
+            }
+            Assert.Equal(52, board.GetPencilPointsCoordinates(pencil).Count());
+
+            var history = board.GetComponent<DrawBoardHistory>();
+            for (int i = 0; i < 51; i++)
+            {
+                history.Rewind();
+            }
+            Assert.Empty(board.GetPencilPointsCoordinates(pencil));
+            player.Quit();
+        }
+
+        [Fact]
         public void TheResizableBoxFollowsItsDraggedHandleButNeverShrinksBelowItsMinimalSize()
         {
             var player = Play("ScToolResizableBox", "tool-resizablebox.txt");

@@ -18,7 +18,7 @@ namespace TalreLin.School.Core.Tools.DrawBoard
 		private readonly Dictionary<DrawPencil, List<List<Vector2Int>>> pencilHistoryMap = new Dictionary<DrawPencil, List<List<Vector2Int>>>();
 		/// <summary>
 		/// Records which pencil changed, in order, so Rewind undoes changes across pencils newest
-		/// first; a pencil appears once per snapshot it added.
+		/// first; a pencil appears once per snapshot it still holds.
 		/// </summary>
 		private readonly List<DrawPencil>                               pencilChangeStack = new List<DrawPencil>();
 
@@ -80,11 +80,12 @@ namespace TalreLin.School.Core.Tools.DrawBoard
 				history.Add(points);
 				pencilChangeStack.Add(drawPencil);
 
-				// Only this pencil's oldest snapshot is trimmed; its stack entries stay, so with
-				// capacity 50 a pencil can have more entries than snapshots.
+				// Only this pencil's oldest snapshot is trimmed, together with its oldest stack entry,
+				// so a pencil never has more entries than snapshots.
 				if (history.Count > historyCapacity)
 				{
 					history.RemoveAt(0);
+					pencilChangeStack.Remove(drawPencil);
 				}
 			}
 		}
