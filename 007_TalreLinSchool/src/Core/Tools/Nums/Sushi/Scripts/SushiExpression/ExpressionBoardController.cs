@@ -92,6 +92,7 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiExpression
                     // Grouped items are removed so they cannot seed or join another group, and the
                     // loop bound shrinks with the list.
                     sushisExpressionables = sushisExpressionables.Except( chefStatues ).ToList();
+                    j--;
                 }
 
             }
