@@ -57,6 +57,25 @@ namespace Tests
             player.Quit();
         }
 
+        [Fact]
+        public void InContextualModeABrokenHundredsTensAreNotOfferedAnotherBreak()
+        {
+            var player = new Session();
+            player.Start("ScToolPlaceValue");
+            player.Run("frames 2");
+            player.Run("click Canvas/Pipes/Hundreds");
+            player.Run("wait 1");
+            player.Run("click PlaceValue/Cube_2_0");
+            player.Run("frames 2");
+            player.Run("click Canvas/Buttons/ButtonBreak(Clone)");
+            player.Run("wait 1");
+
+            // Only the used break button is there: the scene's downscaler is Contextual, not ContextualChained.
+            Assert.Equal(1, Session.Find("Canvas/Buttons").transform.childCount);
+            Assert.Equal(("0", "10"), (Readout("Units"), Readout("Tens")));
+            player.Quit();
+        }
+
         /// <summary>The tool scene with the number written in the place's pipe and the pipe clicked.</summary>
         private static void Write(Session player, string place, string number)
         {

@@ -291,7 +291,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Controllers
                     // In chained use the new blocks are offered for another split only if they can
                     // still go lower. Testing only the first block is enough because every member
                     // shares the same place.
-                    if (downscaler.IsDownscalable(downscaled.First()))
+                    if (downscaler.mode == Mode.ContextualChained && downscaler.IsDownscalable(downscaled.First()))
                     {
                         downscaler.StartCoroutine(downscaler.StartDownscaleOperation(new PlaceValueEntityGroup(downscaled)));
                     }
