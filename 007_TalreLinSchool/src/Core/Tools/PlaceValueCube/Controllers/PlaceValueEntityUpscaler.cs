@@ -250,10 +250,10 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Controllers
             var groupMaxPosition = group.members[9].transform.position;
 
             // Destroys the whole tens and only stops the target animation on leftovers so they
-            // stay where they are.
+            // stay where they are; with no setting for the next place nothing is destroyed.
             for (var i = lastIndex; i >= 0; i--)
             {
-                if (i <= lastIndex - remainder)
+                if (i <= lastIndex - remainder && cubeSettings.ContainsSetting(nextPlace))
                 {
                     entityManager.DestroyEntity(group.members[i]);
                 }
@@ -439,7 +439,7 @@ namespace TalreLin.School.Core.Tools.PlaceValueCube.Controllers
                     {
                         // A chained follow-up starts only if the new cubes reach ten and the place
                         // after them has a setting.
-                        if (upscaler.AreUpscalable(upscaledGroup))
+                        if (upscaledGroup.Count > 0 && upscaler.AreUpscalable(upscaledGroup))
                         {
                             var nextGroup = new PlaceValueEntityGroup(upscaledGroup);
                             upscaler.StartCoroutine(upscaler.StartUpscalingOperation(nextGroup));
