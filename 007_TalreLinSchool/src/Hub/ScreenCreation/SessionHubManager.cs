@@ -328,8 +328,12 @@ namespace TalreLin.School.Hub.ScreenCreation
 
         public void ConstructChapter(int chapterId)
         {
-            if (chapterId != int.MaxValue)
-                startedSessionList.ViewInstantiator.RefreshTitle(chapterId);
+            if (chapterId == int.MaxValue) {
+                ConstructAllSessionListAccording();
+                LayoutRebuilder.ForceRebuildLayoutImmediate(startedSessionListContainer);
+                return;
+            }
+            startedSessionList.ViewInstantiator.RefreshTitle(chapterId);
             List<ThemeAggregatedInfo> themes = new List<ThemeAggregatedInfo>();
             foreach (IThemeInfo theme in curriculum.Chapters[chapterId].Themes) {
                 ThemeAggregatedInfo themeAgregatedInfo
