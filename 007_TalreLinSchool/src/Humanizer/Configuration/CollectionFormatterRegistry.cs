@@ -10,7 +10,7 @@ namespace Humanizer.Configuration
             Register("en", new OxfordStyleCollectionFormatter("and"));
             Register("it", new DefaultCollectionFormatter("e"));
             Register("de", new DefaultCollectionFormatter("und"));
-            Register("dk", new DefaultCollectionFormatter("og"));
+            Register("da", new DefaultCollectionFormatter("og"));
             Register("nl", new DefaultCollectionFormatter("en"));
             Register("pt", new DefaultCollectionFormatter("e"));
             Register("ro", new DefaultCollectionFormatter("și"));
