@@ -94,7 +94,7 @@ namespace TalreLin.School.Profiles.Metadata {
         }
 
         private void OnProfileMofified(IProfile profile) {
-            if (profile != null) {
+            if (profile != null && productManager.Current != null) {
                 bool modified = true;
                 // Edits are always filed under the current product, whichever product the profile
                 // was last loaded for.
