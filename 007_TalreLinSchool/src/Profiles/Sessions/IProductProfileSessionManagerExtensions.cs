@@ -8,9 +8,9 @@ using Zenject;
 namespace TalreLin.School.Profiles.Sessions {
     public static class IProductProfileSessionManagerExtensions {
         public static async Cysharp.Threading.Tasks.UniTask<IProfilePlaySession> Start(this IProductProfileSessionManager manager, IProfile profile, IProductInfo product) {
-             // This call is not awaited, so every session's teardown may still be running when the
+             // This call is awaited, so every session's teardown has finished before the
              // new start begins.
-             manager.TearDown();
+             await manager.TearDown();
             return await manager.GetOrCreate(profile, product).Start();
         }
 
