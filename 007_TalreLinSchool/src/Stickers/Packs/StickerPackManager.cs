@@ -156,7 +156,7 @@ namespace TalreLin.School.Stickers.Packs
         public IEnumerable<StickerPack> ObtainStickerPacksToRecollect(int threshold, IEnumerable<Sticker> exclusions = null)
         {
             // Exclude from random selection stickers that are already included in populated packs. Besides, repopulated pack will be like a shuffle, we don't want to get the same stickers!
-            exclusions = exclusions?.Concat(StickerPacks.Where(p => p.IsPopulated()).SelectMany(p => p.StickersPopulated));
+            exclusions = (exclusions ?? Enumerable.Empty<Sticker>()).Concat(StickerPacks.Where(p => p.IsPopulated()).SelectMany(p => p.StickersPopulated));
 
             foreach (StickerPack stickerPack in this.stickerPacks)
             {
@@ -467,9 +467,8 @@ namespace TalreLin.School.Stickers.Packs
             }
             Debug.Log(logString);
 
-            // Compares counts, so forced duplicates can make the total match or exceed it even
-            // when some stickers are missing.
-            return collected.Count() == stickerManager.Stickers.Count();
+            // True only when no known sticker is missing from the collected set.
+            return !notCollected.Any();
         }
 
         [Serializable]
