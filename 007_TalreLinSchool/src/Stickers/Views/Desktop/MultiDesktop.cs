@@ -77,6 +77,7 @@ namespace TalreLin.School.Stickers.Views.Desktop
         /// </summary>
         private Dictionary<Transform, Coroutine> coroutineMap   = new Dictionary<Transform, Coroutine>();
         private List<Transform>                  intersectingItems = new List<Transform>();
+        private Dictionary<Transform, float>     navItemOriginalScales = new Dictionary<Transform, float>();
 
         public List<Container> Desktops    => desktops;
         public NavigationBar   NavigationBar => navigationBar;
@@ -169,10 +170,15 @@ namespace TalreLin.School.Stickers.Views.Desktop
                         desiredBorder = navItem.GetSiblingIndex() < navigationBar.GetNavigationItemIndex() ? leftSwitchBorder : rightSwitchBorder;
                         Transform trans = switchNavItem;
                         float original = trans.localScale.x;
-                        switchNavItemOriginalScale = original;
+                        if (navItemOriginalScales.TryGetValue(trans, out float baseScale) == false)
+                        {
+                            baseScale = original;
+                            navItemOriginalScales[trans] = baseScale;
+                        }
+                        switchNavItemOriginalScale = baseScale;
                         // The dot grows to three times its size over 1.2 × the window, so it is
                         // still growing when the switch fires.
-                        float target = original * 3f;
+                        float target = baseScale * 3f;
                         StartCoroutine(trans, StartCoroutine(AnimationUtils.Scale(trans, original, target, duration * 1.2f, Ease.Linear, Ease.Linear)));
                     }
                     desiredBorder.SetOpen(true, duration, sprite, color);
@@ -426,6 +432,44 @@ namespace TalreLin.School.Stickers.Views.Desktop
                 desktop.onElementMoveEnd -= OnElementMoveEnd;
                 desktop.onElementAdded -= OnElementAdded;
                 desktop.onElementRemoved -= OnElementRemoved;
+                foreach (Container d in desktops)
+                {
+                    int index = d.transform.GetSiblingIndex();
+                    // The pages after the removed one move down a slot, so no empty slot is left.
+                    d.transform.SetX(d.GetWidth() * index + desktopContainer.transform.position.x);
+                    if (index == 0 && desktops.Count > 1)
+                    {
+                        d.SetLeftRightMargin(-1f, 0f);
+                    }
+                    else if (index == desktops.Count - 1 && desktops.Count > 1)
+                    {
+                        d.SetLeftRightMargin(0f, -1f);
+                    }
+                    else if (index == 0 && desktops.Count == 1)
+                    {
+                        d.SetLeftRightMargin(-1f, -1f);
+                    }
+                    else
+                    {
+                        d.SetLeftRightMargin(0f, 0f);
+                    }
+                }
+                // While not interactable, SetInteractable(true) restores the swipe from movableContainerEnabledPast.
+                if (canvasGroup.interactable)
+                {
+                    movableContainer.enabled = desktops.Count > 1;
+                }
+                else
+                {
+                    movableContainerEnabledPast = desktops.Count > 1;
+                }
+                if (desktops.Count > 0)
+                {
+                    float screenWidth = camera.orthographicSize * camera.aspect * 2f;
+                    float screenHeight = camera.orthographicSize * 2f;
+                    movableContainer.moveBoundsEnabled = true;
+                    movableContainer.moveBounds = new Bounds(new Vector3(-(desktops.Count - 1) * screenWidth * 0.5f, 0f), new Vector3((desktops.Count - 1) * screenWidth, screenHeight * 0.5f));
+                }
             }
         }
 
