@@ -18,7 +18,7 @@ namespace TalreLin.School.Stickers.Views.Desktop
         [SerializeField] private float alphaMax = 0.7f;
         private float originalOffset;
 
-        private void Start()
+        private void Awake()
         {
             // The offset set in the editor is the fully open size; sizePercentage scales it from 0
             // to 1.
