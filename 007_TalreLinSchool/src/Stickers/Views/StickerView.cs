@@ -109,7 +109,7 @@ namespace TalreLin.School.Stickers.Views
             public void SetInteractable(bool interactable)
             {
                 // If not interactable, set to move to false
-                if (this.interactable && !interactable)
+                if (!interactable && (this.interactable || element.Movable.enabled))
                 {
                     // Remember whether moving was on, so turning interactivity back on does not
                     // enable a sticker that was already unmovable.
@@ -119,8 +119,7 @@ namespace TalreLin.School.Stickers.Views
 
                 if(!this.interactable & interactable)
                 {
-                    // Restores the saved state. If the sticker has not been switched off since
-                    // loading, the saved value is still its initial false, so moving stays off.
+                    // Restores the state saved when interactivity was switched off.
                     element.Movable.enabled = moveEnabled;
                 }
 
