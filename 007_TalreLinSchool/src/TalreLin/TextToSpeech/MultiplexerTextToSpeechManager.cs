@@ -34,8 +34,7 @@ namespace TalreLin.TextToSpeech
 
         public void Initialize()
         {
-            // When disabled, no engine is ever created, so Read and Silence throw on the null
-            // inner manager.
+            // When disabled, no engine is ever created, so Read and Silence do nothing.
             if (this.Enabled)
             {
                 // If voices are already loaded the event may not fire again, so the choice is made
@@ -90,16 +89,16 @@ namespace TalreLin.TextToSpeech
         }
 
         /// <summary>
-        /// Throws until OnVoicesReady has picked an engine.
+        /// Does nothing until OnVoicesReady has picked an engine.
         /// </summary>
         public void Silence()
         {
-            this.textToSpeechManager.Silence();
+            this.textToSpeechManager?.Silence();
         }
 
         public void Read(string text)
         {
-            this.textToSpeechManager.Read(text);
+            this.textToSpeechManager?.Read(text);
         }
 
         public void Dispose()
