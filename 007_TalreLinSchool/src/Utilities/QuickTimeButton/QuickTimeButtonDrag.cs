@@ -19,6 +19,7 @@ namespace TalreLin.School.Utilities.QuickTimeButton
         public Vector3 DragWorldPosition { get{ return dragWorldPosition; } }
 
         private bool isDragging;
+        private bool triggersAdded;
 
         public event Action<Vector3> OnDragStartEvent;
         public event Action<Vector3> OnDragEvent;
@@ -28,10 +29,13 @@ namespace TalreLin.School.Utilities.QuickTimeButton
         {
             base.Launch();
 
-            // Each Launch adds new trigger entries, so launching twice calls every handler twice.
+            // Trigger entries are added on the first Launch only, so each handler runs once per event.
+            if (triggersAdded)
+                return;
             AddEventTriggerListener(EventTriggerType.BeginDrag, OnDragStart);
             AddEventTriggerListener(EventTriggerType.Drag, OnDrag);
             AddEventTriggerListener(EventTriggerType.EndDrag, OnDragEnd);
+            triggersAdded = true;
         }
 
         private void OnDragStart(BaseEventData data)
