@@ -102,8 +102,8 @@ namespace TalreLin.School.Utilities.Scroll
 
         public void Born()
         {
-            // The clamped result is discarded, so the camera does not move.
-            Born_LL(m_Cam.transform.position);
+            // Moves the camera back inside the bounds.
+            m_Cam.transform.position = Born_LL(m_Cam.transform.position);
         }
 
         public Vector3 GetBornMin()
