@@ -252,5 +252,15 @@ namespace Tests
             Assert.Throws<ArgumentException>(() => TalreLin.School.Utilities.Texture2DExtensions.LoadImage(new Texture2D(10, 10), bits));
             player.Quit();
         }
+
+        [Fact]
+        public void BitsGivenAsWholeIntsFillATextureWhoseSizeIsNoMultipleOf32()
+        {
+            // 10 x 10 pixels take four ints (128 bits); the first bit is set, the rest clear.
+            var texture = new Texture2D(10, 10);
+            TalreLin.School.Utilities.Texture2DExtensions.LoadImage(texture, new[] { 1, 0, 0, 0 });
+            Assert.Equal(Color.white, texture.GetPixel(0, 0));
+            Assert.Equal(Color.black, texture.GetPixel(9, 9));
+        }
     }
 }

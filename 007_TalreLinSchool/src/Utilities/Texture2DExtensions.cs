@@ -38,11 +38,11 @@ namespace TalreLin.School.Utilities
             // default(Color) is clear black, so passing nothing or a fully clear black gives
             // opaque black.
             color = color == default(Color) ? Color.black : color;
-            var colors = new Color[bitArray.Length];
-            for (var i = 0; i < bitArray.Length; i++)
+            var colors = new Color[texture.width * texture.height];
+            for (var i = 0; i < colors.Length; i++)
             {
-                // Set bits become white, clear bits the given colour.
-                colors[i] = bitArray[i] ? Color.white : color;
+                // Set bits become white, clear bits the given colour; pixels past the last bit are clear.
+                colors[i] = i < bitArray.Length && bitArray[i] ? Color.white : color;
             }
 
             texture.SetPixels(colors);
