@@ -55,14 +55,14 @@ namespace TalreLin.School.Utilities
             // as it nears targetScale.
             float next = Mathf.SmoothStep(current, targetScale, 0.3f);
             if (next != current)
-                zoomedContent.localScale = new Vector3(next, next);
+                zoomedContent.localScale = new Vector3(next, next, zoomedContent.localScale.z);
         }
         private void UpdateMouseScroll()
         {
             if (Input.mouseScrollDelta.y != 0)
             {
                 targetScale += Input.mouseScrollDelta.y * zoomSpeed;
-                targetScale = Mathf.Clamp(targetScale, 1f, zoomMaxScale);
+                targetScale = Mathf.Clamp(targetScale, originScale, zoomMaxScale);
 
                 RefreshSliderValue();
             }
