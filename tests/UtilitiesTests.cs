@@ -80,6 +80,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ASwipeTooNearATilesEdgeCutsNothingAndTheNextSwipeThroughItsMiddleCutsIt()
+        {
+            var player = Play("ScWordProblem");
+            player.Run("drag Board/TileSpawner 600 -400");
+            player.Run("wait 0.2");
+            // The tile spans x 760..960 on the screen around y 540; each swipe runs top to bottom across it.
+            foreach (float x in new[] { 770f, 860f })
+            {
+                for (int step = 0; step <= 10; step++)
+                {
+                    Input.SetMousePosition(new Vector3(x, 620f - 16f * step, 0f));
+                    Input.SetMouseButton(0, step < 10);
+                    EngineLoop.Frame();
+                }
+                player.Run("wait 0.2");
+            }
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<VALROVIA.WordProblem.ValueTile>().Length);
+            player.Quit();
+        }
+
+        [Fact]
         public void TheMultWarioHudLinesUpTheHiddenMultiplesAndMarksAMissAndAHitOnThem()
         {
             var player = Play("ScMultWarioHud", "multwario.txt");

@@ -241,6 +241,9 @@ namespace VALROVIA.WordProblem
             // gives 130 and 70, but a cut at 180 leaves 20 and nothing happens.
             if (sizeL < 30f || sizeR < 30f)
             {
+                // Waits a frame so the handle StartCoroutine returns is stored before it is
+                // cleared; cleared at once, it would be stored after and block every later slice.
+                yield return null;
                 sliceCoroutine = null;
                 yield break;
             }
