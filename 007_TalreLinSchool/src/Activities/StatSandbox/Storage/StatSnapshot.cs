@@ -98,7 +98,10 @@ namespace TalreLin.School.Activities.StatSandbox.Storage
 
         public override int GetHashCode()
         {
-            return slots?.GetHashCode() ?? 0;
+            unchecked
+            {
+                return slots != null ? slots.Aggregate(17, (h, s) => h * 397 ^ (s != null ? s.GetHashCode() : 0)) : 0;
+            }
         }
 
         #endregion
