@@ -105,8 +105,11 @@ namespace TalreLin.School.Stickers.Components
 
             public override int GetHashCode()
             {
-                // Hashes the list reference rather than its contents.
-                return DesktopIndexes.GetHashCode();
+                // Hashes the indexes in order, as Equals compares them.
+                unchecked
+                {
+                    return DesktopIndexes.Aggregate(17, (h, i) => h * 397 ^ i);
+                }
             }
         }
     }
