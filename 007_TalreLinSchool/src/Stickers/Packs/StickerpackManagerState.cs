@@ -49,8 +49,11 @@ namespace TalreLin.School.Stickers.Packs
 
         public override int GetHashCode()
         {
-            // Uses the list's reference hash, so equal states can hash differently.
-            return Packs.GetHashCode();
+            // Hashes the packs in order, as Equals compares them, so equal states hash alike.
+            unchecked
+            {
+                return Packs.Aggregate(17, (h, p) => h * 397 ^ p.GetHashCode());
+            }
         }
     }
 }
