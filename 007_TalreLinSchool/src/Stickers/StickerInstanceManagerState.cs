@@ -55,7 +55,10 @@ namespace TalreLin.School.Stickers
 
         public override int GetHashCode()
         {
-            return instances?.GetHashCode() ?? 0;
+            unchecked
+            {
+                return instances != null ? instances.Aggregate(17, (h, i) => h * 397 ^ (i != null ? i.GetHashCode() : 0)) : 0;
+            }
         }
     }
 }
