@@ -27,7 +27,7 @@ namespace TalreLin.School.Activities.Story_Sandbox
             for (int i = 0; i < l.Count; i++)
             {
                 string s = l[i];
-                var pipe = drt.InstantiatePrefabForComponent<PipeVlb>(pipeStd);
+                var pipe = instantiator.InstantiatePrefabForComponent<PipeVlb>(pipeStd);
                 var vlb = m_VlbBk.GetElement(s);
                 pipe.m_OutPutPrefab = vlb;
                 m_MultiPipe.AddPipe(pipe);

@@ -92,7 +92,7 @@ namespace TalreLin.School.Activities.VendingMoney2_Sandbox{
             _mPipe.ClearPipes();
             for (int i = 0; i < _lVal.Count; i++)
             {
-                var pipe = drt.InstantiatePrefabForComponent<PipeVlb>(_pipePrefab);
+                var pipe = instantiator.InstantiatePrefabForComponent<PipeVlb>(_pipePrefab);
                 pipe.SetForceValue(_lVal[i]);
                 pipe.m_OutPutPrefab = _VlbPrefab;
                 _mPipe.AddPipe(pipe);

@@ -115,8 +115,6 @@ namespace TalreLin.School.Core.Activities
         [Inject] private TalreLin.AccountServices.AppVersion.AppVersionManager appVersionManager;
         [Inject] protected Core.Progression.StatusManager statusManager;
         [Inject] protected IInstantiator instantiator;
-        /// <summary>The same instantiator, under the name the sandboxes that build their pipes read.</summary>
-        protected IInstantiator drt => instantiator;
         [Inject] private IProductInfo product;
 
         [InjectOptional] protected Core.Menus.ControlPanel.ControlPanelManager controlPanelManager;
