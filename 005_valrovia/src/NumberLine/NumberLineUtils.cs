@@ -23,10 +23,8 @@ namespace VALROVIA.NumberLine
             // The rounding is to the nearest multiple of 10^power. For example, 123.7 at power 1
             // gives 12.37, which rounds to 12 and comes back as 120. Math.Round uses banker's
             // rounding, so 2.5 steps become 2.
-            var __rawValue = _numberline.NumberLinePositionsCalculator.GetNumberLineValueFromPosition(_screenPosition) / Math.Pow(10, _tenpower);
-            var __rounded = Math.Round(__rawValue);
-            var __final = __rounded * Math.Pow(10, _tenpower);
-            return __final;
+            var rawValue = _numberline.NumberLinePositionsCalculator.GetNumberLineValueFromPosition(_screenPosition) / Math.Pow(10, _tenpower);
+            return Math.Round(rawValue) * Math.Pow(10, _tenpower);
         }
 
         public static NumberLinePoint GetRoundedNumberLinePointFromScreenPosition(INumberLine _numberline, Vector3 _screenPosition)
@@ -36,13 +34,11 @@ namespace VALROVIA.NumberLine
 
         public static NumberLinePoint GetRoundedNumberLinePointFromScreenPosition(INumberLine _numberline, Vector3 _screenPosition, int _tenpower)
         {
-            var tenPower = _tenpower;
-            var value = GetRoundedValueFromScreenPosition(_numberline, _screenPosition, tenPower);
+            var value = GetRoundedValueFromScreenPosition(_numberline, _screenPosition, _tenpower);
             // The quotient is rounded before the cast, so a Pow residue such as 11.999...
             // still gives the nearest integer.
-            long value2 = (long)Math.Round(value / Math.Pow(10, tenPower));
-            double test = _numberline.NumberLinePositionsCalculator.GetLocalAbscissaPositionFromValue(value);
-            return new NumberLinePoint(value2, tenPower);
+            long value2 = (long)Math.Round(value / Math.Pow(10, _tenpower));
+            return new NumberLinePoint(value2, _tenpower);
         }
 
         public static void GetGraduationsInScreen(INumberLine _numberline, List<NumberLinePoint> _graduationSource, ref List<NumberLinePoint> _graduationInScreen)
