@@ -83,10 +83,10 @@ namespace VALROVIA.UIUtils
             /// </summary>
             public int FindNextVisibleCharacterOrLineChange(int start, string text)
             {
-                int num = lineNumbers[start];
+                int line = lineNumbers[start];
                 for (int i = start; i < text.Length; i++)
                 {
-                    if (CharHasARepresentation(text[i]) || lineNumbers[i] != num)
+                    if (CharHasARepresentation(text[i]) || lineNumbers[i] != line)
                     {
                         return i;
                     }
@@ -119,16 +119,16 @@ namespace VALROVIA.UIUtils
             /// </summary>
             public void ComputeMinMaxY(int lineNumber, string text)
             {
-                // Sentinels; num still equal to 10000 afterwards means the line had no visible
+                // Sentinels; minY still equal to 10000 afterwards means the line had no visible
                 // glyph.
-                float num = 10000f;
-                float num2 = -10000f;
-                int num3 = 0;
+                float minY = 10000f;
+                float maxY = -10000f;
+                int lastLine = 0;
                 for (int i = 0; i < lineNumbers.Count; i++)
                 {
-                    if (lineNumbers[i] > num3)
+                    if (lineNumbers[i] > lastLine)
                     {
-                        num3 = lineNumbers[i];
+                        lastLine = lineNumbers[i];
                     }
                 }
                 for (int j = 0; j < text.Length; j++)
@@ -138,32 +138,32 @@ namespace VALROVIA.UIUtils
                         continue;
                     }
 
-                    if (CharHasARepresentation(text[j]) && (float)rects[j].y < num)
+                    if (CharHasARepresentation(text[j]) && (float)rects[j].y < minY)
                     {
-                        num = rects[j].y;
+                        minY = rects[j].y;
                     }
 
-                    if (CharHasARepresentation(text[j]) && (float)rects[j].y + rects[j].height > num2)
+                    if (CharHasARepresentation(text[j]) && (float)rects[j].y + rects[j].height > maxY)
                     {
-                        num2 = rects[j].y + rects[j].height;
+                        maxY = rects[j].y + rects[j].height;
                     }
                 }
-                if (num == 10000f)
+                if (minY == 10000f)
                 {
                     // Past the last line there is nothing to borrow, so minY/maxY keep what the
                     // caller set.
-                    if (lineNumber > num3)
+                    if (lineNumber > lastLine)
                     {
-                        num = space.minY + meanCharSize.y * 2f;
-                        num2 = space.maxY + meanCharSize.y * 2f;
+                        minY = space.minY + meanCharSize.y * 2f;
+                        maxY = space.maxY + meanCharSize.y * 2f;
                         return;
                     }
                     ComputeMinMaxY(lineNumber + 1, text);
-                    num = space.minY + meanCharSize.y * 2f;
-                    num2 = space.maxY + meanCharSize.y * 2f;
+                    minY = space.minY + meanCharSize.y * 2f;
+                    maxY = space.maxY + meanCharSize.y * 2f;
                 }
-                space.minY = num;
-                space.maxY = num2;
+                space.minY = minY;
+                space.maxY = maxY;
             }
 
             /// <summary>
@@ -202,25 +202,25 @@ namespace VALROVIA.UIUtils
             /// </summary>
             public void FillNonVisibleRect(int start, int end, string text)
             {
-                float num = space.endX - space.startX;
-                int num2 = space.nbSpace + space.nbTab * 4;
-                int num3 = 0;
+                float width = space.endX - space.startX;
+                int units = space.nbSpace + space.nbTab * 4;
+                int unit = 0;
                 for (int i = start; i <= end; i++)
                 {
                     Rect value = default(Rect);
 
-                    // num2 is 0 when the run holds only CR/LF; that guards the division.
-                    value.x = ((num2 <= 0) ? space.startX : (space.startX + num * (float)num3 / (float)num2));
+                    // units is 0 when the run holds only CR/LF; that guards the division.
+                    value.x = ((units <= 0) ? space.startX : (space.startX + width * (float)unit / (float)units));
 
                     switch (text[i])
                     {
                         case ' ':
-                            value.width = num / (float)num2;
-                            num3++;
+                            value.width = width / (float)units;
+                            unit++;
                             break;
                         case '\t':
-                            value.width = num * 4f / (float)num2;
-                            num3 += 4;
+                            value.width = width * 4f / (float)units;
+                            unit += 4;
                             break;
                         case '\u000d':
                             value.width = 0f;
@@ -289,14 +289,14 @@ namespace VALROVIA.UIUtils
                         }
                     }
                 }
-                // Four vertices per quad; num2 is the exclusive end.
-                int num = charStart * 4;
-                int num2 = charEnd * 4 + 4;
-                if (num < textGenerator.verts.Count && textGenerator.verts.Count >= num2)
+                // Four vertices per quad; endVertex is the exclusive end.
+                int firstVertex = charStart * 4;
+                int endVertex = charEnd * 4 + 4;
+                if (firstVertex < textGenerator.verts.Count && textGenerator.verts.Count >= endVertex)
                 {
-                    Vector2 v = textGenerator.verts[num].position;
-                    Vector2 v2 = textGenerator.verts[num].position;
-                    for (int j = num; j < num2; j++)
+                    Vector2 v = textGenerator.verts[firstVertex].position;
+                    Vector2 v2 = textGenerator.verts[firstVertex].position;
+                    for (int j = firstVertex; j < endVertex; j++)
                     {
                         Vector3 position = textGenerator.verts[j].position;
                         v.x = Mathf.Min(v.x, position.x);
@@ -320,11 +320,11 @@ namespace VALROVIA.UIUtils
         /// </summary>
         public static int FindCharacterTouched(this Text _source, Vector3 _position)
         {
-            UITextAnalyse uITextAnalyse = AnalyseOfText(_source);
+            UITextAnalyse analyse = AnalyseOfText(_source);
             int length = _source.text.Length;
             for (int i = 0; i < length; i++)
             {
-                if ((float)_position.x <= uITextAnalyse.rects[i].x + uITextAnalyse.rects[i].width * 0.5f && (float)_position.y >= uITextAnalyse.rects[i].y)
+                if ((float)_position.x <= analyse.rects[i].x + analyse.rects[i].width * 0.5f && (float)_position.y >= analyse.rects[i].y)
                 {
                     return i;
                 }
@@ -333,14 +333,14 @@ namespace VALROVIA.UIUtils
         }
         public static Vector2 GetPositionBeforeCharacter(this Text _source, int _whichChar)
         {
-            UITextAnalyse uITextAnalyse = AnalyseOfText(_source);
+            UITextAnalyse analyse = AnalyseOfText(_source);
             // Out-of-range indices map to the last rect, which belongs to the appended "l", giving
             // the position after the text.
-            if (_whichChar < 0 || _whichChar >= uITextAnalyse.rects.Count)
+            if (_whichChar < 0 || _whichChar >= analyse.rects.Count)
             {
-                _whichChar = uITextAnalyse.rects.Count - 1;
+                _whichChar = analyse.rects.Count - 1;
             }
-            return new Vector2(){x = uITextAnalyse.rects[_whichChar].x, y = ((float)uITextAnalyse.rects[_whichChar].y +(float)uITextAnalyse.rects[_whichChar].height * 0.5f)};
+            return new Vector2(){x = analyse.rects[_whichChar].x, y = ((float)analyse.rects[_whichChar].y +(float)analyse.rects[_whichChar].height * 0.5f)};
         }
         #endregion
 
@@ -364,10 +364,10 @@ namespace VALROVIA.UIUtils
         {
             string text = _source.text;
             _source.text += "l";
-            UITextAnalyse uITextAnalyse = AnalyseOfVisibleCharacters(_source);
-            CompleteWithInvisibleCharacters(uITextAnalyse, _source);
+            UITextAnalyse analyse = AnalyseOfVisibleCharacters(_source);
+            CompleteWithInvisibleCharacters(analyse, _source);
             _source.text = text;
-            return uITextAnalyse;
+            return analyse;
         }
 
         /// <summary>
@@ -376,67 +376,67 @@ namespace VALROVIA.UIUtils
         /// </summary>
         private static UITextAnalyse AnalyseOfVisibleCharacters(Text _source)
         {
-            UITextAnalyse uITextAnalyse = new UITextAnalyse();
+            UITextAnalyse analyse = new UITextAnalyse();
             IList<UIVertex> vertices = GetVertices(_source);
             int length = _source.text.Length;
-            uITextAnalyse.rects = new List<Rect>(length + 1);
-            uITextAnalyse.lineNumbers = new List<int>(length + 1);
-            uITextAnalyse.minimumX = 1000;
-            uITextAnalyse.meanCharSize = Vector2.zero;
-            int num = 0;
-            int num2 = 0;
-            // Low start so the first glyph is never taken as a wrap.
-            float num3 = -1000;
+            analyse.rects = new List<Rect>(length + 1);
+            analyse.lineNumbers = new List<int>(length + 1);
+            analyse.minimumX = 1000;
+            analyse.meanCharSize = Vector2.zero;
+            int glyphCount = 0;
+            int line = 0;
+            // Low start so the first glyphCount is never taken as a wrap.
+            float previousX = -1000;
             for (int i = 0; i < length; i++)
             {
                 if (CharHasARepresentation(_source.text[i]))
                 {
-                    // num indexes quads by visible glyph only. Vertices 1 and 3 are opposite
+                    // glyphCount indexes quads by visible glyphCount only. Vertices 1 and 3 are opposite
                     // corners; RectFromVertices normalises them with Min/Abs.
-                    uITextAnalyse.rects.Add(RectFromVertices(vertices[num * 4 + 1], vertices[num * 4 + 3]));
-                    float x = vertices[num * 4].position.x;
-                    uITextAnalyse.minimumX = Mathf.Min(uITextAnalyse.minimumX, x);
+                    analyse.rects.Add(RectFromVertices(vertices[glyphCount * 4 + 1], vertices[glyphCount * 4 + 3]));
+                    float x = vertices[glyphCount * 4].position.x;
+                    analyse.minimumX = Mathf.Min(analyse.minimumX, x);
                     // Skipped right after '\n', which already advanced the line.
-                    if (x < num3 && i > 1 && _source.text[i - 1] != '\n')
+                    if (x < previousX && i > 1 && _source.text[i - 1] != '\n')
                     {
-                        num2++;
+                        line++;
                     }
-                    num3 = x;
-                    uITextAnalyse.meanCharSize.x = uITextAnalyse.meanCharSize.x + (vertices[num * 4 + 1].position.x - vertices[num * 4 + 3].position.x);
-                    uITextAnalyse.meanCharSize.y = uITextAnalyse.meanCharSize.y + (vertices[num * 4 + 1].position.y - vertices[num * 4 + 3].position.y);
-                    num++;
+                    previousX = x;
+                    analyse.meanCharSize.x = analyse.meanCharSize.x + (vertices[glyphCount * 4 + 1].position.x - vertices[glyphCount * 4 + 3].position.x);
+                    analyse.meanCharSize.y = analyse.meanCharSize.y + (vertices[glyphCount * 4 + 1].position.y - vertices[glyphCount * 4 + 3].position.y);
+                    glyphCount++;
                 }
                 else
                 {
-                    uITextAnalyse.rects.Add(new Rect(0f, 0f, 0f, 0f));
+                    analyse.rects.Add(new Rect(0f, 0f, 0f, 0f));
                 }
                 // Recorded before the '\n' bump, so a newline belongs to the line it ends.
-                uITextAnalyse.lineNumbers.Add(num2);
+                analyse.lineNumbers.Add(line);
                 if (_source.text[i] == '\n')
                 {
-                    num2++;
-                    num3 = -1000;
+                    line++;
+                    previousX = -1000;
                 }
             }
-            uITextAnalyse.meanCharSize.x = uITextAnalyse.meanCharSize.x / num;
-            uITextAnalyse.meanCharSize.y = uITextAnalyse.meanCharSize.y / num;
-            uITextAnalyse.MultiplyByScale(1f / _source.canvas.scaleFactor);
-            return uITextAnalyse;
+            analyse.meanCharSize.x = analyse.meanCharSize.x / glyphCount;
+            analyse.meanCharSize.y = analyse.meanCharSize.y / glyphCount;
+            analyse.MultiplyByScale(1f / _source.canvas.scaleFactor);
+            return analyse;
         }
 
         private static void CompleteWithInvisibleCharacters(UITextAnalyse _analyse, Text _source)
         {
 
-            int num = 0;
+            int start = 0;
             int end = -1;
             // end starts at -1 so the search begins at index 0. Each pass resumes after the
             // previous run, so the loop always advances.
-            while ((num = _analyse.FindNextNonVisibleCharacter(end + 1, _source.text)) >= 0)
+            while ((start = _analyse.FindNextNonVisibleCharacter(end + 1, _source.text)) >= 0)
             {
-                end = _analyse.FindNextVisibleCharacterOrLineChange(num, _source.text) - 1;
-                _analyse.CountSpaces(num, end, _source.text);
-                _analyse.ComputeCorners(num, end, _source.text);
-                _analyse.FillNonVisibleRect(num, end, _source.text);
+                end = _analyse.FindNextVisibleCharacterOrLineChange(start, _source.text) - 1;
+                _analyse.CountSpaces(start, end, _source.text);
+                _analyse.ComputeCorners(start, end, _source.text);
+                _analyse.FillNonVisibleRect(start, end, _source.text);
             }
             _analyse.ExtendEndOfLineRects();
         }
