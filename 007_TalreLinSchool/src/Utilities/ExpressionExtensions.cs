@@ -84,12 +84,12 @@ namespace TalreLin.School.Utilities
             Token token = binary.Token;
             // At the root there is no parent, so the operator compares against itself and gets no
             // parentheses unless the token is marked as parenthesised.
-            Token token2 = ((stack.Count > 0) ? stack.Peek().Token : token);
+            Token parentToken = ((stack.Count > 0) ? stack.Peek().Token : token);
             stack.Push(binary);
             // Brackets are added only when the parent binds tighter, e.g. (2+3)*4 keeps them but
             // 2*3+4 does not.
-            bool flag = token2.Precedence() > token.Precedence() || token.Parenthesis;
-            if (flag)
+            bool inBrackets = parentToken.Precedence() > token.Precedence() || token.Parenthesis;
+            if (inBrackets)
             {
                 output.Append(Token.GetTokenText(2));
             }
@@ -109,7 +109,7 @@ namespace TalreLin.School.Utilities
             }
            
             binary.Right.Accept(this);
-            if (flag)
+            if (inBrackets)
             {
                 output.Append(Token.GetTokenText(3));
             }
