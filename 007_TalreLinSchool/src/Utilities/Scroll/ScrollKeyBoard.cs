@@ -13,17 +13,17 @@ namespace TalreLin.School.Utilities.Scroll
         {
             // Opposite keys on the same axis cancel out, so holding both leaves that axis at zero.
             Vector3 l_NextDir = new Vector3(0, 0, 0);
-            if (Scroll_LL(m_LKeyXP))
+            if (IsAnyKeyHeld(m_LKeyXP))
                 l_NextDir.x += m_Step;
-            if (Scroll_LL(m_LKeyXN))
+            if (IsAnyKeyHeld(m_LKeyXN))
                 l_NextDir.x -= m_Step;
-            if (Scroll_LL(m_LKeyYP))
+            if (IsAnyKeyHeld(m_LKeyYP))
                 l_NextDir.y += m_Step;
-            if (Scroll_LL(m_LKeyYN))
+            if (IsAnyKeyHeld(m_LKeyYN))
                 l_NextDir.y -= m_Step;
-            if (Scroll_LL(m_LKeyZP))
+            if (IsAnyKeyHeld(m_LKeyZP))
                 l_NextDir.z += m_Step;
-            if (Scroll_LL(m_LKeyZN))
+            if (IsAnyKeyHeld(m_LKeyZN))
                 l_NextDir.z -= m_Step;
 
             if (l_NextDir != Vector3.zero)
@@ -59,7 +59,7 @@ namespace TalreLin.School.Utilities.Scroll
         /// <summary>
         /// True if any key in the list is held; an empty list is never pressed.
         /// </summary>
-        bool Scroll_LL(List<KeyCode> _lKey)
+        bool IsAnyKeyHeld(List<KeyCode> _lKey)
         {
             bool result = false;
             for (int i = 0; i < _lKey.Count; ++i)

@@ -14,19 +14,19 @@ namespace TalreLin.School.Utilities.Zoom
         
         void Update()
         {
-            if (Zoom_LL(m_LKeyIn))
+            if (IsAnyKeyHeld(m_LKeyIn))
                 Zoom(m_Step);
 
             // Both lists are checked independently, so holding an in-key and an out-key together
             // cancels out.
-            if (Zoom_LL(m_LKeyOut))
+            if (IsAnyKeyHeld(m_LKeyOut))
                 Zoom(-m_Step);
         }
 
         /// <summary>
         /// True if any key in the list is held; an empty list never zooms.
         /// </summary>
-        bool Zoom_LL(List<KeyCode> _lKey)
+        bool IsAnyKeyHeld(List<KeyCode> _lKey)
         {
             bool bRet = false;
 

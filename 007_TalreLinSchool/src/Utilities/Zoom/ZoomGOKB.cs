@@ -14,17 +14,17 @@ namespace TalreLin.School.Utilities.Zoom
 
         void Update()
         {
-            if (Zoom_LL(m_LKeyIn))
+            if (IsAnyKeyHeld(m_LKeyIn))
                 Zoom(m_Step);
 
-            if (Zoom_LL(m_LKeyOut))
+            if (IsAnyKeyHeld(m_LKeyOut))
                 Zoom(-m_Step);
         }
 
         /// <summary>
         /// True if any listed key is held; an empty list never triggers.
         /// </summary>
-        bool Zoom_LL(List<KeyCode> _lKey)
+        bool IsAnyKeyHeld(List<KeyCode> _lKey)
         {
             bool bRet = false;
 
