@@ -42,7 +42,7 @@ namespace VALROVIA.Basket
                     // tray; the extra entries are only moved.
                     if (i < BkLevel.Inst.m_TrayMgr.m_NbColumn)
                     {
-                        BkTray tray = BkLevel.Inst.m_TrayMgr.GetTray(i, 1);
+                        BkTray tray = BkLevel.Inst.m_TrayMgr.GetTray(i, BkLevel.LineBottom);
                         int nbItem = tray.m_TrayItemMgr.CountNbItem();
                         // Items are flagged first and removed in a second pass so removal cannot
                         // shift the indices still being read by GetItem.

@@ -40,7 +40,7 @@ namespace VALROVIA.Basket
 				for (int i = 0 ; i < BkLevel.Inst.m_TrayMgr.m_NbColumn ; ++i)
 				{
 					// Bottom Tray
-					BkTray tray = BkLevel.Inst.m_TrayMgr.GetTray(i,1);
+					BkTray tray = BkLevel.Inst.m_TrayMgr.GetTray(i,BkLevel.LineBottom);
 				
 					// GameObject of the card
 					GameObject goCard = tray.m_GOCard;

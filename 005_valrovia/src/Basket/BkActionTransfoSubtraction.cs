@@ -46,7 +46,7 @@ namespace VALROVIA.Basket
 			m_StepMoveOne = 0;
 
 			Decal = new Vector3(m_Level.GetCollumnWidth()/3f,0,0);
-			m_Tray = m_Level.m_TrayMgr.GetTray(transf.m_ColumnPowerHigh,0);
+			m_Tray = m_Level.m_TrayMgr.GetTray(transf.m_ColumnPowerHigh,BkLevel.LineTop);
 			// This flag makes a later borrow from this same column add only 9 in AddTenToLowCard.
 			m_Tray.m_CarryHasBeenUsed = true;
 			GameObject GOOldCard = BkBasket2.Inst.instantiator.InstantiatePrefab(m_Tray.m_GOCard) as GameObject;
@@ -72,7 +72,7 @@ namespace VALROVIA.Basket
 
 			// This is set only after the high card is computed, so it affects later borrows from
 			// this column, not this one.
-			m_Level.m_TrayMgr.GetTray(transf.m_ColumnPowerLow,0).m_CarryHasAddedTen = true;
+			m_Level.m_TrayMgr.GetTray(transf.m_ColumnPowerLow,BkLevel.LineTop).m_CarryHasAddedTen = true;
 
 		}
 		public override void StartAction()
@@ -140,7 +140,7 @@ namespace VALROVIA.Basket
 		void Prepare_StepMoveOne1()
 		{
 			StartPos = GOTheOne.transform.position;
-			BkTray ThatTray = m_Level.m_TrayMgr.GetTray(m_Transfo.m_ColumnPowerLow,0);
+			BkTray ThatTray = m_Level.m_TrayMgr.GetTray(m_Transfo.m_ColumnPowerLow,BkLevel.LineTop);
 			EndPos = ThatTray.m_GO.transform.position;
 			// The "1" lands a sixth of a column width to the left of the low tray's centre.
 			EndPos -= Decal * 0.5f;
@@ -159,7 +159,7 @@ namespace VALROVIA.Basket
 		}
 		void AddTenToLowCard()
 		{
-			BkTray ThatTray = m_Level.m_TrayMgr.GetTray(m_Transfo.m_ColumnPowerLow,0);
+			BkTray ThatTray = m_Level.m_TrayMgr.GetTray(m_Transfo.m_ColumnPowerLow,BkLevel.LineTop);
 			// If this tray had itself lent, its count is already one short, so 9 is added instead
 			// of 10. An empty tray's card is left unchanged.
 			if(ThatTray.m_CarryHasBeenUsed)

@@ -182,8 +182,8 @@ namespace VALROVIA.MultWario.SuperPolice
 
             // Always holds exactly 12 entries, the multiples 1× to 12× of the table; index i shows
             // table × (i+1).
-            numberLineList = new GameObject[12];
-            for (int i = 0; i < 12; i++)
+            numberLineList = new GameObject[MultWario_Manager.MaxMultiplier];
+            for (int i = 0; i < MultWario_Manager.MaxMultiplier; i++)
             {
                 // Created through the container so the number's own component gets its injections.
                 GameObject numberLineNumber = injector.InstantiatePrefab(p_numberLineNumber);
@@ -194,7 +194,7 @@ namespace VALROVIA.MultWario.SuperPolice
                 numberLineList[i] = numberLineNumber;
             }
 
-            for(int i=0;i<12;i++)
+            for(int i=0;i<MultWario_Manager.MaxMultiplier;i++)
             {
                 numberLineList[i].SetActive(false);
             }
