@@ -49,7 +49,7 @@ namespace VALROVIA.Basket
 			m_Tray = m_Level.m_TrayMgr.GetTray(transf.m_ColumnPowerHigh,BkLevel.LineTop);
 			// This flag makes a later borrow from this same column add only 9 in AddTenToLowCard.
 			m_Tray.m_CarryHasBeenUsed = true;
-			GameObject GOOldCard = BkBasket2.Inst.instantiator.InstantiatePrefab(m_Tray.m_GOCard) as GameObject;
+			GameObject GOOldCard = BkBasket2.Inst.instantiator.InstantiatePrefab(m_Tray.m_GOCard);
 			GOOldCard.transform.SetParent(m_Tray.m_GOCard.transform.parent);
 			Vector3 Pos = m_Tray.m_GOCard.transform.position;
 			// The copy of the old card sits one unit in front, so it covers the new number while

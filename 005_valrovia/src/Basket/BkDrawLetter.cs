@@ -133,7 +133,7 @@ namespace VALROVIA.Basket
             NbrDrawLetter Letter = NbDrawLetterBk.GetLetter(m_NumberToDraw, 0.05f, -1.0f);
             // The value passed is the digit times ten to the column, e.g. digit 4 in column 2
             // gives 400.
-            m_DrawArea.SetLetter(Letter, BkBasket2.Inst.GetCurrentModel().GetColor(), m_NumberToDraw * Mathf.RoundToInt(Mathf.Pow(10.0f, (float)Col)), 0.0f, 0.0f);
+            m_DrawArea.SetLetter(Letter, BkBasket2.Inst.GetCurrentModel().GetColor(), m_NumberToDraw * Mathf.RoundToInt(Mathf.Pow(10.0f, Col)), 0.0f, 0.0f);
 
             m_State = State.Starting;
             m_StartTime = Time.time;

@@ -83,7 +83,7 @@ namespace VALROVIA.Diagnostics {
         public virtual IEnumerable<ProfilingSample> Children {
             get {
                 if (childrenMap == null) return Enumerable.Empty<ProfilingSample>();
-                return (IEnumerable<ProfilingSample>)childrenMap.Values;
+                return childrenMap.Values;
             }
         }
 

@@ -138,12 +138,12 @@ namespace VALROVIA.UIUtils
                         continue;
                     }
 
-                    if (CharHasARepresentation(text[j]) && (float)rects[j].y < minY)
+                    if (CharHasARepresentation(text[j]) && rects[j].y < minY)
                     {
                         minY = rects[j].y;
                     }
 
-                    if (CharHasARepresentation(text[j]) && (float)rects[j].y + rects[j].height > maxY)
+                    if (CharHasARepresentation(text[j]) && rects[j].y + rects[j].height > maxY)
                     {
                         maxY = rects[j].y + rects[j].height;
                     }
@@ -190,7 +190,7 @@ namespace VALROVIA.UIUtils
                 }
                 else
                 {
-                    space.endX = space.startX + (float)(space.nbTab * 4 + space.nbSpace) * meanCharSize.x;
+                    space.endX = space.startX + (space.nbTab * 4 + space.nbSpace) * meanCharSize.x;
                 }
                 ComputeMinMaxY(lineNumbers[start], text);
             }
@@ -210,16 +210,16 @@ namespace VALROVIA.UIUtils
                     Rect value = default(Rect);
 
                     // units is 0 when the run holds only CR/LF; that guards the division.
-                    value.x = ((units <= 0) ? space.startX : (space.startX + width * (float)unit / (float)units));
+                    value.x = ((units <= 0) ? space.startX : (space.startX + width * unit / units));
 
                     switch (text[i])
                     {
                         case ' ':
-                            value.width = width / (float)units;
+                            value.width = width / units;
                             unit++;
                             break;
                         case '\t':
-                            value.width = width * 4f / (float)units;
+                            value.width = width * 4f / units;
                             unit += 4;
                             break;
                         case '\u000d':
@@ -324,7 +324,7 @@ namespace VALROVIA.UIUtils
             int length = _source.text.Length;
             for (int i = 0; i < length; i++)
             {
-                if ((float)_position.x <= analyse.rects[i].x + analyse.rects[i].width * 0.5f && (float)_position.y >= analyse.rects[i].y)
+                if (_position.x <= analyse.rects[i].x + analyse.rects[i].width * 0.5f && _position.y >= analyse.rects[i].y)
                 {
                     return i;
                 }
@@ -340,7 +340,7 @@ namespace VALROVIA.UIUtils
             {
                 _whichChar = analyse.rects.Count - 1;
             }
-            return new Vector2(){x = analyse.rects[_whichChar].x, y = ((float)analyse.rects[_whichChar].y +(float)analyse.rects[_whichChar].height * 0.5f)};
+            return new Vector2(){x = analyse.rects[_whichChar].x, y = (analyse.rects[_whichChar].y + analyse.rects[_whichChar].height * 0.5f)};
         }
         #endregion
 

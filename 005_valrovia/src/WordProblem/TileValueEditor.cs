@@ -48,7 +48,7 @@ namespace VALROVIA.WordProblem
             if (nameField.text != tile.ModelVar.Name)
                 tile.SetName(nameField.text);
 
-            float? value = float.TryParse(valueField.text, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : (float?)null;
+            float? value = float.TryParse(valueField.text, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : null;
             if (value != tile.ModelVar.Value)
                 tile.SetValue(value);
 

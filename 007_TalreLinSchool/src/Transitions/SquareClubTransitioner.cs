@@ -200,7 +200,7 @@ namespace TalreLin.School.Transitions {
             backgroundContainer.offsetMin = new Vector2(scaleFactor * 0.5f, scaleFactor * 0.5f);
             for(int columnIndex = 0; columnIndex < backgroundNumColumn; columnIndex++) {
                 for(int rowIndex = 0; rowIndex < backgroundNumRow; rowIndex++) {
-                    Image newImage = Instantiate(backgroundTilePrefab, Vector3.zero, Quaternion.identity, backgroundContainer) as Image;
+                    Image newImage = Instantiate(backgroundTilePrefab, Vector3.zero, Quaternion.identity, backgroundContainer);
                     newImage.transform.localPosition = Vector3.zero;
                     newImage.transform.localScale = Vector3.zero;
 

@@ -120,7 +120,7 @@ namespace TalreLin.School.Hub.ScreenCreation
         {   
             var gridLayout = configurationContainer.GetComponent<GridLayoutGroup>();
             // Integer division; the check below rounds up for a partial last row.
-            int maxLines = (int)(configurationContainer.childCount / gridLayout.constraintCount);
+            int maxLines = configurationContainer.childCount / gridLayout.constraintCount;
             if (maxLines * gridLayout.constraintCount < configurationContainer.childCount)
                 maxLines += 1;
             return gridLayout.cellSize.y * maxLines + (maxLines - 1) * gridLayout.spacing.y + gridLayout.padding.top + gridLayout.padding.bottom;

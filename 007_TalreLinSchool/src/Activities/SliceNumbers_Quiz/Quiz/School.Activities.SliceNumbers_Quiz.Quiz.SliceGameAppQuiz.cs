@@ -220,7 +220,7 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.Quiz
                         // example 0.45 * 5 = 2.25, which gives index 2 and size 3. A rod of size n
                         // spans MaxGradation * n.
                         float sizeRandomValue = Random.Range(0f, config.MaxGradation - config.MinGradation) /
-                                (float) (config.MaxGradation - config.MinGradation);
+                                (config.MaxGradation - config.MinGradation);
 
                         int sizePos         = (int) Mathf.Clamp(listSizes.Count * sizeRandomValue, 0, listSizes.Count - 1);
                         RodData rod         = rodWaveData.rods[i];

@@ -95,9 +95,9 @@ namespace TalreLin.School.Activities.Time_MiniGame.DateTime {
                     useSeconds ? ((int)this.endTime.z) : 1);
 
                 var currentHour = new System.DateTime(1, 1, 1,
-                    useHours ? (int)(hours) : 1,
-                    useMinutes ? (int)(minutes) : 1,
-                    useSeconds ? (int)(seconds) : 1);
+                    useHours ? hours : 1,
+                    useMinutes ? minutes : 1,
+                    useSeconds ? seconds : 1);
 
                 // A window crossing midnight, such as 22h to 2h, never matches because start is
                 // after end.

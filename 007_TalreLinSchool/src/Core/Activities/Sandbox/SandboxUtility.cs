@@ -32,7 +32,7 @@ namespace TalreLin.School.Core.Activities.Sandbox
 			else
 			{
 				// Clamped so a count above the total still caps at 1.
-				float progression = Mathf.Clamp01((float)achievementsAccomplished / (float)achievements) ;
+				float progression = Mathf.Clamp01(achievementsAccomplished / (float)achievements) ;
 				if (progression >= threeStarsProgressionThreshold)
 				{
 					stars = 3;

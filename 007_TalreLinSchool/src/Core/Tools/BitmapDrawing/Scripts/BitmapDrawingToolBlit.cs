@@ -102,7 +102,7 @@ namespace TalreLin.School.Core.Tools.BitmapDrawing.Scripts
 			int n = Mathf.CeilToInt(dist / lineDensity);
 			for (int i = 1; i <= n; i++)
 			{
-				Vector2 pos = Vector2.Lerp(fromScreenPos, toScreenPos, (float)i / (float)n);
+				Vector2 pos = Vector2.Lerp(fromScreenPos, toScreenPos, i / (float)n);
 				DrawPoint(pos);
 			}
 		}

@@ -206,7 +206,7 @@ namespace TalreLin.School.Core.Tools.BitmapDrawing.Scripts
 			int n = Mathf.Max(1, Mathf.CeilToInt(dist / stepSize));
 			for (int i = 1; i <= n; i++)
 			{
-				Vector2 pos = Vector2.Lerp(fromPixelPos, toPixelPos, (float)i / (float)n);
+				Vector2 pos = Vector2.Lerp(fromPixelPos, toPixelPos, i / (float)n);
 				pixels.SetDisk((P2i)pos, radius, brushColor);
 			}
 			// The texture is rebuilt once per segment, not once per disk.

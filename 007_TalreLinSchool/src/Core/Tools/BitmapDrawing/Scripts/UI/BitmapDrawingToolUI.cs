@@ -137,14 +137,14 @@ namespace TalreLin.School.Core.Tools.BitmapDrawing.Scripts.UI
             Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, true);
 
             Color[] rpixels = result.GetPixels(0);
-            float incX = (1.0f / (float)targetWidth);
-            float incY = (1.0f / (float)targetHeight);
+            float incX = (1.0f / targetWidth);
+            float incY = (1.0f / targetHeight);
 
             // Level 0 holds targetWidth*targetHeight pixels, row by row from the bottom.
             for (int px = 0; px < rpixels.Length; px++)
             {
                 rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
-                                            incY * (Mathf.Floor((float)px / (float)targetWidth)));
+                                            incY * (Mathf.Floor(px / (float)targetWidth)));
             }
 
             result.SetPixels(rpixels, 0);

@@ -80,7 +80,7 @@ namespace TalreLin.School.Core.Tools.Nums.Sushi.Scripts.SushiExpression
             }
             // Position is the average of member positions; the list always has more than one
             // member when built by the controller.
-            position /= ( float ) expressionables.Count;
+            position /= expressionables.Count;
             return position;
         }
         #endregion
