@@ -22,7 +22,7 @@ using Zenject;
 
 namespace Player
 {
-    /// <summary>The scenes of activities B: the GreaterThan quiz, CountingJump and the GroupingMachine sandbox.</summary>
+    /// <summary>The scenes of the GreaterThan quiz, CountingJump and the GroupingMachine sandbox.</summary>
     public static partial class Scenes
     {
         private static void RegisterActivitiesB()

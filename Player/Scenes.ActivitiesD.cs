@@ -34,7 +34,8 @@ using Zenject;
 
 namespace Player
 {
-    /// <summary>The activities of issue 19, group D: their scenes, as their prefabs hold them.</summary>
+    /// <summary>The scenes of the activities Mega, Sign, Mission, NumberBond2, SliceNumbers, NoomV, Square100Blitz,
+    /// NoomModel2 and Sequence, as their prefabs hold them.</summary>
     public static partial class Scenes
     {
         private static void RegisterActivitiesD()
