@@ -47,14 +47,11 @@ namespace TalreLin.School.Activities.VendingMoney2_Sandbox{
 				m_VendingOutput.AddToPrices(config.PriceAddition);
             }
 
-            MultiPipeBase pipeBillet = null;
-            MultiPipeBase pipePiece = m_PipePiece;
-            pipeBillet = m_PipeBillet;
 			var coins = m_VlbBK.GetVlb("CoinsDragable") as ValuableCoins;
 			m_VM.SetMoney(coins);
 			this.ConfiurePipe(coins.gameObject, config);
-            pipePiece.SetMaxValue(config.ValueMax);
-            pipeBillet.SetMaxValue(config.ValueMax);
+            m_PipePiece.SetMaxValue(config.ValueMax);
+            m_PipeBillet.SetMaxValue(config.ValueMax);
         }
 
         private void ConfiurePipe(GameObject _VlbPrefab, TalreLin.School.Activities.VendingMoney_Sandbox.VendingMoneySandboxConfig _conf)

@@ -56,14 +56,11 @@ namespace TalreLin.School.Activities.VendingMoney2_Sandbox{
                 m_VendingOutput2.AddToPrices(config.PriceAddition);
             }
 
-            MultiPipeBase pipeBillet = null;
-            MultiPipeBase pipePiece = m_PipePiece;
-            pipeBillet = m_PipeBillet;
 			var coins = m_VlbBK.GetVlb("CoinsDragable") as ValuableCoins;
 			m_VM.SetMoney(coins);
             ConfiurePipe(coins.gameObject, config);
-            pipePiece.SetMaxValue(config.ValueMax);
-            pipeBillet.SetMaxValue(config.ValueMax);
+            m_PipePiece.SetMaxValue(config.ValueMax);
+            m_PipeBillet.SetMaxValue(config.ValueMax);
         }
 
         private void ConfiurePipe(GameObject _VlbPrefab, VendingMoneySandboxConfig _conf)

@@ -32,16 +32,13 @@ namespace TalreLin.School.Activities.VendingMoney_Sandbox
 		public override void ComputeConfig(VendingMoneySandboxConfig config)
 		{
 			base.ComputeConfig(config);
-            MultiPipeBase pipeBillet = null;
-            MultiPipeBase pipePiece = m_PipePiece;
-            pipeBillet = m_PipeBillet;
 			// The same "CoinsDragable" valuable is used as the machine's money and as the output
 			// of every dispenser, so coins and bills are one kind of object with different values.
 			var coins = m_VlbBK.GetVlb("CoinsDragable") as ValuableCoins;
 			m_VM.SetMoney(coins);
             ConfiurePipe(coins.gameObject, config);
-			pipePiece.SetMaxValue(config.ValueMax);
-            pipeBillet.SetMaxValue(config.ValueMax);
+			m_PipePiece.SetMaxValue(config.ValueMax);
+            m_PipeBillet.SetMaxValue(config.ValueMax);
 		}
 
         private void ConfiurePipe(GameObject _VlbPrefab, VendingMoneySandboxConfig _conf)
