@@ -385,7 +385,33 @@ namespace TalreLin.School.Stickers.Views.Desktop
             // slot even when the strip has been swiped.
             desktop.transform.SetX(desktop.GetWidth() * desktop.transform.GetSiblingIndex());
             desktop.transform.SetX(desktop.transform.position.x + desktopContainer.transform.position.x);
-            // Margins are rebuilt for all pages because adding one changes which page is last; -1
+            LayOutPages();
+        }
+        
+        public void Remove(Container desktop)
+        {
+            if (desktop.transform.parent == desktopContainer)
+            {
+                // Only pages that are children of desktopContainer are detached and unsubscribed.
+                desktop.transform.SetParent(null);
+                desktops.Remove(desktop);
+                desktop.onElementMoveBegin -= OnElementMoveBegin;
+                desktop.onElementMove -= OnElementMove;
+                desktop.onElementMoveEnd -= OnElementMoveEnd;
+                desktop.onElementAdded -= OnElementAdded;
+                desktop.onElementRemoved -= OnElementRemoved;
+                // The pages after the removed one move down a slot, so no empty slot is left.
+                foreach (Container d in desktops)
+                {
+                    d.transform.SetX(d.GetWidth() * d.transform.GetSiblingIndex() + desktopContainer.transform.position.x);
+                }
+                LayOutPages();
+            }
+        }
+
+        private void LayOutPages()
+        {
+            // Margins are rebuilt for all pages because adding or removing one changes which page is last; -1
             // marks an outer edge of the strip.
             foreach (Container d in desktops)
             {
@@ -417,59 +443,6 @@ namespace TalreLin.School.Stickers.Views.Desktop
                 // Bounds let the container slide from 0 to -(count - 1) × screen width; with 3
                 // pages and width 10 the centre is -10 and the size 20.
                 movableContainer.moveBounds = new Bounds(new Vector3(-(desktops.Count - 1) * screenWidth * 0.5f, 0f), new Vector3((desktops.Count - 1) * screenWidth, screenHeight * 0.5f));
-            }
-        }
-        
-        public void Remove(Container desktop)
-        {
-            if (desktop.transform.parent == desktopContainer)
-            {
-                // Only pages that are children of desktopContainer are detached and unsubscribed.
-                desktop.transform.SetParent(null);
-                desktops.Remove(desktop);
-                desktop.onElementMoveBegin -= OnElementMoveBegin;
-                desktop.onElementMove -= OnElementMove;
-                desktop.onElementMoveEnd -= OnElementMoveEnd;
-                desktop.onElementAdded -= OnElementAdded;
-                desktop.onElementRemoved -= OnElementRemoved;
-                foreach (Container d in desktops)
-                {
-                    int index = d.transform.GetSiblingIndex();
-                    // The pages after the removed one move down a slot, so no empty slot is left.
-                    d.transform.SetX(d.GetWidth() * index + desktopContainer.transform.position.x);
-                    if (index == 0 && desktops.Count > 1)
-                    {
-                        d.SetLeftRightMargin(-1f, 0f);
-                    }
-                    else if (index == desktops.Count - 1 && desktops.Count > 1)
-                    {
-                        d.SetLeftRightMargin(0f, -1f);
-                    }
-                    else if (index == 0 && desktops.Count == 1)
-                    {
-                        d.SetLeftRightMargin(-1f, -1f);
-                    }
-                    else
-                    {
-                        d.SetLeftRightMargin(0f, 0f);
-                    }
-                }
-                // While not interactable, SetInteractable(true) restores the swipe from movableContainerEnabledPast.
-                if (canvasGroup.interactable)
-                {
-                    movableContainer.enabled = desktops.Count > 1;
-                }
-                else
-                {
-                    movableContainerEnabledPast = desktops.Count > 1;
-                }
-                if (desktops.Count > 0)
-                {
-                    float screenWidth = camera.orthographicSize * camera.aspect * 2f;
-                    float screenHeight = camera.orthographicSize * 2f;
-                    movableContainer.moveBoundsEnabled = true;
-                    movableContainer.moveBounds = new Bounds(new Vector3(-(desktops.Count - 1) * screenWidth * 0.5f, 0f), new Vector3((desktops.Count - 1) * screenWidth, screenHeight * 0.5f));
-                }
             }
         }
 
