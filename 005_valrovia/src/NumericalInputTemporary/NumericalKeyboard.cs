@@ -149,7 +149,8 @@ namespace VALROVIA.NumericalInputTemporary
             if (DigitsNumber(currentValue) > maxDigit || _digit < 0 || _digit > 9)
                 return;
             
-            string newValue = (!isPositive && !currentValueText.Contains("-") ? "-" : "") + currentValueText + _digit.ToString();
+            // The digit goes after the text as shown, so a minus shown on zero stays with it.
+            string newValue = DisplayedText() + _digit.ToString();
             SetValue(newValue);
             if(onDigitChanged != null) onDigitChanged.Invoke();
         }
@@ -232,13 +233,18 @@ namespace VALROVIA.NumericalInputTemporary
 
         private void RefreshScreen()
         {
+            screenText.text = DisplayedText();
+        }
+
+        private string DisplayedText()
+        {
             string textToDisplay = currentValueText;
             
             // Shows a minus for negative sign even while the value is zero and the text has none.
             if (!isPositive && !currentValueText.Contains("-"))
                 textToDisplay = textToDisplay.Insert(0, "-");
             
-            screenText.text = textToDisplay;
+            return textToDisplay;
         }
 
         public void Open()
