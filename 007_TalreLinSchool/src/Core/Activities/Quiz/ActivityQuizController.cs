@@ -98,7 +98,6 @@ namespace TalreLin.School.Core.Activities.Quiz
         }
 
         private AnalyticsPatch analyticsPatch = new AnalyticsPatch();
-        private bool onStepHandlerAdded = false;
 
         public bool QuizEndAnimationEnabled
         {
@@ -192,27 +191,13 @@ namespace TalreLin.School.Core.Activities.Quiz
             currentQuizErrors.Clear();
             currentQuizErrors.AddRange(defaultErrorCounts);
             // On the first Initialize this runs before the onStep handler below is attached, so
-            // this first step neither logs analytics nor saves; a later Initialize keeps that one
-            // handler.
+            // this first step neither logs analytics nor saves.
             progressionController.ComputeStep();
 
             // Every step change logs the answer, then updates progression, which may finish the
-            // quiz and save.
-            if (!onStepHandlerAdded)
-            {
-                onStepHandlerAdded = true;
-                progressionController.onStep += () =>
-                {
-                    LogAnswerQuizAnalyticEvent();
-
-                    SetProgression(progressionController.GetProgression());
-
-                    bool isProgressionBasedOnErrors = progressionController.IsFull();
-
-                    if (trackInfo)
-                        trackInfo = !isProgressionBasedOnErrors;
-                };
-            }
+            // quiz and save. A later Initialize replaces the handler instead of adding a second.
+            progressionController.onStep -= OnStep;
+            progressionController.onStep += OnStep;
 
             m_StarBar.SetState(new StarBarState() { Pct = currentProgression, Max = currentProgression });
             // Tracking is on only while the quiz is not yet complete.
@@ -297,6 +282,18 @@ namespace TalreLin.School.Core.Activities.Quiz
             {
                 StartCoroutine(view.DisplayEndAnimation(GetStarsFromErrors(GetState()), OnContinueHandler, OnReplayHandler, canvasQuizPopup));
             }
+        }
+
+        private void OnStep()
+        {
+            LogAnswerQuizAnalyticEvent();
+
+            SetProgression(progressionController.GetProgression());
+
+            bool isProgressionBasedOnErrors = progressionController.IsFull();
+
+            if (trackInfo)
+                trackInfo = !isProgressionBasedOnErrors;
         }
 
         private void OnReplayHandler()
