@@ -29,14 +29,6 @@ namespace TalreLin.School.Core.Menus.ControlPanel.View
                 return;
             }
 
-            tools.Where(tool => tool != view as valrovia.ViewSystem.View && tool.Visible).ToList().ForEach(
-                tool =>
-                {
-                    tool.OnVisibleChange -= OnToolVisibleChange;
-                    tool.OnVisibleChange += OnToolVisibleChange;
-                }
-            );
-
             // The last sibling renders above the others in Unity UI.
             v.transform.SetAsLastSibling();
         }
