@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalreLin.School.Utilities;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -55,10 +56,7 @@ namespace TalreLin.School.Stickers
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                return instances != null ? instances.Aggregate(17, (h, i) => h * 397 ^ (i != null ? i.GetHashCode() : 0)) : 0;
-            }
+            return instances.SequenceHashCode();
         }
     }
 }

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalreLin.School.Utilities;
 using UnityEngine;
 using VALROVIA.Entities;
 
@@ -106,10 +107,7 @@ namespace TalreLin.School.Stickers.Components
             public override int GetHashCode()
             {
                 // Hashes the indexes in order, as Equals compares them.
-                unchecked
-                {
-                    return DesktopIndexes.Aggregate(17, (h, i) => h * 397 ^ i);
-                }
+                return DesktopIndexes.SequenceHashCode();
             }
         }
     }

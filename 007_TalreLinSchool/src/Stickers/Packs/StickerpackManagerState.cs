@@ -4,6 +4,7 @@ namespace TalreLin.School.Stickers.Packs
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using TalreLin.School.Utilities;
     using UnityEngine;
 
     /// <summary>
@@ -50,10 +51,7 @@ namespace TalreLin.School.Stickers.Packs
         public override int GetHashCode()
         {
             // Hashes the packs in order, as Equals compares them, so equal states hash alike.
-            unchecked
-            {
-                return Packs.Aggregate(17, (h, p) => h * 397 ^ p.GetHashCode());
-            }
+            return Packs.SequenceHashCode();
         }
     }
 }

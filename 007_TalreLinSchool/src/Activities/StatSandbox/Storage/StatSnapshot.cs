@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalreLin.School.Utilities;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -98,10 +99,7 @@ namespace TalreLin.School.Activities.StatSandbox.Storage
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                return slots != null ? slots.Aggregate(17, (h, s) => h * 397 ^ (s != null ? s.GetHashCode() : 0)) : 0;
-            }
+            return slots.SequenceHashCode();
         }
 
         #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalreLin.School.Utilities;
 using UnityEngine;
 
 namespace TalreLin.School.Core.Tools.DrawBoard
@@ -111,7 +112,7 @@ namespace TalreLin.School.Core.Tools.DrawBoard
             unchecked
             {
                 // Colours are hashed in order; pencil hashes are summed so stroke order does not matter.
-                int colorsHash = this.colors != null ? this.colors.Aggregate(17, (h, c) => h * 397 ^ c.GetHashCode()) : 0;
+                int colorsHash = this.colors.SequenceHashCode();
                 int pencilsHash = this.pencils != null ? this.pencils.Aggregate(0, (h, p) => h + (p != null ? p.GetHashCode() : 0)) : 0;
                 return ((this.size * 397) ^ colorsHash) * 397 ^ pencilsHash;
             }
@@ -153,11 +154,7 @@ namespace TalreLin.School.Core.Tools.DrawBoard
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                int pointsHash = this.points != null ? this.points.Aggregate(17, (h, v) => h * 397 ^ v.GetHashCode()) : 0;
-                return (this.coordinates.GetHashCode() * 397) ^ pointsHash;
-            }
+            return (this.coordinates.GetHashCode() * 397) ^ this.points.SequenceHashCode();
         }
     }
 
