@@ -144,7 +144,7 @@ namespace TalreLin.School.Core.Activities
             touchableRaycasterManager.InitializeRaycasters("IgnoreTouch", "Packer", "Avoidance", "Nums", "Born", "SushiMerger", "Sushi");
             Load();
             InitializeTimeTracking();
-            useGUILayout = profile == null && profile.IsDebugProfile();
+            useGUILayout = profile != null && profile.IsDebugProfile();
         }
 
         protected void InitializeTimeTracking()
@@ -197,6 +197,7 @@ namespace TalreLin.School.Core.Activities
                 // GetActivityName returns the "_Default" name, so progression is saved and
                 // restored under that name and not under the session activity.
                 isDefaultConfig = true;
+                SetState(LoadProgression());
                 ConfigFromString(configBypasser.GetConfigTxt());
                 Debug.Log("===> Using LDAuto config file!!");
                 Debug.Log("===> " + activityName + " -> LDAuto config File");
@@ -208,6 +209,7 @@ namespace TalreLin.School.Core.Activities
             else if (!hubManagerInfo.m_SceneHubHasBeenStarted && m_WIPConfig != null)
             {
                 isDefaultConfig = true;
+                SetState(LoadProgression());
                 ConfigFromString(m_WIPConfig.text);
 
                 Debug.Log("===> Using WIP config file!!");
@@ -222,6 +224,7 @@ namespace TalreLin.School.Core.Activities
             else if (m_DefaultConfig != null)
             {
                 isDefaultConfig = true;
+                SetState(LoadProgression());
                 ConfigFromString(m_DefaultConfig.text);
                 if (appSlug.EndsWith("Default"))
                 {
