@@ -9,7 +9,7 @@ namespace VALROVIA.WebCache
 {
   /// <summary>
   /// Serves assets from Unity Resources; Register only records names and loads nothing, so the
-  /// returned operation is never marked done.
+  /// returned operation is done at once.
   /// </summary>
   public class LocalResourcesCache : ICachedResourceHandler, IResourceHandler
   {
@@ -60,7 +60,7 @@ namespace VALROVIA.WebCache
       {
         resourceCache[uri] = true;
       }
-      return new RegisterOperation(uris.Count);
+      return new RegisterOperation(uris.Count, true);
     }
 
     public class Resource : IResource

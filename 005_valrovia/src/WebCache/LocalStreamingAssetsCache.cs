@@ -86,7 +86,7 @@ namespace VALROVIA.WebCache
       {
         resourceCache[uri] = true;
       }
-      return new RegisterOperation(uris.Count);
+      return new RegisterOperation(uris.Count, true);
     }
 
     public class Resource : IResource

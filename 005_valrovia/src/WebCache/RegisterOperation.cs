@@ -42,12 +42,12 @@ namespace VALROVIA.WebCache
     private int m_failure;
     private object m_lock = new object();
 
-    public RegisterOperation(int _total)
+    public RegisterOperation(int _total, bool _done = false)
     {
-      // Starts as not done even when _total is zero, because only IncFinished in the derived class
-      // ever sets IsDone.
-      IsDone = false;
-      Progression = 0;
+      // A registration that loads nothing ahead is done as it is made; otherwise it starts as not
+      // done even when _total is zero, because only IncFinished in the derived class sets IsDone.
+      IsDone = _done;
+      Progression = _done ? _total : 0;
       Failure = 0;
       Total = _total;
     }
