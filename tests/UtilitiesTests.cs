@@ -76,6 +76,11 @@ namespace Tests
             // Hiding the results shows the unknown again.
             player.Run("click Board/ButtonSolver");
             Assert.Equal("?", tiles[1].GetComponentInChildren<Text>().text);
+
+            // A second bracket dropped against the first one's right edge would span none of the tiles: it is refused.
+            player.Run("drag Board/BracketSpawner 1100 -250");
+            player.Run("wait 0.2");
+            Assert.Null(UnityEngine.Object.FindObjectsOfType<VALROVIA.WordProblem.ValueBracket>().Single(b => b != bracket).CurrentGroup);
             player.Quit();
         }
 

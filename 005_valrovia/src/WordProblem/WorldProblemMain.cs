@@ -258,12 +258,12 @@ namespace VALROVIA.WordProblem
 
             if (linkTarget.linkSide == LinkTileSide.Left || linkTarget.linkSide == LinkTileSide.Right)
             {
+                canLinkToSide = true;
+                
                 if (_tile is ValueBracket)
                 {
                     LinkBrackeToLRSide(_tile as ValueBracket, closest);
                 }
-                
-                canLinkToSide = true;
                 
                 linkTileGhosts[ghostIndex].Show(_tile, new Vector2(linkTarget.startPointX, closest.AnchorPos.y), 
                     new Vector2(linkTarget.sizeX, closest.SizeDelta.y), linkClosestSide, canLinkToSide);
