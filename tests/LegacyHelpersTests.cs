@@ -153,6 +153,14 @@ namespace Tests
             Near(Vector3.one, mgr.m_Hand.transform.localScale);
             Assert.Null(mgr.m_Hand.GetComponent<GUIAnchorForceFollowTransform>());
             Assert.True(tuto.IsLaunchable());
+
+            // Shown again, it is understood while it taps the target: the hand hides and follows the target no more.
+            player.Run("wait 8.5");
+            Assert.NotNull(mgr.m_Hand.GetComponent<GUIAnchorForceFollowTransform>());
+            tuto.SetUnderstood(true);
+            player.Run("wait 3");
+            Assert.False(mgr.m_Hand.activeSelf);
+            Assert.Null(mgr.m_Hand.GetComponent<GUIAnchorForceFollowTransform>());
         }
 
         [Fact]

@@ -105,6 +105,8 @@ namespace VALROVIA.Basket
 			if (m_PersitantData.m_IsUnderstood)
 			{
 				m_Hand.gameObject.SetActive(false);
+				// Update runs no more actions, so a follower added by a running tap sequence goes here.
+				Destroy(m_Hand.GetComponent<GUIAnchorForceFollowTransform>());
 			}
 		}
 
