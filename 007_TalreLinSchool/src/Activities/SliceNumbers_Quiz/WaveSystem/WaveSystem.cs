@@ -63,6 +63,7 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem
                         // set a new wave, the system stops, so the finished wave is not ended again.
                         if (loopCount < loops || loops == -1)
                         {
+                            currentOld = null;
                             SetCurrentWave(waves[0]);
                         }
                         else if (current == ended)
@@ -79,8 +80,8 @@ namespace TalreLin.School.Activities.SliceNumbers_Quiz.WaveSystem
         {
             current = wave;
 
-            // Re-setting the same wave does not launch it again; with a single-wave list that
-            // repeats, current equals currentOld and no new entities spawn.
+            // Re-setting the same wave does not launch it again; a loop back to the first wave
+            // clears currentOld first, so a single-wave list that repeats is launched anew.
             if (current && current != currentOld)
             {
                 current.Launch(waveEntityContainer);
