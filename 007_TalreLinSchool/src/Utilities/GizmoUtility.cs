@@ -5,8 +5,7 @@ namespace TalreLin.School.Utilities
     public static class GizmoUtility
     {
         /// <summary>
-        /// Each corner is offset by center a second time, so the box is drawn around 2*center with
-        /// width 2*extents.
+        /// Draws the box around center, 2*extents wide and high.
         /// </summary>
         public static void DrawBox(Vector2 center, Vector2 extents, Color color)
         {
@@ -20,10 +19,10 @@ namespace TalreLin.School.Utilities
             var xMax = xMin+extents.x;
             
             Gizmos.color = color;
-            Gizmos.DrawLine(new Vector3(xMin + xMin2, yMin + yMax), new Vector3(xMin + xMax, yMin + yMax));
-            Gizmos.DrawLine(new Vector3(xMin + xMin2, yMin + yMin2), new Vector3(xMin + xMax, yMin + yMin2));
-            Gizmos.DrawLine(new Vector3(xMin + xMin2, yMin + yMax), new Vector3(xMin + xMin2, yMin + yMin2));
-            Gizmos.DrawLine(new Vector3(xMin + xMax, yMin + yMax), new Vector3(xMin + xMax, yMin + yMin2));
+            Gizmos.DrawLine(new Vector3(xMin2, yMax), new Vector3(xMax, yMax));
+            Gizmos.DrawLine(new Vector3(xMin2, yMin2), new Vector3(xMax, yMin2));
+            Gizmos.DrawLine(new Vector3(xMin2, yMax), new Vector3(xMin2, yMin2));
+            Gizmos.DrawLine(new Vector3(xMax, yMax), new Vector3(xMax, yMin2));
         }
     }
 }
